@@ -1,0 +1,6 @@
+namespace Client.Forms 
+{
+	partial class Main_UI 
+    {
+    }
+}
