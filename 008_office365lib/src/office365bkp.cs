@@ -2214,7 +2214,7 @@ namespace office365lib
 				{
 					if (item.Name == "startdate")
 					{
-						text = item.FirstChild.Value.ToString();
+						text = item.InnerText;
 						if (text.Length <= 1)
 						{
 							continue;
@@ -2229,7 +2229,7 @@ namespace office365lib
 					}
 					else if (item.Name == "CompleteDate")
 					{
-						string arg2 = item.FirstChild.Value.ToString();
+						string arg2 = item.InnerText;
 						if (arg2.Length <= 0)
 						{
 							continue;
@@ -2244,7 +2244,7 @@ namespace office365lib
 					}
 					else if (item.Name == "duedate")
 					{
-						text2 = item.FirstChild.Value.ToString();
+						text2 = item.InnerText;
 						if (text2.Length <= 0)
 						{
 							continue;

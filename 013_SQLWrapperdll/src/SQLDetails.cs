@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
-using System.Data;
 using System.Diagnostics;
-using System.Data.SqlTypes;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.IO;
