@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Collections.Generic;
+using IDComponent.AppResource;
+using IDComponent.BackupRestore;
+using IDComponent.Utility;
+using Xunit;
+
+namespace Tests.IDComponent
+{
+    public class EVSOperationsTests
+    {
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "evs_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        private static EVSAPIParameters Parameters(string opType, GlobalType.OperationTypes op, string source, string dest)
+        {
+            EVSAPIParameters p = new EVSAPIParameters();
+            p.IntialiseEVSAPIParameters(new EVSGlobals(), op, new GlobalType.SearchMethods(), new GlobalType.RenameDetail(), "user@example.com", "secret", "term.txt", "files.txt", source, "OutputFile.txt", "ErrorFile.txt", "", "Args.txt", dest, "prof", "", "", "key", 4, false,
+                0, false, "", "", opType, false, "443", "", false, "0", "", 0, false, "prof", false, false, false);
+            return p;
+        }
+
+        [Fact]
+        public void CommandLinesForBackupRestoreAndQuota()
+        {
+            string app = NewFolder();
+            EVSOperations evs = new EVSOperations(app, app, false);
+            string temp = Path.Combine(app, "prof");
+
+            string backup = evs.BuildArguments(Parameters("Backup", new GlobalType.OperationTypes(), "C:\\Docs", "/"), "", "dev1", "PC1", null);
+            Assert.Equal("--backup --args-file=\"" + Path.Combine(temp, "Args.txt") + "\" --output-file=\"" + Path.Combine(temp, "OutputFile.txt") + "\" --error-file=\"" + Path.Combine(temp, "ErrorFile.txt")
+                + "\" --terminate-file=\"" + Path.Combine(temp, "term.txt") + "\" --files-from=\"" + Path.Combine(temp, "files.txt") + "\" --source=\"C:\\Docs\" --dest=\"/\" --device-id=\"dev1\" --device-name=\"PC1\" --port=\"443\" --retry=\"4\" --profile=\"prof\"", backup);
+            Assert.Equal("user=user@example.com\npassword=secret\npvtkey=key\n", File.ReadAllText(Path.Combine(temp, "Args.txt")));
+
+            string restore = evs.BuildArguments(Parameters("Restore", new GlobalType.OperationTypes(), "/Docs/a.txt", "D:\\Restore"), "bucket1", "", "", null);
+            Assert.StartsWith("--restore ", restore);
+            Assert.Contains(" --source=\"/Docs/a.txt\" --dest=\"D:\\Restore\" --server-root=\"bucket1\" ", restore);
+
+            GlobalType.OperationTypes quota = new GlobalType.OperationTypes();
+            evs.InitializeOpStruct("getquota", ref quota);
+            Assert.StartsWith("--get-quota ", evs.BuildArguments(Parameters("mdt-check", quota, "", ""), "", "", "", null));
+            quota = new GlobalType.OperationTypes { getquotasizefrom = true };
+            Assert.StartsWith("--quota-fromfile ", evs.BuildArguments(Parameters("getquota", quota, "", ""), "", "", "", null));
+        }
+
+        [Fact]
+        public void EngineRecordsAndErrorLineComeBack()
+        {
+            if (Path.DirectorySeparatorChar != '/')
+            {
+                return;
+            }
+            string app = NewFolder();
+            string engine = ResourceDictionary.Resources.GetResource("EVSEXE");
+            engine = Path.Combine(app, string.IsNullOrEmpty(engine) ? "Engine.exe" : engine);
+            File.WriteAllText(engine, "#!/bin/sh\necho '<item message=\"SUCCESS\" totalquota=\"100\" usedquota=\"40\"/>'\nfor a in \"$@\"; do case \"$a\" in --error-file=*) echo 'encryption verification failed' > \"${a#--error-file=}\";; esac; done\nexit 1\n");
+            Process.Start("chmod", "+x " + engine).WaitForExit();
+            EVSOperations evs = new EVSOperations(app, app, false);
+            List<string> records = new List<string>();
+            evs.AuthListOutputReceived += records.Add;
+            EVSAPIParameters p = Parameters("getquota", new GlobalType.OperationTypes { getquotasize = true }, "", "");
+
+            Assert.False(evs.EVS_API_EXECUTE(p, null));
+
+            Assert.Equal("40", Util.GetAttributeValue("usedquota=\"", Assert.Single(records)));
+            Assert.Equal("encryption verification failed", p.sErrors);
+        }
+    }
+}
