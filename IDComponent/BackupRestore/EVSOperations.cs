@@ -182,7 +182,7 @@ namespace IDComponent.BackupRestore
         /// <summary>The engine option of the operation: a flag of the operation types wins over the name.</summary>
         public static string GetOperation(EVSAPIParameters p)
         {
-            GlobalType.OperationTypes op = p.OperationTypes ?? new GlobalType.OperationTypes();
+            GlobalType.OperationTypes op = p.OperationTypes;
             if (op.getquotasizefrom)
             {
                 return "quota-fromfile";

@@ -58,7 +58,7 @@ namespace IDComponent.Utility
         }
 
         /// <summary>
-        /// One schedule record; Util.LoadSchedulerStructure reads it from its "\b\b" line.
+        /// One schedule record; Util.LoadSchedulerStructure reads it from its item line.
         /// </summary>
         public class Scheduledval
         {
@@ -87,7 +87,7 @@ namespace IDComponent.Utility
         }
 
         /// <summary>How a listing is asked: a search, the trash, a snapshot, and its paging.</summary>
-        public class SearchMethods
+        public struct SearchMethods
         {
             public bool search;
             public bool Trash;
@@ -100,7 +100,7 @@ namespace IDComponent.Utility
         }
 
         /// <summary>The account operations other than backup and restore.</summary>
-        public class OperationTypes
+        public struct OperationTypes
         {
             public bool getquotasize;
             public bool getquotasizefrom;
@@ -111,7 +111,7 @@ namespace IDComponent.Utility
         }
 
         /// <summary>A rename on the server.</summary>
-        public class RenameDetail
+        public struct RenameDetail
         {
             public string sOldName;
             public string sNewName;

@@ -57,21 +57,14 @@ namespace IDComponent.Utility
         }
 
         /// <summary>
-        /// Reads one schedule record into the structure. A record is one line of the schedule
-        /// data file with its fields joined by "\b\b" in this order: recordno, BackupsetName,
-        /// Nexttransfer, Actualtransfer, destination, Frequency, Type, Mailto, Ccto, hostname,
-        /// Attachlog, EncOption, Mirroring, mailnoti, Datesort, username, deletefile,
-        /// ScheduledForDay, CuttOffTime, ProfileUser, Drive, Operation (the last ones may be
-        /// missing). False for a line that is not a record.
+        /// Reads one schedule record into the structure. A record is one `<item .../>` line of the
+        /// schedule data file, as SchControl writes it (recno, bksetname, nxttrftime, schtime,
+        /// dstpath, encopt, mirropt, mailnoti, email, uname, freq, cutoff, ProfileUser, Drive).
+        /// False for a line that is not a record.
         /// </summary>
         public static bool LoadSchedulerStructure(string strRecord, ref GlobalType.Scheduledval schedule)
         {
-            if (string.IsNullOrEmpty(strRecord))
-            {
-                return false;
-            }
-            string[] fields = strRecord.TrimEnd('\r', '\n').Split(new[] { "\b\b" }, StringSplitOptions.None);
-            if (fields.Length < 2)
+            if (string.IsNullOrEmpty(strRecord) || strRecord.IndexOf("<item", StringComparison.OrdinalIgnoreCase) < 0)
             {
                 return false;
             }
@@ -79,29 +72,20 @@ namespace IDComponent.Utility
             {
                 schedule = new GlobalType.Scheduledval();
             }
-            Func<int, string> field = i => i < fields.Length ? fields[i] : string.Empty;
-            schedule.recordno = field(0);
-            schedule.BackupsetName = field(1);
-            schedule.Nexttransfer = field(2);
-            schedule.Actualtransfer = field(3);
-            schedule.destination = field(4);
-            schedule.Frequency = field(5);
-            schedule.Type = field(6);
-            schedule.Mailto = field(7);
-            schedule.Ccto = field(8);
-            schedule.hostname = field(9);
-            schedule.Attachlog = field(10);
-            schedule.EncOption = field(11);
-            schedule.Mirroring = field(12);
-            schedule.mailnoti = field(13);
-            schedule.Datesort = field(14);
-            schedule.username = field(15);
-            schedule.deletefile = field(16);
-            schedule.ScheduledForDay = field(17);
-            schedule.CuttOffTime = field(18);
-            schedule.ProfileUser = field(19);
-            schedule.Drive = field(20);
-            schedule.Operation = field(21);
+            schedule.recordno = GetAttributeValue("recno=\"", strRecord);
+            schedule.BackupsetName = GetAttributeValue("bksetname=\"", strRecord);
+            schedule.Nexttransfer = GetAttributeValue("nxttrftime=\"", strRecord);
+            schedule.Actualtransfer = GetAttributeValue("schtime=\"", strRecord);
+            schedule.destination = GetAttributeValue("dstpath=\"", strRecord);
+            schedule.EncOption = GetAttributeValue("encopt=\"", strRecord);
+            schedule.Mirroring = GetAttributeValue("mirropt=\"", strRecord);
+            schedule.mailnoti = GetAttributeValue("mailnoti=\"", strRecord);
+            schedule.Mailto = GetAttributeValue("email=\"", strRecord);
+            schedule.username = GetAttributeValue("uname=\"", strRecord);
+            schedule.ScheduledForDay = GetAttributeValue("freq=\"", strRecord);
+            schedule.CuttOffTime = GetAttributeValue("cutoff=\"", strRecord);
+            schedule.ProfileUser = GetAttributeValue("ProfileUser=\"", strRecord);
+            schedule.Drive = GetAttributeValue("Drive=\"", strRecord);
             return true;
         }
 

@@ -121,7 +121,7 @@ namespace Tests.IDComponent
         public void ScheduleRecordAndEngineAttributesAreReadByField()
         {
             GlobalType.Scheduledval record = new GlobalType.Scheduledval();
-            Assert.True(Util.LoadSchedulerStructure("3\b\bDefault BackupSet\b\b05-01-2024 10:00:00\b\b05-01-2024 10:00:00\b\bdest\b\bDaily\b\b\b\bme@example.com", ref record));
+            Assert.True(Util.LoadSchedulerStructure("<item recno=\"3\" bksetname=\"Default BackupSet\" nxttrftime=\"05-01-2024 10:00:00\" email=\"me@example.com\" uname=\"u\" freq=\"Daily\"/>", ref record));
             Assert.Equal("3", record.recordno);
             Assert.Equal("Default BackupSet", record.BackupsetName);
             Assert.Equal("me@example.com", record.Mailto);
