@@ -20,6 +20,13 @@ namespace UserControls
         LogOpenCloseRTO,
         ContinueCancel,
         LocateClose,
-        Modifyandtryagain
+        Modifyandtryagain,
+        Ok,
+        UpgradeCancel,
+        OkCancel,
+        OkOnly,
+        OKOpen,
+        OkOverwriteCancel,
+        Info
     }
 }

@@ -105,7 +105,7 @@ namespace UserControls
                                                      "MIRROR",
                                                      ref strencrypt);
                     BackupSetType? bkpSetType = util.GetBackupsetType(schstruct.BackupsetName, m_GlobalOp.sUsername);
-                    if (strencrypt == "0" && bkpSetType != BackupSetType.SystemState && !schstruct.BackupsetName.ToLowerInvariant().EndsWith("[local]")) //is not mirror
+                    if (strencrypt == "0" && bkpSetType != BackupSetType.SYSTEMSTATE && !schstruct.BackupsetName.ToLowerInvariant().EndsWith("[local]")) //is not mirror
                     {
                         schstruct.Mirroring = "0";
                         string backup_loc_temp = "";

@@ -7,7 +7,6 @@ using IDComponent.Utility;
 using IDComponent.AppResource;
 using IDComponent.TCP;
 using IDComponent.Scheduler;
-using UserControls.Controls;
 using IDComponent.Log;
 using UserControls.Utility;
 using System.Diagnostics;
@@ -332,6 +331,32 @@ namespace UserControls
             {
                 Write_Trace("pic_ManageAllSch_MouseUp: " + ex.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// Starts the schedule manager program named in the resource data (MXDATAEXE, in the exe
+        /// folder) unless it already runs. False when no such program is installed or it fails to
+        /// start.
+        /// </summary>
+        private bool CheckAndLaunchMXData(Util objUtil)
+        {
+            string exeName = ResourceDictionary.Resources.GetResource("MXDATAEXE");
+            if (string.IsNullOrEmpty(exeName))
+            {
+                return false;
+            }
+            if (Util.IsExeRunning(exeName))
+            {
+                return true;
+            }
+            string exePath = System.IO.Path.Combine(m_GlobalOp.sEXEPath, exeName);
+            if (!System.IO.File.Exists(exePath))
+            {
+                objUtil.Write_Trace("CheckAndLaunchMXData: " + exePath + " not found.");
+                return false;
+            }
+            Util.StartProcess(exePath, string.Empty);
+            return true;
         }
 
         private void lbl_ManageAllSch_MouseHover(object sender, EventArgs e)

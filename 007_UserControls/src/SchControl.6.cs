@@ -2,16 +2,11 @@ using System.IO.Pipes;
 using System.Windows.Forms;
 using IDComponent.Utility;
 using Microsoft.Win32;
-using ContextMenus = UserControls.NackupMenus;
-using UserControls.NackupMenus;
 using System.Drawing;
-using WebServices;
 using IDComponent.AppResource;
 using UserControls.Utility;
 using System.Resources;
 using IDComponent;
-using WorkerServices;
-using SchM = WorkerServices.SchM;
 using UserControls;
 
 namespace UserControls

@@ -8,8 +8,7 @@ using TreeViewControl;
 using IDComponent.Scheduler;
 using IDComponent.Utility;
 using IDComponent;
-using IDComponent.Base;
-using IDComponent.Utility.GlobalType;
+using static IDComponent.Utility.GlobalType;
 namespace UserControls
 {
     public partial class SchControl : UserControl

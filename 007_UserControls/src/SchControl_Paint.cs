@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing;
 using IDComponent.Utility;
-using CloseToMyLocation;
 using UserControls.Utility;
 using System.Xml.Linq;
 

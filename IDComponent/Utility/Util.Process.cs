@@ -103,6 +103,12 @@ namespace IDComponent.Utility
             }
         }
 
+        /// <summary>Starts a program without arguments; never throws.</summary>
+        public static void CreateProcess(string strExePath)
+        {
+            StartProcess(strExePath, string.Empty);
+        }
+
         /// <summary>Starts this program again (the caller then closes the running one).</summary>
         public static void RestartApp()
         {

@@ -1,5 +1,4 @@
 using TreeViewControl.Tree;
-using BriveDor.IBwin.Resources;
 using System.Windows.Forms;
 using BriveDor.IBwin.CommonCode;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using TreeViewControl.Tree;
-using BriveDor.IBwin.Resources;
 using System.ComponentModel;
 using System.Threading;
 using System.Runtime.InteropServices;

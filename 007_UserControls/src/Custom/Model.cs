@@ -156,7 +156,7 @@ namespace UserControls.Custom
             if (File.Exists(Util.GetLocalPath() + IBCOMMON + "\\" + filename))
             {
                 objUtil.Read_File(Util.GetLocalPath() + IBCOMMON + "\\", filename,
-                                    out str);
+                                    ref str);
                 if (!string.IsNullOrEmpty(str))
                 {
                     // Splitting on CR and LF together with RemoveEmptyEntries handles both

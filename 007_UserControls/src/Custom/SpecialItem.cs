@@ -1,6 +1,5 @@
 using System.IO;
 using TreeViewControl.Tree;
-using BriveDor.IBwin.Resources;
 using System.Windows.Forms;
 using BriveDor.IBwin.CommonCode;
 

@@ -19,7 +19,7 @@ namespace UserControls.Utility
         /// <param name="rectangle">A Rectangle Structure</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
         /// <returns>An Object of GraphicsPath Class</returns>
-        private static GraphicsPath GenerateRoundedRectangle(this Graphics graphics, RectangleF rectangle, UserControls.CornerRadius radius)
+        private static GraphicsPath GenerateRoundedRectangle(this Graphics graphics, RectangleF rectangle, UserControls.Utility.CornerRadius radius)
         {
             
 
@@ -157,7 +157,7 @@ namespace UserControls.Utility
         /// <param name="width">Width in pixels</param>
         /// <param name="height">Height in pixels</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
-        public static void DrawRoundedRectangle(this Graphics graphics, Pen pen, float x, float y, float width, float height, UserControls.CornerRadius radius)
+        public static void DrawRoundedRectangle(this Graphics graphics, Pen pen, float x, float y, float width, float height, UserControls.Utility.CornerRadius radius)
         {
             // An invalid radius throws from GenerateRoundedRectangle and reaches the caller.
             RectangleF rect = new RectangleF(x, y, width, height);
@@ -180,7 +180,7 @@ namespace UserControls.Utility
         /// <param name="width">Width in pixels</param>
         /// <param name="height">Height in pixels</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
-        public static void DrawRoundedRectangle(this Graphics graphics, Pen pen, int x, int y, int width, int height, UserControls.CornerRadius radius)
+        public static void DrawRoundedRectangle(this Graphics graphics, Pen pen, int x, int y, int width, int height, UserControls.Utility.CornerRadius radius)
         {
             graphics.DrawRoundedRectangle(pen, Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(width), Convert.ToSingle(height), radius);
         }
@@ -196,7 +196,7 @@ namespace UserControls.Utility
         /// <param name="height">Height in pixels</param>
         /// <param name="location">Point structure to represent location of the path</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
-        private static void FillRoundedRectangle(this Graphics graphics, Brush brush, float x, float y, float width, float height, Point location, UserControls.CornerRadius radius)
+        private static void FillRoundedRectangle(this Graphics graphics, Brush brush, float x, float y, float width, float height, Point location, UserControls.Utility.CornerRadius radius)
         {
             RectangleF rect = new RectangleF(x, y, width, height);
             // Location replaces x and y, so only width and height are taken from those arguments.
@@ -219,7 +219,7 @@ namespace UserControls.Utility
         /// <param name="height">Height in pixels</param>
         /// <param name="location">Point structure to represent location of the path</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
-        public static void FillRoundedRectangle(this Graphics graphics, Brush brush, int x, int y, int width, int height, Point location, UserControls.CornerRadius radius)
+        public static void FillRoundedRectangle(this Graphics graphics, Brush brush, int x, int y, int width, int height, Point location, UserControls.Utility.CornerRadius radius)
         {
             FillRoundedRectangle(graphics, brush, Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(width), Convert.ToSingle(height), location, radius);
         }
@@ -232,7 +232,7 @@ namespace UserControls.Utility
         /// <param name="bounds">Size of the rectangle</param>
         /// <param name="location">Point structure to represent location of the path</param>
         /// <param name="radius">A CornerRadius Structure to indicate the corner radius for each corner individually</param>
-        public static void FillRoundedRectangle(this Graphics graphics, Brush brush, Rectangle bounds, Point location, UserControls.CornerRadius radius)
+        public static void FillRoundedRectangle(this Graphics graphics, Brush brush, Rectangle bounds, Point location, UserControls.Utility.CornerRadius radius)
         {
             // The caller's Graphics stays in AntiAlias after return, because the inner call saves
             // and restores the value set here. The bounds position is ignored; only its size is

@@ -1,0 +1,45 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using IDComponent.Utility;
+using UserControls;
+using Xunit;
+
+namespace Tests.UserControls
+{
+    public class SchControlTests
+    {
+        [Fact]
+        public void SavesTheScheduleItShowsAndReadsItBack()
+        {
+            string app = Path.Combine(Path.GetTempPath(), "schctrl_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(app);
+            GlobalType.Scheduledval schedule = new GlobalType.Scheduledval
+            {
+                Nexttransfer = "03-06-2030 10:30:00",
+                ScheduledForDay = "246",
+                Mailto = "me@example.com",
+                mailnoti = "3",
+                CuttOffTime = ""
+            };
+
+            SchControl editor = new SchControl();
+            editor.SetUserDetails("u", app, app);
+            editor.ReadSchData(false, false);
+            editor.Sch_ShowSelectedRecord(schedule);
+            editor.SaveScheduleData();
+
+            SchControl reader = new SchControl();
+            reader.SetUserDetails("u", app, app);
+            reader.ReadSchData(false, false);
+            GlobalType.Scheduledval saved = reader.GetSchList().Single(s => s.username == "u");
+            DateTime next = DateTime.ParseExact(saved.Nexttransfer, "MM-dd-yyyy H:mm:ss", CultureInfo.InvariantCulture);
+            Assert.Equal("246", saved.ScheduledForDay);
+            Assert.Contains(next.DayOfWeek, new[] { DayOfWeek.Monday, DayOfWeek.Wednesday, DayOfWeek.Friday });
+            Assert.Equal(new TimeSpan(10, 30, 0), next.TimeOfDay);
+            Assert.Equal("3", saved.mailnoti);
+            Assert.Equal("me@example.com", saved.Mailto);
+        }
+    }
+}
