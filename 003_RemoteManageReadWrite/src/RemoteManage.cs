@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 
 using System.IO;
 using IDComponent.Connect;
-using IDComponent.AppConfig;
 using IDComponent.Utility;
 using IDComponent.Scheduler;
 using IDComponent.MFTEnumeration;
@@ -148,11 +147,11 @@ namespace RemoteManageReadWrite
             {
                 string filePath = GetWindowModuleFileName();
 
-                // The directory is cut at the last backslash. If there is none, strExePath keeps
-                // its incoming value.
-                if (filePath.LastIndexOf(@"\") > 0)
+                // The directory is cut at the last directory separator (a backslash on Windows).
+                // If there is none, strExePath keeps its incoming value.
+                if (filePath.LastIndexOf(Path.DirectorySeparatorChar) > 0)
                 {
-                    strExePath = filePath.Substring(0, filePath.LastIndexOf(@"\"));
+                    strExePath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar));
                 }
 
                 if (!strExePath.EndsWith(@"\")) { strExePath = strExePath + @"\"; }
@@ -607,7 +606,7 @@ namespace RemoteManageReadWrite
                 HttpConnect obj_HttpConnect = new HttpConnect(localPath, applicationPath);
                 // On success, the text after "SUCCESS:" is appended to the success link. A failed
                 // post opens the generic upgrade page instead.
-                if (obj_HttpConnect.ExecutePost(strServerName, ServerPostString, "", isProxyEnabledOnIE, "POST", ref strresult, "application/x-www-form-urlencoded"))
+                if (obj_HttpConnect.ExecutePost(strServerName, ServerPostString, "", isProxyEnabledOnIE, "POST", out strresult, "application/x-www-form-urlencoded"))
                 {
                     strresult = strresult.Trim('\n', '\r');
                     if (strresult.Contains("SUCCESS:"))

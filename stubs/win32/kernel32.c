@@ -332,6 +332,20 @@ EXPORT int GetPrivateProfileString(const char *app, const char *key, const char 
     return result;
 }
 
+/* The UTF-16 form (IDComponent's UtilDeclare, read by 003): size and result count UTF-16 units. */
+EXPORT int GetPrivateProfileStringW(const WCHAR *app, const WCHAR *key, const WCHAR *def, WCHAR *ret, int size, const WCHAR *file)
+{
+    char *a = app ? w_to_utf8(app, wlen(app)) : NULL, *k = key ? w_to_utf8(key, wlen(key)) : NULL;
+    char *d = def ? w_to_utf8(def, wlen(def)) : NULL, *f = file ? w_to_utf8(file, wlen(file)) : NULL;
+    int cap = size > 0 ? size * 3 + 1 : 1;
+    char *buf = malloc((size_t)cap);
+    int n = GetPrivateProfileString(a, k, d, buf, cap, f);
+    int result = size > 0 ? (int)utf8_to_w(buf, (size_t)n + 1, ret, (size_t)size) : 0;
+    if (result > 0 && ret[result - 1] == 0) result--;
+    free(a); free(k); free(d); free(f); free(buf);
+    return result;
+}
+
 EXPORT long WritePrivateProfileString(const char *app, const char *key, const char *val, const char *file)
 {
     char path[MAXP];

@@ -1355,7 +1355,7 @@ namespace RemoteManagement.Channels
 
                 PersistentStorageReadWrite.Instance.Write(ServerIP, PortNo, UsernameforChannel + objUtil.GetUUID(true) + profilename + "_bkpstatus", datatowrite,channelParam.TokenServerTime.Token);
             }
-            else if (channeltype == ChannelType.schedule)//Schedule
+            else if (channeltype == ChannelType.scheduler)//Schedule
             {
                 PersistentStorageReadWrite.Instance.Write(ServerIP, PortNo, UsernameforChannel + objUtil.GetUUID(true) + profilename + "_sch", datatowrite, channelParam.TokenServerTime.Token);
             }
@@ -1409,7 +1409,7 @@ namespace RemoteManagement.Channels
                     string localbackupset = "LocalBackupSet_" + oldMacProfile;
                     result = PersistentStorageReadWrite.Instance.Read(ServerIP, PortNo, UsernameforChannel + oldMacID + oldMacProfile + localbackupset, channelParam.TokenServerTime.Token); //backupset
                 }
-                else if (channelType == ChannelType.schedule)
+                else if (channelType == ChannelType.scheduler)
                 {
                     result = PersistentStorageReadWrite.Instance.Read(ServerIP, PortNo, UsernameforChannel + oldMacID + oldMacProfile + "_sch", channelParam.TokenServerTime.Token); //schedule
                 }
