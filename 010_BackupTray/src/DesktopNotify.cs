@@ -162,7 +162,7 @@ namespace BackupTray
                         if (!string.IsNullOrEmpty(strHelath))
                         {
                             IDComponent.Utility.BackupSetType? bkpsetType = objUtil.GetBackupsetType(strLastBackupset, strHelath);
-                            if (bkpsetType == IDComponent.Utility.BackupSetType.LOCAL || strLastBackupset.ToLowerInvariant().EndsWith("[local]"))
+                            if (bkpsetType == IDComponent.Utility.BackupSetType.Local || strLastBackupset.ToLowerInvariant().EndsWith("[local]"))
                             {
                                 lblInSync_DNFrm.Text = UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_FILES_PRESENT_DEVC");
                                 lblBackupStatus_DNFrm.Text = UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_LOCAL_BKP_STATUS");
@@ -223,7 +223,7 @@ namespace BackupTray
             IDComponent.Utility.BackupSetType? bkpsetType1 = objUtil.GetBackupsetType(lastBackupPath, lblUnameTitle.Text.Trim());
             // A local backup set is recognised either by its type or by a name ending in "[local]"
             // (any case).
-            if (bkpsetType1 == IDComponent.Utility.BackupSetType.LOCAL || lastBackupPath.ToLowerInvariant().EndsWith("[local]"))
+            if (bkpsetType1 == IDComponent.Utility.BackupSetType.Local || lastBackupPath.ToLowerInvariant().EndsWith("[local]"))
             {
                 bsubacc = true;
             }

@@ -218,7 +218,7 @@ namespace BackupTray
                               "username=" + HttpUtility.UrlEncode(strUserName) + "&password=" + HttpUtility.UrlEncode(strPassword),
                               false,
                               "POST",
-                              ref strResp,
+                              out strResp,
                               "application/x-www-form-urlencoded"))
                     {
                         using (StringReader strRdr = new StringReader(strResp))

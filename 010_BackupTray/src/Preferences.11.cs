@@ -13,7 +13,6 @@ using IDComponent.AppResource;
 using IDComponent.Localization;
 using IDComponent.Utility;
 using IDComponent.TCP;
-using IDComponent.PInvoke;
 using UserControls;
 using UserControls.Utility;
 

@@ -11,7 +11,6 @@ using IDComponent.TCP;
 using IDComponent.Utility;
 using UserControls;
 using UserControls.Utility;
-using BackupManager;
 
 
 namespace BackupTray
@@ -599,7 +598,7 @@ namespace BackupTray
             	// happen on any other button.
             	if (e.Button == MouseButtons.Right)
                 {
-                    toolTip1.SetToolTip(pic_Close, AppResource.ToolTips.GetLocalizationString("TT_MINTOTRAY"));
+                    toolTip1.SetToolTip(pic_Close, IDComponent.AppResource.ToolTips.GetLocalizationString("TT_MINTOTRAY"));
                 }
                 else
                 {

@@ -14,9 +14,7 @@ using System.Runtime.InteropServices;
 using IDComponent;
 using IDComponent.Utility;
 using IDComponent.TCP;
-using IDComponent.Service;
 using IDComponent.AppResource;
-using IDComponent.Logging;
 using IDComponent.Localization;
 
 using UserControls;

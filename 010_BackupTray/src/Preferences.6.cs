@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Timers;
 using System.IO;
-using System.Activities.Statements;
 using System.Reflection;
 using System.Diagnostics;
 using System.Linq;
@@ -19,13 +18,10 @@ using System.Globalization;
 using IDComponent;
 using IDComponent.Utility;
 using IDComponent.AppResource;
-using IDComponent.Logger;
 using IDComponent.TCP;
-using BriveDorTrayApp.AppPerformance;
 using Microsoft.Win32;
 using UserControls;
 using UserControls.Utility;
-using Application = IDComponent.AppResource.Application;
 #endregion
 namespace BackupTray
 {
@@ -553,7 +549,7 @@ namespace BackupTray
                 #region "Check for CDP Status"
 
                 // Continuous protection state is shown only for the backup operation type.
-                if (Application.OptTypeBackup == optype)
+                if ((int)IDComponent.TCP.ProgressType.Backup == optype)
                 {
                     sTemp = "";
                     objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CDPCHECKED", ref sTemp);

@@ -11,15 +11,10 @@ namespace BackupTray
     using IDComponent;
     using IDComponent.AppResource;
     using IDComponent.Connect;
-    using IDComponent.CryptEngine;
     using IDComponent.Scheduler;
     using IDComponent.TCP;
     using IDComponent.Utility;
-    using IDComponent.Web;
-    using Logger;
-    using Trace;
     using UserControls;
-    using IDComponent.Upgrade;
     using Microsoft.Win32;
     using IDComponent.Localization;
     using UserControls.Utility;
@@ -599,7 +594,7 @@ namespace BackupTray
                 // IBSYNC and IBWIN and for application IDs outside the four handled above. Url
                 // receives the server's reply and holds something only when ExecutePost returns
                 // true.
-                if (objHttpConnect.ExecutePost(strDomName, strHttpURL, "" , bProxyExists, "POST", ref Url, "application/x-www-form-urlencoded"))
+                if (objHttpConnect.ExecutePost(strDomName, strHttpURL, "" , bProxyExists, "POST", out Url, "application/x-www-form-urlencoded"))
                 {
                     // The reply may end in a line break, which would otherwise be carried into the
                     // launched link.

@@ -4,7 +4,6 @@ using System.Web;
 using System.Runtime.InteropServices;
 using IDComponent;
 using IDComponent.Utility;
-using IDComponent.Core;
 using System.Diagnostics;
 using System.Timers;
 using System.Net.NetworkInformation;
@@ -128,8 +127,8 @@ namespace BackupTray
 
             try
             {
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "UserName", out sUserName);
-                objUtil.Read_File(LOCALPATH + IBCOMMON + "\\" + sUserName.Trim() + "\\", sUserName.Trim() + ".txt", out sPwd);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "UserName", ref sUserName);
+                objUtil.Read_File(LOCALPATH + IBCOMMON + "\\" + sUserName.Trim() + "\\", sUserName.Trim() + ".txt", ref sPwd);
                 sPwd = Util.DecryptPwd(sPwd);
                 // Both the stored user name and the decrypted password must be non-empty;
                 // otherwise no profile flags are read.
@@ -139,8 +138,8 @@ namespace BackupTray
                 }
                 else
                 {
-                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "StatusKey", out sStatusKey);
-                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "Loggedin", out sLoggedIn);
+                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "StatusKey", ref sStatusKey);
+                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "Loggedin", ref sLoggedIn);
 
                     // A StatusKey of "1" counts as logged in, whatever the Loggedin value or
                     // process state.
@@ -192,14 +191,14 @@ namespace BackupTray
             double lProductQuota = 0;
             try
             {
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "UserName", out sUserName);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "UserName", ref sUserName);
                 if (String.IsNullOrEmpty(sUserName))
                 {
                     return true;
                 }
                 sUserName = sUserName.Trim();
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "SUBACC", out sIsSubUser);
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "ACCTYPE", out sAccType);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "SUBACC", ref sIsSubUser);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "ACCTYPE", ref sAccType);
                 // Sub-accounts and the "braberix" account type never get upgrade controls. The
                 // change-password label is moved to the right edge the button would have used.
                 if ((sIsSubUser.Trim().ToLowerInvariant() == "true") || (sAccType.Trim().ToLowerInvariant() == "braberix"))
@@ -211,10 +210,10 @@ namespace BackupTray
                     lblChangePswd.Left = btnUpgrade.Right - lblChangePswd.Width;                    
                     return false;
                 }
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "PLAN", out sPlan);
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "USPACEBYTES", out sUsedSpace);
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "TQUOTA", out sProductQuota);
-                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "DATACENTER", out strValue);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "PLAN", ref sPlan);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "USPACEBYTES", ref sUsedSpace);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "TQUOTA", ref sProductQuota);
+                objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "DATACENTER", ref strValue);
                 // An empty size value is read as zero, so Convert.ToInt64 does not throw.
                 // Non-numeric text still throws and ends in the catch, which returns true.
                 if (sUsedSpace == "")

@@ -4,21 +4,14 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 
-using ElmeRa.Framework.Diagnostics;
-
-using ElmeRaTray;
 
 
-using ElmeRaClient.Resources;
-
-using BriveDor.AccountInformation;
-
-using BriveDorCommon;
 
 
-using Elmera.Framework;
 
-using ElmeRaTray.Utilities;
+
+
+
 
 
 namespace BackupTray

@@ -13,17 +13,13 @@ using System.Linq;
 
 using UserControls;
 using UserControls.Utility;
-using UserControls.LaunchQueryNumericUpDown;
 
-using BackupTray.Utility;
 
 using IDComponent;
 using IDComponent.Log;
 using IDComponent.Utility;
-using IDComponent.FileInfoContainer;
 using IDComponent.Localization;
 using IDComponent.AppResource;
-using IDComponent.Xml;
 using IDComponent.TCP;
 
 namespace BackupTray

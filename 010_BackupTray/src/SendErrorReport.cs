@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
-using IDComponent.Core;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
@@ -360,7 +359,7 @@ namespace BackupTray
                     strPostURL = "/sc" + strPostURL;
 
                 HttpConnect objHttpConnect = new HttpConnect(LOCALPATH, LOCALPATH);
-                bool bSucces = objHttpConnect.ExecutePost(strServerName, strPostURL, strPostData, false, "POST", ref strEmailResponse, "application/x-www-form-urlencoded");
+                bool bSucces = objHttpConnect.ExecutePost(strServerName, strPostURL, strPostData, false, "POST", out strEmailResponse, "application/x-www-form-urlencoded");
                 // Only the boolean from ExecutePost decides success; the response text in
                 // strEmailResponse is never examined.
                 if (bSucces)

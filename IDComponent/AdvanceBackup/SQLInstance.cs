@@ -6,6 +6,30 @@ namespace IDComponent.AdvanceBackup.SQLUserDefinedTypes
         public string Name { get; set; }
         public string Size { get; set; }
     }
+
+    /// <summary>
+    /// A SQL Server dump picked for restore (the service's answer to SQLParseDMP): the dump file,
+    /// the data and log files it holds, the network path it was read from, and the database name
+    /// and data and log folders to restore to.
+    /// </summary>
+    public class DMPDetails
+    {
+        public string sDMPName { get; set; }
+        public string sDMPDataPath { get; set; }
+        public string sDMPLogPath { get; set; }
+        public string sOriginalUncPath { get; set; }
+        public string sRstDataBaseName { get; set; }
+        public string sRstDataName { get; set; }
+        public string sRstDataPath { get; set; }
+        public string sRstLogPath { get; set; }
+    }
+
+    /// <summary>The outcome ("Completed" or "Failed") of restoring one dump.</summary>
+    public class SQLRestoreStatus
+    {
+        public string DBName { get; set; }
+        public string Status { get; set; }
+    }
 }
 
 namespace IDComponent.AdvanceBackup.SQL

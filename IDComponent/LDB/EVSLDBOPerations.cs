@@ -31,6 +31,38 @@ namespace IDComponent.LDB
     }
 
     /// <summary>
+    /// A request to remove deleted items from a user's local backup database, handed to the
+    /// service in a DeleteDBEntriesApplicationCommand.
+    /// </summary>
+    public class DBDelete
+    {
+        public DBDelete(List<string> items, bool isDirectory, string userName, string profileName, DedupUtility.DBOpType dbOpType, string keyColumn, bool isTrash, string jobId, bool isRsync, string deviceId)
+        {
+            Items = items;
+            IsDirectory = isDirectory;
+            UserName = userName;
+            ProfileName = profileName;
+            DbOpType = dbOpType;
+            KeyColumn = keyColumn;
+            IsTrash = isTrash;
+            JobId = jobId;
+            IsRsync = isRsync;
+            DeviceId = deviceId;
+        }
+
+        public List<string> Items { get; set; }
+        public bool IsDirectory { get; set; }
+        public string UserName { get; set; }
+        public string ProfileName { get; set; }
+        public DedupUtility.DBOpType DbOpType { get; set; }
+        public string KeyColumn { get; set; }
+        public bool IsTrash { get; set; }
+        public string JobId { get; set; }
+        public bool IsRsync { get; set; }
+        public string DeviceId { get; set; }
+    }
+
+    /// <summary>
     /// The local database of backed-up files of a user (one per server root), kept beside the
     /// user's data in IBCOMMON\&lt;user&gt;\LDB\&lt;root&gt;.db: path, size, version and time of each file.
     /// </summary>

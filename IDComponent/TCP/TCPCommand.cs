@@ -242,6 +242,17 @@ namespace IDComponent.TCP
         public EnumOperationType Status { get; set; }
     }
 
+    /// <summary>Asks the service for the backup statistics of folders that could not be read (answered by SnapshotFolderStatsMessage).</summary>
+    public class GetPermissionDeniedFoldersStats : TCPMessage
+    {
+        public GetPermissionDeniedFoldersStats(List<string> permissionDeniedItems)
+        {
+            PermissionDeniedItems = permissionDeniedItems;
+        }
+
+        public List<string> PermissionDeniedItems { get; set; }
+    }
+
     /// <summary>Totals found so far by the enumeration of a backup set (Contents is the set).</summary>
     public class BackupEnumerationStats : TCPMessage
     {

@@ -72,6 +72,29 @@ namespace IDComponent.TCP
             WriteTrace("Server started on port " + Port);
         }
 
+        /// <summary>Stops listening and closes the clients' connections; <see cref="Start"/> listens again.</summary>
+        public void Stop()
+        {
+            TcpListener listener;
+            List<Connection> clients;
+            lock (m_ClientsLock)
+            {
+                listener = m_Listener;
+                m_Listener = null;
+                clients = new List<Connection>(m_Clients);
+                m_Clients.Clear();
+            }
+            if (listener != null)
+            {
+                listener.Stop();
+            }
+            foreach (Connection client in clients)
+            {
+                client.Close();
+            }
+            WriteTrace("Server stopped");
+        }
+
         /// <summary>Sends one of the service's messages to the clients.</summary>
         public void SendMessage(TCPMessage message)
         {

@@ -4,6 +4,7 @@ namespace UsnJournal
     using System.Collections.Generic;
     using System.IO;
     using System.Runtime.InteropServices;
+    using IDComponent.BackupRestore;
     using IDComponent.Utility;
     using Microsoft.Win32.SafeHandles;
 
@@ -73,9 +74,16 @@ namespace UsnJournal
             return false;
         }
 
-        /// <summary>Saves the current journal state of the volumes for the next incremental backup.</summary>
+        /// <summary>
+        /// Saves the current journal state of the volumes for the next incremental backup. For the
+        /// machine backup waiting on it, it first tells whether a volume changed since the saved
+        /// state (clearing isEmptyBackupSet, then setting emptyBkpsetEvent) and writes UsnStatus.txt
+        /// in the enumeration folder: "fullscan" when the journals no longer cover the changes.
+        /// </summary>
         public static void GetJournalService(Dictionary<string, string> volumes, Util objUtil, bool bFullScan, string sUserName, bool bIsOnlineBackup)
         {
+            bool fullScan = bFullScan || CheckIfFullScanRequired(volumes, objUtil, sUserName, bIsOnlineBackup);
+            Dictionary<string, string[]> saved = ReadState(StateFile(sUserName, bIsOnlineBackup));
             List<string> lines = new List<string>();
             foreach (string letter in volumes.Keys)
             {
@@ -88,6 +96,18 @@ namespace UsnJournal
             string file = StateFile(sUserName, bIsOnlineBackup);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllLines(file, lines.ToArray());
+
+            EntireMachineBackup embState = EntireMachineBackup.Instance;
+            if (fullScan || lines.Count < volumes.Count || lines.Exists(line => !saved.ContainsKey(line.Split('#')[0]) || saved[line.Split('#')[0]][2] != line.Split('#')[2]))
+            {
+                embState.isEmptyBackupSet = false;
+            }
+            embState.emptyBkpsetEvent.Set();
+            if (!string.IsNullOrEmpty(embState.EnumerationFolderPath))
+            {
+                Directory.CreateDirectory(embState.EnumerationFolderPath);
+                File.WriteAllText(embState.EnumerationFolderPath + "UsnStatus.txt", fullScan ? "fullscan" : "incremental");
+            }
         }
 
         private static string StateFile(string sUserName, bool bIsOnlineBackup)

@@ -7,6 +7,11 @@ namespace IDComponent.WebDAV
     using System.Xml;
     using IDComponent.Utility;
 
+    /// <summary>One file or folder of a WebDAV listing.</summary>
+    public class WebDavResource
+    {
+    }
+
     /// <summary>What a WebDAV request of an rsync account works on.</summary>
     public class RSyncParameters
     {

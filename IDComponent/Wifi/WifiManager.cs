@@ -106,10 +106,10 @@ namespace IDComponent.Wifi
             return networks;
         }
 
-        /// <summary>Joins the wireless network that has a stored profile.</summary>
-        public bool ConnectToWifiDevice(string sSSID)
+        /// <summary>Joins the wireless network that has a stored profile: Connected, or Failed.</summary>
+        public ConnectionStatus ConnectToWifiDevice(string sSSID)
         {
-            return RunNetsh("wlan connect name=\"" + sSSID + "\"").IndexOf("success", StringComparison.OrdinalIgnoreCase) >= 0;
+            return RunNetsh("wlan connect name=\"" + sSSID + "\"").IndexOf("success", StringComparison.OrdinalIgnoreCase) >= 0 ? ConnectionStatus.Connected : ConnectionStatus.Failed;
         }
 
         /// <summary>Signs in to the device at <paramref name="sPath"/> ("\\host") and lists its shares.</summary>
@@ -213,7 +213,7 @@ namespace IDComponent.Wifi
         /// <summary>Joins the network; true when it is joined.</summary>
         public bool ConnectToSelectedWifiNetwork(string sSSID, string sPassword)
         {
-            return WifiManager.Instance.ConnectToWifiDevice(sSSID);
+            return WifiManager.Instance.ConnectToWifiDevice(sSSID) == ConnectionStatus.Connected;
         }
     }
 }

@@ -14,8 +14,6 @@ using System.Net.Security;
 using System.Web.Hosting;
 using System.Diagnostics;
 using System.Drawing;
-using BriveDorForWindows.Utilities.Enums;
-using mailBriveDorWin.Code;
 using UserControls.Utility;
 using IDComponent;
 
