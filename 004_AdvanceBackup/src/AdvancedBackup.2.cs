@@ -283,7 +283,7 @@ namespace AdvanceBackup
                 // button raised the click. Any sender other than the backup button, including a
                 // non-button sender, is treated as restore.
                 bool isBackup = sender.Equals(btnSQLBackup_AdvBkpfrm);
-                CurrentScreen = isBackup ? AdvanceScreen.sqlbackupnow : AdvanceScreen.sqlrestorenow;
+                CurrentScreen = isBackup ? AdvanceScreen.SqlBackup : AdvanceScreen.SqlRestore;
 
                 bool isControlLaunched = sqlServerControl.Launch(isBackup, IsFromLocalBackup);
 
@@ -357,7 +357,7 @@ namespace AdvanceBackup
                 exchangeServerControl.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
 
                 bool isBackup = sender.Equals(btnExchBackup_AdvBkpfrm);
-                CurrentScreen = isBackup ? AdvanceScreen.exchangebackupnow : AdvanceScreen.exchangerestorenow;
+                CurrentScreen = isBackup ? AdvanceScreen.ExchangeBackup : AdvanceScreen.ExchangeRestore;
 
                 bool isControlLaunched = exchangeServerControl.Launch(isBackup, IsFromLocalBackup);
 
@@ -417,7 +417,7 @@ namespace AdvanceBackup
                 oracleServerControl1.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
 
                 bool isBackup = sender.Equals(btnOraclekBackup_AdvBkpfrm);
-                CurrentScreen = isBackup ? AdvanceScreen.oraclebackupnow : AdvanceScreen.oraclerestorenow;
+                CurrentScreen = isBackup ? AdvanceScreen.OracleBackup : AdvanceScreen.OracleRestore;
 
                 // ApplicationDetails is assigned just before Launch. It must be set before Launch
                 // is called, whichever order the subscriptions use.
@@ -476,7 +476,7 @@ namespace AdvanceBackup
                 }
                 bool isBrickBackup = sender.Equals(btnExchBrickBackup_AdvBkpfrm);
 
-                CurrentScreen = isBrickBackup ? AdvanceScreen.brickbackupnow : AdvanceScreen.brickrestorenow;
+                CurrentScreen = isBrickBackup ? AdvanceScreen.DataBackup : AdvanceScreen.DataRestore;
 
                 exchBrickControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 exchBrickControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
@@ -537,7 +537,7 @@ namespace AdvanceBackup
                     return;
                 }
 
-                if (!CheckForAdvanceComponents(BackupSetType.Sharepoint))
+                if (!CheckForAdvanceComponents(BackupSetType.SHAREPOINT))
                     return;
                 Button currentBtn = null;
 
@@ -549,7 +549,7 @@ namespace AdvanceBackup
 
                 bool isSPBackup = sender.Equals(btnSharePtBackup_AdvBkpfrm);
 
-                CurrentScreen = isSPBackup ? AdvanceScreen.sharepointbackupnow : AdvanceScreen.sharepointrestorenow;
+                CurrentScreen = isSPBackup ? AdvanceScreen.ShadowBackup : AdvanceScreen.ShadowRestore;
 
                 sharePointControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 sharePointControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
@@ -611,7 +611,7 @@ namespace AdvanceBackup
                     return;
                 }
 
-                if (!CheckForAdvanceComponents(BackupSetType.SystemState))
+                if (!CheckForAdvanceComponents(BackupSetType.SYSTEMSTATE))
                     return;
 
                 Button currentBtn = null;
@@ -623,7 +623,7 @@ namespace AdvanceBackup
                 }
                 bool isSysStateBackup = sender.Equals(btnSysStateBackup_AdvBkpfrm);
 
-                CurrentScreen = isSysStateBackup ? AdvanceScreen.systemstatebackupnow : AdvanceScreen.systemstaterestorenow;
+                CurrentScreen = isSysStateBackup ? AdvanceScreen.SystemImageBackup : AdvanceScreen.SystemImageRestore;
 
                 systemStateControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 systemStateControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
@@ -705,64 +705,6 @@ namespace AdvanceBackup
             }
         }
      
-
-        /// <summary>
-        /// This returns true, after telling the user, when any workload control reports a restore
-        /// in progress. Only the first match is named, in the fixed order below. Any exception is
-        /// reported as false, meaning no restore is in progress.
-        /// </summary>
-        private bool CheckIsRestoreInProgress()
-        {
-            try
-            {
-                string tabName = string.Empty;
-                if (sqlServerControl.IsRestoreInProgress)
-                {
-                    tabName = "SQL";
-                }
-                else if (exchangeServerControl.IsRestoreInProgress)
-                {
-                    tabName = "Exchange";
-                }
-                else if (oracleServerControl1.IsRestoreInProgress)
-                {
-                    tabName = "Oracle";
-                }
-                else if (exchBrickControl1.IsRestoreInProgress)
-                {
-                    tabName = "Exchange Brick Level";
-                }
-                else if (sharePointControl1.IsRestoreInProgress)
-                {
-                    tabName = "SharePoint";
-                }
-                else if (systemStateControl1.IsRestoreInProgress)
-                {
-                    tabName = "System State";
-                }
-                else if (hyperVControl1.IsRestoreInProgress)
-                {
-                    tabName = "Hyper-V";
-                }                                                                      
-                else if (office365Control1.IsRestoreInProgress)
-                {
-                    tabName = "Office 365";
-                }   
-                
-                // An empty tabName means no control matched. The tab names are fixed English text
-                // inserted into the localized message.
-                if (!String.IsNullOrEmpty(tabName))
-                {
-                    MessageBoxForm.Show(string.Format(LocalizationUtility.GetLocalizedMessage("MSG_TAB_RESTORE_PROGRESS"), tabName));
-                    return true;
-                }
-                return false;
-            }
-            catch
-            {
-                return false;
-            }
-        }
 
         /// <summary>
         /// This puts every tile back into its idle state: the idle colour, the buttons hidden and
@@ -862,7 +804,7 @@ namespace AdvanceBackup
                             lstReqInstalledBinaries.AddRange(new string[] { "OracleLib.dll" });
                             break;
                         }
-                    case BackupSetType.Sharepoint:
+                    case BackupSetType.SHAREPOINT:
                         {
                             lstReqInstalledBinaries.AddRange(new string[] { "SharepointLib.dll",
                                                              IB_ID_SHAREPOINTEXE});
@@ -885,7 +827,7 @@ namespace AdvanceBackup
                                                                IB_ID_EXCHBRICKEXE, ELMERA_BRIVEDOR_REGEXE });
                             break;
                         }
-                    case BackupSetType.SystemState:
+                    case BackupSetType.SYSTEMSTATE:
                         {
                             lstReqInstalledBinaries.AddRange(new string[] { IB_ID_SYSTEMBKPEXE });
                             break;
@@ -895,7 +837,7 @@ namespace AdvanceBackup
                             lstReqInstalledBinaries.AddRange(new string[] { "HyperVBackup.exe" });
                             break;
                         }
-                    case BackupSetType.VMWare:
+                    case BackupSetType.VMware:
                         {
                             lstReqInstalledBinaries.AddRange(new string[] { "VMWareBackup.exe" });
                             break;

@@ -7,12 +7,9 @@ using Microsoft.Win32;
 using OracleLib;
 using System.Drawing.Text;
 using IDComponent.Utility;
-using AdvanceBackup.Utility;
 
-using IDComponent.Service;
 using UserControls;
 using UserControls.Utility;
-using IDComponent.Utility.LicenseManager;
 using AdvanceBackup.HyperV;
 using AdvanceBackup.Office365;
 using AdvanceBackup.VMWare;
@@ -22,18 +19,6 @@ namespace AdvanceBackup
     public partial class AdvancedBackup : UserControl
     {
         #region Fields
-
-        #endregion
-
-        #region Propeties
-
-        public AdvanceScreen CurrentScreen { get; set; }
-
-        public AppDetails ApplicationDetails { get; set; }
-
-        public string HeaderText { get; set; }
-
-        public bool IsFromLocalBackup { get; set; }
 
         #endregion
 
@@ -78,7 +63,7 @@ namespace AdvanceBackup
                 // The same handler serves both buttons of each pair; only the Backup button counts
                 // as backup, so any other sender, including a non-Button, opens the restore side.
                 bool isbackup = sender.Equals(btnHyperVBackup_AdvBkpfrm);
-                CurrentScreen = isbackup ? AdvanceScreen.HYPERVBackup : AdvanceScreen.HYPERVRestore;
+                CurrentScreen = isbackup ? AdvanceScreen.HyperVBackup : AdvanceScreen.HyperVRestore;
 
                 // These subscriptions run on every click and are never removed here, so after n
                 // clicks each child event reaches this screen n times. Code that subscribes
@@ -208,7 +193,7 @@ namespace AdvanceBackup
                 }
 
                 bool isbackup = sender.Equals(btnVMWareBackup_AdvBkpfrm);
-                CurrentScreen = isbackup ? AdvanceScreen.VMWareBackup : AdvanceScreen.VMWareRestore;
+                CurrentScreen = isbackup ? AdvanceScreen.VmwareBackup : AdvanceScreen.VmwareRestore;
 
                 vMwareControl1.LaunchSchedulerScreen += Control_LaunchSchedulerScreen;
                 vMwareControl1.RefreshSchedulerScreen += Control_RefreshSchedulerScreen;

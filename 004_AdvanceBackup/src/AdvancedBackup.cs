@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AdvanceBackup.Utilities;
 using AdvanceBackup.Exchange;
 using AdvanceBackup.SharePoint;
 using AdvanceBackup.SQLServer;
@@ -12,7 +11,6 @@ using AdvanceBackup.HyperV;
 using AdvanceBackup.VMWare;
 using AdvanceBackup.Office365;
 
-using BackupDelegates;
 using IDComponent.Utility;
 using UserControls;
 
@@ -94,7 +92,7 @@ namespace AdvanceBackup
             {
                 // Set before anything else so that IsRestoreInProgress reads Home, and so reports
                 // false, from this point on.
-                this.CurrentScreen = AdvanceScreen.Home;
+                this.CurrentScreen = AdvanceScreen.AdvanceHome;
 
                 ShowControl(ControlNames.HomeScreen);
 
@@ -716,35 +714,35 @@ namespace AdvanceBackup
             // A stale value queries the wrong control.
             switch (CurrentScreen)
             {
-                case AdvanceScreen.SQLRestore:
-                    return sqlServerControl.IsRestoreRunning;
+                case AdvanceScreen.SqlRestore:
+                    return sqlServerControl.IsRestoreInProgress;
 
-                case AdvanceScreen.ExchRestore:
-                    return exchangeServerControl.IsRestoreRunning;
+                case AdvanceScreen.ExchangeRestore:
+                    return exchangeServerControl.IsRestoreInProgress;
 
                 case AdvanceScreen.OracleRestore:
-                    return oracleServerControl1.IsRestoreRunning;
+                    return oracleServerControl1.IsRestoreInProgress;
 
-                case AdvanceScreen.ExchBrickRestore:
-                    return exchBrickControl1.IsRestoreRunning;
+                case AdvanceScreen.DataRestore:
+                    return exchBrickControl1.IsRestoreInProgress;
 
-                case AdvanceScreen.SharepointRestore:
-                    return sharePointControl1.IsRestoreRunning;
+                case AdvanceScreen.ShadowRestore:
+                    return sharePointControl1.IsRestoreInProgress;
 
-                case AdvanceScreen.SysRestore:
-                    return systemStateControl1.IsRestoreRunning;
+                case AdvanceScreen.SystemImageRestore:
+                    return systemStateControl1.IsRestoreInProgress;
 
                 case AdvanceScreen.HyperVRestore:
-                    return hyperVControl1.IsRestoreRunning;
+                    return hyperVControl1.IsRestoreInProgress;
 
-                case AdvanceScreen.VMwareRestore:
-                    return vMwareControl1.IsRestoreRunning;
+                case AdvanceScreen.VmwareRestore:
+                    return vMwareControl1.IsRestoreInProgress;
 
                 case AdvanceScreen.Office365Restore:
-                    return office365Control1.IsRestoreRunning;
+                    return office365Control1.IsRestoreInProgress;
 
                 case AdvanceScreen.Office365Backup:
-                    return office365Control1.IsRestoreRunning;
+                    return office365Control1.IsRestoreInProgress;
             }
 
             return false;

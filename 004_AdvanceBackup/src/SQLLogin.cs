@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using IDComponent;
+using AppResource = IDComponent.AppResource;
 using IDComponent.AdvanceBackup.SQLUserDefinedTypes;
 using IDComponent.TCP;
 using IDComponent.Utility;

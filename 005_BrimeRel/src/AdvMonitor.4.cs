@@ -3,11 +3,8 @@ using System.Collections.Generic;
 
 namespace BrimeRel
 {
-    class AdvMonitor
+    partial class AdvMonitor
     {
-        string strLocalPath;
-        IDComponent.Utility.Util objUtil;
-        string LANRONOR;
         /// <summary>
         /// Runs one Hyper-V VM backup from the settings in HypervInput.dat and keeps the admin
         /// status file up to date. It returns true only when the user cancels through the term
@@ -123,7 +120,7 @@ namespace BrimeRel
                                     objUtil.Write_Log(sLogFile_vmware, errmsg, 2);
 
 
-                                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "3");
+                                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "3");
                                     return false;
                                 }
                                 System.Threading.Thread.Sleep(100);
@@ -169,7 +166,7 @@ namespace BrimeRel
                                             objUtil.Write_Trace(errmsg + " Because of Net Use error.");
                                             objUtil.Write_Log(sLogFile_vmware, errmsg, 2);
 
-                                            System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "3");
+                                            System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "3");
                                             return false;
                                         }
 
@@ -187,7 +184,7 @@ namespace BrimeRel
                                 string errmsg = "Unable to continue HyperV backup. Reason: Unable to connect to network drive : " + strCommand;
                                 objUtil.Write_Trace(errmsg + " Because Mapped drive details file not found.");
                                 objUtil.Write_Log(sLogFile_vmware, errmsg, 2);
-                                System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "2");
+                                System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "2");
                                 return false;
                             }
                             if (!System.IO.Directory.Exists(strBackupSetDestPath))
@@ -216,7 +213,7 @@ namespace BrimeRel
                             {
                                 objUtil.Write_Log(sLogFile_vmware, "HyperV Backup: Unable to continue backup. Reason: Permission denied to the path: " + strBackupSetDestPath, 2);
                                 objUtil.Write_Trace("AdvMonitor.StartHyperVBackup(): HyperV Backup: Unable to continue backup. Reason: Permission denied to the path: " + strBackupSetDestPath);
-                                System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "1");
+                                System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "1");
                                 return false;
                             }
                         }
@@ -273,7 +270,7 @@ namespace BrimeRel
                                 objUtil.ReadUTF8file(strLocalPath, termfile, ref sFlag, -1);
                                 if (sFlag.Trim() == "3")
                                 {
-                                    objUtil.WriteFile(strLocalPath + LANRONOR + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
+                                    objUtil.WriteFile(strLocalPath + IBCOMMON + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
                                     // The cancel flag is written as "3" here, and bAutomatic is
                                     // cleared so the status write after the outer try also writes
                                     // "3" rather than "1".
@@ -333,7 +330,7 @@ namespace BrimeRel
                                             catch { }
                                         }
 
-                                        objUtil.WriteFile(strLocalPath + LANRONOR + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
+                                        objUtil.WriteFile(strLocalPath + IBCOMMON + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
                                         bAutomatic = false;
                                         ishypervbkpcancel = true;
                                         break;
@@ -362,18 +359,18 @@ namespace BrimeRel
                 // returns skip this step and write no status.
                 if (bAutomatic)
                 {
-                    objUtil.WriteFile(strLocalPath + LANRONOR + "\\", strAdmStatus, "1", System.Text.Encoding.Unicode);
+                    objUtil.WriteFile(strLocalPath + IBCOMMON + "\\", strAdmStatus, "1", System.Text.Encoding.Unicode);
                 }
                 else
                 {
-                    objUtil.WriteFile(strLocalPath + LANRONOR + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
+                    objUtil.WriteFile(strLocalPath + IBCOMMON + "\\", strAdmStatus, "3", System.Text.Encoding.Unicode);
                 }
             }
             catch (Exception e)
             {
                 // An exception that escapes the inner handlers, such as a failure while setting up
                 // the log file, writes "ERROR" as the status and returns false.
-                objUtil.WriteFile(this.strLocalPath + this.LANRONOR + "\\", strAdmStatus, "ERROR", System.Text.Encoding.Unicode);
+                objUtil.WriteFile(this.strLocalPath + this.IBCOMMON + "\\", strAdmStatus, "ERROR", System.Text.Encoding.Unicode);
                 objUtil.Write_Trace("ERROR StartHyperVBackup():" + e.ToString());
             }
             return ishypervbkpcancel;
@@ -527,7 +524,7 @@ namespace BrimeRel
                             objUtil.Write_Log(sSessionlog, errmsg, 2);
 
 
-                            System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "3");
+                            System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "3");
                             return false;
                         }
 
@@ -567,7 +564,7 @@ namespace BrimeRel
                                     objUtil.Write_Trace(errmsg + " Because of Net Use error.");
                                     objUtil.Write_Log(sSessionlog, errmsg, 2);
 
-                                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "3");
+                                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "3");
                                     return false;
                                 }
 
@@ -592,7 +589,7 @@ namespace BrimeRel
                         string errmsg = "Unable to continue VMware backup. Reason: Unable to connect to network drive : " + destPathDisplay;
                         objUtil.Write_Trace(errmsg + " Because Mapped drive details file not found.");
                         objUtil.Write_Log(sSessionlog, errmsg, 2);
-                        System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "2");
+                        System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "2");
                         return false;
                     }
 
@@ -620,7 +617,7 @@ namespace BrimeRel
                     {
                         objUtil.Write_Log(sSessionlog, "VMware Backup: Unable to continue backup. Reason: Permission denied to the path: " + sDestPath, 2);
                         objUtil.Write_Trace("AdvMonitor.StartVMwareBackup(): VMware Backup: Unable to continue backup. Reason: Permission denied to the path: " + sDestPath);
-                        System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "1");
+                        System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "1");
                         return false;
                     }
                 }
@@ -666,7 +663,7 @@ namespace BrimeRel
                 {
                     objUtil.Write_Trace("Error: Unable to continue VMware backup. Reason: Write permission denied to the folder: " + sDestPath);
                     objUtil.Write_Log(sSessionlog, "Error: Unable to continue VMware backup. Reason: Write permission denied to the folder: " + sDestPath, 2);
-                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + LANRONOR + "\\map_perm.txt", "1");
+                    System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "1");
                     return false;
                 }
                 objUtil.WriteUserProfile(sDestPath, string.Format("\\{0}", "\\viminfo.ini"), "vmbackup", "LoginType", VMDataList[0].vmSrvDetails.LoginType.Trim().ToLowerInvariant());

@@ -4,19 +4,12 @@ using IDComponent.BackupRestore;
 using System.ServiceProcess;
 using System.Xml;
 using IDComponent;
-using IDComponent.VSS;
-using IDComponent.VSS.PInvoke.Win32;
-using IDComponent.Upgrade;
 using IDComponent.Utility;
 using System.IO.Pipes;
 using System.Security.Principal;
 using System.Threading;
 using System.Collections.Generic;
 using System.Text;
-using APIIDMLib;
-using IDComponent.Customize;
-using IDComponent.POSHelper;
-using IDComponent.IndexBackups;
 using UsnJournal;
 
 

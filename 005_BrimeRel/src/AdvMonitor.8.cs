@@ -8,7 +8,6 @@ using IDComponent.BackupRestore;
 
 using System.Threading;
 using System.IO;
-using IDComponent.BackupUtil;
 using System.Configuration.Install;
 using System.Management;
 
@@ -674,7 +673,7 @@ namespace BrimeRel
             try
             {
 
-                Thread th = new Thread(() => this.LaunchAdvThread());
+                Thread th = new Thread(() => this.LaunchAdvThread()) { IsBackground = true };
                 th.Start();
             }
             catch (System.Exception ex)
@@ -689,6 +688,10 @@ namespace BrimeRel
                 if (IDComponent.Utility.Util.FileExists_Long(strLocalPath + IBCOMMON + "\\" + ADMIN_ADV_FILE))
                 {
                     GetCommandInfoandLunch(ADMIN_ADV_FILE, ADMSTATUS);
+                }
+                if (IDComponent.Utility.Util.FileExists_Long(strLocalPath + IBCOMMON + "\\" + ADMIN_ADV_FILE_DISKIMG))
+                {
+                    GetCommandInfoandLunch(ADMIN_ADV_FILE_DISKIMG, ADMSTATUS_DISKIMG);
                 }
             }
             catch (System.Exception ex)

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using IDComponent;
-using IDComponent.Archive;
 using IDComponent.AppResource;
 using IDComponent.Connect;
 using IDComponent.Utility;

@@ -14,9 +14,7 @@ using IDComponent;
 using IDComponent.Utility;
 using IDComponent.AppResource;
 using IDComponent.TCP;
-using IDComponent.ServiceCommon;
 using IDComponent.Impersonation;
-using IDComponent.FileAndFolderSelection;
 using IDComponent.Scheduler;
 using IDComponent.MFTEnumeration;
 using IDComponent.Deduplication.Indexing;
@@ -228,12 +226,12 @@ namespace BrimeRel
             try
             {
                 string exePath = objSerUtil.GetWindowModuleFileName();
-                // Greater than 0, not greater than or equal to 0, so a path whose only backslash
+                // Greater than 0, not greater than or equal to 0, so a path whose only separator
                 // is at index 0 is treated as having no folder. IBExePath then stays empty and
                 // becomes just the separator.
-                if(exePath.LastIndexOf("\\") > 0)
+                if(exePath.LastIndexOf(Path.DirectorySeparatorChar) > 0)
                 {
-                    IBExePath = exePath.Substring(0, exePath.LastIndexOf("\\"));
+                    IBExePath = exePath.Substring(0, exePath.LastIndexOf(Path.DirectorySeparatorChar));
                 }
                 if (!IBExePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
@@ -597,7 +595,8 @@ namespace BrimeRel
 
         /// <summary>
         /// Tells connected clients the service terminated and asks them to show the main app
-        /// minimized, then traces the stop. TCP failures are traced and do not block the stop.
+        /// minimized, stops the TCP channel, then traces the stop. TCP failures are traced and do
+        /// not block the stop.
         /// </summary>
         protected override void OnStop()
         {
@@ -606,6 +605,7 @@ namespace BrimeRel
             {
                 TCPIP.Instance.SendMessage(new TCPCommand(Commands.CMD_IDS_TERMINATE, "Stopped"));
                 TCPIP.Instance.SendMessage(new TCPCommand(Commands.CMD_LAUNCH_GUI, "MainAppMin"));
+                TCPIP.Instance.Stop();
                 objUtil.WriteServiceTrace("Ser_stopped");
             }
             catch (Exception ex)
@@ -635,7 +635,7 @@ namespace BrimeRel
             Util objUtil = new Util(localPath, ExePath);
             try
             {
-                Thread backupThread = new Thread(() => StartBackup(guid));
+                Thread backupThread = new Thread(() => StartBackup(guid)) { IsBackground = true };
                 backupThread.Start();
                 objUtil.Write_Trace("Schbackup started->");
             }
@@ -650,7 +650,7 @@ namespace BrimeRel
         {
             try
             {
-                Thread autoSyncCacheThread = new Thread(() => StartAutoCleanup(guid));
+                Thread autoSyncCacheThread = new Thread(() => StartAutoCleanup(guid)) { IsBackground = true };
                 autoSyncCacheThread.Start();
             }
             catch (Exception e)
@@ -825,7 +825,7 @@ namespace BrimeRel
         {
             try
             {
-                Thread cdpThread = new Thread(() => objCdpUtil.StartCDPBackup(sGuid, objSch));
+                Thread cdpThread = new Thread(() => objCdpUtil.StartCDPBackup(sGuid, objSch)) { IsBackground = true };
                 cdpThread.Start();
             }
             catch (Exception e)
@@ -840,7 +840,7 @@ namespace BrimeRel
             try
             {
                 var objThumbLogBkp = new UtilityLogThumbBackup(localPath, ExePath);
-                Thread TUtiltiyThread = new Thread(() => objThumbLogBkp.StartUtilityBackup(sGuid));
+                Thread TUtiltiyThread = new Thread(() => objThumbLogBkp.StartUtilityBackup(sGuid)) { IsBackground = true };
                 TUtiltiyThread.Start();
             }
             catch (Exception e)
@@ -884,7 +884,7 @@ namespace BrimeRel
             try
             {
                 var objThumbLogBkp = new UtilityLogThumbBackup(localPath, ExePath);
-                Thread tThumbThread = new Thread(() => objThumbLogBkp.StartThumbBackup(guid));
+                Thread tThumbThread = new Thread(() => objThumbLogBkp.StartThumbBackup(guid)) { IsBackground = true };
                 tThumbThread.Start();
             }
             catch (Exception exp)

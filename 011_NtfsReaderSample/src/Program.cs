@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.IO;
-using System.IO.Filesystem;
 using System.IO.Filesystem.Ntfs;
 using System.Diagnostics;
 using IDComponent.BackupRestore;

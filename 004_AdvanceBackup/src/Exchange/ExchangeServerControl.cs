@@ -15,12 +15,10 @@ using IDComponent.TCP;
 using IDComponent.Utility;
 using UserControls;
 using UserControls.Utility;
-using IDComponent.ExceptionHandler;
 using IDComponent.AppResource;
 using ExchDBBkp;
 using Microsoft.Win32;
 using AdvanceBackup.Properties;
-using IDComponent.ExceptionHandler.AppException;
 
 
 #endregion Namespace

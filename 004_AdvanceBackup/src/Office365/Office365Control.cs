@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 
-using AdvancedBackup;
+using static AdvanceBackup.AdvancedBackup;
 
 
 using System.ComponentModel;

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using IDComponent;
+using AppResource = IDComponent.AppResource;
 using IDComponent.TCP;
 using IDComponent.Utility;
 using SharepointLib;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Globalization;
 using Ionic.Zip;
-using IDComponent.Configuration;
 using UserControls;
 
 namespace AdvanceBackup.VMware

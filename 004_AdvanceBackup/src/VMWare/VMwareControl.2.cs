@@ -1179,7 +1179,7 @@ namespace AdvanceBackup.VMWare
                     strBackupset += "[Local]";
                     objUtil.WriteUserProfile(ApplicationDetails.AppDataPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "VMwareLocalEnc", Convert.ToString(cmbLocalEncrypt.SelectedIndex));
                 }
-                if (objUtil.WriteBackupSetXML(strBackupset, ApplicationDetails.UserName, BackupSetType.VMWARE))
+                if (objUtil.WriteBackupSetXML(strBackupset, ApplicationDetails.UserName, BackupSetType.VMware))
                 {
                     sLine = string.Format("Server={0}", strLiginIP);
                     sLine = string.Format("{0}\r\n{1}", sLine, "Port=" + strLoginPort);

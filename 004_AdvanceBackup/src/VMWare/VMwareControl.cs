@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Collections;
 using VmwareBackup;
-using IDComponent.FileManager;
 using UserControls.Utility;
 using System.ComponentModel;
 using System.Drawing;

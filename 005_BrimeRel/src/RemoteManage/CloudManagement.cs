@@ -4,12 +4,11 @@ using System.Collections.Generic;
 using System.Text;
 using RemoteManagement.RemoteManageUtil;
 using RemoteManagement.Channels;
+using IDComponent;
 using IDComponent.TCP;
 using System.IO;
 using System.Reflection;
 using IDComponent.Utility;
-using IDComponent.FilterDriver;
-using IDProtocol;
 using System.Web.Script.Serialization;
 using System.Web;
 
@@ -19,12 +18,7 @@ using Microsoft.Win32;
 using System.Management;
 using System.Globalization;
 using System.Xml.XPath;
-using IDComponent.Exch;
-using BrimeRel.WebSocketService;
 using IDComponent.MFTEnumeration;
-using IDComponent.PlusDLL.AppDataStore;
-using IDP2P;
-using IDComponent.PowershellExecutor;
 using IDComponent.Impersonation;
 
 namespace BrimeRel.RemoteManage
@@ -308,7 +302,7 @@ namespace BrimeRel.RemoteManage
                         {
                             SendDataDetails objinfo = new SendDataDetails();
                             objinfo.profilename = e.Message.ProfileName;
-                            objinfo.channeltype = ChannelType.WebSocket;
+                            objinfo.channeltype = ChannelType.progress;
                             objinfo.datatosend = content;
                             SendData(objinfo);
                         }
@@ -320,7 +314,7 @@ namespace BrimeRel.RemoteManage
                     SendDataDetails objinfolog = new SendDataDetails();
                     objinfolog.profilename = bkpResult.ProfileName;
                     objinfolog.username = bkpResult.UserName;
-                    objinfolog.channeltype = ChannelType.LogViewer;
+                    objinfolog.channeltype = ChannelType.log;
                     objinfolog.datatowrite = (new LogviewProcess(APPPATH, EXEPATH)).ReadLatestLogs(bkpResult.UserName, 30);
                     SendData(objinfolog);
 
@@ -353,7 +347,7 @@ namespace BrimeRel.RemoteManage
                         if (bkpResult.OpType.ToLowerInvariant() != "restore")
                         {
                             SendDataDetails data = new SendDataDetails();
-                            data.channeltype = ChannelType.DataStats;
+                            data.channeltype = ChannelType.backupstatus;
                             data.profilename = e.Message.ProfileName;
                             data.datatowrite = content1;
                             SendData(data);
@@ -382,7 +376,7 @@ namespace BrimeRel.RemoteManage
                         string content2 = string.Format("<item desc=\"?stop\" prgtype=\"{0}\" gid=\"{1}\"/>", prgType.ToString(), gid);
                         SendDataDetails objinfo1 = new SendDataDetails();
                         objinfo1.profilename = e.Message.ProfileName;
-                        objinfo1.channeltype = ChannelType.WebSocket;
+                        objinfo1.channeltype = ChannelType.progress;
                         objinfo1.datatosend = content2;
                         SendData(objinfo1);
                     }
@@ -415,7 +409,7 @@ namespace BrimeRel.RemoteManage
                 RemoteLog.Write_Trace("RemoteManageAdoptionRequestCommand received.");
                 if (objAdoption.IsOldDataRequired)
                 {
-                    ChannelType[] channelTypes = new ChannelType[] { ChannelType.CloudBackupsetStats, ChannelType.LocalBackupsetStats, ChannelType.Scheduler, ChannelType.ProxySettings };
+                    ChannelType[] channelTypes = new ChannelType[] { ChannelType.defaultbackupset, ChannelType.localbackupset, ChannelType.scheduler, ChannelType.settings };
                     foreach (ChannelType channelType in channelTypes)
                     {
                         string content = profileChannelList[objAdoption.CurrentProfName].PersistantStorageRead(objAdoption.OldMachineProfile, objAdoption.OldMacID, channelType);
@@ -424,7 +418,7 @@ namespace BrimeRel.RemoteManage
                             RemoteLog.Write_Trace("[CONTENT] : " + content);
                             string datatowrite = content;
                             //parse backupset path and remove stats
-                            if (channelType == ChannelType.CloudBackupsetStats || channelType == ChannelType.LocalBackupsetStats)
+                            if (channelType == ChannelType.defaultbackupset || channelType == ChannelType.localbackupset)
                             {
                                 bool success = Util.DecompressString(content, ref datatowrite);
                                 RemoteLog.Write_Trace("[AFTER-COMPRESSION] : " + datatowrite);
@@ -437,7 +431,7 @@ namespace BrimeRel.RemoteManage
                                 else
                                     datatowrite = content;
                                 List<string> bkpContent = new List<string>();
-                                string bkpSetName = channelType == ChannelType.CloudBackupsetStats ? "Default BackupSet_" : "LocalBackupSet_";
+                                string bkpSetName = channelType == ChannelType.defaultbackupset ? "Default BackupSet_" : "LocalBackupSet_";
                                 bkpSetName += objAdoption.CurrentProfName;
                                 objUtil.GetBackupSetContent(bkpSetName, objAdoption.UserName, ref bkpContent);//get the default backupset
                                 bkpContent.AddRange(datatowrite.Split(new string[] { Environment.NewLine }, StringSplitOptions.None));//merge it with the backupset created
@@ -454,7 +448,7 @@ namespace BrimeRel.RemoteManage
                                 }
                                 RemoteLog.Write_Trace("[AFTER-BKPSETPARSING] : " + datatowrite);
                             }
-                            else if (channelType == ChannelType.Scheduler)//parse scheduler data
+                            else if (channelType == ChannelType.scheduler)//parse scheduler data
                             {
                                 datatowrite = string.Empty;
                                 foreach (string data in content.Split(new string[] { Environment.NewLine }, StringSplitOptions.None))
@@ -481,7 +475,7 @@ namespace BrimeRel.RemoteManage
                                     }
                                 }
                             }
-                            else if (channelType == ChannelType.ProxySettings)//parse settings data
+                            else if (channelType == ChannelType.settings)//parse settings data
                             {
                                 string bkpmpc = Util.GetAttributeValue("txt_mpc=\"", content);
                                 string oldmpc = "txt_mpc=\"" + bkpmpc + "\"";
@@ -495,7 +489,7 @@ namespace BrimeRel.RemoteManage
                             WebManageDataDetails connectchanneldata = new WebManageDataDetails();
                             connectchanneldata.Username = objAdoption.UserName;
                             connectchanneldata.ProfileName = objAdoption.CurrentProfName;
-                            connectchanneldata.DataType = channelType == ChannelType.CloudBackupsetStats || channelType == ChannelType.LocalBackupsetStats ? ChannelType.Backupset : channelType;
+                            connectchanneldata.DataType = channelType == ChannelType.defaultbackupset || channelType == ChannelType.localbackupset ? ChannelType.backupset : channelType;
                             connectchanneldata.Data = datatowrite;
                             connectedchannel_DataReceived(connectchanneldata);
                         }
@@ -615,7 +609,7 @@ namespace BrimeRel.RemoteManage
                     RemoteManageStatusCommand cmdmessage = message as RemoteManageStatusCommand;
                     SendDataDetails objinfo = new SendDataDetails();
                     objinfo.profilename = cmdmessage.ProfileName;
-                    objinfo.channeltype = ChannelType.StatusMonitor;
+                    objinfo.channeltype = ChannelType.startstop;
                     objinfo.datatowrite = GetstatusContent(cmdmessage.UserName, cmdmessage.ProfileName, true);
                     if (cmdmessage.Contents == "0")
                     {
@@ -625,7 +619,7 @@ namespace BrimeRel.RemoteManage
                     else
                     {
                         SendData(objinfo);
-                        objinfo.channeltype = ChannelType.WebSocket;
+                        objinfo.channeltype = ChannelType.progress;
                         objinfo.datatosend = "<item disable=\"1\"/>";
                         SendData(objinfo);
                         Stop(cmdmessage.ProfileName);
@@ -655,7 +649,7 @@ namespace BrimeRel.RemoteManage
                             {
                                 SendDataDetails objinfo = new SendDataDetails();
                                 objinfo.profilename = objclientmsg.ProfileName;
-                                objinfo.channeltype = ChannelType.StatusMonitor;
+                                objinfo.channeltype = ChannelType.startstop;
                                 objinfo.datatosend = objclientmsg.Contents;
                                 objinfo.datatowrite = objclientmsg.Contents;
                                 SendData(objinfo);
@@ -734,7 +728,7 @@ namespace BrimeRel.RemoteManage
             {
                 RemoteManagBkpsetNameCommand cmdmessage = message as RemoteManagBkpsetNameCommand;
                 SendDataDetails objinfo = new SendDataDetails();
-                objinfo.channeltype = ChannelType.BackupsetNames;
+                objinfo.channeltype = ChannelType.bkpsetnames;
                 objinfo.profilename = cmdmessage.ProfileName;
                 objinfo.username = cmdmessage.UserName;
                 string content = GetBkpsetnames(cmdmessage.UserName, cmdmessage.ProfileName, true);
@@ -760,7 +754,7 @@ namespace BrimeRel.RemoteManage
                 RemoteManageLogCommand cmdmessage = message as RemoteManageLogCommand;
                 SendDataDetails objinfo = new SendDataDetails();
                 LogviewProcess processlogview = new LogviewProcess(APPPATH, EXEPATH);
-                objinfo.channeltype = ChannelType.LogViewer;
+                objinfo.channeltype = ChannelType.log;
                 objinfo.profilename = cmdmessage.ProfileName;
                 objinfo.username = cmdmessage.UserName;
                 objinfo.datatowrite = processlogview.ReadLatestLogs(cmdmessage.UserName, 30);
@@ -780,7 +774,7 @@ namespace BrimeRel.RemoteManage
         {
             SendDataDetails objinfo = new SendDataDetails();
             SettingsReadWrite settings = new SettingsReadWrite(APPPATH, EXEPATH);
-            objinfo.channeltype = ChannelType.ProxySettings;
+            objinfo.channeltype = ChannelType.settings;
             objinfo.profilename = profilename;
             objinfo.username = username;
             objinfo.datatowrite = settings.ReadAllINIvalue(username, profilename);
@@ -826,7 +820,7 @@ namespace BrimeRel.RemoteManage
                 RemoteLog.Write_Trace("value recieved, " + userName + "::" + profName + "::" + backupsetName);
                 List<string> bkpContent = new List<string>();
                 SendDataDetails objinfo = new SendDataDetails();
-                objinfo.channeltype = ChannelType.Backupset;
+                objinfo.channeltype = ChannelType.backupset;
                 objinfo.profilename = profName;
                 objinfo.username = userName;
                 objUtil.ReadBackupSetContent(backupsetName, userName, ref bkpContent);
@@ -849,7 +843,7 @@ namespace BrimeRel.RemoteManage
             {
                 RemoteManageSchCommand cmdmessage = message as RemoteManageSchCommand;
                 SendDataDetails objinfo = new SendDataDetails();
-                objinfo.channeltype = ChannelType.Scheduler;
+                objinfo.channeltype = ChannelType.scheduler;
                 objinfo.profilename = cmdmessage.ProfileName;
                 objinfo.username = cmdmessage.UserName;
                 string schedulercontent = cmdmessage.SchContent;
@@ -1423,32 +1417,32 @@ namespace BrimeRel.RemoteManage
                 }
                 string status = GetBackupStatus(username, profilename, forceupdate);
                 if (!string.IsNullOrEmpty(status))
-                    retrun_list.Add(ChannelType.DataStats, new ServerWriteResponse { BackupsetDetails = null, content = status });
+                    retrun_list.Add(ChannelType.backupstatus, new ServerWriteResponse { BackupsetDetails = null, content = status });
 
                 Dictionary<string, string> bkpsetcontent = GetBackupsetData(username, profilename, forceupdate);
                 if (bkpsetcontent.Count > 0 | forceupdate)
-                    retrun_list.Add(ChannelType.Backupset, new ServerWriteResponse { BackupsetDetails = bkpsetcontent, content = string.Empty });
+                    retrun_list.Add(ChannelType.backupset, new ServerWriteResponse { BackupsetDetails = bkpsetcontent, content = string.Empty });
 
                 string schdata = GetScheduleData(username, profilename, forceupdate);
                 if (!string.IsNullOrEmpty(schdata) | forceupdate)
-                    retrun_list.Add(ChannelType.Scheduler, new ServerWriteResponse { BackupsetDetails = null, content = schdata });
+                    retrun_list.Add(ChannelType.scheduler, new ServerWriteResponse { BackupsetDetails = null, content = schdata });
 
                 string settingsdata = GetSettingsContent(username, profilename, forceupdate);
                 if (!string.IsNullOrEmpty(settingsdata) | forceupdate)
-                    retrun_list.Add(ChannelType.ProxySettings, new ServerWriteResponse { BackupsetDetails = null, content = settingsdata });
+                    retrun_list.Add(ChannelType.settings, new ServerWriteResponse { BackupsetDetails = null, content = settingsdata });
 
                 string logdata = string.Empty;
                 if (GetLogContent(username, profilename, forceupdate, ref logdata) | forceupdate)
-                    retrun_list.Add(ChannelType.LogViewer, new ServerWriteResponse { BackupsetDetails = null, content = logdata });
+                    retrun_list.Add(ChannelType.log, new ServerWriteResponse { BackupsetDetails = null, content = logdata });
 
                 string bkpsetnames = GetBkpsetnames(username, profilename, forceupdate);//backupset names
                 if (!string.IsNullOrEmpty(bkpsetnames))
-                    retrun_list.Add(ChannelType.BackupsetNames, new ServerWriteResponse { BackupsetDetails = null, content = bkpsetnames });
+                    retrun_list.Add(ChannelType.bkpsetnames, new ServerWriteResponse { BackupsetDetails = null, content = bkpsetnames });
 
 
                 string archiveData = GetArchiveCleanupContent(username,profilename,forceupdate);
                 if (forceupdate)
-                    retrun_list.Add(ChannelType.ArchiveCleanup, new ServerWriteResponse { BackupsetDetails = null, content = archiveData });
+                    retrun_list.Add(ChannelType.archivecleanup, new ServerWriteResponse { BackupsetDetails = null, content = archiveData });
             }
             catch (Exception)
             { }
@@ -1492,7 +1486,7 @@ namespace BrimeRel.RemoteManage
             string content = string.Empty;
             try
             {
-                if (requestcontent.channeltype == ChannelType.FilenameSearch)
+                if (requestcontent.channeltype == ChannelType.treeview)
                 {
                     string explorerpath = Util.GetAttributeValue("name=\"", requestcontent.request);
                     if (!string.IsNullOrEmpty(explorerpath))
@@ -1503,7 +1497,7 @@ namespace BrimeRel.RemoteManage
                             content = objUtil.GetRemoteTreeLocalBackupChilds(requestcontent.username, requestcontent.profilename, explorerpath);
                     }
                 }
-                else if (requestcontent.channeltype == ChannelType.LogViewer)
+                else if (requestcontent.channeltype == ChannelType.log)
                 {
                     LogviewProcess processlogview = new LogviewProcess(APPPATH, EXEPATH);
                     string noofdays = Util.GetAttributeValue("noofdays=\"", requestcontent.request);
@@ -1544,7 +1538,7 @@ namespace BrimeRel.RemoteManage
                         content = processlogview.ReadLogfile(requestcontent.request, requestcontent.profilename);
                     }
                 }
-                else if (requestcontent.channeltype == ChannelType.Restore)
+                else if (requestcontent.channeltype == ChannelType.restore)
                 {
                     RestoreProcess processrestore = new RestoreProcess(APPPATH, EXEPATH);
                     content = processrestore.ProcessRestoreRequest(requestcontent);
@@ -1637,7 +1631,7 @@ namespace BrimeRel.RemoteManage
             {
                 RequestProcess processwman = new RequestProcess(APPPATH, EXEPATH);
                 processwman.RemotemanageStatusChanged += new RequestProcess.RemoteManageStatusHandler(requestprocess_RemotemanageStatusChanged);
-                if (datadetails.DataType == ChannelType.StatusMonitor)
+                if (datadetails.DataType == ChannelType.startstop)
                 {
                     if (Util.GetAttributeValue("cmd=\"", datadetails.Data).ToLowerInvariant() == "install")
                     {

@@ -382,7 +382,7 @@ namespace BrimeRel.RemoteManage
 								{
 									IDComponent.BackupRestore.BucketCreationError bErr_out = default(IDComponent.BackupRestore.BucketCreationError);
 									IDComponent.BackupRestore.BucketManagement objBDManam = new IDComponent.BackupRestore.BucketManagement(profilename);
-									var iRet = objBDManam.UpdateMPCName(username, value.Trim().ToUpper(), ref bErr_out);
+									var iRet = objBDManam.UpdateMPCName(username, value.Trim().ToUpper(), out bErr_out);
 
 									RemoteLog.Write_Trace("RM NickUpdate-Status : " + iRet);
 								}

@@ -81,16 +81,16 @@ namespace BrimeRel.RemoteManage
             {
                 switch (requestdetails.DataType)
                 {
-                    case ChannelType.SCHEDULER_DATA:
+                    case ChannelType.scheduler:
                        
                         ParseSchedulerData(requestdetails);
                         break;
 
-                    case ChannelType.BACKUPSET_DATA:
+                    case ChannelType.backupset:
                         ParseBkpsetData(requestdetails);
                         break;
 
-                    case ChannelType.SETTINGS_DATA:
+                    case ChannelType.settings:
                         {
                             SettingsReadWrite objSettingsReadWrite = new SettingsReadWrite(APPPATH, EXEPATH);
                             objSettingsReadWrite.WritetoINI(requestdetails.Data, requestdetails.Username, requestdetails.ProfileName, true);
@@ -126,19 +126,19 @@ namespace BrimeRel.RemoteManage
                         }
                         break;
 
-                    case ChannelType.PROGRESS_REQUEST:
+                    case ChannelType.progress:
                         ParseProgress(requestdetails);
                         break;
-                    case ChannelType.STATUS_REQUEST:
+                    case ChannelType.startstop:
                         ParseStatus(requestdetails);
                         break;
-					case ChannelType.BACKUPSET_REQUEST:
+					case ChannelType.bkpsetnames:
                         ParseBackupsetNames(requestdetails);
                         break;
-                    case ChannelType.ARCHIVE_CLEANUP:
+                    case ChannelType.archivecleanup:
                         Parsearchivecleanup(requestdetails.Username, requestdetails.Data);
                         break;
-                    case ChannelType.ADOPTION_REQUEST:
+                    case ChannelType.adoption:
                         System.Threading.Tasks.Task.Factory.StartNew(() => ParseAdoptionData(requestdetails));
                         break;
 

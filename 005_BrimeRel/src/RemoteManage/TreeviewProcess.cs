@@ -1,5 +1,4 @@
 using IDComponent.Impersonation;
-using IDComponent.Logger;
 using IDComponent.Utility;
 using IDComponent.Wifi;
 using NetworkResourceEnumerator;

@@ -1,0 +1,11 @@
+namespace BrimeRel
+{
+    /// <summary>
+    /// Outcome of the preparation steps of a disk image backup.
+    /// </summary>
+    enum ErrorCodes
+    {
+        NoError,
+        MappedDriveConnectionError
+    }
+}

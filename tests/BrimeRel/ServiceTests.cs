@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Text;
+using System.Threading;
+using IDComponent.Scheduler;
+using IDComponent.TCP;
+using IDComponent.Utility;
+using Xunit;
+
+namespace Tests.BrimeRel
+{
+    /// <summary>
+    /// The service (IDBgLauncher) started once in this process through its own OnStart, with the
+    /// data folder the service uses (CommonApplicationData\ElmeRa), and stopped through OnStop.
+    /// </summary>
+    public class ServiceFixture : IDisposable
+    {
+        public readonly ServiceBase Service;
+        public readonly string LocalPath = Util.GetLocalPath();
+
+        public ServiceFixture()
+        {
+            Type launcher = Type.GetType("BrimeRel.IDBgLauncher, BrimeRel", true);
+            Service = (ServiceBase)Activator.CreateInstance(launcher, true);
+            launcher.GetMethod("OnStart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Service, new object[] { new string[0] });
+        }
+
+        public void Dispose()
+        {
+            Service.GetType().GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Service, null);
+        }
+    }
+
+    [CollectionDefinition("BrimeRel service", DisableParallelization = true)]
+    public class ServiceCollection : ICollectionFixture<ServiceFixture>
+    {
+    }
+
+    [Collection("BrimeRel service")]
+    public class ServiceTests
+    {
+        private readonly ServiceFixture service;
+
+        public ServiceTests(ServiceFixture service)
+        {
+            this.service = service;
+        }
+
+        [Fact]
+        public void TrayRegistersAndItsPingIsAnswered()
+        {
+            TCPClient tray = new TCPClient();
+            BlockingCollection<TCPCommand> received = new BlockingCollection<TCPCommand>();
+            tray.MessageReceived += (sender, message) =>
+            {
+                if (message is TCPCommand)
+                {
+                    received.Add((TCPCommand)message);
+                }
+            };
+            tray.clientConnected += (sender, e) => tray.SendMessage(new TCPCommand(Commands.Register, "TRAY"));
+
+            TCPCommand answer = null;
+            for (int attempt = 0; attempt < 10 && answer == null; attempt++)
+            {
+                tray.SendMessage(new TCPCommand(Commands.Ping, "09:30:0" + attempt));
+                received.TryTake(out answer, 1000);
+            }
+            tray.StopListening();
+
+            Assert.NotNull(answer);
+            Assert.Equal(Commands.VersionInfoDetailsBackground, answer.Command);
+            Assert.StartsWith("09:30:0", answer.Contents);
+        }
+
+        [Fact]
+        public void ScheduledBackupDueNowIsStartedByTheServicePass()
+        {
+            string user = "sch" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+            string profile = "prof" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            new Util(service.LocalPath, null, profile).WriteProfileNames();
+            SchBackup schedules = new SchBackup(service.LocalPath, service.LocalPath);
+            GlobalType.Scheduledval due = new GlobalType.Scheduledval
+            {
+                recordno = new SchUtil(service.LocalPath).GetNewSchRecordNo(Util.IBCOMMON).ToString(),
+                BackupsetName = "Default BackupSet_" + profile,
+                username = user,
+                ProfileUser = profile,
+                ScheduledForDay = "Immediate",
+                Nexttransfer = DateTime.Now.ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture)
+            };
+            Assert.True(schedules.WriteSchData(due, user));
+
+            // The engine's args file is written by EVSOperations just before it starts the engine.
+            string argsFile = Path.Combine(Path.Combine(service.LocalPath, Util.CurrentUser(service.LocalPath) + "\\IDTEMP"), "Backup_Args.txt");
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!(File.Exists(argsFile) && File.ReadAllText(argsFile).Contains("user=" + user)) && waited.Elapsed < TimeSpan.FromSeconds(120))
+            {
+                Thread.Sleep(1000);
+            }
+
+            Assert.Contains("user=" + user, File.ReadAllText(argsFile));
+            Assert.DoesNotContain(new SchUtil(service.LocalPath).GetSchListItems(Util.IBCOMMON), item => item.Contains(user));
+        }
+
+        [Fact]
+        public void DiskImageCommandFileIsRunAndItsStatusWritten()
+        {
+            string ran = Path.Combine(Path.GetTempPath(), "adm_" + Guid.NewGuid().ToString("N") + ".txt");
+            string common = service.LocalPath + Util.IBCOMMON + "\\";
+            Util util = new Util(service.LocalPath, null);
+            File.Delete(Path.Combine(Path.Combine(service.LocalPath, Util.IBCOMMON), "admstatus_diskimg.txt"));
+
+            // Program, arguments and terminate file, a line each, as the disk image page writes them;
+            // the monitor takes the program's name from after the last backslash of its path.
+            util.WriteFile(common, "admadv_diskimg.txt", "/usr/bin\\touch" + Environment.NewLine + ran + Environment.NewLine + "sch_term_diskimg.txt", Encoding.Unicode);
+
+            string status = string.Empty;
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!util.Read_File(common, "admstatus_diskimg.txt", ref status) && waited.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Thread.Sleep(500);
+            }
+
+            Assert.Equal("1", status);
+            Assert.True(File.Exists(ran));
+        }
+    }
+}
