@@ -5,13 +5,10 @@ using System.IO;
 using System.Threading;
 using System.Resources;
 using System.Runtime.InteropServices;
-using UserControls.AdvanceSetControl;
 using UserControls.Utility;
 using IDComponent.AppResource;
 using IDComponent.TCP;
 using System.Net.NetworkInformation;
-using IDComponent.DataServices;
-using IDComponent.Entities;
 
 namespace Client
 {

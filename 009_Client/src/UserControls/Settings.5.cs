@@ -10,18 +10,13 @@ using System.Windows.Forms;
 using Client;
 using Client.Forms;
 using AdvanceBackup;
-using AdvanceBackup.Classes;
 using Client.Utility;
 using IDComponent;
 using IDComponent.AdvanceBackup;
-using IDComponent.AutoScheduler;
 using IDComponent.BackupRestore;
-using IDComponent.CDP;
 using IDComponent.MFTEnumeration;
 using IDComponent.Utility;
 using IDComponent.TCP;
-using IDComponent.Classes;
-using UserControls.Classes;
 using UserControls.Utility;
 
 #pragma warning disable 169, 1591

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
-using WinFormAnimation;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
@@ -10,18 +9,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Net.Mail;
 using System.Threading;
-using BackupExtensions;
 using Microsoft.Win32;
 using IDComponent.Utility;
-using IDComponent.Utility.Scanner;
 using IDComponent.Utility.UNC;
-using IDComponent.Utility.SignalR;
 using IDComponent.TCP;
 using UserControls.Utility;
-using IDComponent.NetworkShare.Authentication;
 using AdvanceBackup;
-using IDComponent.Constants;
-using IDComponent.Constants.Profile;
 using IDComponent.Localization;
 
 namespace UserControls
@@ -39,7 +32,7 @@ namespace UserControls
                 cmbMapDriveList.Items.Clear();
                 IDComponent.Utility.Util objUtil = new IDComponent.Utility.Util(GlobalOp.sLogPath, FILEPATHNAME);
                 sPath = GlobalOp.sLogPath + IBCOMMON + "\\IDMappedDrives.txt";
-                if (File.Exists(sPath)) objUtil.Read_File(GlobalOp.sLogPath + IBCOMMON + "\\", "IDMappedDrives.txt", out sDetails);
+                if (File.Exists(sPath)) objUtil.Read_File(GlobalOp.sLogPath + IBCOMMON + "\\", "IDMappedDrives.txt", ref sDetails);
 
                 DriveInfo[] allDrives = DriveInfo.GetDrives();
                 string sAllDrives = string.Empty;
@@ -563,12 +556,12 @@ namespace UserControls
                 if (!chkbandwidth.Checked)
                 {
                     lablBandWidth.Text = string.Format("{0}", sliderBandwidth.Value) + "%";
-                    AddToIDriveServerIniDict("BANDWIDTH", sliderBandwidth.Value.ToString());
+                    AddToBriveDorServerIniDict("BANDWIDTH", sliderBandwidth.Value.ToString());
                     lblPause.Text = string.Format("{0}", Sliderpause.Value) + "%";
                 }
                 else
                 {
-                    AddToIDriveServerIniDict("BANDWIDTHPAUSE", sliderBandwidth.Value.ToString());
+                    AddToBriveDorServerIniDict("BANDWIDTHPAUSE", sliderBandwidth.Value.ToString());
                     lblPause.Text = string.Format("{0}", Sliderpause.Value) + "%";
                     lablBandWidth.Text = string.Format("{0}", sliderBandwidth.Value) + "%";
                 }
@@ -585,11 +578,11 @@ namespace UserControls
                 lblPause.Text = string.Format("{0}", Sliderpause.Value) + "%";
                 // Sliderpause is the limit used when the PC is not in use. The current auto-pause
                 // state is written together with it.
-                AddToIDriveServerIniDict("PCNOTINUSE", Sliderpause.Value.ToString());
+                AddToBriveDorServerIniDict("PCNOTINUSE", Sliderpause.Value.ToString());
                 if (chkbandwidth.Checked)
-                { AddToIDriveIniDict("AUTOPAUSECHECK", "1"); }
+                { AddToBriveDorIniDict("AUTOPAUSECHECK", "1"); }
                 else
-                { AddToIDriveIniDict("AUTOPAUSECHECK", "0"); }
+                { AddToBriveDorIniDict("AUTOPAUSECHECK", "0"); }
             }
             catch (Exception ex)
             {
@@ -608,31 +601,31 @@ namespace UserControls
                 {
                     lblBW1.Text = LocalizationUtility.GetLocalizedMessage("PC_IN_USE");
                     strValue = string.Empty;
-                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "BANDWIDTHPAUSE", out strValue);
+                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "BANDWIDTHPAUSE", ref strValue);
                     // An empty stored value falls back to defaults: 25% for BANDWIDTHPAUSE and
                     // 100% for PCNOTINUSE. Values above the slider's Maximum make the assignment
                     // throw, and the catch skips the remaining steps.
                     if (strValue == "") { sliderBandwidth.Value = 25; } else { sliderBandwidth.Value = Convert.ToUInt16(strValue); }
-                    AddToIDriveIniDict("AUTOPAUSECHECK", "1");
+                    AddToBriveDorIniDict("AUTOPAUSECHECK", "1");
                     strValue = string.Empty;
-                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "PCNOTINUSE", out strValue);
+                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "PCNOTINUSE", ref strValue);
                     if (strValue == "") { Sliderpause.Value = 100; } else { Sliderpause.Value = Convert.ToUInt16(strValue); }
                 }
                 else
                 {
                     lblBW1.Text = LocalizationUtility.GetLocalizedMessage("THROTTLEVALUE");
                     strValue = string.Empty;
-                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "BANDWIDTH", out strValue);
+                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "BANDWIDTH", ref strValue);
                     // When BANDWIDTH is empty, both sliders start at 100. Sliderpause is then
                     // overwritten by the reads below, with the final PCNOTINUSE value winning.
                     if (strValue != "") { sliderBandwidth.Value = Convert.ToUInt16(strValue); } else { sliderBandwidth.Value = 100; Sliderpause.Value = 100; }
                     strValue = string.Empty;
-                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "BANDWIDTHPAUSE", out strValue);
+                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "BANDWIDTHPAUSE", ref strValue);
                     if (strValue == "") { Sliderpause.Value = 25; } else { Sliderpause.Value = Convert.ToUInt16(strValue); }
                     strValue = string.Empty;
-                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "PCNOTINUSE", out strValue);
+                    objUtil.ReadUserProfile(GlobalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, "AUTOPAUSE", "PCNOTINUSE", ref strValue);
                     if (strValue == "") { Sliderpause.Value = 100; } else { Sliderpause.Value = Convert.ToUInt16(strValue); }
-                    AddToIDriveIniDict("AUTOPAUSECHECK", "0");
+                    AddToBriveDorIniDict("AUTOPAUSECHECK", "0");
                 }
                 lablBandWidth.Text = sliderBandwidth.Value + "%";
                 lblPause.Text = Sliderpause.Value + "%";
@@ -653,7 +646,7 @@ namespace UserControls
                 }
                 else
                 {
-                    AddToIDriveIniDict("Power", "0");
+                    AddToBriveDorIniDict("Power", "0");
                 }
             }
             catch (Exception ex)
@@ -668,15 +661,15 @@ namespace UserControls
             // and 70 as 50. The control itself is not changed.
             if (numericUpDownPower.Value >= 20 && numericUpDownPower.Value <= 50)
             {
-                AddToIDriveIniDict("Power", string.Format("{0}", numericUpDownPower.Value));
+                AddToBriveDorIniDict("Power", string.Format("{0}", numericUpDownPower.Value));
             }
             else if (numericUpDownPower.Value > 50)
             {
-                AddToIDriveIniDict("Power", "50");
+                AddToBriveDorIniDict("Power", "50");
             }
             else
             {
-                AddToIDriveIniDict("Power", "20");
+                AddToBriveDorIniDict("Power", "20");
             }
         }
         private void checkBoxpowerstat_CheckedChanged(object sender, EventArgs e)
@@ -684,13 +677,13 @@ namespace UserControls
             if (checkBoxpowerstat.CheckState == CheckState.Checked)
             {
                 UpdatePowerLevel();
-                AddToIDriveIniDict("ConsiderBatteryLevel", "1");
+                AddToBriveDorIniDict("ConsiderBatteryLevel", "1");
             }
             else
             {
                 // Power "0" together with ConsiderBatteryLevel "0" disables the battery check.
-                AddToIDriveIniDict("Power", "0");
-                AddToIDriveIniDict("ConsiderBatteryLevel", "0");
+                AddToBriveDorIniDict("Power", "0");
+                AddToBriveDorIniDict("ConsiderBatteryLevel", "0");
             }
         }
 
@@ -698,11 +691,11 @@ namespace UserControls
         {
             if (checkBoxdntslp.CheckState == CheckState.Checked)
             {
-                AddToIDriveIniDict("SLEEPMODEATBACKUP", "1");
+                AddToBriveDorIniDict("SLEEPMODEATBACKUP", "1");
             }
             else
             {
-                AddToIDriveIniDict("SLEEPMODEATBACKUP", "0");
+                AddToBriveDorIniDict("SLEEPMODEATBACKUP", "0");
             }
         }
 

@@ -13,10 +13,9 @@ namespace UserControls
     using System.Threading;
     using System.Collections.Generic;
     using UserControls;
-    using BriveDorWindows;
-    using BriveDorWindows.UserControls;
     using IDComponent;
     using IDComponent.AppResource;
+    using AppResource = IDComponent.AppResource;
     using IDComponent.Utility;
 
     public partial class Settings : UserControl

@@ -11,16 +11,11 @@ using IDComponent.Utility;
 using IDComponent.AppResource;
 using UserControls;
 
-using BriveDor.Forms;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using Client.Forms;
-using URF.WinUtility;
-using BriveDor.UI_Controls;
 using BriveDor;
 using Client.Utility;
-using Client.ServicesUtility;
-using BriveDor.Models;
 
 namespace UserControls
 {

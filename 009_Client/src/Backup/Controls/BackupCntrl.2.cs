@@ -20,10 +20,6 @@ namespace Backup.Controls
         #region Events
         public delegate void LoadBackupControlsEventHandler(Util.BackupControlAlign alignType);
 
-        /// <summary>
-        /// Occurs when a local drive or alternate path is selected.
-        /// </summary>
-        public event LoadBackupControlsEventHandler LoadBackupControls = null;
         #endregion
 
         #region Function Declarations

@@ -18,7 +18,6 @@ using IDComponent.Utility.TaskBarAnimator;
 using IDComponent.TCP;
 
 using Client.Utility;
-using Backup.Utility;
 using IDComponent.AppResource;
 using Backup.Properties;
 
@@ -58,7 +57,7 @@ namespace Backup.Controls
                 }
 
                 if (IDComponent.Utility.Util.IsExeRunning(IBID_DISKIMAGEBACKUPEXE, false)
-                    && bdiskimagerunning == DiskImageOpType.DISKIMAGE_BACKUP)
+                    && bdiskimagerunning == DiskImageOpType.Backup)
                 {
                     // Clear the flag before asking, so a stop signal left over from an earlier run
                     // cannot end the wait loop below at once.
@@ -293,7 +292,7 @@ namespace Backup.Controls
                     // Drive was not ready.
                     if (!new DriveInfo(SelectedDrive.Path).IsReady)
                     {
-                        if (SelectedDrive.DriveConnectionType == DriveConnectionType.WIFI)
+                        if (SelectedDrive.DriveConnectionType == DriveConnectionType.Wifi)
                         {
                             MessageBoxForm.Show(string.Format(LocalizationUtility.GetLocalizedMessage("MSG_BACKUP_WIFI_NOT_CONNECTED"), SelectedDrive.DisplayName), "", MessageBoxFormButtons.OK);
                         }
@@ -319,7 +318,7 @@ namespace Backup.Controls
                         return;
                     }
 
-                    if (SelectedDrive.DriveConnectionType == DriveConnectionType.WIFI)
+                    if (SelectedDrive.DriveConnectionType == DriveConnectionType.Wifi)
                     {
                         string strWifiSch = "0";
                         objUtil.ReadUserProfile(objglo.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "WifelmeRaSch", ref strWifiSch);

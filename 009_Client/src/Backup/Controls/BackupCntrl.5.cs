@@ -1,4 +1,3 @@
-using Backup.Common;
 using Backup.Forms;
 using Client;
 using Client.ClientEVSOperations;
@@ -21,7 +20,6 @@ using System.Management;
 using System.Threading;
 using System.Windows.Forms;
 using UserControls;
-using UserControls.BandwidthControls;
 using UserControls.Utility;
 using ConnectionStatus = NetworkResourceEnumerator.ConnectionStatus;
 namespace Backup.Controls
@@ -688,7 +686,7 @@ namespace Backup.Controls
                 }
                 else if (BackupControlType == Util.BackupControlType.LocalBkp)
                 {
-                    cstmdtgdBkpSetContent.SelectedBackupSetType = BackupSetType.local;
+                    cstmdtgdBkpSetContent.SelectedBackupSetType = BackupSetType.Local;
                     if (cmbbox_BackupsetName.SelectedItem != null)
                     {
                         prevbkpset = cmbbox_BackupsetName.SelectedItem.ToString();
@@ -720,7 +718,7 @@ namespace Backup.Controls
                         bLoading = false;
                         return;
                     }
-                    backupsetType = BackupSetType.local;
+                    backupsetType = BackupSetType.Local;
                     backupSetName = "LocalBackupSet_";
                     if (cstbtnBackupNow.HasToolTip)
                     {

@@ -14,6 +14,7 @@ using UserControls;
 using UserControls.Utility;
 using Util = IDComponent.Utility.Util;
 using Resources = Backup.Properties.Resources;
+using AppResource = IDComponent.AppResource;
 
 #endregion
 

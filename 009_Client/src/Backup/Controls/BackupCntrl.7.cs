@@ -9,7 +9,6 @@ namespace Backup.Controls
     using IDComponent.Utility;
     using Newtonsoft.Json.Linq;
     using Microsoft.Win32;
-    using TreeCtrl.MyTreeView;
     using System.Management.Automation;
     using System.Management.Automation.Runspaces;
     using System.Resources;

@@ -11,7 +11,6 @@ using UserControls;
 using IDComponent.TCP;
 using UserControls.Utility;
 using Microsoft.Win32;
-using Backup.Utility;
 using CircularProgressBar;
 using System.Diagnostics;
 using System.Management;
@@ -263,18 +262,14 @@ namespace Backup.Controls
         }
 
         #region Event Delegates
-        public delegate void LaunchScheduleHandler(object sender, EventArgs e);
         public event LaunchScheduleHandler LaunchSchedulerScreen;
 
         public event EventHandler HandleServiceStopped;
 
-        public delegate void LaunchBackupHandler(object sender, EventArgs e);
         public event LaunchBackupHandler LaunchBackup;
 
-        public delegate void SelectedIndexChangedHandler(object sender, EventArgs e);
         public event SelectedIndexChangedHandler SelectedDriveChanged;
 
-        public delegate void RefreshQuotaHandler(object sender, EventArgs e);
         public event RefreshQuotaHandler RefreshQuotaClicked;
 
         public event EventHandler ShowRestoreTabLocal;
@@ -283,7 +278,6 @@ namespace Backup.Controls
 
         public event EventHandler AlignBackupControls;
 
-        public delegate void BackupsetupdateHandler(string backupset);
         public event BackupsetupdateHandler OnBackupsetcontentChanged;
 
         public event BackupsetupdateHandler OnDeleteBackupSet;
@@ -292,16 +286,12 @@ namespace Backup.Controls
 
         public event BackupsetupdateHandler OnBackupsetAdded;
 
-        public delegate void AlignCtrlHandler(Util.BackupControlAlign controlAlign);
         public event AlignCtrlHandler LoadBackupControls;
 
-        public delegate void MappedbkpsetExistsHandler(bool bSetExists);
         public event MappedbkpsetExistsHandler setMappedBcksetExists;
 
-        public delegate void BackupsetrenameeHandler();
         public event BackupsetrenameeHandler OnBackupSetNameRenamed;
 
-        public delegate void ReloadNetworkBackupsetHandler();
         public event ReloadNetworkBackupsetHandler ReloadNetworkBackupset;
 
         #endregion Event Delegates
@@ -325,7 +315,7 @@ namespace Backup.Controls
             cstmdtgdBkpSetContent.BackupSetGridChanged += new EventHandler<BackupSetGridChangedEventArgs>(cstmdtgdBkpSetContent_BackupSetGridChanged);
             cstmdtgdBkpSetContent.ItemsChanging += new EventHandler(cstmdtgdBkpSetContent_ItemsAdding);
             cstmdtgdBkpSetContent.ItemsRemoveComplete += new EventHandler(cstmdtgdLclBkpSetContent_ItemsRemoveComplete);
-            cstmdtgdBkpSetContent.AllowChangeBackupSet += new EventHandler<CompletedEventArgs>(cstmdtgdLclBkpSetContent_AllowChangeBackupSet);
+            cstmdtgdBkpSetContent.AllowChangeBackupSet += new EventHandler<UserControls.CompletedEventArgs>(cstmdtgdLclBkpSetContent_AllowChangeBackupSet);
             cstmdtgdBkpSetContent.DataGridMouseDown += new EventHandler<MouseEventArgs>(cstmdtgdLclBkpSetContent_DataGridMouseDown);
             cstmdtgdBkpSetContent.PermissionDeniedBackupSetAdded += new EventHandler<PermissionDeniedBackupSetAddedEventArgs>(CstmdtgdBkpSetContent_PermissionDeniedBackupSetAdded);
             cstmdtgdBkpSetContent.DataGridClicked += new EventHandler(cstmdtgdBkpSetContent_DataGridClicked);
@@ -677,7 +667,7 @@ namespace Backup.Controls
         /// A refused change resets the state set when adding began: the wait cursor and the
         /// disabled change button.
         /// </summary>
-        void cstmdtgdLclBkpSetContent_AllowChangeBackupSet(object sender, CompletedEventArgs e)
+        void cstmdtgdLclBkpSetContent_AllowChangeBackupSet(object sender, UserControls.CompletedEventArgs e)
         {
             try
             {

@@ -16,11 +16,9 @@ using IDComponent.Wifi;
 using Client.Utility;
 using Backup.Properties;
 using Backup.Forms;
-using IDComponent.FileList;
 using IDComponent.TCP;
 using NetworkResourceEnumerator;
 using System.Linq.Expressions;
-using Client.Handlers;
 using System.Diagnostics;
 #endregion USING
 

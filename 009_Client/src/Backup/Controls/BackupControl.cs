@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using Backup.Forms;
 using System.Drawing;
-using BackupManager;
 using System.Threading;
 using System.Collections;
 using AdvanceBackup;

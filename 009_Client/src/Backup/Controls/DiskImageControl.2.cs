@@ -12,7 +12,6 @@ using System.Security.AccessControl;
 using IDComponent.Utility;
 using BriveDor.DiskImageBackup;
 using Client.Utility;
-using Backup.AppCode.Utility;
 using UserControls.Utility;
 
 using Util = IDComponent.Utility.Util;
@@ -178,7 +177,7 @@ namespace Backup.Controls
                                 {
                                     // Any operation type that reaches here and is not RESTORE is
                                     // recorded as a hard-disk restore.
-                                    bdiskimagerunning = (progressresponse.OpType == OpType.RESTORE) ? DiskImageOpType.DiskImageRestore : DiskImageOpType.DiskImageRestore_HDD;
+                                    bdiskimagerunning = (progressresponse.OpType == OpType.RESTORE) ? DiskImageOpType.Restore : DiskImageOpType.RestoreHDD;
                                     // The panel layout is switched only while the chkdsk notice is
                                     // hidden, so a running chkdsk message stays on screen.
                                     if (!this.lblChkDsk.Visible)

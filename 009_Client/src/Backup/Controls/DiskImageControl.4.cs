@@ -17,7 +17,6 @@ using UserControls.Utility;
 using IDComponent.AppResource;
 using IDComponent.TCP;
 using BriveDor.DiskImageBackup;
-using BriveDor.DiskImageBackup.Helpers;
 using System.Management.Automation;
 
 namespace Backup.Controls

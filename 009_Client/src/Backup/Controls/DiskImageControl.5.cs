@@ -5,13 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using IDComponent.Utility;
-using Backup.Library;
 using UserControls;
 using UserControls.Utility;
 using IDComponent.TCP;
 using System.Management;
 using BriveDor.DiskImageBackup;
-using AccountManager;
 using Newtonsoft.Json.Linq;
 
 namespace Backup.Controls

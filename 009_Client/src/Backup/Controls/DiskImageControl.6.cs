@@ -9,6 +9,7 @@ using System.Xml.XPath;
 using System.Linq;
 using IDComponent.TCP;
 using UserControls.Utility;
+using UserControls;
 using AdvanceBackup;
 using Client.Utility;
 namespace Backup.Controls

@@ -16,25 +16,13 @@ using System.Windows.Forms;
 
 #region LOCAL IMPORTS ...
 
-using IBAutoDetect;
 using Backup;
 using Backup.Controls;
-using Backup.Utils;
-using Client.Common;
 using Client.Utility;
-using Flicker;
-using IBSchedule;
-using IBSchedulerProject;
-using BrabeRix;
-using BrabeRix.Schedule;
 using IDComponent;
 using IDComponent.TCP;
 using IDComponent.Utility;
 using BriveDor.DiskImageBackup;
-using Win32;
-using Win32.Auth;
-using Win32.Security;
-using TransImg = WindowsFormsAnimation.TransitionImage;
 
 #endregion
 
@@ -100,7 +88,6 @@ namespace Backup.Controls
 
         #region REGION CONTROLS ...
 
-        private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ImageList imageList1;
         private UserControls.BufferedPanel pnlDiskImage;
         private UserControls.BufferedPanel pnlRestorepOptions2;
@@ -161,7 +148,6 @@ namespace Backup.Controls
 
         #region PUBLIC DELEGATES/EVENTS ...
 
-        public delegate void LaunchDiskImgHandler(object sender, EventArgs args);
         public event LaunchDiskImgHandler LaunchDiskImgBkpRst;
 
         public event EventHandler HideShowPanels;

@@ -199,7 +199,7 @@ namespace Backup.Controls
             cstmdtgdLclBkpSetContent.ItemsChanged += new EventHandler(cstmdtgdLclBkpSetContent_ItemsChanged);
             cstmdtgdLclBkpSetContent.ItemsChanging += new EventHandler(cstmdtgdLclBkpSetContent_ItemsAdding);
             cstmdtgdLclBkpSetContent.ItemsRemoveComplete += new EventHandler(cstmdtgdLclBkpSetContent_ItemsRemoveComplete);
-            cstmdtgdLclBkpSetContent.AllowChangeBackupSet += new EventHandler<CompletedEventArgs>(cstmdtgdLclBkpSetContent_AllowChangeBackupSet);
+            cstmdtgdLclBkpSetContent.AllowChangeBackupSet += new EventHandler<UserControls.CompletedEventArgs>(cstmdtgdLclBkpSetContent_AllowChangeBackupSet);
             cstmdtgdLclBkpSetContent.DataGridMouseDown += new EventHandler<System.Windows.Forms.MouseEventArgs>(cstmdtgdLclBkpSetContent_DataGridMouseDown);
             GlobalOperation sGlobalOP = new GlobalOperation();
             Util localutil = new Util(sGlobalOP.sLogPath, sGlobalOP.sEXEPath);
@@ -222,7 +222,7 @@ namespace Backup.Controls
             catch { }
         }
 
-        void cstmdtgdLclBkpSetContent_AllowChangeBackupSet(object sender, CompletedEventArgs e)
+        void cstmdtgdLclBkpSetContent_AllowChangeBackupSet(object sender, UserControls.CompletedEventArgs e)
         {
             try
             {

@@ -132,8 +132,8 @@ namespace Backup.Forms
                 IDComponent.BackupRestore.BucketManagement objBucketMgmt = new IDComponent.BackupRestore.BucketManagement(System.Environment.UserName);
                 var objOper = new Client.Utility.GlobalOperation();
                 var os = IDComponent.Utility.Util.GetOperatingSystem();
-                IDComponent.BackupRestore.BucketInfo bucketInfo;
-                bool isNewPCCreated = objBucketMgmt.CreateNewBucket_API(objOper.sUsername, nickName, os, objOper.sprofilename, out bucketInfo, out bucketCreationError);
+                IDComponent.BackupRestore.BucketInfo bucketInfo = null;
+                bool isNewPCCreated = objBucketMgmt.CreateNewBucket_API(objOper.sUsername, nickName, os, objOper.sprofilename, ref bucketInfo, ref bucketCreationError);
                 if (isNewPCCreated)
                 {
                     // The nickname is stored and broadcast trimmed and upper-cased; the completed
@@ -270,7 +270,7 @@ namespace Backup.Forms
                 if (result == IDComponent.BackupRestore.BucketCreationError.PrivateKeyVerificationFailed)
                 {
                     var _logoutType = string.Empty;
-                    objUtil.ReadUserProfile(objOper.sLogPath + objUtil.IBCOMMON + "\\", objUtil.IBWINIDRIVEINI, objUtil.ELMERAIDRIVE, "StatusKey", out _logoutType);
+                    objUtil.ReadUserProfile(objOper.sLogPath + IDComponent.Utility.Util.IBCOMMON + "\\", IDComponent.Utility.Util.IBWINIDRIVEINI, IDComponent.Utility.Util.ELMERAIDRIVE, "StatusKey", ref _logoutType);
                     objUtil.Write_Trace("AdoptPC:Pvt Key Verification Failed");
                     var objMUI = Application.OpenForms["Main_UI"] as Client.Forms.Main_UI;
 
@@ -513,7 +513,7 @@ namespace Backup.Forms
                 this.DisableButtons();
                 this.picProcessing.Show();
                 var nickName = string.Empty;
-                objUtil.Read_File(objOper.sAppPath + IBCOMMON + "\\" + objOper.sUsername + "\\", "IBMPC.txt", out nickName);
+                objUtil.Read_File(objOper.sAppPath + IBCOMMON + "\\" + objOper.sUsername + "\\", "IBMPC.txt", ref nickName);
                 nickName = string.IsNullOrEmpty(nickName) ? Dns.GetHostName() : nickName;
                 // btnCreateNew carries DialogResult.Yes in the designer, so a click would close
                 // this modal form at once. Resetting to None keeps the dialog open while the

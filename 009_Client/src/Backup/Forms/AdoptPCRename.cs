@@ -14,11 +14,6 @@ using IDComponent.TCP;
 using System.ComponentModel;
 using Client.Forms;
 using Microsoft.Win32;
-using IDComponent.LocalHost;
-using IDComponent.LocalHost.BackupHost.Models;
-using IDComponent.IntegrateARM;
-using IDComponent.IntegrateARM.InternalObjects;
-using Client.Common;
 #endregion
 
 namespace Backup.Forms
@@ -360,7 +355,7 @@ namespace Backup.Forms
 
                 // Only when the server accepts the name is it stored locally and pushed over TCP,
                 // both trimmed and upper-cased so the two copies match.
-                if (objBM.CreateNewBucket_API(objOper.sUsername, nickName, OSType, objOper.sprofilename, out objbucketInfo, out Exception))
+                if (objBM.CreateNewBucket_API(objOper.sUsername, nickName, OSType, objOper.sprofilename, ref objbucketInfo, ref Exception))
                 {
                     objUtil.SetCompName(objOper.sUsername, nickName.Trim().ToUpper(), false);
                     TCPClientWrapper.Instance.SendMessage(new UpdateNickName(objOper.sUsername, nickName.Trim().ToUpper(), string.Empty));
@@ -373,7 +368,7 @@ namespace Backup.Forms
                     Login objLogin = new Login();
                     string copyPvtKeyStatus = string.Empty;
 
-                    objUtil.ReadUserProfile(objOper.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "StatusKey", out copyPvtKeyStatus);
+                    objUtil.ReadUserProfile(objOper.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "StatusKey", ref copyPvtKeyStatus);
                     objUtil.Write_Trace("CreateNewLocation:Pvt Key Verification Failed");
 
                     // A status of "1", empty or null selects the first mode of the private key

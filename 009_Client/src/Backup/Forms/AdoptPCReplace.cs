@@ -322,7 +322,7 @@ namespace Backup.Forms
                     // StatusKey is read from the IBWINIDRIVEINI profile under sLogPath + IBCOMMON.
                     // If it is "1", empty or null, the key screen is opened with its first flag
                     // set to true; any other value sets that flag to false.
-                    objUtil.ReadUserProfile(objOper.sLogPath + objUtil.IBCOMMON + @"\", objUtil.IBWINIDRIVEINI, objUtil.ELMERAIDRIVE, "StatusKey", ref strStatusKey);
+                    objUtil.ReadUserProfile(objOper.sLogPath + IDComponent.Utility.Util.IBCOMMON + @"\", IDComponent.Utility.Util.IBWINIDRIVEINI, IDComponent.Utility.Util.ELMERAIDRIVE, "StatusKey", ref strStatusKey);
                     objUtil.Write_Trace("AdoptPC:Pvt Key Verification Failed");
                     // Assumes Main_UI is open; if it is not, this variable is null.
                     Client.Forms.Main_UI Main_UI = (Client.Forms.Main_UI)Application.OpenForms["Main_UI"];

@@ -6,10 +6,8 @@ using System.Diagnostics;
 using System.Drawing.Drawing2D;
 using IDComponent.AppResource;
 using IDComponent.Utility;
-using IDComponent.Controls;
 using UserControls;
 using Backup.Controls;
-using Backup.IDWindow;
 using AdvanceBackup;
 
 namespace Backup.Forms

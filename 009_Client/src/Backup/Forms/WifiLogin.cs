@@ -15,6 +15,7 @@ using UserControls;
 using UserControls.Utility;
 using IDComponent.Utility;
 using System.Globalization;
+using AppResource = IDComponent.AppResource;
 
 #endregion USING DIRECTIVES
 

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.IO;
 
 using Client.Forms;
-using Client.CustomControl;
 using Client.Utility;
 
 using IDComponent.Utility;

@@ -5,15 +5,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using static IDComponent.Utility.GlobalType;
-using IDComponent.Webservice;
 using IDComponent.AppResource;
 
 using Client.Forms;
 using Client.TreeViews;
 using Client.Utility;
 using UserControls.Utility;
-using IDComponent.Operation;
-using Client.Notification;
 
 namespace Client.ClientEVSOperations
 {
@@ -166,7 +163,7 @@ namespace Client.ClientEVSOperations
 
                     // sVerificationCheck is passed by reference and holds the error text from the
                     // operation. The empty string is the only value treated as success.
-                    if (clsThread.ThreadInterface(m_GlobalOp, oSearchmethods, oRenamedetail, ref sVerificationCheck))
+                    if (clsThread.ThreadInterface(m_GlobalOp, oSearchmethods, oRenamedetail, ref sVerificationCheck, false))
                     {
                         if (sVerificationCheck == "")
                         {
@@ -222,14 +219,14 @@ namespace Client.ClientEVSOperations
                                         // loop runs once for every child counted at the start.
                                         do
                                         {
-                                            objTreeView.DeleteTreeNodes(m_RemoteTree.Root.Children[0].Children[0]);
+                                            objTreeView.DeleteTreeNodes(m_RemoteTree.Root.Children[0].Children[0], false);
                                             ichildcount--;
                                         } while (ichildcount > 0);
                                     }
                                 }
                                 else
                                 {
-                                    objTreeView.DeleteTreeNodes(m_RemoteTree.Root.Children[0]);
+                                    objTreeView.DeleteTreeNodes(m_RemoteTree.Root.Children[0], false);
                                 }
                                 // Checked again because the else branch above may have removed the
                                 // only root node.

@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using IDComponent.Utility;
 using Client.Utility;
 using Client.Forms;
-using Client.BSOApp;
-using Client.Common;
-using Client.DialogueBoxApp;
 using UserControls.Utility;
 using UserControls;
 

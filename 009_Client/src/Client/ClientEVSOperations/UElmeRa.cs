@@ -1,5 +1,4 @@
 using Client.Forms;
-using Client.Operations;
 using Client.Utility;
 using IDComponent.AppResource;
 using IDComponent.Localization;

@@ -9,18 +9,14 @@ using System.Threading;
 
 using Microsoft.Win32;
 
-using AdvanceBackup.Forms;
-using AdvanceBackup.Utilities;
 using UserControls.Utility;
 using IDComponent.Connect;
-using IDComponent.Encryption;
 using IDComponent.TCP;
 using LocalizationUtility = UserControls.Utility.LocalizationUtility;
 using Util = IDComponent.Utility.Util;
 
 using Client.Utility;
 using Newtonsoft.Json;
-using CsharpAes;
 
 
 

@@ -12,14 +12,11 @@ using System.Runtime.InteropServices;
 using System.Management;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
-using Backup.Utility;
 using Client.Utility;
 using System.Net.NetworkInformation;
 using Microsoft.Win32;
 using System.Threading;
 using System.Web;
-using UserControls.Remember_Login;
-using IDComponent.Json;
 using System.Linq;
 
 namespace Client.Forms
@@ -430,7 +427,7 @@ namespace Client.Forms
         {
             // The framework check is made only on systems newer than Vista; on older ones the
             // count passed in is returned unchanged and the error text is left as it is.
-            if (Login.IsOSismorethanVista())
+            if (IsOSismorethanVista())
             {
                 if (!IDComponent.Utility.Util.CheckNet45OrHigh())
                 {

@@ -13,15 +13,9 @@ using Microsoft.Win32;
 using System.Security.Authentication;
 using System.Windows.Forms;
 using System.Drawing;
+using UserControls;
 
-using Client.OS;
-using Client.CommonClass;
 using Client.Utility;
-using Client.Service;
-using Client.UDP;
-using IDMessages;
-using IDMessages.IPC;
-using IDMessages.TCP;
 using Client.ClientEVSOperations;
 using IDComponent.Utility;
 using IDComponent.AppResource;

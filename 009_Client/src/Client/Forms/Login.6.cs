@@ -23,7 +23,6 @@ using Backup;
 using IDComponent.Utility;
 using Backup.Properties;
 using IDComponent.AppResource;
-using Backup.Utility;
 
 namespace Client.Forms
 {
@@ -324,7 +323,7 @@ namespace Client.Forms
                     sso_UserName.Text = UserName;
                     sso_UserName.Enabled = false;
 
-                    InitialPanelSettings("SSO");                   
+                    InitialPanelSettings("SSO", string.Empty);                   
                 }
                 else
                 {
@@ -366,7 +365,7 @@ namespace Client.Forms
                         cmbUserNames.Items.Clear();
                         cmbUserNames.Text = "";
                     }
-                    InitialPanelSettings("Login");                   
+                    InitialPanelSettings("Login", string.Empty);                   
                 }
                 m_mainUI.LoginLocation(this);
 
@@ -437,7 +436,7 @@ namespace Client.Forms
                 checkBox_RememberMe_Lgn.Enabled = false;
                 // SSO is kept as the source only when it was already set; every other source
                 // becomes a standard login.
-                currentLoginSource = currentLoginSource == LoginSource.FROM_SSO_LOGIN ? currentLoginSource : LoginSource.FROM_STANDARD_LOGIN;
+                currentLoginSource = currentLoginSource == LoginSource.FROM_SSO_LOGIN ? currentLoginSource : LoginSource.FROM_LOGIN_BUTTON;
                 // The controls are disabled before this call so they cannot be clicked again while
                 // it runs, and enabled again afterwards.
                 Login_Click(currentLoginSource);
@@ -874,7 +873,7 @@ namespace Client.Forms
             // panel before it is positioned relative to the main window.
             ResetSetWinSizes();
             string sRetVal = string.Empty;
-            InitialPanelSettings(sScreenType);
+            InitialPanelSettings(sScreenType, string.Empty);
     
             ResetSetWinSizes();
             Main_UI m_mainUI = (Main_UI)Application.OpenForms["Main_UI"];

@@ -8,10 +8,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
-using Backup.Status;
-using TreeCtrl;
-using BaseEncode;
-using XMLRPC;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Net.Security;
@@ -24,8 +20,8 @@ namespace Client.Forms
     public partial class Login : Form
     {
         private System.ComponentModel.IContainer components;
-        private TextBox textBox_Password;
-        private TextBox textBox_Username;
+        public TextBox textBox_Password;
+        public TextBox textBox_Username;
         private Label lblUsername_Lgn;
         private Label lblPassword_Lgn;
         private CheckBox checkBox_RememberMe_Lgn;
@@ -98,16 +94,16 @@ namespace Client.Forms
         private Label lblWifiConnecting1_Lgn;
         private PictureBox pictWifiConnecting1_Lgn;
         private CustomButton btnWifiConnect1_Lgn;
-        private TextBox txtWifiPassword;
+        public TextBox txtWifiPassword;
         private Label lblWifiPassword_Lgn;
-        private TextBox txtWifiUsername;
+        public TextBox txtWifiUsername;
         private Label lblWifiUsername_Lgn;
         private Panel panel_WifiLogin2_Lgn;
         private Label lblWifiConnecting2_Lgn;
         private PictureBox pictWifiConnecting2_Lgn;
         private CustomButton btnWifiRefresh_Lgn;
         private CustomButton btnWifiConnect2_Lgn;
-        private TextBox txtWifiNetworkPassword;
+        public TextBox txtWifiNetworkPassword;
         private Label lblWifiPassword2_Lgn;
         private Label lblWifiTitle1;
         private Label lblWifiTitle2;
@@ -128,7 +124,7 @@ namespace Client.Forms
         private CustomButton ssoLoginBtn;
         private Label ssoSignup;
         private Label lbl_ssoUname;
-        private TextBox sso_UserName;
+        public TextBox sso_UserName;
         private PictureBox pictureBox4;
         private PictureBox edit_SSOUser;
         /// <summary>

@@ -1,25 +1,6 @@
 namespace Client.Forms
 {
-    using AdvanceControls;
     using Client;
-    using Client.Common;
-    using Client.Common.OEMCustomization;
-    using Client.Forms.AccountInfo;
-    using Client.Forms.CommonForms;
-    using Client.Forms.Common;
-    using Client.Forms.DataValidation;
-    using Client.Forms.Databases;
-    using Client.Forms.Linux;
-    using Client.Forms.MoveSymlink;
-    using Client.Forms.Offline;
-    using Client.Forms.Opensource;
-    using Client.Forms.Restore;
-    using Client.Forms.Settings;
-    using Client.Forms.SqlRestoreGenericWizard.Wizard.DatabaseSelectionNew;
-    using Client.Forms.UserSetting;
-    using Client.Main;
-    using Client.Work;
-    using MrMig.Common.Password.Conversion;
     using System.Runtime.CompilerServices;
     using System.Timers;
     using System.Windows.Forms;

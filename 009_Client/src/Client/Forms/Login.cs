@@ -12,7 +12,6 @@ using System.Globalization;
 using System.Resources;
 using System.Runtime.CompilerServices;
 
-using Backup.Utility;
 using Backup.Properties;
 
 using Newtonsoft.Json;
@@ -24,7 +23,6 @@ using Client;
 using IDComponent.Utility;
 using Client.Utility;
 
-using Client.Common;
 namespace Client.Forms
 {
 	public partial class Login : Form
@@ -101,99 +99,6 @@ namespace Client.Forms
         public bool IsUserChanged = false;
         private string prevuser;
 
-        private System.ComponentModel.IContainer components;
-        private PictureBox pict_close;
-        private Panel panel_Login_Lgn;
-        private ComboBox cmbUserNames;
-        private Label lblNewSignup_Lgn;
-        private Label lblForgotPassword_Lgn;
-        private CheckBox checkBox_RememberMe_Lgn;
-        private Label lblPassword_Lgn;
-        private Label lblUsername_Lgn;
-        private Panel panel_PrivateKey;
-        private Label lblWarning_Lgn;
-        private Label lblNote_Lgn;
-        private TextBox textBox_PvtKey;
-        private Label lblPrivateKeyMsg_Lgn;
-        private RadioButton rbPrivateKey_Lgn;
-        private RadioButton rbDefaultKey_Lgn;
-        private Label lblDefaultKeyMsg_Lgn;
-        private Label lblEncKeyTitle_Lgn;
-        private Panel panel_DisConnect;
-        private TextBox textBox_PvtKeyCnf;
-        public TextBox textBox_Password;
-        public TextBox textBox_Username;
-        private Label lblSendErrReport_Lgn;
-        private Label lblHelp_Lgn;
-        private Label lblMessage_Old;
-        private Label lblAccSettings_Lgn;
-        private Label lblConnecting_Lgn;
-        private LinkLabel lblMessage_Loginfrm;
-        private PictureBox pictArrowCap;
-        private PictureBox pictConnecting_Lgn;
-        private PictureBox pictDisconnectLgn;
-        private Label lblBWTestProgress_Lgn;
-        private PictureBox pictSeperator2;
-        private PictureBox pictSeperator1;
-        private ToolTip toolTips;
-        private PictureBox pictSeperator3;
-        private ContextMenuStrip Menu_Empty;
-        private ContextMenuStrip Menu_PwdPaste;
-        private ToolStripMenuItem mnu_Paste;
-        private ContextMenuStrip Menu_PvtPaste;
-        private ToolStripMenuItem mnu_pvtPaste;
-        private PictureBox pictHelp;
-        private UserControls.CustomButton btnContinue_Lgn;
-        private UserControls.CustomButton btnLogin_Lgn;
-        private System.Windows.Forms.Timer timer_LoginCheck;
-        private Label lblSwitchAcc;
-        private FlowLayoutPanel flowPnlForgotPassword;
-        private FlowLayoutPanel flowLayoutPanel1;
-        private FlowLayoutPanel flowLayoutPanel2;
-        private Label lblProxySettings_Lgn;
-        private Label lblBWRate_Lgn;
-        private PictureBox pic_ShowBW;
-        private Label lblBWDnRate_Lgn;
-        private Label lblBWUpRate_Lgn;
-        private FlowLayoutPanel flowLoginConnecting;
-        private Panel panel_WifiLogin1_Lgn;
-        private Label lblWifiConnecting1_Lgn;
-        private PictureBox pictWifiConnecting1_Lgn;
-        private UserControls.CustomButton btnWifiConnect1_Lgn;
-        public TextBox txtWifiPassword;
-        private Label lblWifiPassword_Lgn;
-        public TextBox txtWifiUsername;
-        private Label lblWifiUsername_Lgn;
-        private Panel panel_WifiLogin2_Lgn;
-        private Label lblWifiConnecting2_Lgn;
-        private PictureBox pictWifiConnecting2_Lgn;
-        private UserControls.CustomButton btnWifiConnect2_Lgn;
-        public TextBox txtWifiNetworkPassword;
-        private Label lblWifiPassword2_Lgn;
-        private Label lblWifiLabel;
-        private Label lblWifiTitle1;
-        private Label lblWifiTitle2;
-        private Label lblWifiLabel22;
-        private UserControls.CustomButton btnWifiRefresh_Lgn;
-        private Label lblSeperator;
-        private Label label3;
-        private ListBox listBox_WifiList;
-        private UserControls.CustomButton btn_downloadnet45;
-        private Label lbl_SSO;
-        private PictureBox pictureBox3;
-        private Panel ssoPanel;
-        private FlowLayoutPanel sso_Progress;
-        private Label label1;
-        private PictureBox pictureBox1;
-        private PictureBox ssoHelp;
-        private UserControls.CustomButton ssoLoginBtn;
-        private Label ssoSignup;
-        private Label lbl_ssoUname;
-        private Label label2;
-        private PictureBox pictureBox4;
-        private Label normalLogin;
-        private PictureBox edit_SSOUser;
-        public TextBox sso_UserName;
         
         public Login()
         {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Web;
-using Client.Common;
 using Client.TreeViews;
 using System.Windows.Forms;
 using UserControls;
@@ -13,9 +12,7 @@ using System.Web.UI;
 using ImageList = System.Windows.Forms.ImageList;
 using Backup;
 using System.Threading;
-using WinFormAnimation;
 using Microsoft.Win32;
-using Common = Client.Common.Common;
 
 
 
@@ -675,8 +672,8 @@ namespace Client.Forms
             this.btnUpgrade_Mainfrm.CustomStyle.ClickColor = System.Drawing.Color.FromArgb(214, 76, 73);
             this.btnUpgrade_Mainfrm.CustomStyle.Color1 = System.Drawing.Color.Empty;
             this.btnUpgrade_Mainfrm.CustomStyle.Color2 = System.Drawing.Color.Empty;
-            this.btnUpgrade_Mainfrm.CustomStyle.EndPoint1 = 0F;
-            this.btnUpgrade_Mainfrm.CustomStyle.EndPoint2 = 0F;
+            this.btnUpgrade_Mainfrm.CustomStyle.EndPoint1 = 0;
+            this.btnUpgrade_Mainfrm.CustomStyle.EndPoint2 = 0;
             this.btnUpgrade_Mainfrm.CustomStyle.HasMultiColor = false;
             this.btnUpgrade_Mainfrm.CustomStyle.MouseHoverBorderColor = System.Drawing.Color.FromArgb(234, 183, 28);
             this.btnUpgrade_Mainfrm.CustomStyle.NormalColor = System.Drawing.Color.FromArgb(243, 95, 92);
@@ -713,8 +710,8 @@ namespace Client.Forms
             this.pic_ViewLogs.CustomStyle.ClickColor = System.Drawing.Color.FromArgb(9, 114, 159);
             this.pic_ViewLogs.CustomStyle.Color1 = System.Drawing.Color.Empty;
             this.pic_ViewLogs.CustomStyle.Color2 = System.Drawing.Color.Empty;
-            this.pic_ViewLogs.CustomStyle.EndPoint1 = 0F;
-            this.pic_ViewLogs.CustomStyle.EndPoint2 = 0F;
+            this.pic_ViewLogs.CustomStyle.EndPoint1 = 0;
+            this.pic_ViewLogs.CustomStyle.EndPoint2 = 0;
             this.pic_ViewLogs.CustomStyle.HasMultiColor = false;
             this.pic_ViewLogs.CustomStyle.MouseHoverBorderColor = System.Drawing.Color.FromArgb(234, 183, 28);
             this.pic_ViewLogs.CustomStyle.NormalColor = System.Drawing.Color.FromArgb(22, 144, 196);

@@ -1,6 +1,3 @@
-using BarRating;
-using Telsavel.BriveDor.GUI.Client.Resources;
-using Telsavel.BriveDor.GUI.Forms;
 using Backup;
 using Backup.Controls;
 using Backup.Forms;
@@ -14,11 +11,8 @@ using IDComponent.MFTEnumeration;
 using IDComponent.TCP;
 using IDComponent.Utility;
 using IDComponent.AppResource;
-using IDComponent.SnapShots;
-using IWshRuntimeLibrary;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using RuntimeUpdate;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -34,16 +28,6 @@ using System.Xml;
 using TreeView.Controls.Tree;
 using UserControls;
 using UserControls.Utility;   //Added namespace for wait cursor
-using AccessData;
-using RuntimeUpdate.Util;
-using AeroButton;
-using IDComponent.App.Backup.Controls;
-using BriveDorCustomControls;
-using System.Windows.Forms.Integration;
-using Client.Forms.WhatNewToolTip;
-using BriveDorCustomControls.AppRatingMeter;
-using UserControls.Events;
-using GlobalMouseKeyHook;
 
 namespace Client.Forms
 {
@@ -757,7 +741,7 @@ namespace Client.Forms
                 }
                 InitializeRemoteTree();
                 string lastindex = string.Empty;
-                objUtil.ReadUserProfile(objUtil.APPDATA_PATH + objUtil.IBCOMMON + "\\" + GlobalOp.sUsername + "\\", IBWINSERVERINI, ELMERAIDRIVE, "FileIndexNumber", ref lastindex);
+                objUtil.ReadUserProfile(objUtil.APPDATA_PATH + IDComponent.Utility.Util.IBCOMMON + "\\" + GlobalOp.sUsername + "\\", IBWINSERVERINI, ELMERAIDRIVE, "FileIndexNumber", ref lastindex);
                 if (UtilDedup.Instance.IsDedupServer)
                 {
                     // The users' info is refreshed and the last file index is rebuilt from the

@@ -6,28 +6,12 @@ using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using AdvanceBackup;
-using Client.Common;
-using Client.Schedule;
-using Client.SupportClasses;
 using Client.Utility;
-using ClientProject.Show_View_Log;
-using ElmeRa.backup_set;
-using ElmeRa.IbCommL;
-using IDComponent.BackupClass;
-using IDComponent.ClientModules;
-using IDComponent.ClientModules.Command;
-using IDComponent.EnumLib;
-using IDComponent.IBSharedClass;
-using IDComponent.Language;
-using IDComponent.SharedClass;
-using IDComponent.SharedClass.Transaction_Log;
 using IDComponent.Utility;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using UserControls;
 using UserControls.Utility;
-using WinFormAnimation;
-using Timer = WinFormAnimation.Timer;
 
 namespace Client.Forms
 {

@@ -20,18 +20,11 @@ using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using IDComponent.Scheduler;
 using Client.Utility;
-using Client.Common;
 using Backup;
-using Restore;
 using UserControls.Utility;
 using IDComponent.TCP;
-using LinkItemSetting = Client.Utility.LinkItemSetting;
-using RestoreCompleteStatus = Client.Utility.RestoreCompleteStatus;
-using Restore.Controls;
 
-using AppInstaller.platform;
 
-using csharp_aes;
 
 namespace Client.Forms
 {
@@ -584,7 +577,7 @@ namespace Client.Forms
             try
             {
                 Application.DoEvents();
-                if (backuptype == Util.BackupControlType.ONLINE)
+                if (backuptype == Util.BackupControlType.Online)
                 {
                     // With APP_ID "1" the default backup set is always used, whatever set the
                     // control shows.
@@ -600,7 +593,7 @@ namespace Client.Forms
                     bkptype = BackupType.USERINITIATED;
                     btnBackupNow_Click(this, null);
                 }
-                else if (backuptype == Util.BackupControlType.MAPPEDDRIVE)
+                else if (backuptype == Util.BackupControlType.MappedDrive)
                 {
                     m_CurrentBackupSet = MAPPED_DRIVE_BACKUPSET_NAME;
                     NetworkBackupControl.ShowProgress = true;

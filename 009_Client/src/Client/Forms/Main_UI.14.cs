@@ -44,65 +44,37 @@ using System.Windows.Forms;
 
 using Client;
 
-using Client.Changes;
 
 using Client.ClientEVSOperations;
 
-using Client.Converter;
 
-using Client.Discovery;
 
-using Client.DTO;
 
 using Client.Forms;
 
-using Client.FrameWork;
 
-using Client.Helper;
 
-using Client.HttpReceiver;
 
-using Client.InterProcessCommunication;
 
-using Client.InterProcessCommunicationclient;
 
-using Client.MultiThreadUpload;
 
-using Client.Report;
 
-using Client.Restore;
 
-using Client.Rsyncn;
 
-using Client.Search;
 
-using Client.SeedingCD;
 
-using Client.Services.Backup;
 
-using Client.Services.BackupThrottle;
 
-using Client.Services.Common;
 
-using Client.Services.Enums;
 
-using Client.Services.EnumValues;
 
-using Client.Services.Helper;
 
-using Client.Size;
 
-using Client.Speed;
 
-using Client.Speed.Common;
 
-using Client.Speed.Logger;
 
-using Client.Speed.Utilities;
 
-using Client.Speed.Utils.Socket;
 
-using Client.Speed.Cloud.Restful.Handler;
 
 using Client.Utility;
 
@@ -110,9 +82,7 @@ using IDComponent;
 
 using IDComponent.Utility;
 
-using Client.Services.OptimizedTransfer;
 
-using Client.Services.OptimizedTransfer.Deduplication;
 
 using AdvanceBackup;
 
@@ -120,7 +90,6 @@ using Microsoft.Win32;
 
 using UserControls.Utility;
 
-using IDComponent.NotificationManager;
 
 using UserControls;
 

@@ -1,4 +1,3 @@
-using CommonReportManager;
 using IDComponent;
 using IDComponent.Utility;
 
@@ -17,18 +16,14 @@ namespace Client.Forms
     using System.Web;
     using System.Windows.Forms;
     using AdvanceBackup;
-    using Client.Mail;
     using Client.TreeViews;
     using Client.Utility;
-    using BriveDor.TripleDESEncryption;
     using Microsoft.CSharp.RuntimeBinder;
-    using Microsoft.PowerShell.Commands;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using TreeView.Controls.Tree;
     using UserControls;
     using Backup.Controls;
-    using Backup.Controls.BackupSource;
 
     public partial class Main_UI : Form
     {
@@ -608,10 +603,10 @@ namespace Client.Forms
                 
                 // Long path prefix for paths beyond the normal length limit
                 if (strInputPath.Length > 240)
-                    hFind = IDComponent.Utility.UtilDeclare.FindFirstFile(@"\\?\" + strInputPath, out findFileData);
+                    hFind = IDComponent.Utility.UtilDeclare.FindFirstFile(@"\\?\" + strInputPath, ref findFileData);
                 else
                 {
-                    hFind = IDComponent.Utility.UtilDeclare.FindFirstFile(strInputPath, out findFileData);
+                    hFind = IDComponent.Utility.UtilDeclare.FindFirstFile(strInputPath, ref findFileData);
                 }
                 string strDirPath = string.Empty;
 
@@ -648,7 +643,7 @@ namespace Client.Forms
                             }
                         }
                     }
-                    while (UtilDeclare.FindNextFile(hFind, out findFileData));
+                    while (UtilDeclare.FindNextFile(hFind, ref findFileData));
                 }
             }
             catch (Exception)
@@ -987,7 +982,7 @@ namespace Client.Forms
                 }
                 else
                 {
-                    bkpSetType = IDComponent.Utility.BackupSetType.LocalBackupSet;
+                    bkpSetType = IDComponent.Utility.BackupSetType.LOCALBACKUPSET;
                     objUtil.ReadBackupSetContent(sBkpLocalName, sEncPwd, ref lstBkpSet);
                 }
 

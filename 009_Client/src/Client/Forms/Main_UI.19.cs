@@ -1,4 +1,3 @@
-using Backup.Helper;
 using Backup.Properties;
 using System;
 using System.Collections;
@@ -171,10 +170,10 @@ namespace Client.Forms
             bool _isSchededuled = false;
             GlobalType.Scheduledval sch = new GlobalType.Scheduledval();
 
-            if (File.Exists(objUtil.APPDATA_PATH + objUtil.IBCOMMON + "\\" + SCHDATAFILE))
+            if (File.Exists(objUtil.APPDATA_PATH + IDComponent.Utility.Util.IBCOMMON + "\\" + SCHDATAFILE))
             {
                 string schdata = "";
-                objUtil.Read_File(objUtil.APPDATA_PATH + objUtil.IBCOMMON + "\\", SCHDATAFILE, ref schdata);
+                objUtil.Read_File(objUtil.APPDATA_PATH + IDComponent.Utility.Util.IBCOMMON + "\\", SCHDATAFILE, ref schdata);
                 if (schdata.Trim() != "")
                 {
                     // One schedule record per line; empty lines, such as the one left after a
@@ -217,7 +216,7 @@ namespace Client.Forms
                         sch_online.BackupsetName = "MappedDriveBackupSet_Online_" + objGlobalOperation.sprofilename;
                         // A fresh record number keeps the copied entry from overwriting the
                         // default set's record.
-                        sch_online.recordno = SchBkp.m_SchPresenter.GetNewSchRecordNo(objUtil.IBCOMMON).ToString();
+                        sch_online.recordno = SchBkp.m_SchPresenter.GetNewSchRecordNo(IDComponent.Utility.Util.IBCOMMON).ToString();
 
                         SchBkp.WriteSchData(sch_online, sch_online.username);
 

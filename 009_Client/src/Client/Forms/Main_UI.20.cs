@@ -8,16 +8,12 @@ using System.Resources;
 
 using IDComponent;
 using IDComponent.Utility;
-using IDComponent.FileSlicing;
 using IDComponent.AppResource;
 
 using TreeView.Controls.Tree;
 
 using UserControls;
 using UserControls.Utility;
-using FileTransfer;
-using IDComponent.Data;
-using NRVBT;
 using System.Linq;
 
 
@@ -25,10 +21,8 @@ using System.Web;
 
 using Client.Forms;
 using Client.Utility;
-using Client.CustomControl;
 using Client.TreeViews;
 using Client.ClientEVSOperations;
-using Client.Menus;
 using System.Drawing;
 
 #endregion

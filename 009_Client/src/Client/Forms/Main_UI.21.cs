@@ -11,14 +11,10 @@ using System.Linq;
 using AdvanceBackup;
 
 using BriveDor;
-using BriveDor.Base;
 using TreeView.Controls.Tree;
 using IDComponent;
 using IDComponent.AppResource;
 using Backup;
-using Backup.BriveDor;
-using Backup.BriveDor.Utility;
-using Backup.BriveDorOperations;
 using Backup.Controls;
 using Backup.Forms;
 using Client.ClientEVSOperations;
@@ -28,11 +24,8 @@ using Client.Utility;
 using UserControls;
 using IDComponent.Utility;
 using ListViewItem = System.Windows.Forms.ListViewItem;
+using AppResource = IDComponent.AppResource;
 using UserControls.Utility;
-using TreeViewDragDrop = NativeOSOperations.TreeViewDragDrop;
-using IDComponent.Utility.Setting;
-using IDComponent.Utility.Dedup;
-using NativeOSOperations;
 using Client.Forms;
 
 namespace Client.Forms

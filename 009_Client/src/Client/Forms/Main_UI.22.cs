@@ -5,29 +5,23 @@ using TreeView.Controls.Tree;
 using System.ServiceProcess;
 using System.Linq;
 using System.Text.RegularExpressions; //used in search
-using System.Data.SQLite; //used in log viewer
 using System.Web;
 
 using Client.TreeViews;
-using Client.ServiceManager;
 using Client.ClientEVSOperations;
-using Client.CommonOperations;
-using Client.Schedule;
 
 using UserControls;
 using UserControls.Utility;
 
-using IDBackupControl;
 using IDComponent;
 using IDComponent.Utility;
 using IDComponent.AppResource;
-using IDComponent.CallStack;
+using TCP = IDComponent.TCP;
 using Client.Utility;
 using TreeView;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using MetroFramework;
 using System.ComponentModel;
 using System.Management.Automation;
 using System.Management;

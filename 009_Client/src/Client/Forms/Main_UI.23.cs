@@ -21,10 +21,7 @@ using UserControls;
 using System.Security.Authentication;
     using System.Runtime.CompilerServices;
     using Client.ClientEVSOperations;
-using Client.BriveDorWin;
-using RibbonAlertControl.Controls;
     using Newtonsoft.Json;
-    using Client.JsonData;
 
     public partial class Main_UI : Form
     {
@@ -99,7 +96,7 @@ using RibbonAlertControl.Controls;
                 // restore state is reset so the flags do not stay as running.
                 if ((selectedNodes.Count < 1) && listView_Search.m_ListViewControl.CheckedItems.Count == 0 && String.IsNullOrEmpty(m_VersionFileName))
                 {
-                    ShowNotSelected(Util.MessageBoxOperation.Restore);
+                    ShowNotSelected(Util.MessageBoxOperation.restore);
                     chkRestoreOrigLoc.Checked = false;
                     bRestoreIsRunning = false;
                     bRestoreShowProgreesPanel = false;

@@ -12,6 +12,7 @@ using IDComponent;
 using IDComponent.Connect;
 using IDComponent.Utility;
 using IDComponent.AppResource;
+using static IDComponent.AppResource.ResourceDictionary;
 using IDComponent.Localization;
 
 using UserControls;
@@ -181,15 +182,15 @@ namespace Client.Forms
         public void ShowNotSelected(Util.MessageBoxOperation op = Util.MessageBoxOperation.SHOW_NOT_SELECTED)
         {
             pnl_OpMessage.Hide();
-            if (op == Util.MessageBoxOperation.DELETE)
+            if (op == Util.MessageBoxOperation.Delete)
             {
                 MessageBoxForm.Show("Please select file/folder that you wish to Delete.", MessageBoxFormButtons.OK);
             }
-            else if (op == Util.MessageBoxOperation.RESTORE)
+            else if (op == Util.MessageBoxOperation.restore)
             {
                 MessageBoxForm.Show("Please select file/folder that you wish to Restore.", MessageBoxFormButtons.OK);
             }
-            else if (op == Util.MessageBoxOperation.SAHRE)
+            else if (op == Util.MessageBoxOperation.Share)
             {
                 MessageBoxForm.Show("Please select file/folder that you wish to Share.", MessageBoxFormButtons.OK);
             }

@@ -20,11 +20,7 @@ using UserControls;
 using UserControls.Utility;
 using Client.TreeViews;
 using Client.Utility;
-using Client.Backup;
-using Client.Acp;
-using Client.OS;
 using AdvanceBackup;
-using Client.Reports;
 
 
 namespace Client.Forms

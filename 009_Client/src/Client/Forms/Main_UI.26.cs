@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Management;
 using System.Windows.Forms;
 using System.Security.Principal;
-using WinFormAnimation;
 using Microsoft.Win32;
 using Client.Utility;
 

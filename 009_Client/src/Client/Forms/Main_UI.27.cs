@@ -296,7 +296,7 @@ namespace Client.Forms
                         List<string> arrBkpset = new List<string>();
                         util.ReadXMLBackupset(globalOperationObj.sUsername, ref arrBkpset, -1);
 
-                        frmMultipleBackupset mbkpset = new frmMultipleBackupset(arrBkpset, true);
+                        frmMultipleBackupset mbkpset = new frmMultipleBackupset(arrBkpset, true, string.Empty);
 
                         Point ptCtrlLoc = GetPositionInForm(pnl_MultelmeRaset);
                         ptCtrlLoc = this.PointToScreen(ptCtrlLoc);

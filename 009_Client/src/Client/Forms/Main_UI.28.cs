@@ -13,17 +13,14 @@ using System.Diagnostics;
 using System.Security.AccessControl;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
-using AdvanceBackup.Common;
 using IDComponent.AppResource;
 using IDComponent.Utility;
 using UserControls.Utility;
 using UserControls;
 using TreeView.Controls;
 using TreeView.Controls.Tree;
-using UserControls.Animation;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
-using UserControls.Animation.AnimationBase;
 namespace Client.Forms
 {
     /// <summary>
@@ -227,7 +224,6 @@ namespace Client.Forms
                 Write_Trace("cmbbox_BackupsetName_KeyPress: " + ex.Message);
             }
         }
-        delegate DialogResult delDisplaySummary();
         internal DialogResult DisplaySummary(string summary, bool IsBackup)
         {
             try

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Client.ContextMenu;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
@@ -10,23 +9,16 @@ using System.Threading;
 
 using IDComponent;
 using Client.Utility;
-using TreeView.Controls.TreeEx;
 using UserControls;
 using UserControls.Utility;
 using IDComponent.Utility;
-using IDComponent.Messages;
 using Backup.Forms;
 using Backup;
 using IDComponent.TCP;
 using IDComponent.Localization;
-using Backup.Common;
 using IDComponent.AppResource;
 using Backup.Controls;
 using Client.TreeViews;
-using Backup.ProcessThread;
-using Backup.Cdp.BackedupFilesLocations;
-using using_Combined_Cloud_Client.Forms;
-using IDComponent.Constants;
 
 
 namespace Client.Forms

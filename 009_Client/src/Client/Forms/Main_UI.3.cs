@@ -1,25 +1,16 @@
 namespace Client.Forms
 {
     using Backup.Controls;
-    using Backup.Controls.SSO;
     using Backup.Forms;
     using Backup.Properties;
     using Client;
     using Client.ClientEVSOperations;
-    using Client.Datasets;
     using Client.TreeViews;
     using Client.Utility;
     using IDComponent;
     using IDComponent.AppResource;
-    using IDComponent.Backup;
-    using IDComponent.Datasets;
-    using IDComponent.Forms;
+    using AppResource = IDComponent.AppResource;
     using IDComponent.Localization;
-    using IDComponent.Modules.Backup;
-    using IDComponent.Modules.Dashboard;
-    using IDComponent.ProtoXmlRpc;
-    using IDComponent.Restore;
-    using IDComponent.Sync;
     using IDComponent.Utility;
     using Microsoft.Win32;
     using System;
@@ -36,7 +27,6 @@ namespace Client.Forms
     using TreeView.Controls.Tree;
     using UserControls;
     using UserControls.Utility;
-    using UserControls.Backup;
     using System.Linq;
     using static IDComponent.Utility.Util;
 
@@ -220,11 +210,11 @@ namespace Client.Forms
                     this.pic_BriveDorOnlineBackup.Image = (Image)(this.resourceManager.GetObject(AppResource.ResourceDictionary.Resources.GetResource("BriveDorOnlineBackupImage")));
 
                 // The mutex is only kept here; this constructor does not release it.
-                this.m_AppMutex = AppMutex;
+                m_AppMutex = AppMutex;
                 splitContainer2.Panel2Collapsed = true;
                 this.m_threadExcute = new ExecuteThread();
-                this.m_OperComplete = new OperationCompleteStatus();
-                this.m_RsyncOperComplete = new RSyncOperationCompleteStatus();
+                m_OperComplete = new OperationCompleteStatus();
+                m_RsyncOperComplete = new RSyncOperationCompleteStatus();
 
                 string result ="";
 
@@ -589,7 +579,7 @@ namespace Client.Forms
                 // Each panel gets its set name and type before its events can fire, so online,
                 // mapped-drive and local sets stay apart.
                 OnlineBackupControl.BackupSetName = DEFAULT_BKPSET;
-                OnlineBackupControl.BackupsetType = BackupSetType.BACKUP;
+                OnlineBackupControl.BackupsetType = BackupSetType.Backup;
                 OnlineBackupControl.setMappedBcksetExists += new BackupCntrl.MappedbkpsetExistsHandler(SetOnlineBkpHasMapDrive);
 
                 this.NetworkBackupControl.ControlHeader = "Mapped and External drive files for Online backup";
@@ -605,7 +595,7 @@ namespace Client.Forms
                 this.LocalBackupControl.AlignBackupControls += new EventHandler(LocalBackupControl_AlignBackupControls);
                 this.LocalBackupControl.LoadBackupControls += new BackupCntrl.AlignCtrlHandler(AlignBackupControl);
                 LocalBackupControl.BackupSetName = LOCALBKPSET_NAME;
-                LocalBackupControl.BackupsetType = BackupSetType.LOCAL;
+                LocalBackupControl.BackupsetType = BackupSetType.Local;
                 LocalBackupControl.setMappedBcksetExists += new BackupCntrl.MappedbkpsetExistsHandler(SetOnlineBkpHasMapDrive);
                 // Only the online and local panels report content changes to this handler.
                 LocalBackupControl.OnBackupsetcontentChanged += new BackupCntrl.BackupsetupdateHandler(this.backupControl_OnBackupsetcontentChanged);

@@ -8,15 +8,10 @@ using System.Net.NetworkInformation;
 using System.Web.Security;
 using System.Windows.Forms;
 
-using Backup.Abstract_Classes;
 using Backup.Controls;
-using Backup.CustomComponents;
-using Backup.CustomComponents.ListviewControl;
-using Backup.CustomComponents.Restore;
 
 using Client.Forms;
 
-using IBClient;
 
 using Microsoft.Win32;
 

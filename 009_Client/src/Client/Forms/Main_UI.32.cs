@@ -7,26 +7,14 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using BriveDor.Components;
 using Backup;
-using Backup.Restore;
-using Backup.ServiceManager;
 using AdvanceBackup;
-using Command;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.CSharp.RuntimeBinder;
-using CSIDL = AdvanceBackup.AppConfig.CSIDL;
-using FolderID = AdvanceBackup.AppConfig.FolderID;
-using ProgressBarStyle = AdvanceBackup.AppConfig.ProgressBarStyle;
-using CheckedMode = ListViewArrow.CheckedMode;
 using Keys = System.Windows.Forms.Keys;
 using Object = Newtonsoft.Json.Linq.JObject;
-using BR = Backup.UIOperationStatusCodes;
-using History = Command.History;
-using SearchedFileInfoType = Backup.RestoreConstants.SearchedFileInfoType;
-using ListSchItem;
 using Path = System.IO.Path;
 
 namespace Client.Forms

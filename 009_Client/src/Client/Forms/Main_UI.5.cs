@@ -8,105 +8,21 @@ using System.Threading;
 using UserControls;
 using UserControls.Utility;
 using IDComponent;
+using AppResource = IDComponent.AppResource;
 using IDComponent.Utility;
 using IDComponent.Localization;
-using Client.Menu;
 using IDComponent.TCP;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 using Client.Utility;
 using TreeView.Controls.Tree;
-using TreeView.Base;
 using Client.Properties;
-using TreeView.Columns;
-using TreeView.Data;
-using TreeView.Utils;
 using System.Web;
 
 namespace Client.Forms
 {
     public partial class Main_UI : Form
     {
-        #region member variable declarations
-        private Login frmLogin;
-
-        public LocalBrowse m_LocalBrowser = null;
-        public LocalBrowse m_RemoteBrowser = null;
-
-        public Backup.Forms.RestoreOrigLoc m_RestoreOrigLoc = null;
-        private bool bRestoreSchedule;
-
-        // BackUpTree Variable Declaration
-
-        public static OperationCompleteStatus m_OperComplete = null;
-
-        // BackUpTree Variable Declaration
-
-        private bool clearpausedbckuprestore = false;
-        private bool bIsSvcStopWarningShown = false;
-
-        // for DotNetTVWrapper
-        private TreeView.Controls.Tree.TreeViewAdv _treeView_Remote;
-
-        // BackUpTree Constants
-        public static bool bBackupIsRunning = false;
-        public static bool bRestoreIsRunning = false;
-        private static bool bDiskImageRunning = false;
-        //BackUpTree Constants
-        #region "File browser web model"
-        private Client.Utility.FolderBrowserModel m_FBModel;
-        private Client.Utility.FolderBrowserModel m_FBLocalModel;
-        #endregion
-    
-        #region "File browser ErrorDialog Handler"
-        UserControls.MessageBoxLinkClickedHandler RunDialogHandler;
-        #endregion
-        #region Backup Cloud Change Account login overload
-        string _prevuser;
-        #endregion
-        [DllImport("user32.dll")]
-        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
-        //Disk Image Backup and Restore
-        private Backup.Forms.DiskImageForm diskImageForm = null;
-        //Disk Image Backup and Restore end
-        /// <summary>
-        /// reference for util functions
-        /// </summary>
-        private Util objUtil = null;
-
-        private UserControls.TabControlEx tab_MainTabCntrl;
-        private System.Windows.Forms.Label lbl_UserName;
-        private System.Windows.Forms.Label lbl_Header;
-        private System.Windows.Forms.Label lbl_Version_MainUI;
-        private System.Windows.Forms.Label lbl_NxtSchStatic;
-        private System.Windows.Forms.TabPage Backuptabpage;
-        private System.Windows.Forms.ContextMenuStrip Menu_Restore;
-        private System.Windows.Forms.ContextMenuStrip Menu_Search;
-        private System.Windows.Forms.ContextMenuStrip Menu_Local;
-        private System.Windows.Forms.TabPage Restoretabpage;
-        private System.Windows.Forms.ContextMenuStrip Menu_BkpSet;
-        private System.Windows.Forms.ContextMenuStrip Menu_Resume;
-        private System.Windows.Forms.ContextMenuStrip Menu_SchEnable;
-        private UserControls.BufferedPanel pnl_Help;
-        private System.Windows.Forms.PictureBox pictHelp;
-        private System.Windows.Forms.Label lblBwUsage;
-        private System.Windows.Forms.Label lbl_BWPercentage;
-        private System.Windows.Forms.TrackBar sliderBandwidth;
-        private System.Windows.Forms.PictureBox pic_BWHelp;
-        private System.Windows.Forms.PictureBox pictEditMPC;
-        private System.Windows.Forms.ToolTip toolTips;
-        private Label lbl_BackupProgress;
-        private ListViewControl Sch_LV_Restoreset_Ctrl;
-        private ContextMenuStrip Menu_Restoreset;
-        private Label lblBkpEstTotalSize;
-        private PictureBox pictSelectiveSync;
-        private ComboBox cmbbox_RestoreTreeType;
-        private System.Windows.Forms.Panel pnl_DiskImgProgress;
-        private CheckBox chkRestoreOrigLoc;
-        private TableLayoutPanel tableLayout_Backuptab;
-        private FlowLayoutPanel fpnl_BackupRadioButtons;
-        private CustomButton btnRestoreNow_MainUI_Rstfrm;
-        #endregion
 
         #region frmMain Events
         private void RerenderWindow()

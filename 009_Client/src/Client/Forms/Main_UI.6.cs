@@ -17,33 +17,13 @@ using Microsoft.CSharp;
 
 using Client;
 using Client.Forms;
-using Client.Backup;
 using Client.Utility;
-using Client.ClassReport;
-using Client.WinFormAnimation;
-using ErrorHandling;
-using DriveList;
 using IDComponent;
 using IDComponent.TCP;
 using UserControls;
 using UserControls.Utility;
-using IDComponent.HttpUtils;
 using IDComponent.Utility;
-using IDComponent.AppDP;
-using Client.Backup.Controls;
-using Client.Backup.Controls.MSSql;
-using Client.Backup.Controls.Oracle;
-using Client.Backup.Controls.MySQL;
-using Client.Backup.Controls.MSExchange;
 using Backup.Controls;
-using IDComponent.Utility.ScheduleUtil;
-using Client.ClassReport.Schedule;
-using Client.Backup.Controls.ShadowProtect;
-using Client.Common;
-using Client.Forms.Backup;
-using Client.Backup.Controls.VMware;
-using Client.Backup.Controls.HyperV;
-using Client.Forms.LocalOnly;
 #endregion
 
 namespace Client.Forms
@@ -94,7 +74,7 @@ namespace Client.Forms
                             GlobalOperation m_GobalOp = new GlobalOperation();
                             IDComponent.Utility.Util objUtil = new IDComponent.Utility.Util(m_GobalOp.sLogPath, m_GobalOp.sEXEPath);
                             string sSessionFile = null;
-                            objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"AppProfileUser", out sProfileNameInSettings);
+                            objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"AppProfileUser", ref sProfileNameInSettings);
                             // OpType is compared case-insensitively for "Backup" and "Restore".
                             // The disk-image branch further down uses exact enum-name matches
                             // instead.
@@ -139,7 +119,7 @@ namespace Client.Forms
 
                                     pnl_BkpMainUI_Progress.Hide();
                                     string sBlockBackupSummary = string.Empty;
-                                    objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, "BlockLocalSummary", out sBlockBackupSummary);
+                                    objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, "BlockLocalSummary", ref sBlockBackupSummary);
                                     // The local summary is shown only when four conditions all
                                     // hold: BlockLocalSummary is not "1", the stored profile
                                     // matches the stripped current profile name, the run was
@@ -346,10 +326,10 @@ namespace Client.Forms
                                         // stage. The checks run in a fixed order: disk clean, then
                                         // boot files, then system partition. Only the first
                                         // "failure" found is reported.
-                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "DiskCleanStatus", out sDiskClean);
-                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "SystemPartitionRestoreStatus", out sSysPartitionRestore);
-                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "BcdBootStatus", out sBCDStatus);
-                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "IsExternalDrive", out sExternalDrive);
+                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "DiskCleanStatus", ref sDiskClean);
+                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "SystemPartitionRestoreStatus", ref sSysPartitionRestore);
+                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "BcdBootStatus", ref sBCDStatus);
+                                        objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "IsExternalDrive", ref sExternalDrive);
                                         if (sDiskClean == "failure")
                                         {
                                             MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_RESTORE_DISK_CLEAN_FAILED"), ELMERAIDRIVE);
@@ -379,7 +359,7 @@ namespace Client.Forms
                                                 {
                                                     string sSysPartitionType = string.Empty;
                                                     string sMessage = string.Empty;
-                                                    objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "SystemPartitionType", out sSysPartitionType);
+                                                    objUtil.ReadUserProfile(m_GobalOp.sAppPath + IBCOMMON + @"\", "diskrestore.ini", "DiskRestore", "SystemPartitionType", ref sSysPartitionType);
                                                     // The success message depends on the partition style
                                                     // and the external-drive flag. For any style other
                                                     // than MBR or GPT, sMessage stays empty and an empty
@@ -404,7 +384,7 @@ namespace Client.Forms
                                                     // sch_term_diskimg.txt is reported as a user cancel.
                                                     // Any other value, including an empty file, is
                                                     // reported as an abrupt termination.
-                                                    objUtil.ReadUTF8file(m_GobalOp.sAppPath, "sch_term_diskimg.txt", out sTermStatus, -1);
+                                                    objUtil.ReadUTF8file(m_GobalOp.sAppPath, "sch_term_diskimg.txt", ref sTermStatus, -1);
                                                     if (sTermStatus.Trim() == "3")
                                                     {
                                                         MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_RESTORE_OPERATION_CANCELLED"), ELMERAIDRIVE);
@@ -423,7 +403,7 @@ namespace Client.Forms
                                             if (sProfileNameInSettings == IDComponent.Utility.Util.StripSpecialChars(m_GobalOp.sprofilename))
                                             {
                                                 string sTermStatus = string.Empty;
-                                                objUtil.ReadUTF8file(m_GobalOp.sAppPath, "sch_term_diskimg.txt", out sTermStatus, -1);
+                                                objUtil.ReadUTF8file(m_GobalOp.sAppPath, "sch_term_diskimg.txt", ref sTermStatus, -1);
                                                 if (sTermStatus.Trim() == "3")
                                                 {
                                                     MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_RESTORE_OPERATION_CANCELLED"), ELMERAIDRIVE);

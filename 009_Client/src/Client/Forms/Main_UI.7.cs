@@ -15,8 +15,6 @@ using System.Windows.Forms;
 using TreeView.Controls.Tree;
 using UserControls;
 using AdvanceBackup;
-using static Client.Utility.UserPreferences;
-using static IDComponent.Constants;
 using IDComponent.Utility;
 using IDComponent.AppResource;
 using CircularProgressBar;
@@ -24,9 +22,7 @@ using Client.TreeViews;
 using Client.Utility;
 using Newtonsoft.Json;
 using System.Data;
-using Backup.License;
 using System.Web;
-using CustomRestoreSetSync;
 
 namespace Client.Forms
 {

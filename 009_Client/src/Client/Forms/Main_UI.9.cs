@@ -20,12 +20,7 @@ using Microsoft.Win32;
 using System.Net.Sockets;
 using Newtonsoft.Json.Linq;
 
-using IDBackupProvider = Client.Constants;
 
-using WinformAnimation = WinFormAnimation;
-using Client.Controls;
-using Client.Forms.Backup.Controls;
-using Client.Components;
 using System.Runtime;
 using Client.Utility;
 using IDComponent.TCP;
@@ -33,7 +28,6 @@ using TreeView.Controls;
 using TreeView.Controls.Tree;
 using Control = System.Windows.Forms.Control;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
-using IDProperties;
 using LocalizationUtility = UserControls.Utility.LocalizationUtility;
 
 namespace Client.Forms
@@ -155,8 +149,8 @@ namespace Client.Forms
                 // Clears a paused backup or restore only if it belongs to the current profile.
                 if (clearpausedbckuprestore)
                 {
-                    string bckuprunningforprofile = RetrunCurrentBackupRunning();
-                    string restrunningforprofile = RetrunCurrentRestoreRunning();
+                    string bckuprunningforprofile = this.bckuprunningforprofile;
+                    string restrunningforprofile = this.restrunningforprofile;
 
                     if (bckuprunningforprofile == UserDetails.GetUserDetailsObj().sProfilename)
                     {

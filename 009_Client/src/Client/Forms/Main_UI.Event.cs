@@ -9,25 +9,14 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Threading;
 
-using BriveDor_Backup;
 using Microsoft.Win32;
-using Backup.Utility;
-using Backup.Manage;
 using Backup.Controls;
-using Backup.BackupsetMgmt;
-using Client.Operations;
 using Client.Utility;
-using Client.Forms.MainUI;
-using Client.Service.ServiceManager;
 using System.Runtime.InteropServices.ComTypes;
-using System.Windows.Automation.Peers;
-using Client.SevenZipLib;
 using CircularProgressBar;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows.Forms.Design;
-using ES_International.Xsd;
 using System.Globalization;
-using System.Windows.Markup;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using Newtonsoft.Json.Linq;
@@ -39,18 +28,14 @@ using IDComponent;
 using IDComponent.Utility;
 using IDComponent.TCP;
 using IDComponent.AppResource;
-using WinFormAnimation;
 
 using xmlnodes = Backup.XMLNodes.Nodes;
-using xmlkeys = Backup.XMLNodes.Keys;
-using xmlattributes = Backup.XMLNodes.Attributes;
 using DialogResult = System.Windows.Forms.DialogResult;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using ListView = System.Windows.Forms.ListView;
 using Application = System.Windows.Forms.Application;
 using UserControls;
 using UserControls.Utility;
-using UserControls.Forms;
 
 #endregion Namespace
 namespace Client.Forms
@@ -211,7 +196,7 @@ namespace Client.Forms
             }
             catch (Exception ex)
             {
-                Main_UI.Write_Trace("cmbbox_RestoreTreeType_SelectedIndexChanged: " + ex.Message);
+                Write_Trace("cmbbox_RestoreTreeType_SelectedIndexChanged: " + ex.Message);
             }
         }
         #endregion Store/Device
@@ -237,7 +222,7 @@ namespace Client.Forms
             }
             catch (Exception ex)
             {
-                Main_UI.Write_Trace("localBackupCtrl_LaunchSchedulerScreen: " + ex.Message);
+                Write_Trace("localBackupCtrl_LaunchSchedulerScreen: " + ex.Message);
             }
         }
 
@@ -276,7 +261,7 @@ namespace Client.Forms
             }
             catch (Exception ex)
             {
-                Main_UI.Write_Trace("OnPaintBackground: " + ex.Message);
+                Write_Trace("OnPaintBackground: " + ex.Message);
             }
         }
 
@@ -307,7 +292,7 @@ namespace Client.Forms
             }
             catch (Exception FromMove)
             {
-                Main_UI.Write_Trace("FormMove: " + FromMove.Message);
+                Write_Trace("FormMove: " + FromMove.Message);
             }
         }
 
@@ -321,7 +306,7 @@ namespace Client.Forms
             }
             catch (Exception e)
             {
-                Main_UI.Write_Trace("DrawImages: " + e.Message);
+                Write_Trace("DrawImages: " + e.Message);
             }
         }
 
@@ -336,7 +321,7 @@ namespace Client.Forms
             }
             catch (Exception exp)
             {
-                Main_UI.Write_Trace("pic_Close_Click: " + exp.Message);
+                Write_Trace("pic_Close_Click: " + exp.Message);
             }
         }
 
@@ -580,7 +565,7 @@ namespace Client.Forms
             }
             catch (Exception e)
             {
-                Main_UI.Write_Trace("pic_Close_Click: " + e.Message + e.ToString());
+                Write_Trace("pic_Close_Click: " + e.Message + e.ToString());
                 // Any exception counts as a completed close so the caller does not keep the window
                 // open.
                 return true;
@@ -660,7 +645,7 @@ namespace Client.Forms
             }
             catch (Exception exp)
             {
-                Main_UI.Write_Trace("BackupRestoreTerminationMsg: " + exp.Message);
+                Write_Trace("BackupRestoreTerminationMsg: " + exp.Message);
                 return false;
             }
         }
@@ -824,7 +809,7 @@ namespace Client.Forms
             }
             catch (Exception exp)
             {
-                Main_UI.Write_Trace("SaveFormLocationPostion: " + exp.Message);
+                Write_Trace("SaveFormLocationPostion: " + exp.Message);
             }
         }
 
@@ -866,7 +851,7 @@ namespace Client.Forms
             }
             catch (Exception exp)
             {
-                Main_UI.Write_Trace("MaxMinWindow: " + exp.Message);
+                Write_Trace("MaxMinWindow: " + exp.Message);
             }
         }
 
@@ -907,7 +892,7 @@ namespace Client.Forms
             }
             catch (Exception ex)
             {
-                Main_UI.Write_Trace("lbl_BlueStrip_Paint: " + ex.Message);
+                Write_Trace("lbl_BlueStrip_Paint: " + ex.Message);
             }
         }
 

@@ -518,7 +518,7 @@ namespace Client.Forms
                         IDComponent.Connect.SyncLoginOutData syncLoginOutData = new IDComponent.Connect.SyncLoginOutData();
                         // The login is requested with the "Quota" mode, and the preset-drive value
                         // it returns is not used here.
-                        Auth.Cont_login(sUserName, sPassword, bFlag, ref sPresetDrvChk, ref syncLoginOutData, "Quota", GetAccSwitchPostData());
+                        Auth.Cont_login(sUserName, sPassword, bFlag, ref sPresetDrvChk, ref syncLoginOutData, "Quota");
                 } catch (System.Exception ex) {
                         Write_Trace("Error in main_UI.Execute_Cont_Login: " + ex.Message);
                 }

@@ -4,14 +4,10 @@ namespace Client.Forms
     using Backup.Forms;
     using Client;
     using Client.ClientEVSOperations;
-    using Client.Forms.Modern;
     using Client.Utility;
     using IDComponent;
-    using IDComponent.KVCLib;
-    using IDComponent.Structures;
     using IDComponent.TCP;
     using IDComponent.Utility;
-    using BriveDor.Views;
     using Microsoft.Win32;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;

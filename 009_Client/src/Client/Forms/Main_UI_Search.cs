@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using UserControls;
 using UserControls.Utility;
-using NMediaManager;
 using BriveDor;
 
 namespace Client.Forms

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using Client.Common;
 using Client.Utility;
 using UserControls;
 using UserControls.Utility;

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Resources;
 using Client.TreeViews;
 namespace Client.Utility
 {
@@ -30,6 +33,31 @@ namespace Client.Utility
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// The development (English) text of a string shown in the user's language: the entry of
+        /// the localized resources that holds this text, read in the invariant culture. A text
+        /// that no entry holds comes back unchanged.
+        /// </summary>
+        public static string Get_Devlopment_String(this string localized)
+        {
+            try
+            {
+                ResourceManager manager = IDComponent.Localization.LocalizationResourceManager.Instance.resourceManager;
+                ResourceSet set = manager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
+                foreach (DictionaryEntry entry in set)
+                {
+                    if (entry.Value is string && (string)entry.Value == localized)
+                    {
+                        return manager.GetString((string)entry.Key, CultureInfo.InvariantCulture) ?? localized;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return localized;
         }
     }
 }

@@ -40,6 +40,8 @@ namespace Client.Utility
         /// Defaults to 1.
         /// </summary>
         public int nPortable = 1;
+        public string sValidRefDBName = UserDetails.sValidRefDBName;
+        public int nPortableRecoverCnt = UserDetails.nPortableRecoverCnt;
         public string sPortablePath = "";
         public string sNoMirrorPath = "";
         public int nTotRetryCount;

@@ -140,7 +140,7 @@ namespace Client.Utility
                                  string IsOptimizedDB = string.Empty;
                                 // UseCLU from the profile INI chooses between the two attribute
                                 // sets below; the overrides that follow can only force it to "1".
-                                objUtil.ReadUserProfile(GlobalOp.sAppPath + objUtil.IBCOMMON + "\\", objUtil.IBWINIDRIVEINI, objUtil.ELMERAIDRIVE, "UseCLU", ref IsOptimizedDB);
+                                objUtil.ReadUserProfile(GlobalOp.sAppPath + IDComponent.Utility.Util.IBCOMMON + "\\", IDComponent.Utility.Util.IBWINIDRIVEINI, IDComponent.Utility.Util.ELMERAIDRIVE, "UseCLU", ref IsOptimizedDB);
                                 if (UserDetails.IDRIVEAPPLICATION == 4 && objUtil.IsOptimizedDB(GlobalOp.sUsername) && GlobalOp.isTrashRestore)
                                     IsOptimizedDB = "1";
                                 if (IDComponent.Utility.UtilDedup.Instance.IsDedupServer && GlobalOp.IsSnapShotRestore)

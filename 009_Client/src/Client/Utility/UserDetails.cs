@@ -117,5 +117,56 @@ namespace Client.Utility
         public bool bIsRsyncUser;
         public bool bRsyncEncStorage;
         public bool bPrivateCloud;
+
+        /// <summary>
+        /// The reference database and the recovery count a portable-drive restore listing reads.
+        /// </summary>
+        public static string sValidRefDBName = string.Empty;
+        public static int nPortableRecoverCnt = 0;
+
+        /// <summary>
+        /// Account details the server hands back at sign-in; traced by the auto-login.
+        /// </summary>
+        public string _viewModeIsBackupAccount = string.Empty;
+        public string _connectionErrorWithGuidToken = string.Empty;
+        public string _RestoreFromLocation = string.Empty;
+        public string _AgentDetails = string.Empty;
+        public string _PublicIP = string.Empty;
+        public string _Is_Mac_List_Need_To_Check = string.Empty;
+        public string _AllowAccess = string.Empty;
+        public string _AppAllowAccess = string.Empty;
+        public string _ShflRes = string.Empty;
+        public string _ShflPres = string.Empty;
+        public string _ResFlag = string.Empty;
+
+        /// <summary>
+        /// Forgets the signed-in account: credentials, keys and the per-account flags. The paths
+        /// and the profile name stay, since they belong to this machine, not to the account.
+        /// </summary>
+        public void ResetUserDetails()
+        {
+            sUsername = string.Empty;
+            sPassword = string.Empty;
+            sSyncUsername = string.Empty;
+            sSyncPassword = string.Empty;
+            sPvtKey = string.Empty;
+            sDragDropTarget = string.Empty;
+            bLogedin = false;
+            bDeviceList = false;
+            bIsRsyncUser = false;
+            bRsyncEncStorage = false;
+            bPrivateCloud = false;
+            _viewModeIsBackupAccount = string.Empty;
+            _connectionErrorWithGuidToken = string.Empty;
+            _RestoreFromLocation = string.Empty;
+            _AgentDetails = string.Empty;
+            _PublicIP = string.Empty;
+            _Is_Mac_List_Need_To_Check = string.Empty;
+            _AllowAccess = string.Empty;
+            _AppAllowAccess = string.Empty;
+            _ShflRes = string.Empty;
+            _ShflPres = string.Empty;
+            _ResFlag = string.Empty;
+        }
     }
 }
