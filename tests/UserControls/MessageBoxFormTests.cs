@@ -18,7 +18,7 @@ namespace Tests.UserControls
             {
                 timer.Tick += delegate
                 {
-                    MessageBoxForm form = Application.OpenForms.OfType<MessageBoxForm>().FirstOrDefault(f => f.Visible);
+                    MessageBoxForm form = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(f => f.Visible);
                     if (form == null)
                     {
                         return;
