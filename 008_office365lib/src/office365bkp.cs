@@ -3231,7 +3231,7 @@ namespace office365lib
 			try
 			{
 				string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-				string fileName = directoryName + "\\office365bkp.exe";
+				string fileName = Path.Combine(directoryName, "office365bkp.exe");
 				using (StreamWriter streamWriter = new StreamWriter(directoryName + "\\officecred.txt"))
 				{
 					streamWriter.WriteLine(global_administrator);
@@ -3346,7 +3346,7 @@ namespace office365lib
 				filepath_trace = get_iblocalpath();
 				Write_trace("get_iblocalpath " + filepath_trace + filepath_trace);
 				string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-				string fileName = directoryName + "\\office365bkp.exe";
+				string fileName = Path.Combine(directoryName, "office365bkp.exe");
 				using (StreamWriter streamWriter = new StreamWriter(directoryName + "\\officecred.txt"))
 				{
 					streamWriter.WriteLine(global_administrator);

@@ -227,7 +227,7 @@ namespace IDComponent.Utility
                     try
                     {
                         string[] args = File.ReadAllText(Path.Combine(dir, "cmdline")).Split('\0');
-                        if (args.Take(3).Any(a => string.Equals(Path.GetFileName(a.Replace('\\', '/')), exe, StringComparison.OrdinalIgnoreCase)))
+                        if (args.Any(a => string.Equals(Path.GetFileName(a.Replace('\\', '/')), exe, StringComparison.OrdinalIgnoreCase)))
                         {
                             found.Add(Process.GetProcessById(pid));
                         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Ionic.Zip;
 using Microsoft.Exchange.WebServices.Data;
 using MimeKit;
 using office365lib;
@@ -17,21 +16,35 @@ namespace Tests.office365lib
     /// <summary>
     /// Backs up and restores mailboxes of the EWS stand-in, whose store EWS_MAILBOX_ROOT points at a
     /// temporary folder (login365 names the Microsoft 365 host, so the store is its sub-folder).
+    /// IBLocalService.txt beside office365lib.dll points its IBCOMMON folder there for the test's time.
     /// </summary>
     public class Office365BackupTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "o365-" + Guid.NewGuid().ToString("N"));
+        private readonly string localService = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IBLocalService.txt");
+        private readonly string previousLocalPath;
 
         public Office365BackupTests()
         {
             Environment.SetEnvironmentVariable("EWS_MAILBOX_ROOT", root);
             Directory.CreateDirectory(Path.Combine(root, "outlook.office365.com", "alice@contoso.test"));
             Directory.CreateDirectory(Path.Combine(root, "outlook.office365.com", "bob@contoso.test"));
+            previousLocalPath = File.Exists(localService) ? File.ReadAllText(localService) : null;
+            File.WriteAllText(localService, root);
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("EWS_MAILBOX_ROOT", null);
+            if (previousLocalPath == null)
+            {
+                File.Delete(localService);
+            }
+            else
+            {
+                File.WriteAllText(localService, previousLocalPath);
+            }
+            office365bkp.filepath_trace = "";
             Directory.Delete(root, true);
         }
 
@@ -69,7 +82,7 @@ namespace Tests.office365lib
         }
 
         [Fact]
-        public void BackupOfAMailboxRestoredIntoAnEmptyOneBringsMailContactAndTaskBack()
+        public void BackupOfAMailboxRestoredAfterItWasEmptiedBringsMailContactAndTaskBack()
         {
             ExchangeService alice = Login("alice@contoso.test");
             byte[] mail = Encoding.ASCII.GetBytes("From: carol@contoso.test\r\nTo: alice@contoso.test\r\nSubject: Invoice\r\nMIME-Version: 1.0\r\n"
@@ -87,39 +100,22 @@ namespace Tests.office365lib
             task.Attachments.AddFileAttachment(notes);
             task.Save(NewFolder(alice, "Tasks", "IPF.Task").Id);
 
-            // Backup the way office365bkp.exe (started by DobackupEWS, not in the repo) would: the set is destination_temp.
-            string set = Path.Combine(root, "alice.ofl");
-            office365bkp.destination_temp = set;
-            FolderId rootId = null;
-            Mailbox gpmailbox = null;
-            office365bkp.backupmailbox(ref alice, ref rootId, ref gpmailbox, "alice@contoso.test", set);
+            // DobackupEWS and Dorestore run office365bkp.exe beside office365lib.dll; it reports a failed
+            // sign-in in IBCOMMON\office365Error.txt and clears it on the next good run.
+            office365bkp office = new office365bkp();
+            Assert.False(office.DobackupEWS("carol@contoso.test", "token", "carol@contoso.test", root + "\\carol.ofl"));
+            Assert.True(office.DobackupEWS("alice@contoso.test", "token", "alice@contoso.test", root + "\\alice.ofl"));
+            Directory.Delete(Path.Combine(root, "outlook.office365.com", "alice@contoso.test"), true);
+            Directory.CreateDirectory(Path.Combine(root, "outlook.office365.com", "alice@contoso.test"));
+            office.Dorestore("alice@contoso.test", "alice@contoso.test", "token", root + "\\alice.ofl");
+            alice = Login("alice@contoso.test");
 
-            // Restore into bob's empty mailbox: each folder of the set is found or made from its
-            // fldcls.txt, each item is uploaded with the properties file written beside it.
-            ExchangeService bob = Login("bob@contoso.test");
-            string extracted = Path.Combine(root, "extracted");
-            using (ZipFile zip = ZipFile.Read(set))
-            {
-                zip.ExtractAll(extracted);
-            }
-            office365bkp.folderhash.Clear();
-            foreach (string directory in Directory.GetDirectories(extracted))
-            {
-                Folder folder = null;
-                office365bkp.Getfolderid(Path.Combine(directory, "fldcls.txt"), Path.GetFileName(directory), ref bob, ref folder);
-                foreach (string file in Directory.GetFiles(directory).Where(f => new[] { ".eml", ".vcf", ".task" }.Contains(Path.GetExtension(f))))
-                {
-                    string properties = Path.ChangeExtension(file, ".taskprop");
-                    office365bkp.uploadmailitems(ref bob, ref folder, file, "", File.Exists(properties) ? File.ReadAllText(properties) : "");
-                }
-            }
-
-            Assert.Equal(mail, OnlyItem(bob, "Inbox").MimeContent.Content);
-            Contact restoredContact = (Contact)OnlyItem(bob, "Contacts");
+            Assert.Equal(mail, OnlyItem(alice, "Inbox").MimeContent.Content);
+            Contact restoredContact = (Contact)OnlyItem(alice, "Contacts");
             Assert.Equal(new[] { "Carol", "Jones", "Contoso", "Buyer", "carol@contoso.test", "+1 555 0100" },
                 new[] { restoredContact.GivenName, restoredContact.Surname, restoredContact.CompanyName, restoredContact.JobTitle,
                     restoredContact.EmailAddresses[EmailAddressKey.EmailAddress1], restoredContact.PhoneNumbers[PhoneNumberKey.BusinessPhone] });
-            Task restoredTask = (Task)OnlyItem(bob, "Tasks");
+            Task restoredTask = (Task)OnlyItem(alice, "Tasks");
             Assert.Equal(new object[] { "Pay invoice", "Before Friday", TaskStatus.InProgress, 50.0 },
                 new object[] { restoredTask.Subject, restoredTask.Body.ToString(), restoredTask.Status, restoredTask.PercentComplete });
             MimePart attachment = MimeMessage.Load(new MemoryStream(restoredTask.MimeContent.Content)).Attachments.OfType<MimePart>().Single();
