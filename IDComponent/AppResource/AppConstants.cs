@@ -1,3 +1,5 @@
+using IDComponent.Utility;
+
 namespace IDComponent.AppResource
 {
     /// <summary>The names of the product's data folder, common folder and machine INI.</summary>
@@ -6,19 +8,19 @@ namespace IDComponent.AppResource
         /// <summary>The product's folder name, also the section of the machine INI.</summary>
         public static string ELMERAIDRIVE
         {
-            get { return ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"); }
+            get { return Util.ELMERAIDRIVE; }
         }
 
         /// <summary>The common folder under the data folder.</summary>
         public static string IBCOMMON
         {
-            get { return ResourceDictionary.Resources.GetResource("IBCOMMON"); }
+            get { return Util.IBCOMMON; }
         }
 
         /// <summary>The machine INI in the common folder.</summary>
         public static string IBWINIDRIVEINI
         {
-            get { return ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI"); }
+            get { return Util.IBWINIDRIVEINI; }
         }
     }
 }

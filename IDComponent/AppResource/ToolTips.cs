@@ -1,4 +1,3 @@
-using System.Resources;
 using IDComponent.Localization;
 
 namespace IDComponent.AppResource
@@ -12,18 +11,7 @@ namespace IDComponent.AppResource
         /// </summary>
         public static string GetLocalizationString(string key)
         {
-            string text = null;
-            try
-            {
-                if (!string.IsNullOrEmpty(key))
-                {
-                    text = LocalizationResourceManager.Instance.resourceManager.GetString(key.ToUpperInvariant());
-                }
-            }
-            catch (MissingManifestResourceException)
-            {
-            }
-            return text == null ? string.Empty : text.Replace(@"\r", "\r").Replace(@"\n", "\n");
+            return LocalizationResourceManager.GetLocalizedMessage(key);
         }
     }
 }

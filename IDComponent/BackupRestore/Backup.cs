@@ -1,7 +1,5 @@
 namespace IDComponent.BackupRestore
 {
-    using System;
-    using System.IO;
     using IDComponent.Utility;
 
     /// <summary>

@@ -13,15 +13,12 @@ namespace IDComponent.BackupRestore
     /// </summary>
     public class BucketManagement
     {
-        private readonly string m_ProfileName;
         private readonly string m_AppPath;
         private readonly string m_ExePath;
         private readonly Util m_Util;
 
-        /// <param name="sProfileName">Windows profile whose account files are used.</param>
         public BucketManagement(string sProfileName)
         {
-            m_ProfileName = sProfileName;
             m_AppPath = Util.GetAppDataPath();
             m_ExePath = AppDomain.CurrentDomain.BaseDirectory;
             m_Util = new Util(m_AppPath, m_ExePath);

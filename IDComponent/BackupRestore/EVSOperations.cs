@@ -58,7 +58,6 @@
 namespace IDComponent.BackupRestore
 {
     using System;
-    using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
     using System.Text;
@@ -80,9 +79,6 @@ namespace IDComponent.BackupRestore
         private readonly string m_AppPath;
         private readonly string m_ExePath;
         private readonly bool m_IsRsync;
-
-        /// <summary>The command line of the last run, without the engine path.</summary>
-        public string LastArguments { get; private set; }
 
         public EVSOperations(string sAppPath, string sExePath, bool bIsRsyncUser)
         {
@@ -135,7 +131,7 @@ namespace IDComponent.BackupRestore
         /// <summary>
         /// Builds the engine command line (without the engine path) and writes the args file.
         /// </summary>
-        public string BuildArguments(EVSAPIParameters p, string sServerRoot, string sDeviceId, string sDeviceName, object param)
+        private string BuildArguments(EVSAPIParameters p, string sServerRoot, string sDeviceId, string sDeviceName, object param)
         {
             string tempFolder = Path.Combine(m_AppPath, p.sLocalTemp ?? string.Empty);
             Directory.CreateDirectory(tempFolder);
@@ -180,7 +176,7 @@ namespace IDComponent.BackupRestore
         }
 
         /// <summary>The engine option of the operation: a flag of the operation types wins over the name.</summary>
-        public static string GetOperation(EVSAPIParameters p)
+        private static string GetOperation(EVSAPIParameters p)
         {
             GlobalType.OperationTypes op = p.OperationTypes;
             if (op.getquotasizefrom)
@@ -239,9 +235,9 @@ namespace IDComponent.BackupRestore
                 {
                     File.Delete(errorFile);
                 }
-                LastArguments = BuildArguments(p, sServerRoot, sDeviceId, sDeviceName, param);
+                string arguments = BuildArguments(p, sServerRoot, sDeviceId, sDeviceName, param);
 
-                ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(m_ExePath, GetEngineName()), LastArguments);
+                ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(m_ExePath, GetEngineName()), arguments);
                 startInfo.UseShellExecute = false;
                 startInfo.CreateNoWindow = true;
                 startInfo.RedirectStandardOutput = true;

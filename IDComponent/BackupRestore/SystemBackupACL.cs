@@ -15,11 +15,9 @@ namespace IDComponent.BackupRestore
     {
         private static readonly Dictionary<string, SystemBackupACL> m_Instances = new Dictionary<string, SystemBackupACL>(StringComparer.OrdinalIgnoreCase);
         private SqliteDatabase m_Db;
-        private readonly string m_EmbDataPath;
 
-        private SystemBackupACL(string sDbPath, string sEmbDataPath)
+        private SystemBackupACL(string sDbPath)
         {
-            m_EmbDataPath = sEmbDataPath;
             string folder = Path.GetDirectoryName(sDbPath);
             if (!string.IsNullOrEmpty(folder))
             {
@@ -37,7 +35,7 @@ namespace IDComponent.BackupRestore
                 SystemBackupACL instance;
                 if (!m_Instances.TryGetValue(sDbPath, out instance) || instance.m_Db == null)
                 {
-                    instance = new SystemBackupACL(sDbPath, sEmbDataPath);
+                    instance = new SystemBackupACL(sDbPath);
                     m_Instances[sDbPath] = instance;
                 }
                 return instance;

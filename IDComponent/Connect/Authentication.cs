@@ -15,10 +15,10 @@ namespace IDComponent.Connect
     /// </summary>
     /// <remarks>
     /// The sign-in is a POST to the resource "ServerName" + "AuthPath" with the form fields
-    /// uid, pwd, mode (AppLogin, Quota, ...), and sync=1 / auto=1 when set, followed by the
-    /// caller's own fields. The server answers with one "KEY=VALUE" a line; every pair is written
-    /// into the account INI (IBCOMMON\user\IBWINSERVERINI, section ELMERAIDRIVE), where the
-    /// programs read the account's servers, plan and status. A line "ERROR=text" refuses the
+    /// uid, pwd, mode (AppLogin, Quota, ...), and sync=1 / auto=1 when set. The server answers
+    /// with one "KEY=VALUE" a line; every pair is written into the account INI
+    /// (IBCOMMON\user\IBWINSERVERINI, section ELMERAIDRIVE), where the programs read the
+    /// account's servers, plan and status. A line "ERROR=text" refuses the
     /// sign-in: the text, a message key optionally followed by "::" arguments, is handed back.
     /// </remarks>
     public class Authentication
@@ -42,7 +42,7 @@ namespace IDComponent.Connect
         /// Signs the account in; false with the server's error (or "sendfailure" when the server
         /// could not be reached) in <paramref name="sError"/>.
         /// </summary>
-        public bool Cont_login(string sUserName, string sPassword, bool bProxy, ref string sError, ref SyncLoginOutData objLoginData, string sMode, string sPostData = null)
+        public bool Cont_login(string sUserName, string sPassword, bool bProxy, ref string sError, ref SyncLoginOutData objLoginData, string sMode)
         {
             string fields = "uid=" + HttpUtility.UrlEncode(sUserName) + "&pwd=" + HttpUtility.UrlEncode(sPassword) + "&mode=" + HttpUtility.UrlEncode(sMode);
             if (bSync)
@@ -53,13 +53,8 @@ namespace IDComponent.Connect
             {
                 fields += "&auto=1";
             }
-            if (!string.IsNullOrEmpty(sPostData))
-            {
-                fields += "&" + sPostData.TrimStart('&');
-            }
 
             HttpConnect http = new HttpConnect(m_AppPath, m_ExePath);
-            http.IsAutoLogin = IsAutoLogin;
             string response;
             if (!http.ExecutePost(ResourceDictionary.Resources.GetResource("ServerName"), ResourceDictionary.Resources.GetResource("AuthPath"), fields, bProxy, "POST", out response, "application/x-www-form-urlencoded"))
             {

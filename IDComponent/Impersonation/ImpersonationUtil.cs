@@ -2,7 +2,6 @@ namespace IDComponent.Impersonation
 {
     using System;
     using System.Diagnostics;
-    using System.Linq;
     using System.Management;
     using System.Runtime.InteropServices;
     using System.Security.Principal;

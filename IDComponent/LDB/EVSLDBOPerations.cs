@@ -23,9 +23,6 @@ namespace IDComponent.LDB
         /// <summary>How a local backup database is opened (same values as <see cref="LDB.DBOpType"/>).</summary>
         public enum DBOpType
         {
-            BACKUP = LDB.DBOpType.BACKUP,
-            DB_BACKUP = LDB.DBOpType.DB_BACKUP,
-            DB_RW = LDB.DBOpType.DB_RW,
             DB_OPEN_FAILED = LDB.DBOpType.DB_OPEN_FAILED
         }
     }
@@ -68,22 +65,16 @@ namespace IDComponent.LDB
     /// </summary>
     public class EVSLDBOPerations
     {
-        protected readonly string m_AppPath;
-        protected readonly string m_ExePath;
-        protected readonly string m_Profile;
         private SqliteDatabase m_Db;
         private readonly List<string[]> m_PendingDeletes = new List<string[]>();
 
-        protected EVSLDBOPerations(string sAppPath, string sExePath, string sProfile)
+        protected EVSLDBOPerations()
         {
-            m_AppPath = sAppPath;
-            m_ExePath = sExePath;
-            m_Profile = sProfile;
         }
 
         public static EVSLDBOPerations GetLDBObject(string sAppPath, string sExePath, string sProfile)
         {
-            return new EVSLDBOPerations(sAppPath, sExePath, sProfile);
+            return new EVSLDBOPerations();
         }
 
         /// <summary>The database file of the user and root.</summary>
@@ -211,12 +202,11 @@ namespace IDComponent.LDB
         private readonly string m_PortableDrive;
 
         public PortableEVSLDBOPerations(string sAppPath, string sExePath, string sProfile, int nPortable)
-            : this(sAppPath, sExePath, sProfile, string.Empty)
+            : this(string.Empty)
         {
         }
 
-        private PortableEVSLDBOPerations(string sAppPath, string sExePath, string sProfile, string sPortableDrive)
-            : base(sAppPath, sExePath, sProfile)
+        private PortableEVSLDBOPerations(string sPortableDrive)
         {
             m_PortableDrive = sPortableDrive;
         }
@@ -229,7 +219,7 @@ namespace IDComponent.LDB
 
         public static PortableEVSLDBOPerations GetPortableLDBObject(string sAppPath, string sExePath, string sProfile, string sPortableDrive)
         {
-            return new PortableEVSLDBOPerations(sAppPath, sExePath, sProfile, sPortableDrive);
+            return new PortableEVSLDBOPerations(sPortableDrive);
         }
 
         protected override string GetDBPath(string sAppPath, string sUser, string sRoot)

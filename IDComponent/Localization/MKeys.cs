@@ -8,7 +8,5 @@ namespace IDComponent.Localization
     public class MKeys
     {
         public const string MSG_LOG_BKP_UNEXP_ERR = "The {0} ended with an unexpected error.";
-        public const string MSG_LOG_OPTYPE_1 = "backup";
-        public const string MSG_LOG_OPTYPE_16 = "local backup";
     }
 }

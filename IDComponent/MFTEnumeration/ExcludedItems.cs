@@ -22,9 +22,6 @@ namespace IDComponent.MFTEnumeration
         private List<Regex> m_PartialFolders = new List<Regex>();
         private bool m_Loaded;
 
-        /// <summary>Folder that holds the exclude files; the common folder of the data folder by default.</summary>
-        public string ExcludeFolder { get; set; }
-
         public static ExcludedItems Instance
         {
             get { return m_Instance; }
@@ -33,7 +30,7 @@ namespace IDComponent.MFTEnumeration
         /// <summary>Reads the exclude files again.</summary>
         public void RefreshExcludedItemsLists()
         {
-            string folder = ExcludeFolder ?? (Util.GetAppDataPath() + Util.IBCOMMON + "\\");
+            string folder = Util.GetAppDataPath() + Util.IBCOMMON + "\\";
             List<string> files = ReadRules(folder, "ExcludeFileFullpath.txt");
             List<string> folders = ReadRules(folder, "ExcludeOption.txt");
             List<Regex> partialFiles = ReadRules(folder, "ExcludeWldFile.txt").ConvertAll(ToPattern);

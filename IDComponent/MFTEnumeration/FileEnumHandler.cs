@@ -18,12 +18,6 @@ namespace IDComponent.MFTEnumeration
         private readonly AutoResetEvent m_Signal = new AutoResetEvent(false);
         private Thread m_Worker;
 
-        /// <summary>Raised when a request has been worked off.</summary>
-        public event EventHandler<FileEnumRequestEventArgs> RequestCompleted;
-
-        /// <summary>Reads the items of a set; Util.ReadBackupSetContent by default.</summary>
-        public Func<FileEnumRequest, List<string>> ReadItems = ReadBackupSetItems;
-
         public static FileEnumHandler Instance
         {
             get { return m_Instance; }
@@ -49,10 +43,10 @@ namespace IDComponent.MFTEnumeration
         }
 
         /// <summary>Counts the items of the request's set into the statistics.</summary>
-        public void Enumerate(FileEnumRequest request)
+        private void Enumerate(FileEnumRequest request)
         {
             EnumerationStatistics stats = EnumerationStatistics.Instance;
-            List<string> items = request.ChangeType == BackupSetChangeType.Remove ? new List<string>() : ReadItems(request);
+            List<string> items = request.ChangeType == BackupSetChangeType.Remove ? new List<string>() : ReadBackupSetItems(request);
             if (request.ChangeType == BackupSetChangeType.Remove)
             {
                 stats.RemoveStatistics(request.UserName, request.BackupSetName, request.ChangedItems);
@@ -97,10 +91,6 @@ namespace IDComponent.MFTEnumeration
                 {
                     // a failed enumeration leaves the set's last counts
                 }
-                if (RequestCompleted != null)
-                {
-                    RequestCompleted(this, new FileEnumRequestEventArgs(request));
-                }
             }
         }
 
@@ -140,16 +130,5 @@ namespace IDComponent.MFTEnumeration
             util.ReadBackupSetContent(request.BackupSetName, request.UserName, ref items);
             return items;
         }
-    }
-
-    /// <summary>The request a <see cref="FileEnumHandler"/> has worked off.</summary>
-    public class FileEnumRequestEventArgs : EventArgs
-    {
-        public FileEnumRequestEventArgs(FileEnumRequest request)
-        {
-            Request = request;
-        }
-
-        public FileEnumRequest Request { get; private set; }
     }
 }

@@ -10,18 +10,14 @@ namespace IDComponent.MFTEnumeration
             BackupSetName = sBackupSetName;
             UserName = sUserName;
             ProfileName = sProfileName;
-            IsLocalBackup = bIsLocalBackup;
             ChangeType = changeType;
             ChangedItems = lstChangedItems ?? new List<string>();
             FullScan = bFullScan;
-            Source = requestSource;
         }
 
-        public bool IsLocalBackup { get; private set; }
         public BackupSetChangeType ChangeType { get; private set; }
         /// <summary>Items added or removed; empty for the whole set.</summary>
         public List<string> ChangedItems { get; private set; }
         public bool FullScan { get; private set; }
-        public EnumRequestSource Source { get; private set; }
     }
 }

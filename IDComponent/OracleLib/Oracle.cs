@@ -4,7 +4,6 @@ namespace OracleLib
     using System.Diagnostics;
     using System.Drawing;
     using System.IO;
-    using System.Text;
     using System.Windows.Forms;
     using Microsoft.Win32;
 

@@ -46,9 +46,6 @@ namespace IDComponent.Scheduler
         /// <summary>While set, the default schedule is written for the backup-now set of the context menu.</summary>
         public bool IsContextMenuBkpset;
 
-        /// <summary>Runs the backup of a due schedule; the engine run by default.</summary>
-        public Func<GlobalType.Scheduledval, string, bool> RunBackup;
-
         public SchBackup(string sAppPath, string sExePath)
         {
             m_AppPath = sAppPath ?? string.Empty;
@@ -56,7 +53,6 @@ namespace IDComponent.Scheduler
             m_Util = new Util(m_AppPath, m_ExePath);
             m_SchPresenter = new Scheduler(m_AppPath);
             m_schlist = new List<GlobalType.Scheduledval>();
-            RunBackup = RunEngineBackup;
         }
 
         public SchBackup(string sAppPath, string sExePath, ref List<GlobalType.Scheduledval> schlist)
@@ -105,7 +101,7 @@ namespace IDComponent.Scheduler
                 DateTime time;
                 if (string.Equals(sch.ScheduledForDay, "Immediate", StringComparison.OrdinalIgnoreCase) && !SchUtil.TryParseTime(sch.Nexttransfer, out time))
                 {
-                    sch.Nexttransfer = m_SchPresenter.Now().ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture);
+                    sch.Nexttransfer = DateTime.Now.ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture);
                     m_schlist[i] = sch;
                     Save();
                 }
@@ -161,7 +157,7 @@ namespace IDComponent.Scheduler
                 {
                     continue;
                 }
-                DateTime now = m_SchPresenter.Now();
+                DateTime now = DateTime.Now;
                 DateTime next;
                 if (!SchUtil.TryParseTime(item.Nexttransfer, out next) && !string.Equals(item.ScheduledForDay, "Immediate", StringComparison.OrdinalIgnoreCase))
                 {
@@ -174,7 +170,7 @@ namespace IDComponent.Scheduler
                     try
                     {
                         m_Util.Write_Trace("[Schedule Backup]: " + sCaller + " starts " + item.BackupsetName + " of " + item.username);
-                        RunBackup(item, sProfileName);
+                        RunEngineBackup(item);
                         started++;
                     }
                     finally
@@ -349,7 +345,7 @@ namespace IDComponent.Scheduler
             {
                 DateTime next;
                 SchUtil.TryParseTime(sch.Nexttransfer, out next);
-                DateTime now = m_SchPresenter.Now();
+                DateTime now = DateTime.Now;
                 sch.Actualtransfer = now.ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture);
                 sch.Nexttransfer = SchUtil.NextRun(sch.ScheduledForDay, next, now > next ? now : next, true).ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture);
                 m_schlist[index] = sch;
@@ -357,7 +353,7 @@ namespace IDComponent.Scheduler
             Save();
         }
 
-        private bool RunEngineBackup(GlobalType.Scheduledval sch, string sProfileName)
+        private void RunEngineBackup(GlobalType.Scheduledval sch)
         {
             string user = sch.username;
             string userFolder = m_AppPath + IBCOMMON + "\\" + user + "\\";
@@ -374,12 +370,10 @@ namespace IDComponent.Scheduler
             File.WriteAllLines(listFile, items.ToArray(), new UTF8Encoding(false));
 
             Backup backup = new Backup();
-            bool result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors);
-            if (!result)
+            if (!backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors))
             {
                 m_Util.Write_Trace("[Schedule Backup]: " + sch.BackupsetName + " failed: " + errors);
             }
-            return result;
         }
 
         private void SetCurrentRecord(string sRecordNo)

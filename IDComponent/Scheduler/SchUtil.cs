@@ -29,9 +29,6 @@ namespace IDComponent.Scheduler
             m_AppPath = sAppPath ?? string.Empty;
         }
 
-        /// <summary>Current time; tests and callers may set a fixed clock.</summary>
-        public Func<DateTime> Now = () => DateTime.Now;
-
         /// <summary>Full path of the schedule file.</summary>
         public string GetSchFilePath(string sIBCommon)
         {
@@ -75,7 +72,7 @@ namespace IDComponent.Scheduler
         /// <summary>The time offered for a new daily schedule: 8 PM today.</summary>
         public DateTime RecommendedTimeDefault()
         {
-            return Now().Date.AddHours(20);
+            return DateTime.Now.Date.AddHours(20);
         }
 
         /// <summary>True when every comma- or semicolon-separated entry is an e-mail address.</summary>
@@ -101,7 +98,7 @@ namespace IDComponent.Scheduler
             {
                 return string.Empty;
             }
-            DateTime now = Now();
+            DateTime now = DateTime.Now;
             if (days.Equals("Immediate", StringComparison.OrdinalIgnoreCase))
             {
                 return now.ToString(TimeFormat, CultureInfo.InvariantCulture);

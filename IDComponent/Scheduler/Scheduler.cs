@@ -23,7 +23,7 @@ namespace IDComponent.Scheduler
         public string DaysAdd(string sFreq, DateTime dtDate, DateTime dtTime, bool bNext)
         {
             DateTime start = dtDate.Date.Add(dtTime.TimeOfDay);
-            return NextRun(sFreq, start, bNext ? Now() : start, false).ToString(TimeFormat, CultureInfo.InvariantCulture);
+            return NextRun(sFreq, start, bNext ? DateTime.Now : start, false).ToString(TimeFormat, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

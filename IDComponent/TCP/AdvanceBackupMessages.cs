@@ -6,14 +6,6 @@ namespace IDComponent.TCP
     /// <summary>The service's answer to a request of the advanced-backup screens.</summary>
     public class AdvanceBackupResponse : TCPMessage
     {
-        public AdvanceBackupResponse(AdvanceCommands commandType, bool isSuccess, string errorMessage, object response)
-        {
-            CommandType = commandType;
-            IsSuccess = isSuccess;
-            ErrorMessage = errorMessage;
-            Response = response;
-        }
-
         /// <summary>The request this answers.</summary>
         public AdvanceCommands CommandType { get; set; }
 

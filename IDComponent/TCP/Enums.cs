@@ -185,10 +185,7 @@ namespace IDComponent.TCP
         Schedulebackuppaused,
         LOCALBACKUP,
         ONLINEBACKUP,
-        WM_SCH_BACKUP,
-        localBackupPause,
-        onlineBackupPause,
-        schedulerPause
+        WM_SCH_BACKUP
     }
 
     /// <summary>The kind of backup a progress message is shown for.</summary>
@@ -226,8 +223,6 @@ namespace IDComponent.TCP
         HyperVRestoreResult,
         NetUseCommand,
         VDDKDownload,
-        VDDK_DOWNLOAD,
-        DEPLOY_AGENT,
         Office365Login,
         Office365Restore
     }
@@ -237,6 +232,5 @@ namespace IDComponent.TCP
     {
         public const string MAINUI = "MAINUI";
         public const string TRAY = "TRAY";
-        public const string CONTEXTMENU = "CONTEXTMENU";
     }
 }

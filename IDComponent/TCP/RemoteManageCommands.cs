@@ -144,14 +144,6 @@ namespace IDComponent.TCP
     /// <summary>The archive cleanup settings changed; Contents carry them.</summary>
     public class RemoteManagArchiveCleanupCommand : TCPMessage
     {
-        public RemoteManagArchiveCleanupCommand(string userName, string profileName, string contents)
-        {
-            UserName = userName;
-            ProfileName = profileName;
-            Contents = contents;
-        }
-
-        public string UserName { get; set; }
     }
 
     /// <summary>This computer takes over (adopts) the backups of another one.</summary>

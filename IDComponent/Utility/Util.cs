@@ -113,7 +113,7 @@ namespace IDComponent.Utility
         /// <summary>Base address of the help pages; callers append the page name.</summary>
         public static string HelpURL
         {
-            get { return Resource("HelpDefaultLink", string.Empty); }
+            get { return Resource("HelpURL", string.Empty); }
         }
 
         /// <summary>The sign-up page of the product.</summary>

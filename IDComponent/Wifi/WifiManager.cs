@@ -22,11 +22,6 @@ namespace IDComponent.Wifi
         public string SSID { get; set; }
         public string MACID { get; set; }
         public bool IsSecurityEnabled { get; set; }
-
-        public override string ToString()
-        {
-            return SSID;
-        }
     }
 
     /// <summary>
@@ -42,13 +37,10 @@ namespace IDComponent.Wifi
             get { return m_Instance; }
         }
 
-        /// <summary>Runs the wireless tool; returns its output, or "" where there is none.</summary>
-        public Func<string, string> RunNetsh = RunNetshCommand;
-
         /// <summary>The connected wireless network with its gateway, or null when not on one.</summary>
         public WifiDetails GetConnectedWifiDetails()
         {
-            string ssid = ReadValues(RunNetsh("wlan show interfaces"), "SSID").FirstOrDefault();
+            string ssid = ReadValues(RunNetshCommand("wlan show interfaces"), "SSID").FirstOrDefault();
             if (string.IsNullOrEmpty(ssid))
             {
                 return null;
@@ -77,7 +69,7 @@ namespace IDComponent.Wifi
         {
             Dictionary<string, WifiSSIDDetails> networks = new Dictionary<string, WifiSSIDDetails>();
             WifiSSIDDetails current = null;
-            foreach (string line in RunNetsh("wlan show networks mode=bssid").Split('\n'))
+            foreach (string line in RunNetshCommand("wlan show networks mode=bssid").Split('\n'))
             {
                 string[] pair = line.Split(new[] { ':' }, 2);
                 if (pair.Length < 2)
@@ -109,7 +101,7 @@ namespace IDComponent.Wifi
         /// <summary>Joins the wireless network that has a stored profile: Connected, or Failed.</summary>
         public ConnectionStatus ConnectToWifiDevice(string sSSID)
         {
-            return RunNetsh("wlan connect name=\"" + sSSID + "\"").IndexOf("success", StringComparison.OrdinalIgnoreCase) >= 0 ? ConnectionStatus.Connected : ConnectionStatus.Failed;
+            return RunNetshCommand("wlan connect name=\"" + sSSID + "\"").IndexOf("success", StringComparison.OrdinalIgnoreCase) >= 0 ? ConnectionStatus.Connected : ConnectionStatus.Failed;
         }
 
         /// <summary>Signs in to the device at <paramref name="sPath"/> ("\\host") and lists its shares.</summary>
@@ -149,6 +141,7 @@ namespace IDComponent.Wifi
             }
         }
 
+        /// <summary>Runs the wireless tool; returns its output, or "" where there is none.</summary>
         private static string RunNetshCommand(string sArguments)
         {
             try
@@ -171,13 +164,8 @@ namespace IDComponent.Wifi
     /// <summary>Signs the login screen in to a wireless storage device and its network.</summary>
     public class WifiPassThrough
     {
-        private readonly string m_ExePath;
-        private readonly string m_AppPath;
-
         public WifiPassThrough(string sExePath, string sAppPath)
         {
-            m_ExePath = sExePath;
-            m_AppPath = sAppPath;
         }
 
         /// <summary>True when the connected network's device accepts the credentials.</summary>
@@ -193,21 +181,19 @@ namespace IDComponent.Wifi
         }
 
         /// <summary>
-        /// Checks the network key: "" when it may be used, else the reason. A secured network
-        /// needs a key of 8 to 63 characters.
+        /// Checks the network key (a secured network needs 8 to 63 characters): the local IP of
+        /// the device the machine is on when the network is in reach and the key fits, else "".
         /// </summary>
         public string AuthenticateWifiNetwork(string sSSID, string sMacId, string sPassword)
         {
             WifiSSIDDetails network;
-            if (!WifiManager.Instance.GetSSIDWithMacID().TryGetValue(sSSID, out network))
+            if (!WifiManager.Instance.GetSSIDWithMacID().TryGetValue(sSSID, out network)
+                || (network.IsSecurityEnabled && (sPassword.Length < 8 || sPassword.Length > 63)))
             {
-                return "Network not found";
+                return string.Empty;
             }
-            if (network.IsSecurityEnabled && (sPassword.Length < 8 || sPassword.Length > 63))
-            {
-                return "Invalid network key";
-            }
-            return string.Empty;
+            WifiDetails device = WifiManager.Instance.GetConnectedWifiDetails();
+            return device == null || device.GatewayIP == null ? string.Empty : device.GatewayIP;
         }
 
         /// <summary>Joins the network; true when it is joined.</summary>

@@ -351,11 +351,8 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public MimeContent(string characterSet, byte[] content)
         {
-            CharacterSet = characterSet;
             Content = content;
         }
-
-        internal string CharacterSet { get; private set; }
 
         public byte[] Content { get; private set; }
     }
@@ -394,15 +391,12 @@ namespace Microsoft.Exchange.WebServices.Data
     /// </summary>
     public class ExtendedPropertyDefinition : PropertyDefinitionBase
     {
-        public ExtendedPropertyDefinition(int tag, MapiPropertyType mapiType) : base("Ext." + tag)
+        public ExtendedPropertyDefinition(int tag, MapiPropertyType mapiType)
         {
             Tag = tag;
-            MapiType = mapiType;
         }
 
         internal int Tag { get; private set; }
-
-        internal MapiPropertyType MapiType { get; private set; }
     }
 
     public enum ConflictResolutionMode

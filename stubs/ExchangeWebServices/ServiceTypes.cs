@@ -31,11 +31,8 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ImpersonatedUserId(ConnectingIdType idType, string id)
         {
-            IdType = idType;
             Id = id;
         }
-
-        internal ConnectingIdType IdType { get; private set; }
 
         internal string Id { get; private set; }
     }

@@ -23,8 +23,6 @@ namespace System.IO.Filesystem.Ntfs
     public class NtfsReader
     {
         private readonly string driveLetter;
-        private readonly string volumeRoot;
-        private readonly RetrieveMode retrieveMode;
 
         /// <summary>
         /// Opens the volume. With processBitmapError the volume's allocation data is checked at
@@ -34,8 +32,6 @@ namespace System.IO.Filesystem.Ntfs
         public NtfsReader(string driveLetter, string volumeRoot, RetrieveMode retrieveMode, bool processBitmapError)
         {
             this.driveLetter = driveLetter;
-            this.volumeRoot = volumeRoot;
-            this.retrieveMode = retrieveMode;
 
             if (!Directory.Exists(volumeRoot))
             {

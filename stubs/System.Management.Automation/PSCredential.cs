@@ -1,5 +1,5 @@
 // Stands in for System.Management.Automation.PSCredential of Windows PowerShell: the user name and
-// password handed to a remote connection.
+// password handed to a remote connection, which the stand-in's remote sessions do not check.
 using System.Security;
 
 namespace System.Management.Automation
@@ -11,12 +11,6 @@ namespace System.Management.Automation
     {
         public PSCredential(string userName, SecureString password)
         {
-            UserName = userName;
-            Password = password;
         }
-
-        internal string UserName { get; private set; }
-
-        internal SecureString Password { get; private set; }
     }
 }

@@ -44,7 +44,7 @@ namespace System.Management.Automation
 
         internal void Add(string name, object value)
         {
-            properties[name] = new PSPropertyInfo(name, value);
+            properties[name] = new PSPropertyInfo(value);
         }
 
         private PSPropertyInfo Find(string name)
@@ -61,19 +61,16 @@ namespace System.Management.Automation
     }
 
     /// <summary>
-    /// A named member of a PSObject.
+    /// A member of a PSObject.
     /// </summary>
     public class PSMemberInfo
     {
-        internal PSMemberInfo(string name, object value)
+        internal PSMemberInfo(object value)
         {
-            Name = name;
             Value = value;
         }
 
-        public string Name { get; private set; }
-
-        public object Value { get; set; }
+        public object Value { get; private set; }
     }
 
     /// <summary>
@@ -81,7 +78,7 @@ namespace System.Management.Automation
     /// </summary>
     public class PSPropertyInfo : PSMemberInfo
     {
-        internal PSPropertyInfo(string name, object value) : base(name, value)
+        internal PSPropertyInfo(object value) : base(value)
         {
         }
     }

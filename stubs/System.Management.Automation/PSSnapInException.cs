@@ -9,7 +9,7 @@ namespace System.Management.Automation
     /// </summary>
     public class PSSnapInException : Exception
     {
-        internal PSSnapInException(string message) : base(message)
+        private PSSnapInException()
         {
         }
     }

@@ -439,18 +439,6 @@ EXPORT int lstrlen(const char *s)
     return s ? (int)strlen(s) : 0;
 }
 
-EXPORT int GetLongPathName(const char *path, char *longPath, int size)
-{
-    char p[MAXP];
-    struct stat st;
-    map_path(path, p);
-    if (stat(p, &st) != 0) { errno = ERROR_FILE_NOT_FOUND; return 0; }
-    int n = (int)strlen(path);
-    if (n + 1 > size) return n + 1;
-    memcpy(longPath, path, (size_t)n + 1);
-    return n;
-}
-
 /* ---------- files and folders ---------- */
 
 static int make_dir(const char *p)
@@ -458,14 +446,6 @@ static int make_dir(const char *p)
     if (mkdir(p, 0777) == 0) return 1;
     errno = errno == EEXIST ? ERROR_ALREADY_EXISTS : errno == ENOENT ? ERROR_PATH_NOT_FOUND : ERROR_ACCESS_DENIED;
     return 0;
-}
-
-EXPORT int CreateDirectory(const char *path, void *security)
-{
-    char p[MAXP];
-    (void)security;
-    map_path(path, p);
-    return make_dir(p);
 }
 
 EXPORT int CreateDirectoryW(const WCHAR *path, void *security)

@@ -1,13 +1,12 @@
 /*
  * Stands in for the Windows user32.dll on Linux/Mono, for the windows of the calling program
- * only: ShowWindow(Async), SetForegroundWindow, BringWindowToTop, FindWindow, GetForegroundWindow
- * and GetWindowText act on its Windows Forms windows, through the Mono runtime that hosts it
- * (System.Windows.Forms.Control.FromHandle, Form.Visible, Form.WindowState, Form.Activate,
- * Form.ActiveForm, Application.OpenForms). Windows of other programs are not found (FindWindow
- * answers 0) and are left alone. Window procedures, parents, messages and mouse capture belong to
- * Mono's own window system, so SetWindowLong, CallWindowProc, SetParent, SendMessage and
- * ReleaseCapture give the answer Windows gives when the call fails (0). Built into bin/ as
- * libuser32.so; Mono finds DllImport("user32.dll") there through the assembly's dllmap.
+ * only: ShowWindow, SetForegroundWindow, FindWindow, GetForegroundWindow, GetWindowText,
+ * SetParent, SendMessage and ReleaseCapture act on its Windows Forms windows, through the Mono
+ * runtime that hosts it (System.Windows.Forms.Control.FromHandle, Form.Visible, Form.WindowState,
+ * Form.Activate, Form.ActiveForm, Application.OpenForms, and Mono's window system XplatUI for
+ * parents, messages and the mouse capture). Windows of other programs are not found (FindWindow
+ * answers 0) and are left alone. Built into bin/ as libuser32.so; Mono finds
+ * DllImport("user32.dll") there through the assembly's dllmap.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -35,7 +34,7 @@ static MonoClass *(*p_parent)(MonoClass *);
 static char *(*p_string_to_utf8)(MonoString *);
 static void (*p_free)(void *);
 
-static MonoClass *s_control, *s_form, *s_application, *s_collection;
+static MonoClass *s_control, *s_form, *s_application, *s_collection, *s_xplatui;
 
 /* Finds the runtime and the Windows Forms classes once; 0 when either is missing. */
 static int init(void)
@@ -67,6 +66,7 @@ static int init(void)
     s_form = p_class_from_name(image, "System.Windows.Forms", "Form");
     s_application = p_class_from_name(image, "System.Windows.Forms", "Application");
     s_collection = p_class_from_name(image, "System.Windows.Forms", "FormCollection");
+    s_xplatui = p_class_from_name(image, "System.Windows.Forms", "XplatUI");
     s_control = p_class_from_name(image, "System.Windows.Forms", "Control");
     return s_control != NULL;
 }
@@ -208,23 +208,6 @@ EXPORT int FindWindow(const char *lpClassName, const char *lpWindowName)
     return 0;
 }
 
-/* Like ShowWindow, done at once; answers whether the window is one of this program's. */
-EXPORT int ShowWindowAsync(int hWnd, int nCmdShow)
-{
-    if (!init() || !form_of(hWnd))
-    {
-        return 0;
-    }
-    ShowWindow(hWnd, nCmdShow);
-    return 1;
-}
-
-/* Like SetForegroundWindow for a window of this program. */
-EXPORT int BringWindowToTop(int hWnd)
-{
-    return SetForegroundWindow(hWnd);
-}
-
 /* The handle of this program's active form, 0 when none is active. */
 EXPORT intptr_t GetForegroundWindow(void)
 {
@@ -268,27 +251,50 @@ EXPORT int GetWindowText(intptr_t hWnd, char *text, int count)
     return length;
 }
 
-EXPORT int SetWindowLong(void *hWnd, int nIndex, int dwNewLong)
+/* Makes a window of this program the child of another; answers what Mono's window system answers. */
+EXPORT intptr_t SetParent(intptr_t hWndChild, intptr_t hWndNewParent)
 {
-    return 0;
+    int ok;
+    void *args[2] = { &hWndChild, &hWndNewParent };
+    if (!init())
+    {
+        return 0;
+    }
+    MonoObject *previous = call(s_xplatui, "SetParent", 2, NULL, args, &ok);
+    return previous ? *(intptr_t *)p_unbox(previous) : 0;
 }
 
-EXPORT int CallWindowProc(int lpPrevWndFunc, int hWnd, int Msg, void *wParam, void *lParam)
+/* Hands a message to the window procedure of a window of this program and answers its result. */
+EXPORT intptr_t SendMessage(intptr_t hWnd, int Msg, intptr_t wParam, intptr_t lParam)
 {
-    return 0;
+    int ok;
+    int32_t message = Msg;
+    void *args[4] = { &hWnd, &message, &wParam, &lParam };
+    if (!init())
+    {
+        return 0;
+    }
+    MonoObject *result = call(s_xplatui, "SendMessage", 4, NULL, args, &ok);
+    return result ? *(intptr_t *)p_unbox(result) : 0;
 }
 
-EXPORT int SetParent(void *hWndChild, void *hWndNewParent)
-{
-    return 0;
-}
-
-EXPORT int SendMessage(void *hWnd, int Msg, intptr_t wParam, intptr_t lParam)
-{
-    return 0;
-}
-
+/* Releases the mouse capture that a window of this program holds. */
 EXPORT int ReleaseCapture(void)
 {
-    return 0;
+    int ok;
+    intptr_t handle = 0;
+    uint8_t confined = 0;
+    int32_t area[4] = { 0, 0, 0, 0 };
+    void *args[3] = { &handle, &confined, area };
+    if (!init())
+    {
+        return 0;
+    }
+    call(s_xplatui, "GrabInfo", 3, NULL, args, &ok);
+    if (ok && handle != 0)
+    {
+        void *ungrabArgs[1] = { &handle };
+        call(s_xplatui, "UngrabWindow", 1, NULL, ungrabArgs, &ok);
+    }
+    return ok;
 }

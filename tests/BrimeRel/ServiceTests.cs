@@ -82,7 +82,7 @@ namespace Tests.BrimeRel
         public void ScheduledBackupDueNowIsStartedByTheServicePass()
         {
             string user = "sch" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
-            string profile = "prof" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string profile = "ScheduleTest";
             new Util(service.LocalPath, null, profile).WriteProfileNames();
             SchBackup schedules = new SchBackup(service.LocalPath, service.LocalPath);
             GlobalType.Scheduledval due = new GlobalType.Scheduledval

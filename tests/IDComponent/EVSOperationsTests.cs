@@ -26,27 +26,49 @@ namespace Tests.IDComponent
             return p;
         }
 
+        /// <summary>Puts a shell script in the engine's place in the exe folder.</summary>
+        private static void WriteEngine(string app, string script)
+        {
+            string engine = ResourceDictionary.Resources.GetResource("EVSEXE");
+            engine = Path.Combine(app, string.IsNullOrEmpty(engine) ? "Engine.exe" : engine);
+            File.WriteAllText(engine, "#!/bin/sh\n" + script);
+            Process.Start("chmod", "+x " + engine).WaitForExit();
+        }
+
         [Fact]
         public void CommandLinesForBackupRestoreAndQuota()
         {
+            if (Path.DirectorySeparatorChar != '/')
+            {
+                return;
+            }
             string app = NewFolder();
+            WriteEngine(app, "for a in \"$@\"; do echo \"$a\"; done\n");
             EVSOperations evs = new EVSOperations(app, app, false);
+            List<string> args = new List<string>();
+            evs.AuthListOutputReceived += args.Add;
             string temp = Path.Combine(app, "prof");
 
-            string backup = evs.BuildArguments(Parameters("Backup", new GlobalType.OperationTypes(), "C:\\Docs", "/"), "", "dev1", "PC1", null);
-            Assert.Equal("--backup --args-file=\"" + Path.Combine(temp, "Args.txt") + "\" --output-file=\"" + Path.Combine(temp, "OutputFile.txt") + "\" --error-file=\"" + Path.Combine(temp, "ErrorFile.txt")
-                + "\" --terminate-file=\"" + Path.Combine(temp, "term.txt") + "\" --files-from=\"" + Path.Combine(temp, "files.txt") + "\" --source=\"C:\\Docs\" --dest=\"/\" --device-id=\"dev1\" --device-name=\"PC1\" --port=\"443\" --retry=\"4\" --profile=\"prof\"", backup);
+            Assert.True(evs.EVS_API_EXECUTE(Parameters("Backup", new GlobalType.OperationTypes(), "C:\\Docs", "/"), "", "dev1", "", "PC1", null));
+            Assert.Equal(new[] { "--backup", "--args-file=" + Path.Combine(temp, "Args.txt"), "--output-file=" + Path.Combine(temp, "OutputFile.txt"), "--error-file=" + Path.Combine(temp, "ErrorFile.txt"),
+                "--terminate-file=" + Path.Combine(temp, "term.txt"), "--files-from=" + Path.Combine(temp, "files.txt"), "--source=C:\\Docs", "--dest=/", "--device-id=dev1", "--device-name=PC1", "--port=443", "--retry=4", "--profile=prof" }, args.ToArray());
             Assert.Equal("user=user@example.com\npassword=secret\npvtkey=key\n", File.ReadAllText(Path.Combine(temp, "Args.txt")));
 
-            string restore = evs.BuildArguments(Parameters("Restore", new GlobalType.OperationTypes(), "/Docs/a.txt", "D:\\Restore"), "bucket1", "", "", null);
-            Assert.StartsWith("--restore ", restore);
-            Assert.Contains(" --source=\"/Docs/a.txt\" --dest=\"D:\\Restore\" --server-root=\"bucket1\" ", restore);
+            args.Clear();
+            evs.EVS_API_EXECUTE(Parameters("Restore", new GlobalType.OperationTypes(), "/Docs/a.txt", "D:\\Restore"), "bucket1", "", "", "", null);
+            Assert.Equal("--restore", args[0]);
+            Assert.Contains("--source=/Docs/a.txt", args);
+            Assert.Contains("--dest=D:\\Restore", args);
+            Assert.Contains("--server-root=bucket1", args);
 
             GlobalType.OperationTypes quota = new GlobalType.OperationTypes();
             evs.InitializeOpStruct("getquota", ref quota);
-            Assert.StartsWith("--get-quota ", evs.BuildArguments(Parameters("mdt-check", quota, "", ""), "", "", "", null));
-            quota = new GlobalType.OperationTypes { getquotasizefrom = true };
-            Assert.StartsWith("--quota-fromfile ", evs.BuildArguments(Parameters("getquota", quota, "", ""), "", "", "", null));
+            args.Clear();
+            evs.EVS_API_EXECUTE(Parameters("mdt-check", quota, "", ""), null);
+            Assert.Equal("--get-quota", args[0]);
+            args.Clear();
+            evs.EVS_API_EXECUTE(Parameters("getquota", new GlobalType.OperationTypes { getquotasizefrom = true }, "", ""), null);
+            Assert.Equal("--quota-fromfile", args[0]);
         }
 
         [Fact]
@@ -57,10 +79,7 @@ namespace Tests.IDComponent
                 return;
             }
             string app = NewFolder();
-            string engine = ResourceDictionary.Resources.GetResource("EVSEXE");
-            engine = Path.Combine(app, string.IsNullOrEmpty(engine) ? "Engine.exe" : engine);
-            File.WriteAllText(engine, "#!/bin/sh\necho '<item message=\"SUCCESS\" totalquota=\"100\" usedquota=\"40\"/>'\nfor a in \"$@\"; do case \"$a\" in --error-file=*) echo 'encryption verification failed' > \"${a#--error-file=}\";; esac; done\nexit 1\n");
-            Process.Start("chmod", "+x " + engine).WaitForExit();
+            WriteEngine(app, "echo '<item message=\"SUCCESS\" totalquota=\"100\" usedquota=\"40\"/>'\nfor a in \"$@\"; do case \"$a\" in --error-file=*) echo 'encryption verification failed' > \"${a#--error-file=}\";; esac; done\nexit 1\n");
             EVSOperations evs = new EVSOperations(app, app, false);
             List<string> records = new List<string>();
             evs.AuthListOutputReceived += records.Add;

@@ -36,8 +36,9 @@ namespace Tests.IDComponent
             Assert.Equal(new DateTime(2024, 3, 11, 10, 0, 0), SchUtil.NextRun("2", Wednesday10, Wednesday10, false));
             Assert.Equal(Wednesday10.AddHours(3), SchUtil.NextRun("Hourly", Wednesday10, Wednesday10.AddHours(2).AddMinutes(5), true));
             Assert.Equal(new DateTime(2024, 4, 30, 10, 0, 0), SchUtil.NextRun("Monthly", new DateTime(2024, 3, 31, 10, 0, 0), new DateTime(2024, 4, 1), true));
-            SchUtil util = new SchUtil(Path.GetTempPath()) { Now = () => Wednesday10 };
-            Assert.Equal("03-07-2024 9:30:00", util.pSch_Build_Date("1,2,3,4,5,6,7", Wednesday10, new DateTime(1, 1, 1, 9, 30, 0)));
+            SchUtil util = new SchUtil(Path.GetTempPath());
+            string notToday = string.Join(",", "1234567".Replace(((int)DateTime.Today.DayOfWeek + 1).ToString(), string.Empty).ToCharArray());
+            Assert.Equal(DateTime.Today.AddDays(1).AddHours(9.5).ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture), util.pSch_Build_Date(notToday, Wednesday10, new DateTime(1, 1, 1, 9, 30, 0)));
             Assert.Equal(string.Empty, util.pSch_Build_Date("", Wednesday10, Wednesday10));
         }
 
@@ -46,14 +47,14 @@ namespace Tests.IDComponent
         {
             string app = Path.Combine(Path.GetTempPath(), "schtest_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(app);
+            new Util(app, app).WriteUserProfile(app + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", "u");
             List<GlobalType.Scheduledval> list = new List<GlobalType.Scheduledval>();
             SchBackup sch = new SchBackup(app, app, ref list);
-            sch.m_SchPresenter.Now = () => Wednesday10.AddMinutes(1);
-            List<string> ran = new List<string>();
-            sch.RunBackup = (s, profile) => { ran.Add(s.BackupsetName); return true; };
-            GlobalType.Scheduledval due = Schedule("1234567", Wednesday10);
+            DateTime now = DateTime.Now;
+            DateTime dueTime = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddMinutes(-1);
+            GlobalType.Scheduledval due = Schedule("1234567", dueTime);
             due.ProfileUser = "p";
-            GlobalType.Scheduledval later = Schedule("1234567", Wednesday10.AddHours(5));
+            GlobalType.Scheduledval later = Schedule("1234567", dueTime.AddHours(5));
             later.recordno = "2";
             later.BackupsetName = "Other";
             later.ProfileUser = "p";
@@ -62,9 +63,11 @@ namespace Tests.IDComponent
 
             Assert.Equal(1, sch.ExecuteSchBackup("Service", "p", "backup", 100, false));
 
-            Assert.Equal(new[] { "Default BackupSet_p" }, ran.ToArray());
-            Assert.Equal("03-07-2024 10:00:00", sch.m_schlist.Find(s => s.recordno == "1").Nexttransfer);
-            Assert.Equal(2, sch.m_SchPresenter.GetNewSchRecordNo(Util.IBCOMMON) - 1);
+            // the backup of a schedule starts from its item list in the signed-in user's IDTEMP folder
+            Assert.True(File.Exists(Path.Combine(app, "u", "IDTEMP", "SchBackup_1.txt")));
+            Assert.False(File.Exists(Path.Combine(app, "u", "IDTEMP", "SchBackup_2.txt")));
+            Assert.Equal(dueTime.AddDays(1).ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture), sch.m_schlist.Find(s => s.recordno == "1").Nexttransfer);
+            Assert.Equal(later.Nexttransfer, sch.m_schlist.Find(s => s.recordno == "2").Nexttransfer);
         }
     }
 }

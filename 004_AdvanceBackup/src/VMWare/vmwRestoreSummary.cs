@@ -26,7 +26,7 @@ namespace AdvanceBackup.VMware
             lstSucceeded.Items.AddRange(succeededVMs.ToArray());
             lstFailed.Items.AddRange(failedVMs.ToArray());
             lblSucceeded.Text = string.Format("Restored successfully ({0}):", succeededVMs.Count);
-            lblFailed.Text = string.Format("Failed ({0}), reason: uploading of vmdk failed:", failedVMs.Count);
+            lblFailed.Text = string.Format("Failed ({0}):", failedVMs.Count);
             lblFailed.Visible = lstFailed.Visible = failedVMs.Count > 0;
         }
 

@@ -1,7 +1,5 @@
 using System;
-using System.Threading;
-using IDComponent.Connect;
-using IDComponent.Utility;
+using RemoteManagement.Channels;
 using RemoteManagement.RemoteManageUtil;
 
 namespace BrimeRel.RemoteManage
@@ -12,22 +10,17 @@ namespace BrimeRel.RemoteManage
     /// sets, locks, installs) and reports this machine's alive time and last backup status back.
     /// One instance may serve several profiles of the same account.
     /// </summary>
-    class MasterPropagationChannel
+    class MasterPropagationChannel : ChannelReadWrite
     {
         public delegate void MasterPropagationDataReceivedHandler(string username, string data, bool IsMemoryCall);
         public event MasterPropagationDataReceivedHandler MasterPropagationDataReceived;
-
-        /// <summary>
-        /// Set to true to end the polling thread after its current pass.
-        /// </summary>
-        public bool Stop { get; set; }
 
         /// <summary>
         /// Notify server of the account, "ip" without the port.
         /// </summary>
         public string ServerIP
         {
-            get { return channelParams.ServerIP; }
+            get { return channelParam.ServerIP; }
         }
 
         /// <summary>
@@ -35,23 +28,16 @@ namespace BrimeRel.RemoteManage
         /// </summary>
         public string UserName
         {
-            get { return channelParams.Username; }
+            get { return channelParam.Username; }
         }
-
-        private const int PollInterval = 10000;
-        private ChannelParams channelParams;
-        private HttpConnect httpcall;
-        private Util objUtil;
 
         /// <summary>
         /// With startPolling the channel starts listening at once; otherwise the caller starts it
         /// with StartPollingThread.
         /// </summary>
         public MasterPropagationChannel(ChannelParams channelParams, bool startPolling)
+            : base(channelParams, string.Empty)
         {
-            this.channelParams = channelParams;
-            httpcall = new HttpConnect(channelParams.AppPath, channelParams.ExePath);
-            objUtil = new Util(channelParams.AppPath, channelParams.ExePath);
             if (startPolling)
             {
                 StartPollingThread();
@@ -59,32 +45,14 @@ namespace BrimeRel.RemoteManage
         }
 
         /// <summary>
-        /// Starts listening; each message the admin sends is handed on as a memory call.
+        /// Each message the admin sends is handed on as a memory call.
         /// </summary>
-        public void StartPollingThread()
+        protected override void PollOnce()
         {
-            Thread pollThread = new Thread(Poll);
-            pollThread.IsBackground = true;
-            pollThread.Start();
-        }
-
-        private void Poll()
-        {
-            while (!Stop)
+            string data = Read(WebManageConstants.SUB, WebManageConstants.OLDSUB, channelParam.UsernameforChannel + "_master_prop_serv");
+            if (!string.IsNullOrEmpty(data) && !Stop && MasterPropagationDataReceived != null)
             {
-                try
-                {
-                    string data = PropagationChannel.ReadChannel(httpcall, objUtil, ServerAddress, channelParams.UsernameforChannel + "_master_prop_serv", channelParams.TokenServerTime);
-                    if (!string.IsNullOrEmpty(data) && !Stop && MasterPropagationDataReceived != null)
-                    {
-                        MasterPropagationDataReceived(channelParams.Username, data, true);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    RemoteLog.Write_Trace("MasterPropagationChannel.Poll: " + ex.Message);
-                }
-                Thread.Sleep(PollInterval);
+                MasterPropagationDataReceived(channelParam.Username, data, true);
             }
         }
 
@@ -98,10 +66,10 @@ namespace BrimeRel.RemoteManage
             {
                 if (isNetworkChange)
                 {
-                    channelParams.TokenServerTime.StartServerTime(channelParams.ServerIP, channelParams.PortNo);
+                    channelParam.TokenServerTime.StartServerTime(channelParam.ServerIP, channelParam.PortNo);
                 }
-                string content = string.Format("<item alivetime=\"{0}\"/>", channelParams.TokenServerTime.GetServerTime());
-                PropagationChannel.WriteChannel(httpcall, objUtil, ServerAddress, MachineChannel(channelParams.ProfileName) + "_sysalive", content, channelParams.TokenServerTime);
+                string content = string.Format("<item alivetime=\"{0}\"/>", channelParam.TokenServerTime.GetServerTime());
+                Write(WebManageConstants.PUSH, WebManageConstants.OLDPUSH, MachineChannel(channelParam.ProfileName) + "_sysalive", content);
             }
             catch (Exception ex)
             {
@@ -117,8 +85,8 @@ namespace BrimeRel.RemoteManage
         {
             try
             {
-                string content = string.Format("<item inprogress=\"0\" status=\"{0}\" time=\"{1}\"/>", status, channelParams.TokenServerTime.GetServerTime());
-                PropagationChannel.WriteChannel(httpcall, objUtil, ServerAddress, MachineChannel(profilename) + "_backupstatus", content, channelParams.TokenServerTime);
+                string content = string.Format("<item inprogress=\"0\" status=\"{0}\" time=\"{1}\"/>", status, channelParam.TokenServerTime.GetServerTime());
+                Write(WebManageConstants.PUSH, WebManageConstants.OLDPUSH, MachineChannel(profilename) + "_backupstatus", content);
             }
             catch (Exception ex)
             {
@@ -126,17 +94,12 @@ namespace BrimeRel.RemoteManage
             }
         }
 
-        private string ServerAddress
-        {
-            get { return channelParams.ServerIP + ":" + channelParams.PortNo; }
-        }
-
         /// <summary>
         /// The account's channel name for one profile of this machine.
         /// </summary>
         private string MachineChannel(string profilename)
         {
-            return channelParams.UsernameforChannel + channelParams.SytemUUID + profilename;
+            return channelParam.UsernameforChannel + channelParam.SytemUUID + profilename;
         }
     }
 }

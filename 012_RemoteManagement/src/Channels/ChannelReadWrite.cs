@@ -11,7 +11,8 @@ namespace RemoteManagement.Channels
     /// One channel between this machine's profile and one live browser of the web console. Its
     /// name on the notify server is the channel user, the machine UUID, the profile name and the
     /// browser id, followed by a suffix per channel kind. A polling thread long-polls the server
-    /// on it until Stop is set; each kind does its own work in PollOnce.
+    /// on it until Stop is set; each kind does its own work in PollOnce. The service's channels
+    /// of the whole account (propagation) are polled the same way, without a browser id.
     /// </summary>
     public abstract class ChannelReadWrite
     {
@@ -29,6 +30,10 @@ namespace RemoteManagement.Channels
 
         protected ChannelParams channelParam;
         protected string browserID = string.Empty;
+        /// <summary>
+        /// The notify server, "ip:port".
+        /// </summary>
+        protected string serverIPPort;
         protected HttpConnect httpcall;
         protected Util objUtil;
 
@@ -38,6 +43,7 @@ namespace RemoteManagement.Channels
         {
             channelParam = channelparams;
             browserID = browserid;
+            serverIPPort = channelparams.ServerIP + ":" + channelparams.PortNo;
             httpcall = new HttpConnect(channelparams.AppPath, channelparams.ExePath);
             objUtil = new Util(channelparams.AppPath, channelparams.ExePath);
         }
@@ -88,7 +94,6 @@ namespace RemoteManagement.Channels
         protected string Read(string[] command, string oldcommand, string channelname)
         {
             string outdata = string.Empty;
-            string serverIPPort = channelParam.ServerIP + ":" + channelParam.PortNo;
             if (RemoteUtil.RunOldAPI)
             {
                 httpcall.HttpWebManagePost(serverIPPort, "/" + oldcommand,
@@ -121,7 +126,6 @@ namespace RemoteManagement.Channels
         protected void Write(string[] command, string oldcommand, string channelname, string content)
         {
             string outdata = string.Empty;
-            string serverIPPort = channelParam.ServerIP + ":" + channelParam.PortNo;
             if (RemoteUtil.RunOldAPI)
             {
                 httpcall.HttpWebManagePost(serverIPPort, "/" + oldcommand,

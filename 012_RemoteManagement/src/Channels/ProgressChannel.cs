@@ -19,7 +19,7 @@ namespace RemoteManagement.Channels
         }
 
         /// <summary>
-        /// Gets or sets the latest progress item, waiting to be pushed. <br />
+        /// Gets or sets the latest progress item, waiting to be pushed.
         /// </summary>
         public string CurrentProgressStatus
         {

@@ -101,13 +101,8 @@ namespace BriveDor.DiskImageBackup
             public string Size { get; set; }
         }
 
-        private readonly string m_UserName;
-        private readonly string m_ProfileName;
-
         public RestoreUtil(string sUserName, string sProfileName)
         {
-            m_UserName = sUserName;
-            m_ProfileName = sProfileName;
         }
 
         public IEnumerable<DiskData> GetDiskInformation()

@@ -18,14 +18,12 @@ namespace IDComponent.Utility.AutoSync
         private const int DefaultDays = 30;
         private readonly string m_AppPath;
         private readonly string m_ExePath;
-        private readonly string m_AppId;
         private readonly Util m_Util;
 
         public ArchiveCleanup(string sAppPath, string sExePath, string sAppId)
         {
             m_AppPath = sAppPath;
             m_ExePath = sExePath;
-            m_AppId = sAppId;
             m_Util = new Util(sAppPath, sExePath);
         }
 

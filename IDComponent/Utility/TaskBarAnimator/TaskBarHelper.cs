@@ -1,21 +1,19 @@
+using System;
+using System.Windows.Forms;
+
 namespace IDComponent.Utility.TaskBarAnimator
 {
-    using System;
-    using System.Windows.Forms;
-
     /// <summary>
     /// Shows the progress of the running backup on the main window's task bar button: a
-    /// percentage from "0" to "100" sets the progress, "" clears it.
+    /// percentage from "1" to "100" sets the progress, "0" (sent when the backup ends) or ""
+    /// clears it.
     /// </summary>
     public static class TaskBarHelper
     {
-        /// <summary>The last status shown: a percentage, or -1 when cleared.</summary>
-        public static int CurrentProgress { get; private set; } = -1;
-
         public static void ShowStatus(string sPercent)
         {
             int percent;
-            CurrentProgress = int.TryParse(sPercent, out percent) ? Math.Max(0, Math.Min(100, percent)) : -1;
+            bool shown = int.TryParse(sPercent, out percent) && percent > 0;
             Form main = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
             if (main == null)
             {
@@ -27,7 +25,7 @@ namespace IDComponent.Utility.TaskBarAnimator
             {
                 title = title.Substring(0, mark);
             }
-            string text = CurrentProgress < 0 ? title : title + " (" + CurrentProgress + "%)";
+            string text = shown ? title + " (" + Math.Max(0, Math.Min(100, percent)) + "%)" : title;
             if (main.InvokeRequired)
             {
                 main.BeginInvoke(new MethodInvoker(() => main.Text = text));

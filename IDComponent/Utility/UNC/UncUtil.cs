@@ -1,7 +1,7 @@
+using NetworkResourceEnumerator;
+
 namespace IDComponent.Utility.UNC
 {
-    using NetworkResourceEnumerator;
-
     /// <summary>Turns mapped drive letters into the UNC paths behind them.</summary>
     public class UncUtil
     {

@@ -85,7 +85,6 @@ namespace System.Management.Automation.Engine
             switch (name)
             {
                 case "where-object":
-                case "where":
                     ScriptFilter filter = Argument(runspace, command, "FilterScript", 0) as ScriptFilter;
                     if (filter == null)
                     {
@@ -125,11 +124,8 @@ namespace System.Management.Automation.Engine
                 case "get-publicfolderdatabase":
                     return GetDatabases(runspace, command, organisation, PublicFolderDatabase);
                 case "get-mailbox":
-                    string identity = Text(runspace, command, "Identity", 0);
                     string database = Text(runspace, command, "Database", -1);
-                    return Output(organisation.Where(r => r.Kind == Mailbox
-                        && (identity == null || IsMailbox(r, identity))
-                        && (database == null || Same(r["Database"], database))), false);
+                    return Output(organisation.Where(r => r.Kind == Mailbox && (database == null || Same(r["Database"], database))), false);
                 case "mount-database":
                     ShellRecord mount = FindDatabase(organisation, Text(runspace, command, "Identity", 0));
                     mount["Mounted"] = "True";
@@ -163,11 +159,8 @@ namespace System.Management.Automation.Engine
         private static Collection<PSObject> GetDatabases(Runspace runspace, Command command, List<ShellRecord> organisation, string kind)
         {
             string identity = Text(runspace, command, "Identity", 0);
-            string server = Text(runspace, command, "Server", -1);
             bool status = IsSet(runspace, command, "Status");
-            List<ShellRecord> found = organisation.Where(r => r.Kind == kind
-                && (identity == null || Same(r["Name"], identity) || Same(r["Guid"], identity))
-                && (server == null || Same(r["Server"], server))).ToList();
+            List<ShellRecord> found = organisation.Where(r => r.Kind == kind && (identity == null || Same(r["Name"], identity))).ToList();
             if (identity != null && found.Count == 0)
             {
                 throw new InvalidOperationException("The specified database \"" + identity + "\" couldn't be found.");
@@ -236,10 +229,7 @@ namespace System.Management.Automation.Engine
         private static Collection<PSObject> GetRequests(Runspace runspace, Command command, List<ShellRecord> organisation, string kind)
         {
             string name = Text(runspace, command, "Name", -1);
-            string identity = Text(runspace, command, "Identity", 0);
-            List<ShellRecord> found = organisation.Where(r => r.Kind == kind
-                && (name == null || Same(r["Name"], name))
-                && (identity == null || IsRequest(organisation, r, identity))).ToList();
+            List<ShellRecord> found = organisation.Where(r => r.Kind == kind && (name == null || Same(r["Name"], name))).ToList();
             foreach (ShellRecord request in found)
             {
                 request["Status"] = request["Status"] == "Queued" ? "InProgress" : "Completed";
@@ -249,8 +239,7 @@ namespace System.Management.Automation.Engine
 
         private static ShellRecord FindDatabase(List<ShellRecord> organisation, string identity)
         {
-            ShellRecord database = organisation.FirstOrDefault(r => (r.Kind == MailboxDatabase || r.Kind == PublicFolderDatabase)
-                && (Same(r["Name"], identity) || Same(r["Guid"], identity)));
+            ShellRecord database = organisation.FirstOrDefault(r => (r.Kind == MailboxDatabase || r.Kind == PublicFolderDatabase) && Same(r["Name"], identity));
             if (database == null)
             {
                 throw new InvalidOperationException("The specified database \"" + identity + "\" couldn't be found.");

@@ -22,7 +22,7 @@ namespace System.Management.Automation.Engine
     }
 
     /// <summary>
-    /// A filter block "{ $_.Property -op value }" with -eq, -ne, -like or -notlike.
+    /// A filter block "{ $_.Property -eq value }".
     /// </summary>
     internal class ScriptFilter
     {
@@ -32,20 +32,12 @@ namespace System.Management.Automation.Engine
 
         internal bool Matches(PSObject item, object operand)
         {
-            PSPropertyInfo property = item.Properties[Property];
-            object left = property == null ? null : property.Value;
-            switch (Operator)
+            if (Operator != "-eq")
             {
-                case "-eq":
-                    return AreEqual(left, operand);
-                case "-ne":
-                    return !AreEqual(left, operand);
-                case "-like":
-                    return IsLike(left, operand);
-                case "-notlike":
-                    return !IsLike(left, operand);
+                throw new InvalidOperationException("The operator '" + Operator + "' is not supported.");
             }
-            throw new InvalidOperationException("The operator '" + Operator + "' is not supported.");
+            PSPropertyInfo property = item.Properties[Property];
+            return AreEqual(property == null ? null : property.Value, operand);
         }
 
         /// <summary>
@@ -62,14 +54,6 @@ namespace System.Management.Automation.Engine
                 return (bool)left == (right is bool ? (bool)right : right.ToString().Length > 0);
             }
             return string.Equals(left.ToString(), right.ToString(), StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static bool IsLike(object left, object pattern)
-        {
-            string text = left == null ? string.Empty : left.ToString();
-            string wildcard = pattern == null ? string.Empty : pattern.ToString();
-            string regex = "^" + System.Text.RegularExpressions.Regex.Escape(wildcard).Replace("\\*", ".*").Replace("\\?", ".") + "$";
-            return System.Text.RegularExpressions.Regex.IsMatch(text, regex, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         }
     }
 

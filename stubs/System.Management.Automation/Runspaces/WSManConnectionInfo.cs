@@ -1,5 +1,6 @@
 // Stands in for System.Management.Automation.Runspaces.WSManConnectionInfo and
-// AuthenticationMechanism of Windows PowerShell: the address of a remote session.
+// AuthenticationMechanism of Windows PowerShell: the address of a remote session, which the stand-in
+// serves from its own organisation wherever it points.
 using System;
 
 namespace System.Management.Automation.Runspaces
@@ -11,16 +12,7 @@ namespace System.Management.Automation.Runspaces
     {
         public WSManConnectionInfo(Uri uri, string shellUri, PSCredential credential)
         {
-            ConnectionUri = uri;
-            ShellUri = shellUri;
-            Credential = credential;
         }
-
-        internal Uri ConnectionUri { get; private set; }
-
-        internal string ShellUri { get; private set; }
-
-        internal PSCredential Credential { get; private set; }
 
         public AuthenticationMechanism AuthenticationMechanism { get; set; }
 

@@ -50,11 +50,6 @@ namespace TreeView.Controls.Tree
             _path = new object[0];
         }
 
-        public TreePath(object node)
-        {
-            _path = new object[] { node };
-        }
-
         public TreePath(object[] path)
         {
             _path = path ?? new object[0];

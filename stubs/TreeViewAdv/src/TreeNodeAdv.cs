@@ -228,11 +228,6 @@ namespace TreeView.Controls.Tree
                 Owner.FullUpdate();
             }
         }
-
-        public override string ToString()
-        {
-            return Header;
-        }
     }
 
     /// <summary>

@@ -203,11 +203,7 @@ namespace TreeView.Controls.Tree
 
         #region Events
 
-        public event EventHandler<TreeViewAdvEventArgs> Expanding;
-
         public event EventHandler<TreeViewAdvEventArgs> Expanded;
-
-        public event EventHandler<TreeViewAdvEventArgs> Collapsed;
 
         public event EventHandler<TreeNodeAdvMouseEventArgs> NodeMouseClick;
 
@@ -326,7 +322,6 @@ namespace TreeView.Controls.Tree
         {
             if (expand)
             {
-                Expanding?.Invoke(this, new TreeViewAdvEventArgs(node));
                 if (!node.IsExpandedOnce)
                 {
                     ReadChilds(node, false);
@@ -343,7 +338,6 @@ namespace TreeView.Controls.Tree
                     _selectedNode = node;
                 }
                 StructureUpdated();
-                Collapsed?.Invoke(this, new TreeViewAdvEventArgs(node));
             }
         }
 

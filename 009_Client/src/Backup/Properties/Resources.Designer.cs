@@ -1348,29 +1348,9 @@ namespace Backup.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap ide_visualbackup01 {
-            get {
-                object obj = ResourceManager.GetObject("ide_visualbackup01", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
         internal static System.Drawing.Bitmap ide_visualbackup02 {
             get {
                 object obj = ResourceManager.GetObject("ide_visualbackup02", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap ide_visualbackup03 {
-            get {
-                object obj = ResourceManager.GetObject("ide_visualbackup03", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

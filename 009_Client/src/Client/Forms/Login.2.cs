@@ -17,6 +17,7 @@ using Util = IDComponent.Utility.Util;
 
 using Client.Utility;
 using Newtonsoft.Json;
+using CsharpAes;
 
 
 

@@ -2,7 +2,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace Client.Utility
+namespace CsharpAes
 {
     /// <summary>
     /// AES (CBC, PKCS7 padding) with a caller-given key and IV; the key length picks AES-128,

@@ -5,7 +5,7 @@ using IDComponent.BackupRestore;
 using Ionic.Zip;
 using Xunit;
 
-namespace Tests.BrimeRel
+namespace Tests.NtfsReaderSync
 {
     /// <summary>
     /// NtfsReaderSync.exe started as the service starts it: "&lt;db&gt;" "&lt;app&gt;\" "&lt;enum&gt;\" UPDATE.
