@@ -4,7 +4,8 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
-using System.Xml;
+using System.Data;
+using IDComponent.Log;
 using IDComponent.AppResource;
 using IDComponent.Utility;
 using UserControls.Utility;
@@ -12,15 +13,13 @@ using UserControls.Utility;
 namespace UserControls
 {
     /// <summary>
-    /// Lists the operations of a user from the log summary (IBCOMMON\user\LogSummary.xml) started
-    /// within the last days asked for, newest first. A double click opens the session log of an
-    /// entry; Delete removes the log and its entry and raises LogItemDeleted.
+    /// Lists the operations of a user from the operation logs (IBCOMMON\user\Session\LOGXML, read
+    /// through LogManager as the service reads them) started within the last days asked for,
+    /// newest first. A double click opens the session log of an entry; Delete removes the log and
+    /// its entry and raises LogItemDeleted.
     /// </summary>
     public class LogViewer : UserControl
     {
-        private const string LogSummaryFile = "LogSummary.xml";
-        private const string DateFormat = "MM/dd/yyyy HH:mm:ss";
-
         private BufferdListView lvLogs;
         private ColumnHeader colLogDate;
         private ColumnHeader colLogOperation;
@@ -54,25 +53,19 @@ namespace UserControls
             try
             {
                 lvLogs.Items.Clear();
-                XmlDocument summary = ReadSummary();
-                if (summary == null)
+                if (string.IsNullOrEmpty(UserName))
                 {
                     return;
                 }
-                DateTime since = DateTime.Now.AddDays(-days);
-                foreach (XmlElement log in summary.DocumentElement.SelectNodes("log"))
+                DataTable logs = LogManager.Instance.GetLogDetails(LogFolder, DateTime.Now.AddDays(-days), false);
+                foreach (DataRow log in logs.Select(string.Empty, "DateTime DESC"))
                 {
-                    DateTime start;
-                    if (!DateTime.TryParseExact(log.GetAttribute("start"), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out start) || start < since)
-                    {
-                        continue;
-                    }
-                    ListViewItem item = new ListViewItem(start.ToString(CultureInfo.CurrentCulture));
-                    item.SubItems.Add(log.GetAttribute("operation"));
-                    item.SubItems.Add(GetStatusText(log.GetAttribute("status")));
-                    item.SubItems.Add(log.GetAttribute("total"));
-                    item.Tag = log.GetAttribute("file");
-                    lvLogs.Items.Insert(0, item);
+                    ListViewItem item = new ListViewItem(((DateTime)log["DateTime"]).ToString(CultureInfo.CurrentCulture));
+                    item.SubItems.Add((string)log["OpType"]);
+                    item.SubItems.Add(GetStatusText((string)log["Status"]));
+                    item.SubItems.Add((string)log["Files"]);
+                    item.Tag = Path.GetFileName(((string)log["FileName"]).Replace('\\', '/'));
+                    lvLogs.Items.Add(item);
                 }
             }
             catch (Exception ex)
@@ -108,23 +101,12 @@ namespace UserControls
             }
         }
 
-        private string SummaryPath
+        private string LogFolder
         {
             get
             {
-                return AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + UserName + "\\" + LogSummaryFile;
+                return AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + UserName + "\\Session\\LOGXML\\";
             }
-        }
-
-        private XmlDocument ReadSummary()
-        {
-            if (string.IsNullOrEmpty(UserName) || !File.Exists(SummaryPath))
-            {
-                return null;
-            }
-            XmlDocument summary = new XmlDocument();
-            summary.Load(SummaryPath);
-            return summary;
         }
 
         /// <summary>
@@ -177,18 +159,6 @@ namespace UserControls
             try
             {
                 util.DeleteLogItem(UserName, fileName);
-                XmlDocument summary = ReadSummary();
-                if (summary != null)
-                {
-                    foreach (XmlElement log in summary.DocumentElement.SelectNodes("log"))
-                    {
-                        if (log.GetAttribute("file") == fileName)
-                        {
-                            summary.DocumentElement.RemoveChild(log);
-                        }
-                    }
-                    summary.Save(SummaryPath);
-                }
             }
             catch (Exception ex)
             {

@@ -145,14 +145,14 @@ namespace IDComponent.Utility
         }
 
         /// <summary>
-        /// Removes a session log and its entry in the log summary. strItem is the log file name as
-        /// the log view lists it.
+        /// Removes a session log and its entry among the operation logs (Session\LOGXML). strItem is
+        /// the log file name as the log view lists it, or an item with its filename attribute.
         /// </summary>
         public bool DeleteLogItem(string strProfileName, string strItem)
         {
             try
             {
-                string name = GetAttributeValue("file=\"", strItem);
+                string name = GetAttributeValue("filename=\"", strItem);
                 if (string.IsNullOrEmpty(name))
                 {
                     name = (strItem ?? string.Empty).Trim();
@@ -166,10 +166,15 @@ namespace IDComponent.Utility
                 string profileFolder = NativePath(CommonFolder + strProfileName + "\\Session");
                 if (Directory.Exists(profileFolder))
                 {
-                    foreach (string file in Directory.GetFiles(profileFolder, name, SearchOption.AllDirectories))
+                    foreach (string file in Directory.GetFiles(profileFolder, "*", SearchOption.AllDirectories))
                     {
-                        File.Delete(file);
-                        deleted = true;
+                        // The log itself, and its entry in LOGXML, which names it in its filename attribute.
+                        bool entry = file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) && string.Equals(Path.GetFileName(GetAttributeValue("filename=\"", File.ReadAllText(file)).Replace('\\', '/')), name, StringComparison.OrdinalIgnoreCase);
+                        if (entry || string.Equals(Path.GetFileName(file), name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            File.Delete(file);
+                            deleted = true;
+                        }
                     }
                 }
                 return deleted;

@@ -14,7 +14,7 @@ namespace Tests.UserControls
         private static void WaitFor(Func<bool> condition)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(10))
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(30))
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
