@@ -107,10 +107,6 @@ namespace Client.ClientEVSOperations
                     m_UIForm.ShowNotSelected(Util.MessageBoxOperation.Delete);
                     return;
                 }
-                if (UserControls.MessageBoxForm.Show("Delete the " + selected.Count + " selected item(s) from your account?", "", UserControls.MessageBoxFormButtons.YesNo) != DialogResult.Yes)
-                {
-                    return;
-                }
 
                 Main_UI.m_OperComplete.IsDeleteComplete = false;
                 Main_UI.m_RsyncOperComplete.IsDeleteStopped = false;
