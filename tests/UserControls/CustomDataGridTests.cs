@@ -24,6 +24,8 @@ namespace Tests.UserControls
         [Fact]
         public void ListsTheBackupSetItemsAddedAndRemovedAndRaisesItsChangedEvents()
         {
+            // The grid's workers report back on the thread that started them, as on the program's UI thread.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             using (CustomDataGrid grid = new CustomDataGrid())
             {
                 grid.UserName = "u";
