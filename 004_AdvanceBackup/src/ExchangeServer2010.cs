@@ -61,7 +61,7 @@ namespace AdvanceBackup
                 string strArgv2 = "";
                 // Status files left by an earlier run are deleted first, because their presence
                 // after the restore is what marks failure.
-                IDComponent.Utility.Util.Delete(false, IBLocalpath + @"\IBCOMMON\restorefailure.txt");
+                IDComponent.Utility.Util.Delete(false, IBLocalpath + @"\IBCOMMON\Restorefailure.txt");
                 IDComponent.Utility.Util.Delete(false, IBLocalpath + @"\IBCOMMON\mountfailure.txt");
                 IDComponent.Utility.Util.Delete(false, IBLocalpath + @"\IBCOMMON\mount.txt");
                 IDComponent.Utility.Util.Delete(false, IBLocalpath + @"\IBCOMMON\ExchangeVSS_Trace.txt");
@@ -110,9 +110,9 @@ namespace AdvanceBackup
                 }
 
                 //trace file to check the status of the restore operation
-                //verifying restorefailure.txt as it contains the restore error message and level
+                //verifying Restorefailure.txt as it contains the restore error message and level
                 //it verifies the restore for mounted/dismounted
-                if (File.Exists(IBLocalpath + @"\IBCOMMON\restorefailure.txt"))
+                if (File.Exists(IBLocalpath + @"\IBCOMMON\Restorefailure.txt"))
                     Result = false;
 
                 //trace file to check whether EBP is used & whether dismount/mount worked fine - to set the bWasMounted, so that it can restore the dismounted database.

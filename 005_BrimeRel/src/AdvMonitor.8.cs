@@ -672,6 +672,8 @@ namespace BrimeRel
         {
             try
             {
+                // The Server tab's screens ask the service over the channel; AdvMonitor.Requests.cs answers them.
+                TCPIP.Instance.MessageReceived += AdvanceBackupRequestReceived;
 
                 Thread th = new Thread(() => this.LaunchAdvThread()) { IsBackground = true };
                 th.Start();

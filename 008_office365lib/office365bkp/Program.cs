@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using IDComponent.Utility;
 using Ionic.Zip;
 using Microsoft.Exchange.WebServices.Data;
 
@@ -13,7 +14,8 @@ namespace office365lib
         /// <summary>
         /// Started by office365lib as office365bkp.exe "&lt;dir&gt;\officecred.txt" "backup"|"restore".
         /// Backup: the file holds administrator, token, mailbox and .ofl set; restore: administrator,
-        /// mailbox, token and .ofl set. A failure leaves "3" and its reason in IBCOMMON\office365Error.txt.
+        /// mailbox, token and .ofl set. A failure leaves "3" and its reason in IBCOMMON\office365Error.txt; a backup
+        /// counts its run in backup.ini beside the set.
         /// </summary>
         static void Main(string[] args)
         {
@@ -39,6 +41,13 @@ namespace office365lib
                 {
                     office365bkp.destination_temp = destination;
                     office365bkp.backupmailbox(ref service, ref folderId, ref gpmailbox, mailbox, destination);
+                    // backup.ini beside the set counts its runs: the service's monitor adds to the set while Count
+                    // stays under 15 and starts a new set (deleting this folder) otherwise.
+                    string folder = destination.Substring(0, destination.LastIndexOf("\\") + 1), count = "";
+                    Util util = new Util();
+                    util.ReadUserProfile(folder, "backup.ini", "Backup", "Count", ref count);
+                    int runs;
+                    util.WriteUserProfile(folder, "backup.ini", "Backup", "Count", ((int.TryParse(count, out runs) ? runs : 0) + 1).ToString());
                 }
                 else
                 {

@@ -1,6 +1,6 @@
 namespace IDComponent.AdvanceBackup.SQLUserDefinedTypes
 {
-    /// <summary>A database of an SQL Server instance: name and size in bytes.</summary>
+    /// <summary>A database of an SQL Server instance: name and size in KB.</summary>
     public class DatabaseDetail
     {
         public string Name { get; set; }
@@ -78,7 +78,7 @@ namespace IDComponent.AdvanceBackup.SQL
             {
                 List<string> lines = new List<string>();
                 using (SqlConnection sql = new SqlConnection(connection.ConnectionString))
-                using (SqlCommand command = new SqlCommand("SELECT d.name, SUM(CAST(f.size AS BIGINT)) * 8192 FROM sys.databases d JOIN sys.master_files f ON f.database_id = d.database_id GROUP BY d.name", sql))
+                using (SqlCommand command = new SqlCommand("SELECT d.name, SUM(CAST(f.size AS BIGINT)) * 8 FROM sys.databases d JOIN sys.master_files f ON f.database_id = d.database_id GROUP BY d.name", sql))
                 {
                     sql.Open();
                     using (SqlDataReader reader = command.ExecuteReader())

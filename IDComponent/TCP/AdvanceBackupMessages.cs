@@ -23,13 +23,18 @@ namespace IDComponent.TCP
         public string VMVersion { get; set; }
     }
 
+    /// <summary>A request of the advanced-backup screens: the service alone answers it, with an <see cref="AdvanceBackupResponse"/>.</summary>
+    public abstract class AdvanceBackupRequest : TCPMessage
+    {
+    }
+
     /// <summary>Asks for the SQL Server instances of this machine.</summary>
-    public class SQLInstanceList : TCPMessage
+    public class SQLInstanceList : AdvanceBackupRequest
     {
     }
 
     /// <summary>Checks a SQL Server login.</summary>
-    public class SQLLoginCommand : TCPMessage
+    public class SQLLoginCommand : AdvanceBackupRequest
     {
         public SQLLoginCommand(string userName, string password, string serverName)
         {
@@ -46,7 +51,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Reads the database and log names out of a SQL Server dump.</summary>
-    public class SQLParseDMP : TCPMessage
+    public class SQLParseDMP : AdvanceBackupRequest
     {
         public SQLParseDMP(string userName, string password, string serverName, string dumpFile, string originalUncPath)
         {
@@ -69,7 +74,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Restores a SQL Server dump; Contents carry the fields separated by '\u0008'.</summary>
-    public class SQLRestore : TCPMessage
+    public class SQLRestore : AdvanceBackupRequest
     {
         public SQLRestore(string dumpName, string contents, string originalUncPath)
         {
@@ -84,12 +89,12 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Asks for the Hyper-V machines of this host.</summary>
-    public class HyperVList : TCPMessage
+    public class HyperVList : AdvanceBackupRequest
     {
     }
 
     /// <summary>Restores Hyper-V machines; Contents carry the command line.</summary>
-    public class HyperVRestoreCommand : TCPMessage
+    public class HyperVRestoreCommand : AdvanceBackupRequest
     {
         public HyperVRestoreCommand(string contents)
         {
@@ -98,7 +103,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Connects a network share, optionally to a drive letter.</summary>
-    public class NetUseCommand : TCPMessage
+    public class NetUseCommand : AdvanceBackupRequest
     {
         public NetUseCommand(string driveLetter, string uncPath, string userName, string password)
         {
@@ -118,7 +123,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Signs in to Microsoft 365.</summary>
-    public class Office365LoginCommand : TCPMessage
+    public class Office365LoginCommand : AdvanceBackupRequest
     {
         public Office365LoginCommand(string userName, string password, string contents)
         {
@@ -133,7 +138,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Restores Microsoft 365 items.</summary>
-    public class Office365Restore : TCPMessage
+    public class Office365Restore : AdvanceBackupRequest
     {
         public Office365Restore(List<string> restoreParameters, string userName, string password)
         {
@@ -150,7 +155,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Downloads the VMware disk library for a server version.</summary>
-    public class VDDKDownloadCommand : TCPMessage
+    public class VDDKDownloadCommand : AdvanceBackupRequest
     {
         public VDDKDownloadCommand(string version)
         {
@@ -159,7 +164,7 @@ namespace IDComponent.TCP
     }
 
     /// <summary>Signs in to a VMware server.</summary>
-    public class VMwareLoginCommand : TCPMessage
+    public class VMwareLoginCommand : AdvanceBackupRequest
     {
         public VMwareLoginCommand(string ipAddress, string port, string userName, string password, Util.VMwareHostType hostType)
         {

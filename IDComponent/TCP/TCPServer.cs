@@ -24,6 +24,7 @@ namespace IDComponent.TCP
     /// WM_PREF_EXCL, WM_ERR_REP, WM_SCH_PROG, MainAppMin) reaches the tray as that command;
     /// CloseTray reaches only the tray; ShowProgress reaches the others as BackupShowProgress.</item>
     /// <item>An <see cref="ApplicationCommand"/> is run by <see cref="ServerOperationsManager"/>.</item>
+    /// <item>An <see cref="AdvanceBackupRequest"/> reaches no other client: the service answers it.</item>
     /// <item>Anything else reaches every other client unchanged.</item>
     /// </list>
     /// </remarks>
@@ -233,7 +234,7 @@ namespace IDComponent.TCP
             {
                 ServerOperationsManager.Instance.UpdateMPCName(message.ProfileName, ((UpdateNickName)message).NickName);
             }
-            else if (command == null || (command.Command != Commands.Register && command.Command != Commands.MainUI && command.Command != Commands.REGISTERCLIENT))
+            else if (!(message is AdvanceBackupRequest) && (command == null || (command.Command != Commands.Register && command.Command != Commands.MainUI && command.Command != Commands.REGISTERCLIENT)))
             {
                 Deliver(message, connection);
             }

@@ -3,9 +3,12 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceProcess;
 using System.Text;
+using System.Collections.Generic;
 using System.Threading;
 using IDComponent.Scheduler;
 using IDComponent.TCP;
@@ -106,6 +109,72 @@ namespace Tests.BrimeRel
 
             Assert.Contains("user=" + user, File.ReadAllText(argsFile));
             Assert.DoesNotContain(new SchUtil(service.LocalPath).GetSchListItems(Util.IBCOMMON), item => item.Contains(user));
+        }
+
+        [Fact]
+        public void VMwareSignInIsAnsweredByTheServiceAloneWithTheConnectionFailure()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string closedPort = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            listener.Stop();
+            BlockingCollection<TCPMessage> atTray = new BlockingCollection<TCPMessage>();
+            TCPClient tray = new TCPClient();
+            tray.MessageReceived += (sender, message) => atTray.Add(message);
+            tray.SendMessage(new TCPCommand(Commands.Ping, "vmware"));
+            TCPMessage pong;
+            Assert.True(atTray.TryTake(out pong, 10000));
+
+            AdvanceBackupResponse answer = Ask(new VMwareLoginCommand("127.0.0.1", closedPort, "root", "secret", Util.VMwareHostType.Esx));
+            Thread.Sleep(1000);
+            tray.StopListening();
+
+            Assert.False(answer.IsSuccess);
+            Assert.NotEmpty(answer.ErrorMessage);
+            Assert.DoesNotContain(atTray, message => message is VMwareLoginCommand);
+        }
+
+        [Fact]
+        public void Microsoft365SignInIsAnsweredWithTheMailboxesOfTheStore()
+        {
+            string store = Path.Combine(Path.GetTempPath(), "ews-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(store, "outlook.office365.com", "bob@contoso.test"));
+            Directory.CreateDirectory(Path.Combine(store, "outlook.office365.com", "alice@contoso.test"));
+            Environment.SetEnvironmentVariable("EWS_MAILBOX_ROOT", store);
+            // The sign-in page leaves the administrator and the tenant there for the service.
+            File.WriteAllText(Path.Combine(Path.Combine(service.LocalPath, Util.IBCOMMON), "user.txt"), "alice@contoso.test");
+            File.WriteAllText(Path.Combine(Path.Combine(service.LocalPath, Util.IBCOMMON), "tenant.txt"), "contoso");
+            try
+            {
+                AdvanceBackupResponse answer = Ask(new Office365LoginCommand(string.Empty, string.Empty, string.Empty));
+
+                Assert.Equal(AdvanceCommands.Office365Login, answer.CommandType);
+                Assert.Equal(new[] { "alice@contoso.test", "bob@contoso.test" }, (List<string>)answer.Response);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EWS_MAILBOX_ROOT", null);
+                Directory.Delete(store, true);
+            }
+        }
+
+        /// <summary>Sends a request of the Server tab as its screen does and waits for the service's answer.</summary>
+        private static AdvanceBackupResponse Ask(TCPMessage request)
+        {
+            BlockingCollection<AdvanceBackupResponse> answers = new BlockingCollection<AdvanceBackupResponse>();
+            TCPClient screen = new TCPClient();
+            screen.MessageReceived += (sender, message) =>
+            {
+                if (message is AdvanceBackupResponse)
+                {
+                    answers.Add((AdvanceBackupResponse)message);
+                }
+            };
+            screen.SendMessage(request);
+            AdvanceBackupResponse answer;
+            Assert.True(answers.TryTake(out answer, 60000), "no answer to " + request.GetType().Name);
+            screen.StopListening();
+            return answer;
         }
 
         [Fact]

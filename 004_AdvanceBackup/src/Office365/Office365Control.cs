@@ -836,7 +836,7 @@ namespace AdvanceBackup.Office365
                     string strMailBox = RestoreMailBox.Substring(0, RestoreMailBox.IndexOf('@'));
                     // BrickPath is the last segment of ServerPath. It is both the name checked
                     // against the mailbox and the subfolder name used for a local restore.
-                    BrickPath = ServerPath.Substring(ServerPath.LastIndexOf('\\') + 1);
+                    BrickPath = ServerPath.Substring(ServerPath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
                     if (strMailBox.Trim().ToLowerInvariant() != BrickPath.Trim().ToLowerInvariant())
                     {
                         MessageBoxForm.Show("Select the same mail box for restore.");
@@ -854,7 +854,7 @@ namespace AdvanceBackup.Office365
                         txtRestoreLocalPath.Focus();
                         return;
                     }
-                    BrickPath = ServerPath.Substring(ServerPath.LastIndexOf('\\') + 1);
+                    BrickPath = ServerPath.Substring(ServerPath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
                     try
                     {
                         // The target is txtRestoreLocalPath + IBIDOFFICE365RESTORE + "\" + mailbox
@@ -1148,9 +1148,9 @@ namespace AdvanceBackup.Office365
 
                     if (FolderSelectDialog.ShowDialog() == DialogResult.OK)
                     {
-                        // Trailing backslashes are trimmed so that LastIndexOf('\\') below finds
+                        // Trailing separators are trimmed so that LastIndexOfAny below finds
                         // the separator before the last folder name, not one at the very end.
-                        strPath = FolderSelectDialog.SelectedFolder.TrimEnd(new char[] { '\\' }).Trim();
+                        strPath = FolderSelectDialog.SelectedFolder.TrimEnd(new char[] { '\\', '/' }).Trim();
                         if (strPath.Length > 3)
                         {
                             // Walks two levels up from the chosen mailbox folder. For
@@ -1158,10 +1158,10 @@ namespace AdvanceBackup.Office365
                             // second gives "D:\Data\X", which must then end with
                             // OFFICE365_BKP_FOLDER. The length checks above 3 keep a drive root
                             // such as "D:\" from being cut further.
-                            string SubOflPath = strPath.Substring(0, strPath.LastIndexOf('\\'));//\\OL\\mailbox   or  \\OL
+                            string SubOflPath = strPath.Substring(0, strPath.LastIndexOfAny(new char[] { '\\', '/' }));//\\OL\\mailbox   or  \\OL
                             if (SubOflPath.Length > 3)
                             {
-                                SubOflPath = SubOflPath.Substring(0, SubOflPath.LastIndexOf('\\'));
+                                SubOflPath = SubOflPath.Substring(0, SubOflPath.LastIndexOfAny(new char[] { '\\', '/' }));
                             }
                             strOfc365bkpfolder = SubOflPath;
                         }
