@@ -83,10 +83,12 @@ namespace BrimeRel
                 // server, user, password, dump name, backup folder, data folder, log folder, database, "true" to move the files
                 string[] fields = request.Contents.Split('\u0008');
                 SQLDetails sql = new SQLDetails();
-                string errorFile = sql.getlocalapp() + "\\IBCOMMON\\SQLErrorAttachFile.txt";
+                // The restore program that SQLDetails runs leaves its status, and any error, in these files.
+                string common = sql.getlocalapp() + "\\IBCOMMON\\";
+                Util.Delete(false, common + "SQLAttachStatus.txt");
                 sql.Restoredatabase(fields[0], fields[1], fields[2], fields[3], fields[4], fields[5], fields[6], fields[7], fields[8] == "true");
-                response.IsSuccess = !File.Exists(errorFile);
-                response.ErrorMessage = response.IsSuccess ? string.Empty : File.ReadAllText(errorFile);
+                response.IsSuccess = File.Exists(common + "SQLAttachStatus.txt") && !File.Exists(common + "SQLErrorAttachFile.txt");
+                response.ErrorMessage = File.Exists(common + "SQLErrorAttachFile.txt") ? File.ReadAllText(common + "SQLErrorAttachFile.txt") : string.Empty;
             }
             else if (request is HyperVList)
             {
