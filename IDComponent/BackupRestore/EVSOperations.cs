@@ -5,23 +5,43 @@
  * program in the exe folder whose file name is the resource value "EVSEXE". One engine run is
  * one operation. Its command line is
  *
- *     <exe folder>\<EVSEXE> --<operation> --args-file="<args>" --output-file="<out>"
+ *     <exe folder>/<EVSEXE> --<operation> --args-file="<args>" --output-file="<out>"
  *         --error-file="<err>" [--<option>="<value>" ...]
  *
- * Options appear in the order below, each only when its value is set. A relative file name is
- * taken under the operation's temp folder, <app data folder>\<sLocalTemp>.
+ * Options appear in the order below, each only when its value is set, a trailing '\' cut off.
+ * A relative file name is taken under the operation's temp folder, <app data folder>\<sLocalTemp>
+ * (also the engine's working folder), except the terminate file, which is taken under the app data
+ * folder, where the programs write it.
  *
- *     --terminate-file  file that the engine deletes when it ends
- *     --cancel-file     the engine stops, and fails, as soon as this file exists
- *     --files-from      list of items to work on, one path a line
- *     --source          source path (restore: the backed-up path; backup: the backup set)
- *     --dest            destination path
+ *     --terminate-file  sTerminateFile: the programs write "0" when they start a job and "3" to
+ *                       stop it; the engine stops when it ends in "3" and leaves the file
+ *     --cancel-file     sCancelFile: the engine stops, and fails, as soon as this file exists
+ *     --files-from      sFilesFrom: the items, one path a line (UTF-16 with its byte order mark or
+ *                       UTF-8; local Windows or server paths): backup and restore sets, the
+ *                       paths to delete, put back, clean up or empty from the trash ("/" all)
+ *     --source          sDestinationPath, else sSourcePath: the item of a listing, search (folder
+ *                       and search text), versions, size or properties; "/" or the set for a
+ *                       backup or restore; the portable folder for a reindex
+ *     --dest            sDestPath: the server folder a backup goes to, the local folder a restore
+ *                       goes to, the folder an auth-list lists
  *     --server-root     bucket (server root) of the device
- *     --device-id       device id;    --device-name   device nick name
- *     --port            server port;  --proxy         use the proxy settings (flag, no value)
- *     --retry           retry count;  --profile       Windows profile the run belongs to
- *     --rsync, --dedup, --local, --no-mirror, --trash, --original-location  (flags)
- *     --from, --to      snapshot period, as numbers (Util.DatetimeToLong)
+ *     --device-id       the device: 5c0b<id>4b5z, the bare id or its server root
+ *     --device-name     DeviceName (callers set the device id here too)
+ *     --port            server port;  --proxy  use the proxy settings (flag, no value)
+ *     --retry           retry count;  --profile  the Windows profile the run belongs to
+ *     --session-file    sLoggedUser: the session log a backup or restore writes, in
+ *                       IBCOMMON\<profile>\Session\Backup|Restore\
+ *     --version         sFileVersion: the version of the file a restore gives back (0 the current)
+ *     --portable-path   Globals.sPortablePath, for a local job: the user's local backups folder
+ *     --old-name, --new-name   RenameDetail: the item a rename renames and its new path
+ *     --start, --limit  SearchMethods.nStartVal and nMaxLimit, when Limit is set: the page of a
+ *                       search (the results after ref_id "start", at most "limit")
+ *     --rsync, --dedup, --local, --no-mirror (bNoMirror), --original-location (flags)
+ *     --trash           bIsTrashOptimizedDB or SearchMethods.Trash: the job works in the trash
+ *     --snapshot        SearchMethods.Snapshot or bIsSnapshotRestore; --snapshot-size
+ *                       SearchMethods.snapshotSize: a snapshots run gives the size, not the list
+ *     --from, --to      the snapshot period when the param is a GlobalType.SnapshotDetail, as
+ *                       numbers (Util.DatetimeToLong)
  *
  * The secrets never go on the command line: the args file (UTF-8, one key=value a line) holds
  *     user=<account>   password=<password>   pvtkey=<private key, or DEFAULTACCOUNT>
@@ -35,25 +55,38 @@
  *     bandwidth_up --bandwidth-up   bandwidth_dn --bandwidth-down       getproperties --properties
  *     snap-shot --snapshots (snapshots)   emptyTrash --empty-trash (emptyTrash)
  *     reindex --reindex (reindex)         getdbtype --db-type         getdevicelist --list-devices
- *     any other name: "--" + the name in lower case, spaces as '-'.
+ *     rename --rename   last-index --last-index
+ *     any other name: "--" + the name in lower case, spaces and '_' as '-' (the tray's mdt-check).
  *
- * Output. The output file is UTF-8 text, one record a line, each record one self-closing
- * element whose attributes Client.Utility.Parser reads, e.g.
- *     <item message="SUCCESS" totalquota="10737418240" usedquota="2048" files_count="3"/>
- * Attributes by operation: get-quota message, desc, totalquota, usedquota, files_count;
- * quota-fromfile quota_used="<bytes> bytes", files_count; get-size message, desc, folder_size,
- * files_count; backup/restore progress fname, size, file_ver, cumsize, telapse, tleft, totpers,
- * totrfsize, trfrate, bckstart, type, username, bkpSetName (the closing summary line has desc);
- * auth-list fname, size, file_ver, mod_time, restype (F or D); search fname, size, file_ver,
- * ref_id, mod_time, restype; versions fname, size, ver, mod_time; delete fname,
- * tot_items_deleted; move-to-original fname, tot_items_moved; bandwidth trf_rate; properties
- * create_time, files_count, size; snapshots folder_size, files_count.
- * The engine also writes every record to its standard output; EVSOperations raises
- * AuthListOutputReceived with each such line as it comes (listings and reindex read them so).
+ * Output. The engine writes each record to its standard output and to the output file (UTF-8),
+ * one self-closing element a line ending in CRLF; EVSOperations raises AuthListOutputReceived
+ * with each non-blank line as it comes, and the callers read the output file after the run.
+ * Attributes by operation:
+ *     get-quota        message="SUCCESS", desc, totalquota, usedquota (bytes), files_count
+ *     quota-fromfile   quota_used="<bytes> bytes", files_count
+ *     get-size         message, desc, folder_size, files_count
+ *     properties       size="<bytes> bytes", files_count, create_time
+ *     backup, restore  fname, size, file_ver, cumsize, totrfsize, totpers (whole percent),
+ *                      telapse, tleft, trfrate, bckstart, type (1 new, 2 changed), username,
+ *                      bkpSetName, backedupFilesCount, remainingFilesCount; a status line has desc
+ *     auth-list        fname, size, file_ver, mod_time, restype F|D, and the older form resname,
+ *                      ver, lmd with restype 1 (file) for the trash; snapshots the same, the
+ *                      older form without --dedup; with --snapshot-size folder_size, files_count
+ *     search           fname (full path), size, file_ver, ref_id (position), mod_time, restype
+ *     versions         fname, size, ver, mod_time
+ *     delete, archive-cleanup, empty-trash   fname, tot_items_deleted
+ *     move-to-original fname, tot_items_moved         rename  fname (the new path)
+ *     bandwidth-*      trf_rate="<n> MB/s"            db-type  dbtype
+ *     list-devices     server_root, device_id, nick_name, os, uid, loc, ip, bucket_ctime, bucket_type
+ *     last-index       index, db_time                 reindex  fname, size, file_ver, mod_time, restype
+ * A backup or restore also writes its session log (with a "Summary" section and "Files
+ * considered for backup: N" / "Files considered for restore : N") and its operation log
+ * IBCOMMON\<profile>\Session\LOGXML\<session>.xml.
  *
  * Errors. The engine exits with 0 on success. On failure it exits non-zero and writes the
- * reason as the first line of the error file, e.g. "encryption verification failed". That line
- * comes back in EVSAPIParameters.sErrors.
+ * reason as the first line of the error file, e.g. "encryption verification failed", "private
+ * encryption key should have minimum 4 characters", "account has been cancelled" or "invalid
+ * username or password". That line comes back in EVSAPIParameters.sErrors.
  */
 namespace IDComponent.BackupRestore
 {
@@ -148,7 +181,7 @@ namespace IDComponent.BackupRestore
             AddOption(args, "args-file", argsFile);
             AddOption(args, "output-file", FullPath(tempFolder, p.sOutputFile));
             AddOption(args, "error-file", FullPath(tempFolder, p.sErrorFile));
-            AddOption(args, "terminate-file", FullPath(tempFolder, p.sTerminateFile));
+            AddOption(args, "terminate-file", FullPath(m_AppPath, p.sTerminateFile));
             AddOption(args, "cancel-file", FullPath(tempFolder, p.sCancelFile));
             AddOption(args, "files-from", FullPath(tempFolder, p.sFilesFrom));
             AddOption(args, "source", string.IsNullOrEmpty(p.sDestinationPath) ? p.sSourcePath : p.sDestinationPath);
@@ -163,8 +196,17 @@ namespace IDComponent.BackupRestore
             AddFlag(args, "rsync", p.bIsRsyncUser || m_IsRsync);
             AddFlag(args, "dedup", p.bIsDedupServer);
             AddFlag(args, "local", p.bIsLocalBackup);
+            AddOption(args, "session-file", p.sLoggedUser);
+            AddOption(args, "version", p.sFileVersion);
+            AddOption(args, "portable-path", p.bIsLocalBackup && p.Globals != null ? p.Globals.sPortablePath : string.Empty);
+            AddOption(args, "old-name", p.RenameDetail.sOldName);
+            AddOption(args, "new-name", p.RenameDetail.sNewName);
+            AddOption(args, "start", p.SearchMethods.Limit ? p.SearchMethods.nStartVal.ToString() : string.Empty);
+            AddOption(args, "limit", p.SearchMethods.Limit ? p.SearchMethods.nMaxLimit.ToString() : string.Empty);
             AddFlag(args, "no-mirror", p.bNoMirror);
-            AddFlag(args, "trash", p.bIsTrashOptimizedDB);
+            AddFlag(args, "trash", p.bIsTrashOptimizedDB || p.SearchMethods.Trash);
+            AddFlag(args, "snapshot", p.SearchMethods.Snapshot || p.bIsSnapshotRestore);
+            AddFlag(args, "snapshot-size", p.SearchMethods.snapshotSize);
             AddFlag(args, "original-location", p.bOrgLocRestore);
             if (param is GlobalType.SnapshotDetail)
             {
@@ -237,12 +279,12 @@ namespace IDComponent.BackupRestore
                 }
                 string arguments = BuildArguments(p, sServerRoot, sDeviceId, sDeviceName, param);
 
-                ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(m_ExePath, GetEngineName()), arguments);
+                ProcessStartInfo startInfo = new ProcessStartInfo(Util.NativePath(Path.Combine(m_ExePath, GetEngineName())), arguments);
                 startInfo.UseShellExecute = false;
                 startInfo.CreateNoWindow = true;
                 startInfo.RedirectStandardOutput = true;
                 startInfo.StandardOutputEncoding = Encoding.UTF8;
-                startInfo.WorkingDirectory = tempFolder;
+                startInfo.WorkingDirectory = Util.NativePath(tempFolder);
 
                 int exitCode;
                 using (Process engine = Process.Start(startInfo))

@@ -153,8 +153,8 @@ namespace IDComponent.TCP
             parameters.IntialiseEVSAPIParameters(evsGlobals, operationTypes, new GlobalType.SearchMethods(), new GlobalType.RenameDetail(), job.sUsername, job.sPassword,
                 terminateFile, job.sBksetFile, string.IsNullOrEmpty(job.sSourcePath) ? job.sBksetFile : job.sSourcePath, "OutputFile_" + operation + ".txt", "ErrorFile_" + operation + ".txt",
                 operation + "_cancel.txt", operation + "_Args.txt", job.sDestination, localTemp, "", "", string.IsNullOrEmpty(job.sPvtKey) ? "DEFAULTACCOUNT" : job.sPvtKey,
-                job.nRetryCnt, job.bProxy, 0, false, job.sSessionFile, string.Empty, operation, job.bRsync, job.sPortNum, string.Empty, false, "0", string.Empty, 0,
-                job.bIsLocalBackup, Util.CurrentUser(appPath), job.org_loc_restore, job.IsDedupServer, job.IsDedupUser, job.IsImpersonationRequired, "", false, job.isTrashRestore, "", false);
+                job.nRetryCnt, job.bProxy, 0, false, job.sSessionFile, string.Empty, operation, job.bRsync, job.sPortNum, string.Empty, job.bNoMirrorTrf, "0", string.Empty, 0,
+                job.bIsLocalBackup, Util.CurrentUser(appPath), job.org_loc_restore, job.IsDedupServer, job.IsDedupUser, job.IsImpersonationRequired, "", job.IsSnapshotRestore, job.isTrashRestore, job.sRestoreVersion, job.IsMappedDriveBackup);
             parameters.DeviceName = deviceName;
 
             ProgressType kind = isRestore ? ProgressType.Restore : (job.bIsLocalBackup ? ProgressType.BackupSchedule : ProgressType.Backup);
@@ -164,9 +164,13 @@ namespace IDComponent.TCP
             {
                 TCPIP.Instance.SendMessage(new ProgressResponse(clientID, (int)kind + "::" + record, opType, job.sUsername, profileName));
             };
+            // A snapshot restore gives back the files as they were in the period the client chose.
+            object snapshot = job.IsSnapshotRestore && Util.LongtoDatetime(job.StartDate) != null && Util.LongtoDatetime(job.EndDate) != null
+                ? new GlobalType.SnapshotDetail { startDate = Util.LongtoDatetime(job.StartDate).Value, endDate = Util.LongtoDatetime(job.EndDate).Value }
+                : null;
             bool result = string.IsNullOrEmpty(job.deviceId)
-                ? engine.EVS_API_EXECUTE(parameters, null)
-                : engine.EVS_API_EXECUTE(parameters, string.Empty, job.deviceId, string.Empty, parameters.DeviceName, null);
+                ? engine.EVS_API_EXECUTE(parameters, snapshot)
+                : engine.EVS_API_EXECUTE(parameters, string.Empty, job.deviceId, string.Empty, parameters.DeviceName, snapshot);
             errors = parameters.sErrors ?? string.Empty;
             return result;
         }

@@ -110,10 +110,13 @@ namespace IDComponent.Utility
             return false;
         }
 
-        /// <summary>Writes a UTF-8 text file, appended or replaced.</summary>
-        public bool WriteintoUTF8file(string strFolder, string strFileName, string strData, bool bAppend)
+        /// <summary>
+        /// Writes a UTF-8 text file; every caller passes true, and the file then holds just the
+        /// data: a flag such as "0"/"3" in a terminate file or a fresh list of items.
+        /// </summary>
+        public bool WriteintoUTF8file(string strFolder, string strFileName, string strData, bool bOverwrite)
         {
-            return WriteText(JoinPath(strFolder, strFileName), strData, new UTF8Encoding(false), bAppend);
+            return WriteText(JoinPath(strFolder, strFileName), strData, new UTF8Encoding(false), !bOverwrite);
         }
 
         /// <summary>Reads a UTF-8 text file from the start.</summary>
@@ -441,30 +444,21 @@ namespace IDComponent.Utility
 
         /// <summary>
         /// Gives a file name in strFolder made of the prefix, a number and the extension that no
-        /// file holds yet, so that two operations never share an output, args or error file.
+        /// file holds yet: the plain name (prefix and extension) while no such file is in the way,
+        /// so that a caller that reads the plain name afterwards reads what the engine wrote.
         /// </summary>
         public void VerifyAndReassignFileName(string strFolder, string strPrefix, string strExtension, ref string strFileName)
         {
-            lock (s_FileLock)
+            int index = 0;
+            string name;
+            do
             {
-                int index = 0;
-                string name;
-                do
-                {
-                    name = strPrefix + (index == 0 ? string.Empty : index.ToString()) + strExtension;
-                    index++;
-                }
-                while (File.Exists(NativePath(JoinPath(strFolder, name))) || s_ReservedNames.Contains(JoinPath(strFolder, name).ToLowerInvariant()));
-                s_ReservedNames.Add(JoinPath(strFolder, name).ToLowerInvariant());
-                if (s_ReservedNames.Count > 1000)
-                {
-                    s_ReservedNames.Clear();
-                }
-                strFileName = name;
+                name = strPrefix + (index == 0 ? string.Empty : index.ToString()) + strExtension;
+                index++;
             }
+            while (File.Exists(NativePath(JoinPath(strFolder, name))));
+            strFileName = name;
         }
-
-        private static readonly HashSet<string> s_ReservedNames = new HashSet<string>();
 
         /// <summary>The path as this system's file calls take it: backslashes become '/' off Windows.</summary>
         internal static string NativePath(string path)

@@ -51,7 +51,7 @@ namespace Tests.IDComponent
 
             Assert.True(evs.EVS_API_EXECUTE(Parameters("Backup", new GlobalType.OperationTypes(), "C:\\Docs", "/"), "", "dev1", "", "PC1", null));
             Assert.Equal(new[] { "--backup", "--args-file=" + Path.Combine(temp, "Args.txt"), "--output-file=" + Path.Combine(temp, "OutputFile.txt"), "--error-file=" + Path.Combine(temp, "ErrorFile.txt"),
-                "--terminate-file=" + Path.Combine(temp, "term.txt"), "--files-from=" + Path.Combine(temp, "files.txt"), "--source=C:\\Docs", "--dest=/", "--device-id=dev1", "--device-name=PC1", "--port=443", "--retry=4", "--profile=prof" }, args.ToArray());
+                "--terminate-file=" + Path.Combine(app, "term.txt"), "--files-from=" + Path.Combine(temp, "files.txt"), "--source=C:\\Docs", "--dest=/", "--device-id=dev1", "--device-name=PC1", "--port=443", "--retry=4", "--profile=prof" }, args.ToArray());
             Assert.Equal("user=user@example.com\npassword=secret\npvtkey=key\n", File.ReadAllText(Path.Combine(temp, "Args.txt")));
 
             args.Clear();
