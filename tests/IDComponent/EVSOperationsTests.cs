@@ -90,5 +90,32 @@ namespace Tests.IDComponent
             Assert.Equal("40", Util.GetAttributeValue("usedquota=\"", Assert.Single(records)));
             Assert.Equal("encryption verification failed", p.sErrors);
         }
+
+        [Fact]
+        public void SearchFindsABackedUpFileByName()
+        {
+            // The engine stand-in on a cloud data folder of the test's own, with one backed-up file.
+            string app = NewFolder();
+            string cloud = NewFolder();
+            Environment.SetEnvironmentVariable("CLOUD_DATA", cloud);
+            File.WriteAllText(Path.Combine(cloud, "accounts.txt"), "srch@example.com|srch|Secret1|A|DEFAULT|NOT SET||0|1073741824|0\n");
+            string files = Path.Combine(cloud, "store", "srch", "default", "files", "PC1", "Docs");
+            Directory.CreateDirectory(files);
+            File.WriteAllText(Path.Combine(files, "Report 2024.txt"), "report");
+            File.WriteAllText(Path.Combine(files, "notes.txt"), "notes");
+            EVSOperations evs = new EVSOperations(app, Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')), false);
+
+            // The options Search.cont_Search sets: the folder and the text in the source, one page of 1000.
+            EVSAPIParameters p = new EVSAPIParameters();
+            p.IntialiseEVSAPIParameters(new EVSGlobals(), new GlobalType.OperationTypes(), new GlobalType.SearchMethods { search = true, Limit = true, nStartVal = 0, nMaxLimit = 1000 }, new GlobalType.RenameDetail(),
+                "srch", "Secret1", "search_term_prof.txt", "", "/report", "OutputFile_Search.txt", "ErrortFile_Search.txt", "Cancel.txt", "Search_Args.txt", "", "prof", "", "", "DEFAULTACCOUNT", 4, false,
+                0, false, "", "", "search", false, "443", "", false, "0", "", 0, false, "prof", false, false, false);
+
+            Assert.True(evs.EVS_API_EXECUTE(p, null), p.sErrors);
+
+            string output = File.ReadAllText(Path.Combine(app, "prof", "OutputFile_Search.txt"));
+            Assert.Equal("/PC1/Docs/Report 2024.txt", Util.GetAttributeValue("fname=\"", output));
+            Assert.DoesNotContain("notes.txt", output);
+        }
     }
 }
