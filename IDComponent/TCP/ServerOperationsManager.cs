@@ -154,7 +154,7 @@ namespace IDComponent.TCP
                 terminateFile, job.sBksetFile, string.IsNullOrEmpty(job.sSourcePath) ? job.sBksetFile : job.sSourcePath, "OutputFile_" + operation + ".txt", "ErrorFile_" + operation + ".txt",
                 operation + "_cancel.txt", operation + "_Args.txt", job.sDestination, localTemp, "", "", string.IsNullOrEmpty(job.sPvtKey) ? "DEFAULTACCOUNT" : job.sPvtKey,
                 job.nRetryCnt, job.bProxy, 0, false, job.sSessionFile, string.Empty, operation, job.bRsync, job.sPortNum, string.Empty, job.bNoMirrorTrf, "0", string.Empty, 0,
-                job.bIsLocalBackup, Util.CurrentUser(appPath), job.org_loc_restore, job.IsDedupServer, job.IsDedupUser, job.IsImpersonationRequired, "", job.IsSnapshotRestore, job.isTrashRestore, job.sRestoreVersion, job.IsMappedDriveBackup);
+                job.bIsLocalBackup, string.IsNullOrEmpty(profileName) ? Util.CurrentUser(appPath) : profileName, job.org_loc_restore, job.IsDedupServer, job.IsDedupUser, job.IsImpersonationRequired, "", job.IsSnapshotRestore, job.isTrashRestore, job.sRestoreVersion, job.IsMappedDriveBackup);
             parameters.DeviceName = deviceName;
 
             ProgressType kind = isRestore ? ProgressType.Restore : (job.bIsLocalBackup ? ProgressType.BackupSchedule : ProgressType.Backup);
