@@ -4,8 +4,9 @@
 // (written out at the top of EVSOperations.cs), checks the user, password and private key of the
 // args file against the cloud stand-in's accounts and does the work for real on the files.
 //
-// Data: the cloud stand-in's folder, Cloud/ beside this exe unless CLOUD_DATA names another
-// (laid out in notes/CLOUD_LAYOUT.md): accounts.txt and devices/<account>.txt are read;
+// Data: the cloud stand-in's folder, Cloud/ beside this exe unless CLOUD_DATA names another:
+// accounts.txt (email|account|password|status|keytype|keystatus|pvtkey|2fa|quota|dedup) and
+// devices/<account>.txt (device_id|server_root|nick_name|os|uid|location|ip|create_time|bucket_type) are read;
 // store/<account>/<device>/ is written: files/ (current versions), versions/<path>/<n> (older
 // versions, oldest first), trash/ and trash-versions/. <device> is the device that --device-id
 // names in any of its forms (5c0b<id>4b5z, bare id, server root), "default" without one.
