@@ -669,9 +669,9 @@ namespace Client.ClientEVSOperations
             if (message.Type == IDComponent.TCP.MessageType.BackupRestoreResult && message is BackupRestoreResult)
             {
                 BackupRestoreResult result = message as BackupRestoreResult;
-                // The result flag from the service is copied directly into the error flag that
-                // GetError and ThreadInterface read.
-                this.THREAD_ENGINE_ERROR = result.Result;
+                // The error flag that GetError and ThreadInterface read is set when the service
+                // reports a failed job.
+                this.THREAD_ENGINE_ERROR = !result.Result;
                 // The error flag is set before completion, so a waiter that sees completion also
                 // sees this result.
                 this.THREAD_ENGINE_COMPLETE = true;
