@@ -97,7 +97,7 @@ namespace Engine
                     m_Output = new StreamWriter(output, false, new UTF8Encoding(false)) { AutoFlush = true };
                 }
                 SignIn();
-                OpenStore(m_Operation == "backup" ? Option("dest") : LocalRoot());
+                OpenStore();
                 RunOperation();
                 return 0;
             }
@@ -237,13 +237,15 @@ namespace Engine
 
         /// <summary>
         /// The folders of the job: the device's store in the cloud data, or for --local the local
-        /// folder, where the files lie as they are.
+        /// folder (the backup's --dest, else --portable-path or the portable drive's folder of the
+        /// user), where the files lie as they are.
         /// </summary>
-        private void OpenStore(string localRoot)
+        private void OpenStore()
         {
             if (Flag("local"))
             {
-                m_Files = Native(localRoot);
+                string folder = m_Operation == "backup" ? Option("dest") : Option("portable-path");
+                m_Files = Native(folder.Length > 0 ? folder : m_Util.GetPortablePath(m_AppPath) + m_User + "\\");
                 return;
             }
             string root = Path.Combine(Path.Combine(Path.Combine(m_CloudFolder, "store"), m_Account[1]), Device());
@@ -275,13 +277,6 @@ namespace Engine
         private IEnumerable<string[]> Devices()
         {
             return DataLines(Path.Combine(Path.Combine(m_CloudFolder, "devices"), m_Account[1] + ".txt")).Select(l => l.Split('|')).Where(f => f.Length >= 9);
-        }
-
-        /// <summary>The local backups of the user: --portable-path, else the portable drive's folder.</summary>
-        private string LocalRoot()
-        {
-            string root = Option("portable-path");
-            return root.Length > 0 ? root : m_Util.GetPortablePath(m_AppPath) + m_User + "\\";
         }
 
         #endregion
