@@ -36,10 +36,11 @@
  *     --old-name, --new-name   RenameDetail: the item a rename renames and its new path
  *     --start, --limit  SearchMethods.nStartVal and nMaxLimit, when Limit is set: the page of a
  *                       search (the results after ref_id "start", at most "limit")
- *     --rsync, --dedup, --local, --no-mirror (bNoMirror), --original-location (flags)
+ *     --rsync, --dedup, --local, --no-mirror (bNoMirror)   flags, no value, as are the next four
  *     --trash           bIsTrashOptimizedDB or SearchMethods.Trash: the job works in the trash
  *     --snapshot        SearchMethods.Snapshot or bIsSnapshotRestore; --snapshot-size
  *                       SearchMethods.snapshotSize: a snapshots run gives the size, not the list
+ *     --original-location  bOrgLocRestore: a restore goes back to where the files came from
  *     --from, --to      the snapshot period when the param is a GlobalType.SnapshotDetail, as
  *                       numbers (Util.DatetimeToLong)
  *
