@@ -348,7 +348,7 @@ namespace Client.ClientEVSOperations
                 }
             }
 
-            evsAPIParameters.IntialiseEVSAPIParameters(evsGlobals, strucOptType, strucSearch, strucRename, syncUsername, syncPassword, objEngine.sTerminateFile, objEngine.sFilesFrom, destinationPath, objEngine.sOutputLog, objEngine.sErrorLog, objEngine.sCancelFile, objEngine.sArgsFile, objEngine.sDestPath, objEngine.sLocalTemp, "", sEVSErrors, objEngine.sPvtKey, objEngine.nTotRetryCount, objEngine.GetProxyStatus(), 0, false, loggedUser, string.Empty, objEngine.OpType, UserDetails.GetUserDetailsObj().bIsRsyncUser, objEngine.sPortNum, string.Empty, false, "0", objEngine.sSSLExeName, 0, objEngine.bIsLocalBackup, Util.CurrentUser(objEngine.sAppPath), objEngine.org_loc_restore, UtilDedup.Instance.IsDedupServer, UtilDedup.Instance.IsDedupUser, objEngine.IsImpersonationRequired, "", false, isTrashOptimizedDB == "1" ? true : false, "", false);
+            evsAPIParameters.IntialiseEVSAPIParameters(evsGlobals, strucOptType, strucSearch, strucRename, syncUsername, syncPassword, objEngine.sTerminateFile, objEngine.sFilesFrom, destinationPath, objEngine.sOutputLog, objEngine.sErrorLog, objEngine.sCancelFile, objEngine.sArgsFile, objEngine.sDestPath, objEngine.sLocalTemp, "", sEVSErrors, objEngine.sPvtKey, objEngine.nTotRetryCount, objEngine.GetProxyStatus(), 0, false, loggedUser, string.Empty, objEngine.OpType, UserDetails.GetUserDetailsObj().bIsRsyncUser, objEngine.sPortNum, string.Empty, objEngine.bNoMirrorPath, "0", objEngine.sSSLExeName, 0, objEngine.bIsLocalBackup, Util.CurrentUser(objEngine.sAppPath), objEngine.org_loc_restore, UtilDedup.Instance.IsDedupServer, UtilDedup.Instance.IsDedupUser, objEngine.IsImpersonationRequired, "", false, isTrashOptimizedDB == "1" || objEngine.isTrashRestore, "", false);
 
             if (UtilDedup.Instance.IsDedupServer)
             {
@@ -669,9 +669,9 @@ namespace Client.ClientEVSOperations
             if (message.Type == IDComponent.TCP.MessageType.BackupRestoreResult && message is BackupRestoreResult)
             {
                 BackupRestoreResult result = message as BackupRestoreResult;
-                // The result flag from the service is copied directly into the error flag that
-                // GetError and ThreadInterface read.
-                this.THREAD_ENGINE_ERROR = result.Result;
+                // The error flag that GetError and ThreadInterface read is set when the service
+                // reports a failed job.
+                this.THREAD_ENGINE_ERROR = !result.Result;
                 // The error flag is set before completion, so a waiter that sees completion also
                 // sees this result.
                 this.THREAD_ENGINE_COMPLETE = true;
