@@ -25,7 +25,9 @@ namespace BackupTray
             ManageSch = new SchControl();
             ManageSch.ShowSchListview = true;
             ManageSch.Location = new Point(0, 0);
-            ManageSch.SetUserDetails(Util.CurrentUser(strLocalPath), strLocalPath, strExePath);
+            string strUserName = string.Empty;
+            new Util(strLocalPath, strExePath).ReadUserProfile(strLocalPath + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", ref strUserName);
+            ManageSch.SetUserDetails(strUserName, strLocalPath, strExePath);
 
             this.SuspendLayout();
             this.AutoScaleMode = AutoScaleMode.None;

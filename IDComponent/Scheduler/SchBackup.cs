@@ -6,7 +6,9 @@ namespace IDComponent.Scheduler
     using System.IO;
     using System.Linq;
     using System.Text;
+    using IDComponent.AppResource;
     using IDComponent.BackupRestore;
+    using IDComponent.TCP;
     using IDComponent.Utility;
 
     /// <summary>
@@ -15,7 +17,10 @@ namespace IDComponent.Scheduler
     /// once. A missed run, more than <see cref="MissedWindow"/> late, is only run when the
     /// MISSEDBACKUP setting is not "0"; otherwise it is moved to its next time. A run is not
     /// started past the schedule's cut-off time of that day. After a run the schedule moves to
-    /// its next time after now; an Immediate schedule is removed.
+    /// its next time after now; an Immediate schedule is removed. Nothing starts while the
+    /// profile's PAUSEBACKUP_SCH or DisableAllSchdulers is "1" (the tray's Scheduler menu); "3" in
+    /// the schedule terminate file (scheduletermfile) stops the running backup. Start, progress
+    /// and end go to the programs as for the client's own backups.
     /// </summary>
     public class SchBackup
     {
@@ -147,8 +152,15 @@ namespace IDComponent.Scheduler
         public int ExecuteSchBackup(string sCaller, string sProfileName, string sOperation, int nPercent, bool bForce)
         {
             ReadList();
-            string missed = string.Empty;
+            string missed = string.Empty, paused = string.Empty, disabled = string.Empty;
             m_Util.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "MISSEDBACKUP", ref missed);
+            Util profileUtil = new Util(m_AppPath, m_ExePath, sProfileName);
+            profileUtil.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "PAUSEBACKUP_SCH", ref paused);
+            profileUtil.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "DisableAllSchdulers", ref disabled);
+            if (paused.Trim() == "1" || disabled.Trim() == "1")
+            {
+                return 0;
+            }
             bool runMissed = missed != "0";
             int started = 0;
             foreach (GlobalType.Scheduledval item in m_schlist.ToList())
@@ -170,7 +182,7 @@ namespace IDComponent.Scheduler
                     try
                     {
                         m_Util.Write_Trace("[Schedule Backup]: " + sCaller + " starts " + item.BackupsetName + " of " + item.username);
-                        RunEngineBackup(item);
+                        RunEngineBackup(item, sProfileName);
                         started++;
                     }
                     finally
@@ -284,7 +296,7 @@ namespace IDComponent.Scheduler
             {
                 return false;
             }
-            string setName = IsContextMenuBkpset ? "BackupNow_" + sUsername : BackupsetName;
+            string setName = IsContextMenuBkpset ? "BackupNowSet_" + Util.CurrentUser(m_AppPath) : BackupsetName;
             ReadList();
             GlobalType.Scheduledval sch = m_schlist.FirstOrDefault(s => string.Equals(s.BackupsetName, setName, StringComparison.OrdinalIgnoreCase)
                 && string.Equals(s.username, sUsername, StringComparison.OrdinalIgnoreCase)) ?? new GlobalType.Scheduledval();
@@ -353,7 +365,7 @@ namespace IDComponent.Scheduler
             Save();
         }
 
-        private void RunEngineBackup(GlobalType.Scheduledval sch)
+        private void RunEngineBackup(GlobalType.Scheduledval sch, string sProfileName)
         {
             string user = sch.username;
             string userFolder = m_AppPath + IBCOMMON + "\\" + user + "\\";
@@ -369,11 +381,18 @@ namespace IDComponent.Scheduler
             string listFile = tempFolder + "SchBackup_" + sch.recordno + ".txt";
             File.WriteAllLines(listFile, items.ToArray(), new UTF8Encoding(false));
 
+            string termFile = m_AppPath + ResourceDictionary.Resources.GetResource("scheduletermfile");
+            Util.DeleteFileEx(termFile);
+            TCPIP.Instance.SendMessage(new TCPCommand(Commands.SCH_JOB_STARTED, "1") { ProfileName = sProfileName });
             Backup backup = new Backup();
-            if (!backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors))
+            backup.RecordReceived += record => TCPIP.Instance.SendMessage(new ProgressResponse(string.Empty, (int)ProgressType.Backup + "::" + record, OpType.BackupSchedule, user, sProfileName));
+            bool result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
+            if (!result)
             {
                 m_Util.Write_Trace("[Schedule Backup]: " + sch.BackupsetName + " failed: " + errors);
             }
+            TCPIP.Instance.SendMessage(new ProgressResponse(string.Empty, (int)ProgressType.Backup + "::stop", OpType.BackupSchedule, user, sProfileName));
+            TCPIP.Instance.SendMessage(new BackupRestoreResult { OpType = "Backup", IsSchedule = true, Result = result, Errors = errors, UserName = user, ProfileName = sProfileName });
         }
 
         private void SetCurrentRecord(string sRecordNo)

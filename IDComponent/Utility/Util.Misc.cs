@@ -671,7 +671,7 @@ namespace IDComponent.Utility
 
         /// <summary>
         /// The set of the scheduled job that runs now (from IBCOMMON\schstatus.xml), else of the
-        /// next one of the current account; "" when there is none.
+        /// next one of the current profile; "" when there is none.
         /// </summary>
         public string GetCurrentScheduledBackupSetName()
         {
@@ -694,7 +694,7 @@ namespace IDComponent.Utility
             }
             string user = CurrentUser(m_AppDataPath);
             GlobalType.Scheduledval next = ReadScheduleRecords()
-                .Where(r => string.Equals(r.username, user, StringComparison.OrdinalIgnoreCase) && GetDate(r.Nexttransfer) != DateTime.MinValue)
+                .Where(r => string.Equals(r.ProfileUser, user, StringComparison.OrdinalIgnoreCase) && GetDate(r.Nexttransfer) != DateTime.MinValue)
                 .OrderBy(r => GetDate(r.Nexttransfer)).FirstOrDefault();
             return next == null ? string.Empty : next.BackupsetName ?? string.Empty;
         }

@@ -40,13 +40,13 @@ namespace IDComponent.Utility
             s_CurrentProfile = StripSpecialChars(strProfileName);
         }
 
-        /// <summary>The account signed in under the current profile ("UserName" of the machine INI), "" when none.</summary>
+        /// <summary>
+        /// The current profile, special characters stripped: the suffix of its set names, the
+        /// ProfileUser of its schedules and the folder of its temp and session files.
+        /// </summary>
         public static string CurrentUser(string strAppDataPath)
         {
-            Util util = new Util(strAppDataPath, null);
-            string user = string.Empty;
-            util.ReadUserProfile(util.CommonFolder, IBWINIDRIVEINI, ELMERAIDRIVE, "UserName", ref user);
-            return (user ?? string.Empty).Trim();
+            return new Util(strAppDataPath, null).ProfileName;
         }
 
         /// <summary>

@@ -30,7 +30,8 @@ namespace IDComponent.Utility
         /// <summary>Reads the flags of the account signed in under this profile again.</summary>
         public void UpdateUsersInfo()
         {
-            string user = Util.CurrentUser(Util.GetLocalPath());
+            string user = string.Empty;
+            new Util().ReadUserProfile(Util.GetLocalPath() + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", ref user);
             IsDedupServer = !string.IsNullOrEmpty(user) && IsDedupServerUser(user);
             IsDedupUser = !string.IsNullOrEmpty(user) && IsDedupServerEnabledUser(user);
         }

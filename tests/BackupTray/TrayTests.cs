@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BackupTray;
 using IDComponent;
 using IDComponent.AppResource;
+using IDComponent.Scheduler;
 using IDComponent.TCP;
 using IDComponent.Utility;
 using Xunit;
@@ -133,6 +137,40 @@ namespace Tests.BackupTray
 
             Assert.Equal("40%", TrayFixture.Until(() => tray.OnTray(() => percent.Text == "40%" ? percent.Text : null)));
             Assert.Equal(TrayFixture.User, progress.UserName);
+        }
+
+        [Fact]
+        public void StopInTheTrayMenuEndsARunningScheduledBackup()
+        {
+            tray.Arrived<TCPCommand>(c => c.Command == Commands.Register);
+            string local = Util.GetLocalPath();
+            string exe = Path.Combine(Path.GetTempPath(), "trayengine_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(exe);
+            // an engine that reports progress, then runs until "3" stands in its terminate file
+            File.WriteAllText(exe + "Engine.exe", "#!/bin/sh\nfor a in \"$@\"; do case \"$a\" in --terminate-file=*) t=$(echo \"${a#--terminate-file=}\" | tr '\\\\' /);; esac; done\n"
+                + "echo '<item fname=\"b.txt\" size=\"10\" totpers=\"70\" bckstart=\"0\" type=\"F\" username=\"" + TrayFixture.User + "\"/>'\nuntil grep -q 3 \"$t\" 2>/dev/null; do sleep 0.2; done\nexit 1\n");
+            Process.Start("chmod", "+x " + exe + "Engine.exe").WaitForExit();
+            string profile = Util.CurrentUser(local);
+            SchBackup schedules = new SchBackup(local, exe);
+            schedules.WriteSchData(new GlobalType.Scheduledval { BackupsetName = "Default BackupSet_" + profile, username = TrayFixture.User, ProfileUser = profile, ScheduledForDay = "Immediate" }, TrayFixture.User);
+            Task<int> run = Task.Run(() => schedules.ExecuteSchBackup("Service", profile, "backup", 100, false));
+
+            frmbkpProgress progress = (frmbkpProgress)typeof(Preferences).GetField("frmProgress", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray.Tray);
+            Label percent = (Label)typeof(frmbkpProgress).GetField("lblProgPerc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progress);
+            TrayFixture.Until(() => tray.OnTray(() => percent.Text == "70%"));
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(Preferences).GetField("mnuTray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray.Tray);
+            ToolStripMenuItem stop = (ToolStripMenuItem)typeof(Preferences).GetField("mnuStopSchBackup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray.Tray);
+            Assert.True(tray.OnTray(() =>
+            {
+                menu.Show(0, 0);
+                bool enabled = stop.Enabled;
+                stop.PerformClick();
+                menu.Close();
+                return enabled;
+            }));
+
+            Assert.True(run.Wait(TrayFixture.Wait));
+            Assert.Equal(1, run.Result);
         }
     }
 }

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using IDComponent.Scheduler;
 using IDComponent.Utility;
+using UserControls;
 using Xunit;
 
 namespace Tests.IDComponent
@@ -43,31 +46,42 @@ namespace Tests.IDComponent
         }
 
         [Fact]
-        public void ServicePassRunsDueScheduleAndMovesItOn()
+        public void ScheduleSavedOnTheSchedulePageIsStartedByTheServiceAtItsTime()
         {
+            if (Path.DirectorySeparatorChar != '/')
+            {
+                return;
+            }
             string app = Path.Combine(Path.GetTempPath(), "schtest_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(app);
-            new Util(app, app).WriteUserProfile(app + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", "u");
-            List<GlobalType.Scheduledval> list = new List<GlobalType.Scheduledval>();
-            SchBackup sch = new SchBackup(app, app, ref list);
-            DateTime now = DateTime.Now;
-            DateTime dueTime = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddMinutes(-1);
-            GlobalType.Scheduledval due = Schedule("1234567", dueTime);
-            due.ProfileUser = "p";
-            GlobalType.Scheduledval later = Schedule("1234567", dueTime.AddHours(5));
-            later.recordno = "2";
-            later.BackupsetName = "Other";
-            later.ProfileUser = "p";
-            Assert.True(sch.WriteSchData(due, "u", false, true));
-            Assert.True(sch.WriteSchData(later, "u", false, true));
+            Util util = new Util(app, app);
+            util.WriteUserProfile(app + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", "u");
+            util.WriteProfileNames();
+            List<string> profiles = new List<string>();
+            util.ReadProfileNames(ref profiles);
+            // the client's default set, named after the profile, and the engine in the exe folder
+            util.WriteBackupSetContent("Default BackupSet_" + Util.StripSpecialChars(Util.GetCurrentProfilename()), "u", new List<string> { "/data/docs" }, (int)BackupSetType.Default, false, false);
+            string log = app + "engine.log";
+            File.WriteAllText(app + "Engine.exe", "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; case \"$a\" in --files-from=*) cat \"$(echo \"${a#--files-from=}\" | tr '\\\\' /)\";; esac; done >> " + log + "\n");
+            Process.Start("chmod", "+x " + app + "Engine.exe").WaitForExit();
 
-            Assert.Equal(1, sch.ExecuteSchBackup("Service", "p", "backup", 100, false));
+            SchControl page = new SchControl();
+            page.SetUserDetails("u", app, app);
+            page.ReadSchData(false, false);
+            DateTime time = DateTime.Now.AddSeconds(4);
+            page.Sch_ShowSelectedRecord(new GlobalType.Scheduledval { ScheduledForDay = "1234567", Nexttransfer = time.ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture), CuttOffTime = "" });
+            page.SaveScheduleData();
 
-            // the backup of a schedule starts from its item list in the signed-in user's IDTEMP folder
-            Assert.True(File.Exists(Path.Combine(app, "u", "IDTEMP", "SchBackup_1.txt")));
-            Assert.False(File.Exists(Path.Combine(app, "u", "IDTEMP", "SchBackup_2.txt")));
-            Assert.Equal(dueTime.AddDays(1).ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture), sch.m_schlist.Find(s => s.recordno == "1").Nexttransfer);
-            Assert.Equal(later.Nexttransfer, sch.m_schlist.Find(s => s.recordno == "2").Nexttransfer);
+            SchBackup service = new SchBackup(app, app);
+            Assert.Equal(0, service.ExecuteSchBackup("Service", profiles[0], "backup", 100, false));
+            Assert.False(File.Exists(log));
+            Thread.Sleep(time - DateTime.Now + TimeSpan.FromSeconds(1));
+            Assert.Equal(1, service.ExecuteSchBackup("Service", profiles[0], "backup", 100, false));
+
+            string[] engine = File.ReadAllLines(log);
+            Assert.Equal("--backup", engine[0]);
+            Assert.Contains("/data/docs", engine);
+            Assert.True(SchUtil.TryParseTime(Assert.Single(service.m_schlist).Nexttransfer, out time) && time > DateTime.Now.AddHours(23));
         }
     }
 }
