@@ -124,7 +124,7 @@ namespace BrimeRel
                     }
                     foreach (string picture in pictures.Where(p => ImageExtensions.Contains(Path.GetExtension(p).ToLowerInvariant()) && File.GetLastWriteTime(p) > since))
                     {
-                        string thumbnail = userFolder + THUMB_FOLDER + "\\" + picture.Replace(":", string.Empty).TrimStart('\\', '/');
+                        string thumbnail = (userFolder + THUMB_FOLDER + "\\" + picture.Replace(":", string.Empty).TrimStart('\\', '/')).Replace('\\', Path.DirectorySeparatorChar);
                         try
                         {
                             Directory.CreateDirectory(Path.GetDirectoryName(thumbnail));
