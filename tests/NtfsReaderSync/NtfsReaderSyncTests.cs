@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using IDComponent.BackupRestore;
 using Ionic.Zip;
 using Xunit;
@@ -13,7 +14,7 @@ namespace Tests.NtfsReaderSync
     public class NtfsReaderSyncTests
     {
         [Fact]
-        public void UpdatePutsThePermissionDatabasesIntoIBMetadata()
+        public void UpdateListsTheFilesOfTheVolumeInIBMetadata()
         {
             string work = Path.Combine(Path.GetTempPath(), "ntfs_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(work + "volume/docs");
@@ -39,7 +40,10 @@ namespace Tests.NtfsReaderSync
             using (ZipFile archive = ZipFile.Read(work + "db/IBMetadata.dat"))
             {
                 Assert.True(archive.ContainsEntry("IBMetadata_db.dat"));
-                Assert.True(archive.ContainsEntry("IBMetadata_db.dat_NTFS") || archive.ContainsEntry("IBMetadata_db.dat_FAT"));
+                // the volume's folders and files are listed by their drive-letter paths
+                MemoryStream database = new MemoryStream();
+                archive["IBMetadata_db.dat_NTFS"].Extract(database);
+                Assert.Contains("C:\\docs\\a.txt", Encoding.UTF8.GetString(database.ToArray()));
             }
         }
     }
