@@ -1155,10 +1155,10 @@ namespace BackupTray
                 // the existing window is brought to the front.
                 if ((iRecvHWndApp == 0) || (!IDComponent.Utility.Util.IsExeRunning(BRIVEDOR_GUI_EXE_NAME, false)))
                 {
-                    // Nothing happens if the GUI executable is not in LOCALPATH.
-                    if (System.IO.File.Exists(LOCALPATH + BRIVEDOR_GUI_EXE_NAME))
+                    // Nothing happens if the GUI executable is not in the exe folder.
+                    if (System.IO.File.Exists(FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME))
                     {
-                        System.Diagnostics.Process.Start(LOCALPATH + BRIVEDOR_GUI_EXE_NAME, "schtab");
+                        System.Diagnostics.Process.Start(FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME, "schtab");
                     }
                 }
                 else
