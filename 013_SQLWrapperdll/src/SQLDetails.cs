@@ -2100,7 +2100,7 @@ namespace SQLWrapperdll
             try
             {
                 StringBuilder sbackupType = new StringBuilder(1020);
-                GetPrivateProfileString(sServerName + "->" + sDatabase, "BackupDB", "", sbackupType, 1020, bkppath + "\\Sqlbackup.ini");
+                GetPrivateProfileString(sServerName, "BackupDB", "", sbackupType, 1020, bkppath + "\\Sqlbackup.ini");
                 string availabledb = sbackupType.ToString();
                 string tempsubsetname = "";
                 char delimiter = (char)(8);
@@ -2133,7 +2133,7 @@ namespace SQLWrapperdll
                 }
                 if (exist)
                 {
-                    WritePrivateProfileString(sServerName + "->" + sDatabase, "BackupDB", tempsubsetname, bkppath + "\\Sqlbackup.ini");
+                    WritePrivateProfileString(sServerName, "BackupDB", tempsubsetname, bkppath + "\\Sqlbackup.ini");
                 }
             }
             catch (System.Exception ex)
@@ -2310,11 +2310,11 @@ namespace SQLWrapperdll
                 writetrace("Entered  DoFullBackup SQL commands:: " + commands, sApploc);
                 expath = '"' + expath + '"';
                 ExecuteShellforSQLExchange(expath, commands);
-                if (System.IO.File.Exists(commands))
+                if (System.IO.File.Exists(commands.Trim('"')))
                 {
                     try
                     {
-                        System.IO.File.Delete(commands);
+                        System.IO.File.Delete(commands.Trim('"'));
                     }
                     catch (System.Exception ex)
                     { }
