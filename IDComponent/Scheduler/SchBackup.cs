@@ -6,6 +6,7 @@ namespace IDComponent.Scheduler
     using System.IO;
     using System.Linq;
     using System.Text;
+    using System.Threading;
     using IDComponent.AppResource;
     using IDComponent.BackupRestore;
     using IDComponent.TCP;
@@ -19,8 +20,8 @@ namespace IDComponent.Scheduler
     /// started past the schedule's cut-off time of that day. After a run the schedule moves to
     /// its next time after now; an Immediate schedule is removed. Nothing starts while the
     /// profile's PAUSEBACKUP_SCH or DisableAllSchdulers is "1" (the tray's Scheduler menu); "3" in
-    /// the schedule terminate file (scheduletermfile) stops the running backup. Start, progress
-    /// and end go to the programs as for the client's own backups.
+    /// the schedule terminate file (scheduletermfile) stops the running backup; a pause holds it
+    /// until resumed. Start, progress and end go to the programs as for the client's own backups.
     /// </summary>
     public class SchBackup
     {
@@ -152,12 +153,9 @@ namespace IDComponent.Scheduler
         public int ExecuteSchBackup(string sCaller, string sProfileName, string sOperation, int nPercent, bool bForce)
         {
             ReadList();
-            string missed = string.Empty, paused = string.Empty, disabled = string.Empty;
+            string missed = string.Empty;
             m_Util.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "MISSEDBACKUP", ref missed);
-            Util profileUtil = new Util(m_AppPath, m_ExePath, sProfileName);
-            profileUtil.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "PAUSEBACKUP_SCH", ref paused);
-            profileUtil.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "DisableAllSchdulers", ref disabled);
-            if (paused.Trim() == "1" || disabled.Trim() == "1")
+            if (ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1" || ProfileSetting(sProfileName, "DisableAllSchdulers") == "1")
             {
                 return 0;
             }
@@ -365,6 +363,18 @@ namespace IDComponent.Scheduler
             Save();
         }
 
+        /// <summary>A setting of the profile's section of the machine INI, trimmed.</summary>
+        private string ProfileSetting(string sProfileName, string sKey)
+        {
+            string value = string.Empty;
+            new Util(m_AppPath, m_ExePath, sProfileName).ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, sKey, ref value);
+            return value.Trim();
+        }
+
+        /// <summary>
+        /// Backs the schedule's set up and reports it to the programs. A pause stops the engine,
+        /// which starts again once resumed; "3" in the terminate file ends the run.
+        /// </summary>
         private void RunEngineBackup(GlobalType.Scheduledval sch, string sProfileName)
         {
             string user = sch.username;
@@ -382,11 +392,32 @@ namespace IDComponent.Scheduler
             File.WriteAllLines(listFile, items.ToArray(), new UTF8Encoding(false));
 
             string termFile = m_AppPath + ResourceDictionary.Resources.GetResource("scheduletermfile");
-            Util.DeleteFileEx(termFile);
             TCPIP.Instance.SendMessage(new TCPCommand(Commands.SCH_JOB_STARTED, "1") { ProfileName = sProfileName });
             Backup backup = new Backup();
             backup.RecordReceived += record => TCPIP.Instance.SendMessage(new ProgressResponse(string.Empty, (int)ProgressType.Backup + "::" + record, OpType.BackupSchedule, user, sProfileName));
-            bool result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
+            bool paused, result;
+            do
+            {
+                Util.DeleteFileEx(termFile);
+                paused = false;
+                using (new Timer(state =>
+                {
+                    if (!paused && ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1")
+                    {
+                        paused = true;
+                        File.WriteAllText(Util.NativePath(termFile), "3");
+                    }
+                }, null, 1000, 1000))
+                {
+                    result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
+                }
+                Util.DeleteFileEx(termFile);
+                while (paused && ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1" && !File.Exists(Util.NativePath(termFile)))
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+            while (paused && !File.Exists(Util.NativePath(termFile)));
             if (!result)
             {
                 m_Util.Write_Trace("[Schedule Backup]: " + sch.BackupsetName + " failed: " + errors);
