@@ -42,15 +42,18 @@ namespace BrimeRel
         }
 
         /// <summary>
-        /// Uploads the session logs of every signed-in account, ten minutes after the start and
-        /// then every 24 hours, while the service runs.
+        /// Uploads the session logs (in the profiles' Session folders) of every signed-in account,
+        /// ten minutes after the start and then every 24 hours, while the service runs.
         /// </summary>
         public void StartUtilityBackup(string guid)
         {
             RunDaily(guid, 10, username =>
             {
                 List<string> logs = new List<string>();
-                objUtil.GetListofFolders(APPPATH + IBCOMMON + "\\" + username + "\\Session\\", true, ref logs);
+                foreach (string profile in objUtil.GetLoggedInProfileUsers().Where(p => string.Equals(p.Value, username, StringComparison.OrdinalIgnoreCase)).Select(p => p.Key))
+                {
+                    objUtil.GetListofFolders(APPPATH + IBCOMMON + "\\" + profile + "\\Session\\", true, ref logs);
+                }
                 return logs;
             }, LOG_FOLDER);
         }

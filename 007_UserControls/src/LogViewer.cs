@@ -105,16 +105,16 @@ namespace UserControls
         {
             get
             {
-                return AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + UserName + "\\Session\\LOGXML\\";
+                return AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + Util.CurrentUser(AppPath) + "\\Session\\LOGXML\\";
             }
         }
 
         /// <summary>
-        /// Finds a session log by its name in the user's Session folders.
+        /// Finds a session log by its name in the profile's Session folders.
         /// </summary>
         private string FindSessionLog(string fileName)
         {
-            string sessionFolder = AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + UserName + "\\Session";
+            string sessionFolder = AppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + Util.CurrentUser(AppPath) + "\\Session";
             if (string.IsNullOrEmpty(fileName) || !Directory.Exists(sessionFolder))
             {
                 return null;
@@ -158,7 +158,7 @@ namespace UserControls
             Util util = new Util(AppPath, ExePath);
             try
             {
-                util.DeleteLogItem(UserName, fileName);
+                util.DeleteLogItem(Util.CurrentUser(AppPath), fileName);
             }
             catch (Exception ex)
             {

@@ -77,7 +77,7 @@ namespace Tests.RemoteManageReadWrite
         [Fact]
         public void Function5MergesTheSelectionIntoTheSetAndTellsTheService()
         {
-            string setName = "Default BackupSet_" + Account;
+            string setName = "Default BackupSet_" + Util.GetCurrentProfilename();
             util.WriteBackupSetContent(setName, Account, new List<string> { items + "docs" + Path.DirectorySeparatorChar + "a.txt", items + "other.txt" }, 0, false, false);
             WriteTempList("Temp", "Default BackupSet", items + "docs", items + "b.txt");
 
