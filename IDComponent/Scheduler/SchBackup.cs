@@ -6,7 +6,10 @@ namespace IDComponent.Scheduler
     using System.IO;
     using System.Linq;
     using System.Text;
+    using System.Threading;
+    using IDComponent.AppResource;
     using IDComponent.BackupRestore;
+    using IDComponent.TCP;
     using IDComponent.Utility;
 
     /// <summary>
@@ -15,7 +18,10 @@ namespace IDComponent.Scheduler
     /// once. A missed run, more than <see cref="MissedWindow"/> late, is only run when the
     /// MISSEDBACKUP setting is not "0"; otherwise it is moved to its next time. A run is not
     /// started past the schedule's cut-off time of that day. After a run the schedule moves to
-    /// its next time after now; an Immediate schedule is removed.
+    /// its next time after now; an Immediate schedule is removed. Nothing starts while the
+    /// profile's PAUSEBACKUP_SCH or DisableAllSchdulers is "1" (the tray's Scheduler menu); "3" in
+    /// the schedule terminate file (scheduletermfile) stops the running backup; a pause holds it
+    /// until resumed. Start, progress and end go to the programs as for the client's own backups.
     /// </summary>
     public class SchBackup
     {
@@ -149,6 +155,10 @@ namespace IDComponent.Scheduler
             ReadList();
             string missed = string.Empty;
             m_Util.ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "MISSEDBACKUP", ref missed);
+            if (ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1" || ProfileSetting(sProfileName, "DisableAllSchdulers") == "1")
+            {
+                return 0;
+            }
             bool runMissed = missed != "0";
             int started = 0;
             foreach (GlobalType.Scheduledval item in m_schlist.ToList())
@@ -170,7 +180,7 @@ namespace IDComponent.Scheduler
                     try
                     {
                         m_Util.Write_Trace("[Schedule Backup]: " + sCaller + " starts " + item.BackupsetName + " of " + item.username);
-                        RunEngineBackup(item);
+                        RunEngineBackup(item, sProfileName);
                         started++;
                     }
                     finally
@@ -284,7 +294,7 @@ namespace IDComponent.Scheduler
             {
                 return false;
             }
-            string setName = IsContextMenuBkpset ? "BackupNow_" + sUsername : BackupsetName;
+            string setName = IsContextMenuBkpset ? "BackupNowSet_" + Util.CurrentUser(m_AppPath) : BackupsetName;
             ReadList();
             GlobalType.Scheduledval sch = m_schlist.FirstOrDefault(s => string.Equals(s.BackupsetName, setName, StringComparison.OrdinalIgnoreCase)
                 && string.Equals(s.username, sUsername, StringComparison.OrdinalIgnoreCase)) ?? new GlobalType.Scheduledval();
@@ -353,7 +363,19 @@ namespace IDComponent.Scheduler
             Save();
         }
 
-        private void RunEngineBackup(GlobalType.Scheduledval sch)
+        /// <summary>A setting of the profile's section of the machine INI, trimmed.</summary>
+        private string ProfileSetting(string sProfileName, string sKey)
+        {
+            string value = string.Empty;
+            new Util(m_AppPath, m_ExePath, sProfileName).ReadUserProfile(m_AppPath + IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, sKey, ref value);
+            return value.Trim();
+        }
+
+        /// <summary>
+        /// Backs the schedule's set up and reports it to the programs. A pause stops the engine,
+        /// which starts again once resumed; "3" in the terminate file ends the run.
+        /// </summary>
+        private void RunEngineBackup(GlobalType.Scheduledval sch, string sProfileName)
         {
             string user = sch.username;
             string userFolder = m_AppPath + IBCOMMON + "\\" + user + "\\";
@@ -369,11 +391,39 @@ namespace IDComponent.Scheduler
             string listFile = tempFolder + "SchBackup_" + sch.recordno + ".txt";
             File.WriteAllLines(listFile, items.ToArray(), new UTF8Encoding(false));
 
+            string termFile = m_AppPath + ResourceDictionary.Resources.GetResource("scheduletermfile");
+            TCPIP.Instance.SendMessage(new TCPCommand(Commands.SCH_JOB_STARTED, "1") { ProfileName = sProfileName });
             Backup backup = new Backup();
-            if (!backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors))
+            backup.RecordReceived += record => TCPIP.Instance.SendMessage(new ProgressResponse(string.Empty, (int)ProgressType.Backup + "::" + record, OpType.BackupSchedule, user, sProfileName));
+            bool paused, result;
+            do
+            {
+                Util.DeleteFileEx(termFile);
+                paused = false;
+                using (new Timer(state =>
+                {
+                    if (!paused && ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1")
+                    {
+                        paused = true;
+                        File.WriteAllText(Util.NativePath(termFile), "3");
+                    }
+                }, null, 1000, 1000))
+                {
+                    result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
+                }
+                Util.DeleteFileEx(termFile);
+                while (paused && ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1" && !File.Exists(Util.NativePath(termFile)))
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+            while (paused && !File.Exists(Util.NativePath(termFile)));
+            if (!result)
             {
                 m_Util.Write_Trace("[Schedule Backup]: " + sch.BackupsetName + " failed: " + errors);
             }
+            TCPIP.Instance.SendMessage(new ProgressResponse(string.Empty, (int)ProgressType.Backup + "::stop", OpType.BackupSchedule, user, sProfileName));
+            TCPIP.Instance.SendMessage(new BackupRestoreResult { OpType = "Backup", IsSchedule = true, Result = result, Errors = errors, UserName = user, ProfileName = sProfileName });
         }
 
         private void SetCurrentRecord(string sRecordNo)
