@@ -733,7 +733,7 @@ namespace BackupTray
                 HttpConnect objHttpCon = new HttpConnect(LOCALPATH, FILEPATHNAME);
                 // The check uses the current proxy setting, so the update check follows the user's
                 // proxy settings.
-                objHttpCon.ExecutePost("appversion.example", "/qmanager/jsp/getAppVersionAndSetup.jsp?", "appname=" + System.Web.HttpUtility.UrlEncode(AppName), bproxyEnabled, "POST", out DownloadResult, "application/x-www-form-urlencoded");
+                objHttpCon.ExecutePost(GarviNix.AppResource.ResourceDictionary.Resources.GetResource("TomcatServerName"), "/qmanager/jsp/getAppVersionAndSetup.jsp?", "appname=" + System.Web.HttpUtility.UrlEncode(AppName), bproxyEnabled, "POST", out DownloadResult, "application/x-www-form-urlencoded");
                 DownloadResult = DownloadResult.Trim();
                 objUtil.Write_Trace("CheckForNewVersion call: " + DownloadResult.Trim());
                 strSetupName = GarviNix.Utility.Util.GetJsonAttribValue("setupname", DownloadResult);

@@ -28,7 +28,7 @@ namespace IDComponent.BackupRestore
         public bool CreateNewBucket_API(string sUsername, string sNickName, string sOS, string sProfile, ref BucketInfo bucketInfo, ref BucketCreationError error)
         {
             string args = "&nick_name=" + WebUtility.UrlEncode(sNickName) + "&os=" + WebUtility.UrlEncode(sOS) + "&uniqueID=" + WebUtility.UrlEncode(Environment.MachineName);
-            return Request(sUsername, "/evs/createBucket?", args, ref bucketInfo, ref error);
+            return Request(sUsername, "/evs/createBucket?", args, ref bucketInfo, ref error) && KeepDevice(sUsername, bucketInfo);
         }
 
         /// <summary>Takes over the bucket of another device for this computer.</summary>
@@ -37,7 +37,7 @@ namespace IDComponent.BackupRestore
             bucketInfo = new BucketInfo();
             error = BucketCreationError.Default;
             string args = "&device_id=" + WebUtility.UrlEncode(sDeviceId) + "&server_root=" + WebUtility.UrlEncode(sServerRoot) + "&nick_name=" + WebUtility.UrlEncode(sNickName) + "&os=" + WebUtility.UrlEncode(sOS) + "&uniqueID=" + WebUtility.UrlEncode(Environment.MachineName);
-            return Request(sUsername, "/evs/adoptBucket?", args, ref bucketInfo, ref error);
+            return Request(sUsername, "/evs/adoptBucket?", args, ref bucketInfo, ref error) && KeepDevice(sUsername, bucketInfo);
         }
 
         /// <summary>Renames this computer's bucket.</summary>
@@ -48,6 +48,20 @@ namespace IDComponent.BackupRestore
             string deviceId = m_Util.GetDeviceInfo(sUsername).DeviceID;
             string args = "&device_id=" + WebUtility.UrlEncode(deviceId) + "&nick_name=" + WebUtility.UrlEncode(sNickName);
             return Request(sUsername, "/evs/updateNickname?", args, ref bucketInfo, ref error);
+        }
+
+        /// <summary>
+        /// Keeps the bucket this computer now backs up to where the device list and the engine calls read it:
+        /// the account INI (DeviceId in the listed form "5c0b&lt;id&gt;4b5z", ServerRoot) and the registry.
+        /// </summary>
+        private bool KeepDevice(string sUsername, BucketInfo bucketInfo)
+        {
+            string deviceId = "5c0b" + bucketInfo.DeviceId + "4b5z";
+            string folder = m_AppPath + Util.IBCOMMON + "\\" + sUsername.Trim() + "\\";
+            m_Util.WriteUserProfile(folder, Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "DeviceId", deviceId);
+            m_Util.WriteUserProfile(folder, Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "ServerRoot", bucketInfo.ServerRoot);
+            m_Util.WriteDeviceIdToRegistry(deviceId, bucketInfo.ServerRoot, sUsername.Trim(), false);
+            return true;
         }
 
         private bool Request(string sUsername, string sApi, string sArgs, ref BucketInfo bucketInfo, ref BucketCreationError error)

@@ -226,8 +226,8 @@ namespace IDComponent.Utility
         public void WriteDeviceIdToRegistry(string strDeviceId, string strServerRoot, string strUserName, bool bRemove)
         {
             string key = "SOFTWARE\\" + Resource("IDREGPATH", ELMERAIDRIVE) + "\\" + strUserName;
-            WriteIntoRegistry("HKEY_CURRENT_USER", key, "DeviceId", bRemove ? string.Empty : strDeviceId, "String");
-            WriteIntoRegistry("HKEY_CURRENT_USER", key, "ServerRoot", bRemove ? string.Empty : strServerRoot, "String");
+            WriteIntoRegistry("HKEY_CURRENT_USER", key, "D_ID", bRemove ? string.Empty : strDeviceId, "String");
+            WriteIntoRegistry("HKEY_CURRENT_USER", key, "SR_ROOT", bRemove ? string.Empty : strServerRoot, "String");
         }
 
         /// <summary>

@@ -488,7 +488,7 @@ namespace Backup.Forms
         private void GetServerinfoForValidationCode()
         {
             HttpConnect httpconnector = new HttpConnect(LOCALPATH, FILEPATHNAME);
-            string strPort = "www5.vaultsync.example";
+            string strPort = ResourceDictionary.Resources.GetResource("TomcatServerName");
             byte[] iv = null;
             string strUrl = "/newelmera/twofa/v1/verifyOTP";
             string encUser = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));
@@ -689,7 +689,7 @@ namespace Backup.Forms
         private void GetVerificationCodeServerinfo()
         {
             HttpConnect httpconnector = new HttpConnect(LOCALPATH, FILEPATHNAME);
-            string strPort = "www5.vaultsync.example";
+            string strPort = ResourceDictionary.Resources.GetResource("TomcatServerName");
             byte[] iv = null;
             string strUrl = "/newelmera/twofa/v1/sendOTP";
             string encUser = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));

@@ -327,20 +327,6 @@ namespace Client.Forms
                         {
                             sErrorMsg = UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_UNABLE_CON") + strConnectStatus;
                         }
-                        // Only failures that carry server error text count toward the lock; on the
-                        // tenth the time is stored as "MM/dd/yyyy/H/m/s" for
-                        // GetLoginFailedBlockTime, and the timer re-enables sign-in when it fires.
-                        iFailed = iFailed + 1;
-                        objUtil.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"LTRY_" + sUserName, iFailed.ToString());
-                        if (iFailed == 10)
-                        {
-                            // Hour, minute and second are written without padding, for example
-                            // 09:05:03 becomes "9/5/3".
-                            objUtil.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"LTRYTIME_" + sUserName, DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") + "/" + DateTime.Now.Hour + "/" + DateTime.Now.Minute + "/" + DateTime.Now.Second);
-
-                            bAllowLogin = false;
-                            timer_LoginCheck.Enabled = true;
-                        }
                     }
                     else if (strConnectStatus == "")
                     {
@@ -413,6 +399,20 @@ namespace Client.Forms
                 }
                 else
                 {
+                    // Only failures that carry server error text count toward the lock; on the
+                    // tenth the time is stored as "MM/dd/yyyy/H/m/s" for
+                    // GetLoginFailedBlockTime, and the timer re-enables sign-in when it fires.
+                    iFailed = iFailed + 1;
+                    objUtil.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"LTRY_" + sUserName, iFailed.ToString());
+                    if (iFailed == 10)
+                    {
+                        // Hour, minute and second are written without padding, for example
+                        // 09:05:03 becomes "9/5/3".
+                        objUtil.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, @"LTRYTIME_" + sUserName, DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") + "/" + DateTime.Now.Hour + "/" + DateTime.Now.Minute + "/" + DateTime.Now.Second);
+
+                        bAllowLogin = false;
+                        timer_LoginCheck.Enabled = true;
+                    }
                     return false;
                 }
             }

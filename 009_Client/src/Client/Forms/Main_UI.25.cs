@@ -590,7 +590,7 @@ namespace Client.Forms
                 {
                     if (!string.IsNullOrEmpty(m_accType) && m_accType == "BRABERIX")
                     {
-                        xservername = "www5.share-host.example";
+                        xservername = ResourceDictionary.Resources.GetResource("ServerName");
                         sBucketNameFields = ResourceDictionary.Resources.GetResource("ServerParametersrsync");
                     }
                     else if (!string.IsNullOrEmpty(m_accType) && m_accType == "IBSYNC")

@@ -404,7 +404,7 @@ namespace Client.Forms
 				IDComponent.Utility.UtilDedup.Instance.WriteRetrivalLog("IsWhiteListApi initialized", "DedupRetrieval_" + DateTime.Now.Day, LOCALPATH);
 
 
-				string uri = "www.cloudvault.example";
+				string uri = IDComponent.AppResource.ResourceDictionary.Resources.GetResource("TomcatServerName");
 				string serviceurl = "/newvault/login/trusted/check/ip";
 				byte[] audit_key = null;
 				string encryptedUserName = IDComponent.Utility.Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("YOUR_16_BYTE_KEY"), ref audit_key);
