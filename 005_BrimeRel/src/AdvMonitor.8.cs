@@ -46,7 +46,7 @@ namespace BrimeRel
                 // Called with true before the start so that an instance left over from an earlier
                 // cycle is gone before a new one is launched.
                 Util.IsExeRunning(sExeName, true);
-                ProcessStartInfo s = new ProcessStartInfo(sExePathAndName, cmdLine);
+                ProcessStartInfo s = new ProcessStartInfo(sExePathAndName.Trim('"').Replace('\\', Path.DirectorySeparatorChar), cmdLine);
                 s.UseShellExecute = false;
                 s.ErrorDialog = false;
                 s.CreateNoWindow = true;

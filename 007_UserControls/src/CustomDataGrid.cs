@@ -292,7 +292,7 @@ namespace UserControls
                         FileDetails file = pathcollection.Where(item => item.Path == items[i]).FirstOrDefault();
                         // A folder path that no longer exists shows as missing, and its reported
                         // stats are ignored.
-                        if (file.Path.EndsWith("\\") && !Directory.Exists(file.Path))
+                        if ((file.Path.EndsWith("\\") || file.Path.EndsWith("/")) && !Directory.Exists(file.Path))
                         {
                             file.Date = "Folder Missing";
                             file.Size = "";
@@ -358,7 +358,7 @@ namespace UserControls
                 foreach (FileDetails file in pathcollection)
                 {
                     // A trailing backslash marks a folder, and anything else is checked as a file.
-                    if (file.Path.EndsWith("\\"))
+                    if (file.Path.EndsWith("\\") || file.Path.EndsWith("/"))
                     {
                         if (!Directory.Exists(file.Path))
                         {
@@ -1249,7 +1249,7 @@ namespace UserControls
                             }
                             file.Type = FileType.Drive;
                         }
-                        else if (file.Path.EndsWith("\\"))
+                        else if (file.Path.EndsWith("\\") || file.Path.EndsWith("/"))
                         {
                             file.Img = imageList1.Images[1];
                             file.Type = FileType.Folder;
@@ -1343,7 +1343,7 @@ namespace UserControls
                     }
                     
                 }
-                else if (item.EndsWith("\\"))
+                else if (item.EndsWith("\\") || item.EndsWith("/"))
                 {
                     file.Path = item;
                     file.Type = FileType.Folder;

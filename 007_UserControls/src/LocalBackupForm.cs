@@ -184,8 +184,10 @@ namespace UserControls
                 customTreeView1.Items.Remove("This PC");
             }
             // A copy is taken so that the Clear in FormClosing, which runs after this handler,
-            // does not empty the list handed back to the caller.
+            // does not empty the list handed back to the caller. The result is set only then:
+            // Mono closes a modal form as soon as its DialogResult is set.
             _selectedFiles = new ExtendedList<string>(customTreeView1.Items);
+            this.DialogResult = DialogResult.OK;
         }
 
         private void LocalBackupForm_Paint(object sender, PaintEventArgs e)
@@ -293,7 +295,6 @@ namespace UserControls
             // 
             this.btnOk.AutoSize = true;
             this.btnOk.BackColor = Color.Transparent;
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.FlatAppearance.BorderSize = 0;
             this.btnOk.FlatAppearance.MouseDownBackColor = Color.Transparent;
             this.btnOk.FlatAppearance.MouseOverBackColor = Color.Transparent;

@@ -237,7 +237,7 @@ namespace UserControls
                 string username = Util.CurrentUser(objUtil.APPDATA_PATH);
                 // Drops the "My Computer\" prefix up to the first backslash before the path is
                 // used.
-                string InfoFolderName = new DirectoryInfo(parent.FullPath.Substring(parent.FullPath.IndexOf('\\') + 1)).Name;
+                string InfoFolderName = new DirectoryInfo(parent.FullPath.Substring(parent.FullPath.IndexOf('\\') + 1).Replace("/\\", "/")).Name;
                 string strCommonFldr = ResourceDictionary.Resources.GetResource("IBCOMMON");
 
                 if (parent.Text == "Network")
@@ -310,7 +310,7 @@ namespace UserControls
                     }
                     // For a local path the "My Computer\" prefix is removed first. For example,
                     // "My Computer\C:\\Data" becomes "C:\\Data".
-                    foreach (FileData f in FastDirectoryEnumerator.EnumerateFiles(parent.FullPath.Substring(parent.FullPath.IndexOf('\\') + 1)))
+                    foreach (FileData f in FastDirectoryEnumerator.EnumerateFiles(parent.FullPath.Substring(parent.FullPath.IndexOf('\\') + 1).Replace("/\\", "/")))
                     {
                         if (!f.Name.Equals(".") && !f.Name.Equals("..")
                             && f.Attributes != (FileAttributes.Hidden | FileAttributes.System | FileAttributes.Directory))
@@ -544,7 +544,7 @@ namespace UserControls
                 // prefix is removed to get a file-system path.
                 if (e.Node.FullPath.Length > 12)
                 {
-                    folder = new DirectoryInfo(e.Node.FullPath.Substring(e.Node.FullPath.IndexOf('\\') + 1));
+                    folder = new DirectoryInfo(e.Node.FullPath.Substring(e.Node.FullPath.IndexOf('\\') + 1).Replace("/\\", "/"));
                 }
                 else
                 {
@@ -676,7 +676,7 @@ namespace UserControls
                 }
                 else if (e.Node.FullPath.Length > 12)
                 {
-                    folder = new DirectoryInfo(e.Node.FullPath.Substring(e.Node.FullPath.IndexOf('\\') + 1));
+                    folder = new DirectoryInfo(e.Node.FullPath.Substring(e.Node.FullPath.IndexOf('\\') + 1).Replace("/\\", "/"));
                 }
                 else
                 {

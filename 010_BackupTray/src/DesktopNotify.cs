@@ -1158,7 +1158,7 @@ namespace BackupTray
                     // Nothing happens if the GUI executable is not in LOCALPATH.
                     if (System.IO.File.Exists(LOCALPATH + BRIVEDOR_GUI_EXE_NAME))
                     {
-                        System.Diagnostics.Process.Start(LOCALPATH + BRIVEDOR_GUI_EXE_NAME, "schtab");
+                        System.Diagnostics.Process.Start((LOCALPATH + BRIVEDOR_GUI_EXE_NAME).Replace('\\', System.IO.Path.DirectorySeparatorChar), "schtab");
                     }
                 }
                 else

@@ -340,12 +340,12 @@ namespace BackupTray
                         // is then cleared.
                         if (IsSettingsCall)
                         {
-                            Process.Start(sPath, "settings");
+                            Process.Start(sPath.Replace('\\', Path.DirectorySeparatorChar), "settings");
                             IsSettingsCall = false;
                         }
                         else
                         {
-                            Process.Start(sPath);
+                            Process.Start(sPath.Replace('\\', Path.DirectorySeparatorChar));
                         }
                         // The load-complete flag is reset to "0" only after a successful start, so
                         // the tray can tell the new UI has not finished loading. If the executable
@@ -822,7 +822,7 @@ namespace BackupTray
                     string sPath = FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME;
                     if (File.Exists(sPath))
                     {
-                        Process.Start(sPath, "schtab");
+                        Process.Start(sPath.Replace('\\', Path.DirectorySeparatorChar), "schtab");
                     }
                 }
                 else

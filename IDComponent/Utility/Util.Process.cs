@@ -96,7 +96,7 @@ namespace IDComponent.Utility
         {
             try
             {
-                Process.Start(new ProcessStartInfo(strExePath, strArguments ?? string.Empty) { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(NativePath(strExePath)) ?? string.Empty });
+                Process.Start(new ProcessStartInfo(NativePath(strExePath), strArguments ?? string.Empty) { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(NativePath(strExePath)) ?? string.Empty });
             }
             catch
             {
@@ -227,7 +227,8 @@ namespace IDComponent.Utility
                     try
                     {
                         string[] args = File.ReadAllText(Path.Combine(dir, "cmdline")).Split('\0');
-                        if (args.Any(a => string.Equals(Path.GetFileName(a.Replace('\\', '/')), exe, StringComparison.OrdinalIgnoreCase)))
+                        string program = args.SkipWhile(a => a.StartsWith("-") || Path.GetFileName(a).StartsWith("mono", StringComparison.OrdinalIgnoreCase)).FirstOrDefault() ?? string.Empty;
+                        if (string.Equals(Path.GetFileName(program.Replace('\\', '/')), exe, StringComparison.OrdinalIgnoreCase))
                         {
                             found.Add(Process.GetProcessById(pid));
                         }

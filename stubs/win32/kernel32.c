@@ -528,10 +528,18 @@ static FILETIME to_filetime(time_t t)
     return ft;
 }
 
-/* "*.*" matches every name on Windows, also names without a dot. */
+/* "*.*" matches every name on Windows, also names without a dot; so a closing ".*" may match
+   nothing ("b.txt*.*" matches "b.txt"). */
 static int name_matches(const char *pattern, const char *name)
 {
     if (strcmp(pattern, "*.*") == 0 || strcmp(pattern, "*") == 0) return 1;
+    size_t n = strlen(pattern);
+    if (n > 2 && strcmp(pattern + n - 2, ".*") == 0)
+    {
+        char head[NAME_MAX + 1];
+        snprintf(head, sizeof(head), "%.*s", (int)(n - 2), pattern);
+        if (fnmatch(head, name, FNM_CASEFOLD) == 0) return 1;
+    }
     return fnmatch(pattern, name, FNM_CASEFOLD) == 0;
 }
 

@@ -1,9 +1,10 @@
 /*
  * Stands in for the Windows user32.dll on Linux/Mono, for the windows of the calling program
  * only: ShowWindow, SetForegroundWindow, FindWindow, GetForegroundWindow, GetWindowText,
- * SetParent, SendMessage and ReleaseCapture act on its Windows Forms windows, through the Mono
- * runtime that hosts it (System.Windows.Forms.Control.FromHandle, Form.Visible, Form.WindowState,
- * Form.Activate, Form.ActiveForm, Application.OpenForms, and Mono's window system XplatUI for
+ * SetParent, SendMessage, ReleaseCapture, GetSystemMenu and EnableMenuItem act on its Windows Forms
+ * windows, through the Mono runtime that hosts it (System.Windows.Forms.Control.FromHandle,
+ * Form.Visible, Form.WindowState, Form.Activate, Form.ActiveForm, Form.ControlBox for the window
+ * menu's Close command, Application.OpenForms, and Mono's window system XplatUI for
  * parents, messages and the mouse capture). Windows of other programs are not found (FindWindow
  * answers 0) and are left alone. Built into bin/ as libuser32.so; Mono finds
  * DllImport("user32.dll") there through the assembly's dllmap.
@@ -297,4 +298,54 @@ EXPORT int ReleaseCapture(void)
         call(s_xplatui, "UngrabWindow", 1, NULL, ungrabArgs, &ok);
     }
     return ok;
+}
+
+#define SC_CLOSE 0xF060
+#define MF_GRAYED 0x1
+#define MF_DISABLED 0x2
+
+/* The window menu of a window of this program, which its handle stands for; NULL for other
+   windows. bRevert gives the menu back its Close command and answers NULL, as Windows does. */
+EXPORT intptr_t GetSystemMenu(intptr_t hWnd, int bRevert)
+{
+    int ok;
+    if (!init())
+    {
+        return 0;
+    }
+    MonoObject *form = form_of((int)hWnd);
+    if (!form)
+    {
+        return 0;
+    }
+    if (bRevert)
+    {
+        uint8_t enable = 1;
+        void *args[1] = { &enable };
+        call(s_form, "set_ControlBox", 1, form, args, &ok);
+        return 0;
+    }
+    return hWnd;
+}
+
+/* Greys or enables a command of a window menu. Its Close command is the form's control box, so
+   greying it takes the close button away; answers the previous state, -1 for another command. */
+EXPORT int EnableMenuItem(intptr_t hMenu, uint32_t uIDEnableItem, uint32_t uEnable)
+{
+    int ok;
+    if (uIDEnableItem != SC_CLOSE || !init())
+    {
+        return -1;
+    }
+    MonoObject *form = form_of((int)hMenu);
+    if (!form)
+    {
+        return -1;
+    }
+    MonoObject *box = call(s_form, "get_ControlBox", 0, form, NULL, &ok);
+    int previous = (box && *(uint8_t *)p_unbox(box)) ? 0 : MF_GRAYED;
+    uint8_t enable = (uEnable & (MF_GRAYED | MF_DISABLED)) == 0;
+    void *args[1] = { &enable };
+    call(s_form, "set_ControlBox", 1, form, args, &ok);
+    return previous;
 }

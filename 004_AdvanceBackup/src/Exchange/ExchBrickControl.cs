@@ -598,17 +598,17 @@ namespace AdvanceBackup.Exchange
                         {
                             // "InitiateBkRs" runs to completion before the restore command starts,
                             // because each call waits until its process exits.
-                            ExecuteShellforSQlExchange(string.Format("\"{0}{1}\"", Application.StartupPath + "\\", IDComponent.Utility.Constants.EXCH_2013_EXE), "InitiateBkRs");
+                            ExecuteShellforSQlExchange(System.IO.Path.Combine(Application.StartupPath, IDComponent.Utility.Constants.EXCH_2013_EXE), "InitiateBkRs");
                             System.Threading.Thread.Sleep(10);
-                            ExecuteShellforSQlExchange(string.Format("\"{0}{1}\"", Application.StartupPath + "\\", IDComponent.Utility.Constants.EXCH_2013_EXE), clusterExePath);
+                            ExecuteShellforSQlExchange(System.IO.Path.Combine(Application.StartupPath, IDComponent.Utility.Constants.EXCH_2013_EXE), clusterExePath);
                         }
                         else if (exchver == "2010")
                         {
-                            ExecuteShellforSQlExchange(string.Format("\"{0}{1}\"", Application.StartupPath + "\\", IDComponent.Utility.Constants.EXCH_2010_EXE), "InitiateBkRs");
+                            ExecuteShellforSQlExchange(System.IO.Path.Combine(Application.StartupPath, IDComponent.Utility.Constants.EXCH_2010_EXE), "InitiateBkRs");
                             // The 2010 tool gets the same two-step sequence as 2013: initiate,
                             // then restore.
                             System.Threading.Thread.Sleep(10);
-                            ExecuteShellforSQlExchange(string.Format("\"{0}{1}\"", Application.StartupPath + "\\", IDComponent.Utility.Constants.EXCH_2010_EXE), clusterExePath);
+                            ExecuteShellforSQlExchange(System.IO.Path.Combine(Application.StartupPath, IDComponent.Utility.Constants.EXCH_2010_EXE), clusterExePath);
                         }
                         else
                         {

@@ -273,8 +273,8 @@ namespace UserControls
                         strPortableData = strPortablePath.Replace(" ", string.Empty) + "1";
                     //write portable path to cfg file
                     objUtil.File_WriteAppend(GlobalOp.sAppPath + IBCOMMON + "\\", EXLUDE_PARTIALFOLDERPATH, strPortableData, true, true, 0, System.Text.Encoding.Unicode);
-                    // The item is keyed by the space-free path, so the ContainsKey check above
-                    // finds it on the next load.
+                    // The next load reads it back from that file, keyed by the space-free path,
+                    // so the ContainsKey check above finds it then.
                     ListViewItem oItem = lvwExclPartPath.Items.Add(strPortablePath.Replace(" ", string.Empty), 1);
                     //Check the item.
                     oItem.Checked = true;

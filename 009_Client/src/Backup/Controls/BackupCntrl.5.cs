@@ -825,7 +825,7 @@ namespace Backup.Controls
                 if (hWnd == 0)
                 {
                     if (File.Exists(objGlobalOperation.sEXEPath + sExeName))
-                        Process.Start(objGlobalOperation.sEXEPath + sExeName, "senderr");
+                        Process.Start((objGlobalOperation.sEXEPath + sExeName).Replace('\\', Path.DirectorySeparatorChar), "senderr");
                 }
                 else
                 {

@@ -226,6 +226,7 @@ namespace Backup.Controls
             // cstmdtgdBkpSetContent
             // 
             this.cstmdtgdBkpSetContent.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cstmdtgdBkpSetContent.Items = new UserControls.ExtendedList<string>();
             this.cstmdtgdBkpSetContent.Name = "cstmdtgdBkpSetContent";
             this.cstmdtgdBkpSetContent.TabIndex = 0;
             // 

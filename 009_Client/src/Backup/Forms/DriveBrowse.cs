@@ -42,7 +42,7 @@ namespace Backup.Forms
 
         private void LoadDrives()
         {
-            string systemRoot = Path.GetPathRoot(Environment.SystemDirectory);
+            string systemRoot = Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.DirectorySeparatorChar.ToString());
             foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
                 try

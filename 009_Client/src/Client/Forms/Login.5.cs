@@ -256,7 +256,7 @@ namespace Client.Forms
                     if (File.Exists(cSeeEVSGlobals.sEXEPath + sDisplayExeName))
                     {
                         Application.DoEvents();
-                        Process.Start(cSeeEVSGlobals.sEXEPath + sDisplayExeName, "senderr");
+                        Process.Start((cSeeEVSGlobals.sEXEPath + sDisplayExeName).Replace('\\', Path.DirectorySeparatorChar), "senderr");
                         Application.DoEvents();
                     }
                 }
@@ -449,7 +449,7 @@ namespace Client.Forms
                 {
                     if (File.Exists(cSeeEVSGlobals.sEXEPath + sDisplayExeName))
                     {
-                        Process.Start(cSeeEVSGlobals.sEXEPath + sDisplayExeName);
+                        Process.Start((cSeeEVSGlobals.sEXEPath + sDisplayExeName).Replace('\\', Path.DirectorySeparatorChar));
                     }
                 }
                 else
@@ -546,7 +546,7 @@ namespace Client.Forms
 
                         // With no preferences window open, the tray tool is started on its proxy
                         // tab instead.
-                        Process.Start(cSeeEVSGlobals.sEXEPath + UserDetails.strTrayExeName, "proxytab");
+                        Process.Start((cSeeEVSGlobals.sEXEPath + UserDetails.strTrayExeName).Replace('\\', Path.DirectorySeparatorChar), "proxytab");
                     }
                     else
                     {

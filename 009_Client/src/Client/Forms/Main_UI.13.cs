@@ -54,11 +54,11 @@ namespace Client.Forms
                 pic_RefreshTooltip.Hide();
                 CloseVersionHistory();
                 // A user who is not logged in is sent back to the first tab, and the return skips
-                // every refresh below. SelectTab(0) can raise this Selected event again for that
-                // tab.
+                // every refresh below. SelectTab(0) runs once this event is over, and raises this
+                // Selected event again for that tab.
                 if (!Utility.UserDetails.GetUserDetailsObj().bLogedin)
                 {
-                    this.tab_MainTabCntrl.SelectTab(0);
+                    this.BeginInvoke(new MethodInvoker(() => this.tab_MainTabCntrl.SelectTab(0)));
                     return;
                 }
                 IsTrashSearch = false;

@@ -430,7 +430,7 @@ namespace Client.Forms
                 {
                     if (File.Exists(__GLOBALOBJECT.sEXEPath + SchFileName))
                     {
-                        Process.Start(__GLOBALOBJECT.sEXEPath + SchFileName, "mini");
+                        Process.Start((__GLOBALOBJECT.sEXEPath + SchFileName).Replace('\\', Path.DirectorySeparatorChar), "mini");
                     }
                 }
                 // Sleep(2) is two milliseconds, so a tray process that was just started may not

@@ -115,8 +115,8 @@ namespace Client.Forms
 		}
 
 		/// <summary>
-		/// Returns false only when an exception is thrown. When bInstallation is false or no tray
-		/// exe name is set, nothing is started and true is still returned.
+		/// Returns false only when an exception is thrown. When bInstallation is false, no tray
+		/// exe name is set or the profile's tray already runs, nothing is started and true is still returned.
 		/// </summary>
 		private bool ReLaunchTray(Util objUtil, bool bInstallation)
 		{
@@ -125,7 +125,7 @@ namespace Client.Forms
 				GlobalOperation globOperation = new GlobalOperation();
 				if (bInstallation)
 				{
-					if (!string.IsNullOrEmpty(Client.Utility.UserDetails.strTrayExeName))
+					if (!string.IsNullOrEmpty(Client.Utility.UserDetails.strTrayExeName) && !Util.IsProcessRunningFromCurrentProfile(Client.Utility.UserDetails.strTrayExeName))
 						Util.StartProcess(globOperation.sEXEPath + "\\" + Client.Utility.UserDetails.strTrayExeName, "min");
 				}
 				return true;

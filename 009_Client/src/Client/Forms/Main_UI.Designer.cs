@@ -27,7 +27,7 @@ namespace Client.Forms {
                 {
                     if (File.Exists(objGlobalOperation.sEXEPath + AppToBeLaunched))
                     {
-                        Process.Start(objGlobalOperation.sEXEPath + AppToBeLaunched, "excltab");
+                        Process.Start((objGlobalOperation.sEXEPath + AppToBeLaunched).Replace('\\', Path.DirectorySeparatorChar), "excltab");
                     }
                 }
                 else
