@@ -1,39 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Backup.Controls;
 using Client.Forms;
 using Client.Utility;
 using IDComponent.AppResource;
 using IDComponent.Utility;
+using UserControls;
 using Xunit;
 
 namespace Tests.Client
 {
     public class MainUITests
     {
-        [Fact]
-        public void MainWindowShowsTheLoginPanelWhenNoLoginIsSaved()
+        /// <summary>Start-up as Program.Main does it, with no successful login recorded (StatusKey not "1").</summary>
+        private static Main_UI OpenMainWindow(Mutex mutex)
         {
-            // Start-up as Program.Main does it, with no successful login recorded (StatusKey not "1").
             ResourceDictionary.Resources.LoadResources(4);
             Util.SetCurrentProfileUser(Util.GetCurrentProfilename());
             GlobalOperation global = new GlobalOperation();
             new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sLogPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\",
                 ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "StatusKey", "0");
+            Main_UI main = new Main_UI(string.Empty, mutex);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
 
-            using (Mutex mutex = new Mutex(false))
-            using (Main_UI main = new Main_UI(string.Empty, mutex))
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(30))
             {
-                main.Show();
                 Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
 
+        [Fact]
+        public void MainWindowShowsTheLoginPanelWhenNoLoginIsSaved()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
                 Login login = Application.OpenForms.OfType<Login>().Single(form => form.Visible);
                 Panel loginPanel = (Panel)typeof(Login).GetField("panel_Login_Lgn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(login);
                 Assert.Equal("Login", login.g_strWindowType);
                 Assert.True(loginPanel.Visible);
                 login.Hide();
                 main.Hide();
+            }
+        }
+
+        [Fact]
+        public void BeforeSignInTheMenuReturnsToBackupAndAfterSignInItOpensThePage()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                TabControl menu = Field<TabControl>(main, "tab_MainTabCntrl");
+                TabPage backup = Field<TabPage>(main, "Backuptabpage");
+                TabPage restore = Field<TabPage>(main, "Restoretabpage");
+                try
+                {
+                    menu.SelectedTab = restore;
+                    WaitFor(() => menu.SelectedTab == backup);
+                    Application.DoEvents();
+                    Assert.Same(backup, menu.SelectedTab);
+                    Assert.True(backup.Visible);
+                    Assert.False(restore.Visible);
+
+                    UserDetails.GetUserDetailsObj().bLogedin = true;
+                    menu.SelectedTab = restore;
+                    Application.DoEvents();
+                    Assert.Same(restore, menu.SelectedTab);
+                    Assert.True(restore.Visible);
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().bLogedin = false;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheBackupSetGridTakesAFolderAndAFileChosenInTheTreeAndWritesBothIntoTheSet()
+        {
+            // The grid's workers report back on the test's thread, as on the program's UI thread.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            string root = Path.Combine(Path.GetTempPath(), "gridset" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "docs"));
+            File.WriteAllText(Path.Combine(root, "a.txt"), "a");
+            // A folder as this system writes one, with its closing separator, and a file.
+            string folder = Path.Combine(root, "docs") + Path.DirectorySeparatorChar;
+            string file = Path.Combine(root, "a.txt");
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                UserDetails.GetUserDetailsObj().sUsername = "gridtest";
+                try
+                {
+                    BackupCntrl online = Field<BackupCntrl>(main, "OnlineBackupControl");
+                    online.BackupSetName = "GridSet" + Guid.NewGuid().ToString("N");
+                    CustomDataGrid grid = Field<CustomDataGrid>(online, "cstmdtgdBkpSetContent");
+                    grid.Items.Clear();
+
+                    // In the tree the user ticks the folder and the file, then presses OK.
+                    user.Tick += delegate
+                    {
+                        LocalBackupForm tree = Application.OpenForms.OfType<LocalBackupForm>().FirstOrDefault(form => form.Visible);
+                        if (tree != null)
+                        {
+                            user.Stop();
+                            tree.SelectedFiles.Add(folder);
+                            tree.SelectedFiles.Add(file);
+                            ((Control)tree.AcceptButton).Enabled = true;
+                            tree.AcceptButton.PerformClick();
+                        }
+                    };
+                    user.Start();
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<DataGridView>(grid, "dataGridView1"), new object[] { EventArgs.Empty });
+
+                    List<string> set = new List<string>();
+                    Util util = new Util(new GlobalOperation().sAppPath, string.Empty);
+                    WaitFor(() => { set.Clear(); util.ReadBackupSetContent(online.BackupSetName, "gridtest", ref set); return set.Count == 2 && grid.PathCollection.Count == 2; });
+                    Assert.Equal(new[] { file, folder }, set.OrderBy(p => p, StringComparer.Ordinal).ToArray());
+                    Assert.Equal(new[] { FileType.File, FileType.Folder }, grid.PathCollection.OrderBy(f => f.Path, StringComparer.Ordinal).Select(f => f.Type).ToArray());
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().sUsername = string.Empty;
+                    main.Hide();
+                    Directory.Delete(root, true);
+                }
             }
         }
     }
