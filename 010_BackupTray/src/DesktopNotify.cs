@@ -1158,7 +1158,7 @@ namespace BackupTray
                     // Nothing happens if the GUI executable is not in the exe folder.
                     if (System.IO.File.Exists(FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME))
                     {
-                        System.Diagnostics.Process.Start(FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME, "schtab");
+                        System.Diagnostics.Process.Start((FILEPATHNAME + BRIVEDOR_GUI_EXE_NAME).Replace('\\', System.IO.Path.DirectorySeparatorChar), "schtab");
                     }
                 }
                 else
