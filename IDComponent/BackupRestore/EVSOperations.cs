@@ -68,7 +68,7 @@
  *     get-size         message, desc, folder_size, files_count
  *     properties       size="<bytes> bytes", files_count, create_time
  *     backup, restore  fname, size, file_ver, cumsize, totrfsize, totpers (whole percent),
- *                      telapse, tleft, trfrate, bckstart, type (1 new, 2 changed), username,
+ *                      telapse, tleft, trfrate, bckstart ("0" while sending), type (1 new, 2 changed), username,
  *                      bkpSetName, backedupFilesCount, remainingFilesCount; a status line has desc
  *     auth-list        fname, size, file_ver, mod_time, restype F|D, and the older form resname,
  *                      ver, lmd with restype 1 (file) for the trash; snapshots the same, the

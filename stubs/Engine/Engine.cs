@@ -453,7 +453,7 @@ namespace Engine
             TimeSpan left = TimeSpan.FromSeconds(rate > 0 ? (total - done) / rate : 0);
             Record("fname", name, "size", size.ToString(), "file_ver", version.ToString(), "cumsize", done.ToString(), "totrfsize", total.ToString(),
                 "totpers", (total == 0 ? 100 : done * 100 / total).ToString(), "telapse", Clock(elapsed), "tleft", Clock(left),
-                "trfrate", (rate / 1024).ToString("0.00", CultureInfo.InvariantCulture) + " KB/s", "bckstart", Time(m_Start), "type", type, "username", m_User,
+                "trfrate", (rate / 1024).ToString("0.00", CultureInfo.InvariantCulture) + " KB/s", "bckstart", "0", "type", type, "username", m_User,
                 "bkpSetName", setName, "backedupFilesCount", count.ToString(), "remainingFilesCount", (allCount - count).ToString());
         }
 
