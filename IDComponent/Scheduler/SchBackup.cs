@@ -384,12 +384,7 @@ namespace IDComponent.Scheduler
             password = Util.DecryptPwd(password);
             m_Util.GetPvtKey(user, ref pvtKey);
 
-            List<string> items = new List<string>();
-            m_Util.ReadBackupSetContent(sch.BackupsetName, user, ref items);
-            string tempFolder = m_AppPath + Util.CurrentUser(m_AppPath) + "\\IDTEMP\\";
-            Directory.CreateDirectory(tempFolder);
-            string listFile = tempFolder + "SchBackup_" + sch.recordno + ".txt";
-            File.WriteAllLines(listFile, items.ToArray(), new UTF8Encoding(false));
+            string listFile = m_Util.GetBackupsetFilename(sch.BackupsetName, user, true);
 
             string termFile = m_AppPath + ResourceDictionary.Resources.GetResource("scheduletermfile");
             TCPIP.Instance.SendMessage(new TCPCommand(Commands.SCH_JOB_STARTED, "1") { ProfileName = sProfileName });

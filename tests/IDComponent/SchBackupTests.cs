@@ -62,7 +62,7 @@ namespace Tests.IDComponent
             // the client's default set, named after the profile, and the engine in the exe folder
             util.WriteBackupSetContent("Default BackupSet_" + Util.StripSpecialChars(Util.GetCurrentProfilename()), "u", new List<string> { "/data/docs" }, (int)BackupSetType.Default, false, false);
             string log = app + "engine.log";
-            File.WriteAllText(app + "Engine.exe", "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; case \"$a\" in --files-from=*) cat \"$(echo \"${a#--files-from=}\" | tr '\\\\' /)\";; esac; done >> " + log + "\n");
+            File.WriteAllText(app + "Engine.exe", "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; case \"$a\" in --files-from=*) iconv -f UTF-16 -t UTF-8 \"$(echo \"${a#--files-from=}\" | tr '\\\\' /)\";; esac; done >> " + log + "\n");
             Process.Start("chmod", "+x " + app + "Engine.exe").WaitForExit();
 
             SchControl page = new SchControl();
@@ -81,6 +81,8 @@ namespace Tests.IDComponent
             string[] engine = File.ReadAllLines(log);
             Assert.Equal("--backup", engine[0]);
             Assert.Contains("/data/docs", engine);
+            // the engine knows the set, and so its kind, by the list it is handed
+            Assert.Equal("Default BackupSet_" + Util.StripSpecialChars(Util.GetCurrentProfilename()), util.GetBackupSetName("u", Array.Find(engine, a => a.StartsWith("--files-from=")).Substring(13)));
             Assert.True(SchUtil.TryParseTime(Assert.Single(service.m_schlist).Nexttransfer, out time) && time > DateTime.Now.AddHours(23));
         }
     }
