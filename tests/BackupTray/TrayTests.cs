@@ -44,6 +44,8 @@ namespace Tests.BackupTray
             TCPIP.Instance.Start();
             m_Util.ReadUserProfile(m_Common, Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", ref m_PreviousUser);
             m_Util.WriteUserProfile(m_Common, Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", User);
+            // A tray process starts unconnected; the tests before this one may have left this process's channel open.
+            TCPClientWrapper.Instance.StopListening();
 
             MethodInfo main = typeof(Preferences).Assembly.GetType("BackupTray.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             Thread ui = new Thread(() => main.Invoke(null, new object[] { new[] { "mininstall" } }));

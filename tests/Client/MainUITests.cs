@@ -11,6 +11,7 @@ using Client.Forms;
 using Client.Utility;
 using IDComponent.AppResource;
 using IDComponent.Utility;
+using Tests.UserControls;
 using UserControls;
 using Xunit;
 
@@ -23,6 +24,9 @@ namespace Tests.Client
         {
             ResourceDictionary.Resources.LoadResources(4);
             Util.SetCurrentProfileUser(Util.GetCurrentProfilename());
+            // A new process starts signed out, whatever the tests before this one signed in.
+            UserDetails.GetUserDetailsObj().ResetUserDetails();
+            UIThread.OfThisTest();
             GlobalOperation global = new GlobalOperation();
             new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sLogPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\",
                 ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "StatusKey", "0");

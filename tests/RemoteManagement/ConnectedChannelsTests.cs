@@ -68,7 +68,20 @@ namespace Tests.RemoteManagement
         public void Dispose()
         {
             listener.Close();
-            Directory.Delete(folder, true);
+            // StopAllChannels only tells the channels' threads to stop: each ends the pass it is in,
+            // which may still write into the folder.
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    Directory.Delete(folder, true);
+                    return;
+                }
+                catch (IOException) when (attempt < 50)
+                {
+                    Thread.Sleep(200);
+                }
+            }
         }
 
         [Fact]

@@ -25,6 +25,7 @@ namespace Tests.UserControls
         public void ListsTheBackupSetItemsAddedAndRemovedAndRaisesItsChangedEvents()
         {
             // The grid's workers report back on the thread that started them, as on the program's UI thread.
+            UIThread.OfThisTest();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             using (CustomDataGrid grid = new CustomDataGrid())
             {
