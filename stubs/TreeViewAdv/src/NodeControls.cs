@@ -208,7 +208,7 @@ namespace TreeView.Controls.Tree.NodeControls
             {
                 flags |= TextFormatFlags.HorizontalCenter;
             }
-            Color color = node == tree.SelectedNode && tree.Focused ? SystemColors.HighlightText : node.IsExclude ? SystemColors.GrayText : tree.ForeColor;
+            Color color = node == tree.SelectedNode && tree.Focused ? SystemColors.HighlightText : node.IsExclude ? SystemColors.GrayText : SystemColors.ControlText;
             TextRenderer.DrawText(g, GetText(node), tree.Font, bounds, color, flags);
         }
     }

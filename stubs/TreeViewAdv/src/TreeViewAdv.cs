@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 #if TREEVIEWCONTROL
 using TreeViewControl.Tree.NodeControls;
@@ -238,30 +239,31 @@ namespace TreeView.Controls.Tree
                     oldNodes[child.Tag] = child;
                 }
             }
-            List<TreeNodeAdv> newNodes = new List<TreeNodeAdv>();
+            // The node counts as read before the model is asked, so that the children a model
+            // inserts while it lists (NodesInserted) are kept.
+            parentNode.Children.Clear();
+            parentNode.IsExpandedOnce = true;
             if (_model != null)
             {
                 TreePath path = GetPath(parentNode);
                 foreach (object item in _model.GetChildren(path) ?? new object[0])
                 {
                     TreeNodeAdv node;
+                    if (parentNode.Children.Any(child => Equals(child.Tag, item)))
+                    {
+                        continue;
+                    }
                     if (item == null || !oldNodes.TryGetValue(item, out node))
                     {
                         node = new TreeNodeAdv(this, item);
                     }
                     node.IsLeaf = _model.IsLeaf(new TreePath(path, item));
-                    newNodes.Add(node);
+                    parentNode.Children.Add(node);
                 }
             }
-            parentNode.Children.Clear();
-            foreach (TreeNodeAdv node in newNodes)
-            {
-                parentNode.Children.Add(node);
-            }
-            parentNode.IsExpandedOnce = true;
             if (!LoadOnDemand)
             {
-                foreach (TreeNodeAdv node in newNodes)
+                foreach (TreeNodeAdv node in parentNode.Children.ToList())
                 {
                     if (!node.IsLeaf && !node.IsExpandedOnce)
                     {
