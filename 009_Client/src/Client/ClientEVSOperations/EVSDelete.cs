@@ -165,6 +165,7 @@ namespace Client.ClientEVSOperations
             finally
             {
                 Main_UI.m_OperComplete.IsDeleteComplete = true;
+                Main_UI.m_RsyncOperComplete.IsDeleteStopped = true;
                 TCPClientWrapper.Instance.SendMessage(new TCPCommand(Commands.READY, string.Empty));
             }
         }
