@@ -524,7 +524,13 @@ namespace IDComponent.Utility
             try
             {
                 string folder = NativePath(strFolder);
-                if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+                // A folder not made yet is judged by the nearest folder above it that is there,
+                // where it would be made (the callers make it after the check).
+                while (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
+                {
+                    folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+                }
+                if (string.IsNullOrEmpty(folder))
                 {
                     return false;
                 }

@@ -143,5 +143,14 @@ namespace Tests.IDComponent
             Assert.Equal("Outfile_Authlist.txt", first);
             Assert.NotEqual(first, second);
         }
+
+        [Fact]
+        public void WriteAccessOfAFolderNotMadeYetIsThatOfTheFolderItWouldBeMadeIn()
+        {
+            // A local backup drive is checked at its backup folder before the first backup makes it.
+            Util util = new Util(folder, folder);
+            Assert.True(util.ChkforWriteAccess_Folder(folder + "ElmeRaLocal\\"));
+            Assert.False(Directory.Exists(folder + "ElmeRaLocal"));
+        }
     }
 }
