@@ -383,8 +383,9 @@ namespace Client.Utility
                         node_Path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Favorites);
                         break;
                 }
-                // A bare drive letter becomes its root. Example: "D" becomes "D:\\".
-                if (node_Path.Length == 1)
+                // A bare drive letter becomes its root. Example: "D" becomes "D:\\". A root that
+                // is no letter ("/" where drives are mount points) is its own path already.
+                if (node_Path.Length == 1 && char.IsLetter(node_Path[0]))
                 {
                     node_Path = node_Path + ":\\";
                 }
