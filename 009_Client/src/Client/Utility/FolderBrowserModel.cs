@@ -1172,7 +1172,9 @@ namespace Client.Utility
                 lock (this)
                 {
                     OPER_EXPAND_COMPLETE = false;
-                    if (m_mainUI != null && m_TreeType == "Remote")
+                    // The root is listed without the server, so nothing ends a listing for it:
+                    // the tree is locked only for a folder's listing.
+                    if (m_mainUI != null && m_TreeType == "Remote" && !treePath.IsEmpty())
                     {
                         if (m_mainUI.TreeView_Remote.InvokeRequired)
                         {
