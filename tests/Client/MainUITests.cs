@@ -151,5 +151,20 @@ namespace Tests.Client
                 }
             }
         }
+
+        [Fact]
+        public void TheRestoreTreeStaysOpenToTheUserOnceItsRootIsListed()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                // After sign-in the controls are enabled, then the tree gets its model, as GetDeviceListandInitialiseRemoteTreeAndGetLastIndex gives it.
+                main.EnableControls(true);
+                Field<global::TreeView.Controls.Tree.TreeViewAdv>(main, "_treeView_Remote").Model = new global::TreeView.Controls.Tree.SortedTreeModel(new FolderBrowserModel(0, "Remote"));
+                Assert.True(main.TreeView_Remote.Enabled);
+                main.EnableControls(false);
+                main.Hide();
+            }
+        }
     }
 }
