@@ -88,6 +88,7 @@ namespace Client.ClientEVSOperations
                 if (clsThread.ThreadInterface(m_GlobalOp, oSearchmethods, oRenamedetail, ref sVerificationCheck, false) && sVerificationCheck == "")
                 {
                     // The tree reloads the parent folder, so the item shows under its new name.
+                    m_RemoteTree.m_treeViewAdv.SelectedNode = node.Parent;
                     m_UIForm.RefreshTree(m_RemoteTree.m_treeViewAdv);
                     WriteLog cwritelog = new WriteLog();
                     cwritelog.OperationWriteLog(objUtil, m_GlobalOp, _StartDateTime, null, null);
