@@ -15,6 +15,7 @@
  *
  *     --terminate-file  sTerminateFile: the programs write "0" when they start a job and "3" to
  *                       stop it; the engine stops when it ends in "3" and leaves the file
+ *                       (a backup holds while PAUSEBACKUP of IBCOMMON\<account>\IBServer.ini is 1)
  *     --cancel-file     sCancelFile: the engine stops, and fails, as soon as this file exists
  *     --files-from      sFilesFrom: the items, one path a line (UTF-16 with its byte order mark or
  *                       UTF-8; local Windows or server paths): backup and restore sets, the

@@ -952,23 +952,38 @@ namespace Engine
 
         #region Helpers
 
-        /// <summary>Stops the job when its terminate file ends in "3" (written after the start) or its cancel file exists.</summary>
+        /// <summary>
+        /// Stops the job when its terminate file ends in "3" (written after the start) or its cancel file exists;
+        /// a backup holds here while the account's PAUSEBACKUP (IBCOMMON\account\IBServer.ini) is 1.
+        /// </summary>
         private void CheckStop()
         {
-            string term = Native(Option("terminate-file"));
-            try
+            string term = Native(Option("terminate-file")), pause = "1";
+            while (pause.Trim() == "1")
             {
-                if (term.Length > 0 && File.Exists(term) && File.GetLastWriteTime(term) >= m_Start && File.ReadAllText(term).Trim().EndsWith("3"))
+                try
                 {
-                    throw new OperationCanceledException("Operation stopped");
+                    if (term.Length > 0 && File.Exists(term) && File.GetLastWriteTime(term) >= m_Start && File.ReadAllText(term).Trim().EndsWith("3"))
+                    {
+                        throw new OperationCanceledException("Operation stopped");
+                    }
                 }
-            }
-            catch (IOException)
-            {
-            }
-            if (Option("cancel-file").Length > 0 && File.Exists(Native(Option("cancel-file"))))
-            {
-                throw new OperationCanceledException("Operation cancelled");
+                catch (IOException)
+                {
+                }
+                if (Option("cancel-file").Length > 0 && File.Exists(Native(Option("cancel-file"))))
+                {
+                    throw new OperationCanceledException("Operation cancelled");
+                }
+                pause = "0";
+                if (m_Operation == "backup")
+                {
+                    m_Util.ReadUserProfile(m_AppPath + Util.IBCOMMON + "\\" + m_User + "\\", Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "PAUSEBACKUP", ref pause);
+                }
+                if (pause.Trim() == "1")
+                {
+                    Thread.Sleep(500);
+                }
             }
         }
 

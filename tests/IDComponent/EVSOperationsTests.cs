@@ -117,5 +117,37 @@ namespace Tests.IDComponent
             Assert.Equal("/PC1/Docs/Report 2024.txt", Util.GetAttributeValue("fname=\"", output));
             Assert.DoesNotContain("notes.txt", output);
         }
+
+        [Fact]
+        public void BackupHoldsWhileTheBackupPageHasPausedIt()
+        {
+            // The engine stand-in backs up one file while the account's PAUSEBACKUP, which the pause of the Backup page writes, is 1.
+            string app = NewFolder();
+            string cloud = NewFolder();
+            string account = "pau" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Environment.SetEnvironmentVariable("CLOUD_DATA", cloud);
+            File.WriteAllText(Path.Combine(cloud, "accounts.txt"), account + "@example.com|" + account + "|Secret1|A|DEFAULT|NOT SET||0|1073741824|0\n");
+            string source = Path.Combine(app, "a.txt");
+            File.WriteAllText(source, "a");
+            Directory.CreateDirectory(Path.Combine(app, "prof"));
+            File.WriteAllText(Path.Combine(app, "prof", "files.txt"), source + "\n");
+            string common = Util.GetLocalPath() + Util.IBCOMMON + "\\" + account + "\\";
+            Util util = new Util(Util.GetLocalPath(), app);
+            util.WriteUserProfile(common, Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "PAUSEBACKUP", "1");
+            EVSOperations evs = new EVSOperations(app, Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')), false);
+            EVSAPIParameters p = new EVSAPIParameters();
+            p.IntialiseEVSAPIParameters(new EVSGlobals(), new GlobalType.OperationTypes(), new GlobalType.SearchMethods(), new GlobalType.RenameDetail(), account, "Secret1", "backup_term_" + account + ".txt", "files.txt", "/",
+                "OutputFile.txt", "ErrorFile.txt", "", "Args.txt", "/PC1/", "prof", "", "", "DEFAULTACCOUNT", 4, false, 0, false, "", "", "Backup", false, "443", "", false, "0", "", 0, false, "prof", false, false, false);
+            string stored = Path.Combine(cloud, "store", account, "default", "files", "PC1") + Util.ConvertToUnixPath(source);
+
+            System.Threading.Tasks.Task<bool> backup = System.Threading.Tasks.Task.Run(() => evs.EVS_API_EXECUTE(p, null));
+            System.Threading.Thread.Sleep(5000);
+            Assert.False(backup.IsCompleted);
+            Assert.False(File.Exists(stored));
+
+            util.WriteUserProfile(common, Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "PAUSEBACKUP", "0");
+            Assert.True(backup.Result, p.sErrors);
+            Assert.True(File.Exists(stored));
+        }
     }
 }

@@ -34,6 +34,9 @@ namespace Backup.Controls
             GlobalOperation objglo = new GlobalOperation();
             try
             {
+                // The backup runs within this click (its wait pumps messages), so the clicked picture
+                // lets go of the mouse first; holding it, it would take every later click in the window.
+                ((Control)sender).Capture = false;
                 IDComponent.Utility.Util util = new IDComponent.Utility.Util(objglo.sLogPath, objglo.sEXEPath);
 
                 string user = "";
