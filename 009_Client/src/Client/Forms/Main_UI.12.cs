@@ -48,6 +48,9 @@ namespace Client.Forms
                 util.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "MAINUI_LOADING", "1");
 
                 lbl_UserName.Left = pic_UsernameDownArrow.Location.X -2- lbl_UserName.Width;
+                // The transparent drag strip lbl_Maximize lies above them and would take their clicks.
+                pic_UsernameDownArrow.BringToFront();
+                lbl_UserName.BringToFront();
                 lbl_Quota.Left = pnl_Upgrade.Left - lbl_Quota.Width;
                 lblSubAcc.Left = pnl_Upgrade.Right - pic_ViewLogs.Width - lblSubAcc.Width - 10;
 
