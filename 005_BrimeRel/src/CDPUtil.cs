@@ -116,7 +116,7 @@ namespace BrimeRel
         /// <summary>
         /// Runs a pass every interval while the service runs: for each profile with changes, the
         /// changed files still present are backed up, unless continuous backup is switched off
-        /// (CDPCHECKED not "1") or another backup of the account is running.
+        /// for the profile (CDPCHECKED not "1" in its section) or another backup of the account is running.
         /// </summary>
         public void StartCDPBackup(string guid, SchBackup objSch)
         {
@@ -125,15 +125,15 @@ namespace BrimeRel
                 while (guid.ToLowerInvariant() == "brimerel")
                 {
                     Thread.Sleep(cdpIntervalSecs * 1000);
-                    string enabled = string.Empty;
-                    objUtil.ReadUserProfile(APPPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CDPCHECKED", ref enabled);
-                    if (enabled != "1")
-                    {
-                        continue;
-                    }
                     Dictionary<string, string> loggedInUsers = objUtil.GetLoggedInProfileUsers();
                     foreach (string profile in loggedInUsers.Keys)
                     {
+                        string enabled = string.Empty;
+                        new Util(APPPATH, EXEPATH, profile).ReadUserProfile(APPPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CDPCHECKED", ref enabled);
+                        if (enabled != "1")
+                        {
+                            continue;
+                        }
                         List<CDPNotificationInfo> changes = TakeChanges(profile);
                         if (changes.Count > 0)
                         {

@@ -309,6 +309,7 @@ namespace BrimeRel
                 if (stopCDP != "1")
                 {
                     StartCDPWatcherThread();
+                    TCPIP.Instance.MessageReceived += CDPSettingsReceived;
                     if (!UtilDedup.Instance.IsDedupServer)
                     {
                         StartCDPThread(guid, objScheduler);
@@ -818,6 +819,23 @@ namespace BrimeRel
             {
                 Util objUtil = new Util(localPath, ExePath);
                 objUtil.Write_Trace("Error in StartCDPWatcherThread->" + e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The client saved its settings (LOAD_USERSETTINGS): the CDP list, watchers and frequency
+        /// are read again, as at start, so the Settings switch takes effect.
+        /// </summary>
+        private void CDPSettingsReceived(object sender, TCPMessage message)
+        {
+            TCPCommand command = message as TCPCommand;
+            if (command != null && command.Command == Commands.LOAD_USERSETTINGS)
+            {
+                new Thread(() =>
+                {
+                    IDComponent.Utility.CDP.CDPBkpsetUtil.Instance.RefreshCDPDictionary();
+                    StartCDPWatcherThread();
+                }).Start();
             }
         }
 

@@ -167,8 +167,8 @@ namespace IDComponent.Utility
         }
 
         /// <summary>
-        /// Moves the continuous backup setting of an account from the machine INI ("CDP" of the
-        /// profile) into the account INI, where the service reads it now.
+        /// Copies an older continuous backup setting of an account from the machine INI ("CDP" of the
+        /// profile) into the account INI; the service's switch is CDPCHECKED (see CDPBkpsetUtil).
         /// </summary>
         public void UpdateCDPBackwardCompatability(string strUserName)
         {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace IDComponent.Utility.CDP
 {
     /// <summary>
-    /// The items continuous backup (CDP) watches: for each signed-in profile whose account has
-    /// "CDP" set to 1 in its INI, the items of its backup sets.
+    /// The items continuous backup (CDP) watches: for each signed-in profile whose section of the
+    /// machine INI has "CDPCHECKED" set to 1 (the client's Settings switch), the items of its backup sets.
     /// </summary>
     public class CDPBkpsetUtil
     {
@@ -18,7 +18,7 @@ namespace IDComponent.Utility.CDP
             get { return s_Instance; }
         }
 
-        /// <summary>Profile name to the items its continuous backup watches.</summary>
+        /// <summary>Profile name to the items its continuous backup watches, as this system's file calls take them.</summary>
         public Dictionary<string, List<string>> CDPItems
         {
             get
@@ -40,7 +40,7 @@ namespace IDComponent.Utility.CDP
                 foreach (KeyValuePair<string, string> profile in util.GetLoggedInProfileUsers())
                 {
                     string cdp = string.Empty;
-                    util.ReadFromIni(util.APPDATA_PATH + Util.IBCOMMON + "\\" + profile.Value + "\\", Util.IBWINSERVERINI, Util.ELMERAIDRIVE, "CDP", ref cdp);
+                    new Util(util.APPDATA_PATH, null, profile.Key).ReadUserProfile(util.APPDATA_PATH + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "CDPCHECKED", ref cdp);
                     if (cdp.Trim() != "1")
                     {
                         continue;
@@ -52,7 +52,7 @@ namespace IDComponent.Utility.CDP
                     {
                         util.ReadBackupSetContent(set, profile.Value, ref paths);
                     }
-                    items[profile.Key] = paths;
+                    items[profile.Key] = paths.ConvertAll(Util.NativePath);
                 }
             }
             catch (Exception ex)
