@@ -18,7 +18,11 @@
  *     --cancel-file     sCancelFile: the engine stops, and fails, as soon as this file exists
  *     --files-from      sFilesFrom: the items, one path a line (UTF-16 with its byte order mark or
  *                       UTF-8; local Windows or server paths): backup and restore sets, the
- *                       paths to delete, put back, clean up or empty from the trash ("/" all)
+ *                       paths to delete, put back, clean up or empty from the trash ("/" all).
+ *                       A restore set's file line is "<path>:<size>", an older version's
+ *                       "<path>_IBVERnnn:<size>" (version nnn, 001 the oldest); a folder line is
+ *                       the path alone. A backup leaves out what the exclude lists of IBCOMMON
+ *                       exclude (MFTEnumeration.ExcludedItems) in the folders of its set
  *     --source          sDestinationPath, else sSourcePath: the item of a listing, search (folder
  *                       and search text), versions, size or properties; "/" or the set for a
  *                       backup or restore; the portable folder for a reindex

@@ -33,6 +33,7 @@ namespace Engine
     using System.Threading;
     using System.Xml;
     using IDComponent.AppResource;
+    using IDComponent.MFTEnumeration;
     using IDComponent.Utility;
 
     /// <summary>
@@ -284,8 +285,9 @@ namespace Engine
         #region Backup and restore
 
         /// <summary>
-        /// Copies the items of --files-from (or of --source, the list itself) into the store;
-        /// a changed file's current copy becomes its newest older version.
+        /// Copies the items of --files-from (or of --source, the list itself) into the store,
+        /// less what the exclude lists exclude; a changed file's current copy becomes its newest
+        /// older version.
         /// </summary>
         private void Backup()
         {
@@ -303,7 +305,7 @@ namespace Engine
                 string itemPath = ServerPath(location + "/" + (Flag("no-mirror") ? Path.GetFileName(local) : Util.ConvertToUnixPath(local)));
                 if (Directory.Exists(local))
                 {
-                    files.AddRange(Directory.GetFiles(local, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
+                    files.AddRange(Directory.GetFiles(local, "*", SearchOption.AllDirectories).Where(f => !ExcludedItems.Instance.IsExcluded(f)).OrderBy(f => f, StringComparer.Ordinal)
                         .Select(f => new KeyValuePair<string, string>(f, ServerPath(itemPath + "/" + f.Substring(local.Length)))));
                 }
                 else if (File.Exists(local))
@@ -368,9 +370,10 @@ namespace Engine
         }
 
         /// <summary>
-        /// Copies the items of --files-from (server paths) to --dest, keeping what lies under each
-        /// item, or with --original-location to where they came from; --version picks an older
-        /// version of a file, --from/--to a snapshot, --trash the trash.
+        /// Copies the items of --files-from (server paths, a file's with ":&lt;size&gt;", an older
+        /// version's with "_IBVERnnn:&lt;size&gt;") to --dest, keeping what lies under each item, or
+        /// with --original-location to where they came from; --version or the version line picks
+        /// an older version of a file, --from/--to a snapshot, --trash the trash.
         /// </summary>
         private void Restore()
         {
@@ -382,9 +385,12 @@ namespace Engine
             DateTime? end = Option("to").Length > 0 ? Util.LongtoDatetime(Option("to")) : null;
             List<string[]> files = new List<string[]>();
             int failed = 0;
-            foreach (string item in ReadList(Option("files-from")))
+            foreach (string line in ReadList(Option("files-from")))
             {
-                string sp = ServerPath(item);
+                // a file line is "<path>:<size>", an older version's "<path>_IBVERnnn:<size>"
+                Match entry = Regex.Match(line, @"^(.*?)(?:_IBVER(\d+))?:\d[^:/\\]*$");
+                int lineVersion = entry.Groups[2].Success ? int.Parse(entry.Groups[2].Value) : version;
+                string sp = ServerPath(entry.Success ? entry.Groups[1].Value : line);
                 string parent = sp.Substring(0, sp.LastIndexOf('/'));
                 List<string> under = FilesUnder(area, sp);
                 bool single = under.Count == 1 && under[0] == sp;
@@ -394,7 +400,7 @@ namespace Engine
                 }
                 foreach (string file in under)
                 {
-                    string source = PickVersion(area, versions, file, single ? version : 0, end);
+                    string source = PickVersion(area, versions, file, single ? lineVersion : 0, end);
                     string target = Flag("original-location") ? OriginalPath(file) : null;
                     target = target ?? Path.Combine(Native(Option("dest")), file.Substring(parent.Length + 1).Replace('/', Path.DirectorySeparatorChar));
                     files.Add(new[] { file, source, target });
@@ -461,7 +467,8 @@ namespace Engine
         /// For a set of one of 004's kinds (SQL Server, Exchange, Microsoft 365, VMware, Hyper-V,
         /// System State) hands the set's pre-backup step to the service's monitor: the command file
         /// named by "admadv" in the lines AdvMonitor.GetCommandInfoandLunch reads (command, source,
-        /// terminate file, kind, session log), built from the files 004 wrote for the set; waits for
+        /// terminate file, kind, session log; no line break after the last, a program path with the
+        /// '\' the monitor cuts its name at), built from the files 004 wrote for the set; waits for
         /// the status file "admstatus" and gives the folder the step filled. Null for other sets.
         /// </summary>
         private List<string> AdvancedStep(string setName)
@@ -487,7 +494,7 @@ namespace Engine
             Func<string, string> value = k => values.ContainsKey(k) ? values[k] : string.Empty;
             string password = value("Password").Length > 0 ? Util.DecryptPwd(value("Password")) : string.Empty;
             string common = m_AppPath + Util.IBCOMMON + "\\", term = "admadv_term_" + Util.StripSpecialChars(m_User) + ".txt", session = Path.GetFileName(m_SessionLog);
-            string exeFolder = AppDomain.CurrentDomain.BaseDirectory, produced;
+            string exeFolder = AppDomain.CurrentDomain.BaseDirectory.Replace('/', '\\'), produced;
             string[] command;
             switch (type)
             {
@@ -523,7 +530,7 @@ namespace Engine
             string status = ResourceDictionary.Resources.GetResource("admstatus"), result = string.Empty;
             File.Delete(Native(common + status));
             m_Util.WriteintoUTF8file(m_AppPath, term, "0", true);
-            m_Util.WriteFile(common, ResourceDictionary.Resources.GetResource("admadv"), string.Join("\r\n", command) + "\r\n", Encoding.Unicode);
+            m_Util.WriteFile(common, ResourceDictionary.Resources.GetResource("admadv"), string.Join(Environment.NewLine, command), Encoding.Unicode);
             SessionLine("[The pre-backup step of " + setName + " is handed to the service]");
             while (!m_Util.Read_File(common, status, ref result) || result.Trim().Length == 0)
             {
@@ -983,11 +990,11 @@ namespace Engine
             {
                 all.Add(Under(area, sp));
             }
-            if (end != null)
+            if (version > 0 && version <= all.Count)
             {
-                return all.Where(v => File.GetLastWriteTime(v) <= end.Value).LastOrDefault();
+                return all[version - 1];
             }
-            return version > 0 && version <= all.Count ? all[version - 1] : all.LastOrDefault();
+            return end != null ? all.Where(v => File.GetLastWriteTime(v) <= end.Value).LastOrDefault() : all.LastOrDefault();
         }
 
         /// <summary>The older versions of a file, oldest first.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Collections.Generic;
+using System.Text;
 using IDComponent.AppResource;
 using IDComponent.BackupRestore;
 using IDComponent.Utility;
@@ -116,6 +117,82 @@ namespace Tests.IDComponent
             string output = File.ReadAllText(Path.Combine(app, "prof", "OutputFile_Search.txt"));
             Assert.Equal("/PC1/Docs/Report 2024.txt", Util.GetAttributeValue("fname=\"", output));
             Assert.DoesNotContain("notes.txt", output);
+        }
+
+        /// <summary>The engine stand-in on a cloud data folder of the test's own, for one account.</summary>
+        private static string NewCloud(string account)
+        {
+            string cloud = NewFolder();
+            Environment.SetEnvironmentVariable("CLOUD_DATA", cloud);
+            File.WriteAllText(Path.Combine(cloud, "accounts.txt"), account + "@example.com|" + account + "|Secret1|A|DEFAULT|NOT SET||0|1073741824|0\n");
+            return cloud;
+        }
+
+        private static EVSAPIParameters Job(string opType, string filesFrom, string dest)
+        {
+            EVSAPIParameters p = new EVSAPIParameters();
+            p.IntialiseEVSAPIParameters(new EVSGlobals(), new GlobalType.OperationTypes(), new GlobalType.SearchMethods(), new GlobalType.RenameDetail(), "job", "Secret1", "job_term.txt", filesFrom, "/", "OutputFile.txt", "ErrorFile.txt",
+                "Cancel.txt", "Args.txt", dest, "prof", "", "", "DEFAULTACCOUNT", 4, false, 0, false, "", "", opType, false, "443", "", false, "0", "", 0, false, "prof", false, false, false);
+            return p;
+        }
+
+        [Fact]
+        public void RestoreOfAFileLineAndAVersionLineGivesTheirBytes()
+        {
+            string app = NewFolder();
+            string store = Path.Combine(NewCloud("job"), "store", "job", "default");
+            Directory.CreateDirectory(Path.Combine(store, "files", "PC1", "Docs"));
+            Directory.CreateDirectory(Path.Combine(store, "versions", "PC1", "Docs", "a.txt"));
+            File.WriteAllText(Path.Combine(store, "files", "PC1", "Docs", "a.txt"), "second");
+            File.WriteAllText(Path.Combine(store, "versions", "PC1", "Docs", "a.txt", "1"), "first");
+            File.WriteAllText(Path.Combine(store, "files", "PC1", "Docs", "b.txt"), "bee");
+            Directory.CreateDirectory(Path.Combine(app, "prof"));
+            // the lines the client writes into a restore set for a file and for version 1 of a file
+            File.WriteAllText(Path.Combine(app, "prof", "RestoresetData.txt"), "/PC1/Docs/b.txt:3\r\n/PC1/Docs/a.txt_IBVER001:5 Bytes\r\n", Encoding.Unicode);
+            string target = NewFolder();
+            EVSOperations evs = new EVSOperations(app, Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')), false);
+            EVSAPIParameters p = Job("Restore", "RestoresetData.txt", target);
+
+            Assert.True(evs.EVS_API_EXECUTE(p, null), p.sErrors);
+
+            Assert.Equal("bee", File.ReadAllText(Path.Combine(target, "b.txt")));
+            Assert.Equal("first", File.ReadAllText(Path.Combine(target, "a.txt")));
+        }
+
+        [Fact]
+        public void BackupOfAFolderLeavesOutAnExcludedFile()
+        {
+            string app = NewFolder();
+            string cloud = NewCloud("job");
+            string source = Path.Combine(NewFolder(), "docs");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "keep.txt"), "keep");
+            File.WriteAllText(Path.Combine(source, "skip.tmp"), "skip");
+            Directory.CreateDirectory(Path.Combine(app, "prof"));
+            File.WriteAllText(Path.Combine(app, "prof", "BackupSet_1.txt"), source + "\r\n", Encoding.Unicode);
+            // the full-path list as the settings' Exclude screen saves it, the rule on
+            string rules = Util.GetAppDataPath() + Util.IBCOMMON + "\\ExcludeFileFullpath.txt";
+            byte[] saved = File.Exists(rules) ? File.ReadAllBytes(rules) : null;
+            Directory.CreateDirectory(Util.GetAppDataPath() + Util.IBCOMMON);
+            File.WriteAllText(rules, Path.Combine(source, "skip.tmp") + "1\r", Encoding.Unicode);
+            EVSOperations evs = new EVSOperations(app, Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')), false);
+            EVSAPIParameters p = Job("Backup", "BackupSet_1.txt", "/PC1/");
+            try
+            {
+                Assert.True(evs.EVS_API_EXECUTE(p, null), p.sErrors);
+            }
+            finally
+            {
+                File.Delete(rules);
+                if (saved != null)
+                {
+                    File.WriteAllBytes(rules, saved);
+                }
+            }
+
+            string stored = Path.Combine(cloud, "store", "job", "default", "files", "PC1") + Util.ConvertToUnixPath(source);
+            Assert.True(File.Exists(Path.Combine(stored, "keep.txt")));
+            Assert.False(File.Exists(Path.Combine(stored, "skip.tmp")));
         }
     }
 }
