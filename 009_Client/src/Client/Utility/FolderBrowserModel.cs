@@ -389,7 +389,7 @@ namespace Client.Utility
                 {
                     node_Path = node_Path + ":\\";
                 }
-                if (!node_Path.EndsWith("\\"))
+                if (!node_Path.EndsWith("\\") && !node_Path.EndsWith("/"))
                 {
                     node_Path = node_Path + "\\";
                 }
@@ -443,6 +443,8 @@ namespace Client.Utility
                                     FolderItem infoitem = new FolderItem(node_Path + "\\" + FileName, ParentPath, this);
                                     infoitem.Date = modifiedDate;
                                     infoitem.ItemPath = node_Path + FileName;
+                                    // Shown by its name, also under a root whose path ends in "/".
+                                    infoitem.DisplayName = FileName;
                                     infoitem.nPortable = ParentPath.nPortable;
                                     FSitems.Insert(index, infoitem);
                                     index++;
