@@ -351,12 +351,15 @@ namespace IDComponent.Utility
             }
         }
 
-        /// <summary>Creates a folder and its parents. True when the folder exists afterwards.</summary>
+        /// <summary>
+        /// Creates the folders that hold the path's last part: "C:\a\b\" makes C:\a\b, "C:\a\f.txt"
+        /// makes C:\a. True when that folder exists afterwards.
+        /// </summary>
         public static bool CreateDirStructure(string strPath)
         {
             try
             {
-                string path = NativePath(strPath);
+                string path = Path.GetDirectoryName(NativePath(strPath)) ?? NativePath(strPath);
                 if (!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);

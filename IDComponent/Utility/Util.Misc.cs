@@ -548,7 +548,7 @@ namespace IDComponent.Utility
         /// <summary>True when a folder path can be written, creating it when missing.</summary>
         public bool ChkforWriteAccess_FolderPath(string strFolder)
         {
-            return CreateDirStructure(strFolder) && ChkforWriteAccess_Folder(strFolder);
+            return CreateDirStructure(AddSeparator(strFolder)) && ChkforWriteAccess_Folder(strFolder);
         }
 
         /// <summary>Sets an attribute on the root of a state XML file.</summary>

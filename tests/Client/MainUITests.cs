@@ -153,6 +153,42 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void EmptyTrashHandsTheEngineTheWholeTrashEachTimeItIsPressed()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                GlobalOperation global = new GlobalOperation();
+                string input = (global.sAppPath + Util.CurrentUser(global.sLogPath) + "\\IDTEMP\\InputFile_EmptyTrash.txt").Replace('\\', Path.DirectorySeparatorChar);
+                // A dedup account empties its trash through the remote tree; the user answers Yes.
+                UtilDedup.Instance.IsDedupServer = true;
+                user.Tick += delegate
+                {
+                    MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
+                    if (box != null)
+                    {
+                        ((Button)box.Controls.Find("btnYes", true).Single()).PerformClick();
+                    }
+                };
+                user.Start();
+                try
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<CustomButton>(main, "btn_Empty_Trash"), new object[] { EventArgs.Empty });
+                        Assert.Equal("/", File.ReadAllText(input));
+                    }
+                }
+                finally
+                {
+                    UtilDedup.Instance.IsDedupServer = false;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void TheRestoreTreeStaysOpenToTheUserOnceItsRootIsListed()
         {
             using (Mutex mutex = new Mutex(false))
