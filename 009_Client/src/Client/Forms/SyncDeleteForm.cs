@@ -88,6 +88,7 @@ namespace Client.Forms
                 m_GlobalOp.sFilesFrom = filename;
                 m_GlobalOp.sTerminateFile = "delete_term_" + Util.StripSpecialChars(UserDetails.GetUserDetailsObj().sProfilename) + ".txt";
                 m_GlobalOp.nTotRetryCount = 4;
+                m_GlobalOp.deviceID = objUtil.GetDeviceInfo(m_GlobalOp.sUsername).DeviceID;
                 string items = lstSelArchiveItems != null && lstSelArchiveItems.Count > 0 ? string.Join(Environment.NewLine, lstSelArchiveItems) : "/";
                 objUtil.WriteintoUTF8file(m_GlobalOp.sAppPath + "\\" + m_GlobalOp.sLocalTemp, m_GlobalOp.sFilesFrom, items, true);
 
