@@ -829,8 +829,8 @@ namespace UserControls
                 {
                     filePath = e.Node.FullPath.Substring(e.Node.FullPath.IndexOf("\\") + 1);
                     // Collapses a double backslash left by the drive node text; for example,
-                    // "C:\\x.img" becomes "C:\x.img".
-                    filePath = filePath.Replace("\\\\", "\\");
+                    // "C:\\x.img" becomes "C:\x.img", and "/\tmp" under the root "/" becomes "/tmp".
+                    filePath = filePath.Replace("\\\\", "\\").Replace("/\\", "/");
                 }
                 if (e.Node != null && e.Node.Checked)
                 {
