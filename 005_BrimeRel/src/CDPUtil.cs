@@ -197,7 +197,8 @@ namespace BrimeRel
                     return;
                 }
 
-                string destination = string.Empty;
+                string encryption = string.Empty;
+                string destination = objUtil.BuildBackupDestination(username, false, ref encryption, objUtil.GetCompName(username), string.Empty);
                 GlobalType.Scheduledval defaultSch = new GlobalType.Scheduledval();
                 int backupOnLogin = 0;
                 objSch.LoadSchData(ref defaultSch, false, false, false, ref backupOnLogin);

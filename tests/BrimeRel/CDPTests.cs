@@ -45,18 +45,20 @@ namespace Tests.BrimeRel
             util.WriteFile(common + account + "\\", account + ".txt", Util.EncryptPwd("Secret1"), Encoding.Unicode);
             util.WriteFile(common + account + "\\", Constants.PVT_KEY, Util.EncryptPwd("key1234"), Encoding.Unicode);
             util.WriteBackupSetContent("Default BackupSet_" + profile, account, new[] { source + "\\" }.ToList(), 0, false, false);
+            // With no schedule the copies go where Backup Now puts them: under the computer's name.
+            string computer = util.GetCompName(account);
             try
             {
                 SaveSetting(util, common, profile, "1");
                 File.AppendAllText(Path.Combine(source, "a.txt"), " changed");
                 File.WriteAllText(Path.Combine(source, "c.txt"), "new");
 
-                Assert.True(WaitFor(() => Stored(cloud, "a.txt") == "first changed" && Stored(cloud, "c.txt") == "new", 120));
+                Assert.True(WaitFor(() => Stored(cloud, computer, "a.txt") == "first changed" && Stored(cloud, computer, "c.txt") == "new", 120));
 
                 SaveSetting(util, common, profile, "0");
                 File.AppendAllText(Path.Combine(source, "a.txt"), " again");
 
-                Assert.False(WaitFor(() => Stored(cloud, "a.txt") != "first changed", 45));
+                Assert.False(WaitFor(() => Stored(cloud, computer, "a.txt") != "first changed", 45));
             }
             finally
             {
@@ -77,10 +79,10 @@ namespace Tests.BrimeRel
             client.StopListening();
         }
 
-        private static string Stored(string cloud, string name)
+        private static string Stored(string cloud, string computer, string name)
         {
             string store = Path.Combine(cloud, "store");
-            string file = Directory.Exists(store) ? Directory.GetFiles(store, name, SearchOption.AllDirectories).FirstOrDefault(f => f.Contains(Path.DirectorySeparatorChar + "files" + Path.DirectorySeparatorChar)) : null;
+            string file = Directory.Exists(store) ? Directory.GetFiles(store, name, SearchOption.AllDirectories).FirstOrDefault(f => f.Contains(Path.DirectorySeparatorChar + "files" + Path.DirectorySeparatorChar + computer + Path.DirectorySeparatorChar)) : null;
             return file == null ? null : File.ReadAllText(file);
         }
 

@@ -2126,9 +2126,10 @@ namespace BrimeRel.RemoteManage
         {
             try
             {
-                if (profileChannelList.ContainsKey(data.profilename))
+                RemoteManagement.Channels.ConnectedChannels channels;
+                if (profileChannelList.TryGetValue(data.profilename, out channels))
                 {
-                    new Thread(() => profileChannelList[data.profilename].SendData(data)).Start();
+                    new Thread(() => channels.SendData(data)).Start();
                 }
             }
             catch { }
