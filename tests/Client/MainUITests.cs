@@ -202,5 +202,22 @@ namespace Tests.Client
                 main.Hide();
             }
         }
+
+        [Fact]
+        public void ASignInToANonDedupAccountClearsTheDeviceThatAnEarlierDedupSignInLeftOnTheRestoreTree()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                // A dedup account signed in first; the second account's sign-in lists its tree anew.
+                main.TreeView_Remote.m_treeViewAdv.DeviceID = "5c0b14b5z";
+                main.TreeView_Remote.m_treeViewAdv.DiskID = "5c0b14b5z";
+                UtilDedup.Instance.IsDedupServer = false;
+                typeof(Main_UI).GetMethod("InitializeRemoteTree", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                Assert.Equal(string.Empty, main.TreeView_Remote.m_treeViewAdv.DeviceID);
+                Assert.Equal(string.Empty, main.TreeView_Remote.m_treeViewAdv.DiskID);
+                main.Hide();
+            }
+        }
     }
 }

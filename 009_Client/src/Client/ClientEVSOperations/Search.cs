@@ -145,9 +145,9 @@ namespace Client.ClientEVSOperations
                     {
                         objGlobalOP.deviceID = string.Empty;
                     }
-                    // The results' device, where deleting or putting back a result reads it.
-                    listview_Search.Tag = objGlobalOP.deviceID;
                 }
+                // The results' device, where deleting or putting back a result reads it.
+                listview_Search.Tag = objGlobalOP.deviceID;
 
                 // Exactly one of search, Snapshot or Trash is set on the request. The processing
                 // message matches the mode.

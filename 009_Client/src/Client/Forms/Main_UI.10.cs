@@ -828,9 +828,9 @@ namespace Client.Forms
 
                     Write_Trace("InitializeRemoteTree: " + ex.Message);
                 }
-                TreeView_Remote.m_treeViewAdv.DeviceID = deviceId;
-                TreeView_Remote.m_treeViewAdv.DiskID = diskId;
             }
+            TreeView_Remote.m_treeViewAdv.DeviceID = deviceId;
+            TreeView_Remote.m_treeViewAdv.DiskID = diskId;
             try
             {
                 if (_treeView_Remote.InvokeRequired)
