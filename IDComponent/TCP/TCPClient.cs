@@ -161,7 +161,8 @@ namespace IDComponent.TCP
 
         /// <summary>
         /// Hands a message to the handlers. A message for another profile is skipped; CloseTray
-        /// raises <see cref="CloseApp"/>.
+        /// raises <see cref="CloseApp"/> and then ends the connection, so that the next
+        /// <see cref="SendMessage"/> connects again and <see cref="clientConnected"/> registers anew.
         /// </summary>
         private void Dispatch(TCPMessage message)
         {
@@ -176,6 +177,7 @@ namespace IDComponent.TCP
                 if (command != null && command.Command == Commands.CloseTray)
                 {
                     Raise(CloseApp);
+                    StopListening();
                 }
                 else if (MessageReceived != null)
                 {

@@ -353,7 +353,7 @@ namespace IDComponent.Utility
             }
             if (table.Count > 0 || databases.Count > 0)
             {
-                table["Databases"] = databases;
+                table["Databases"] = (string[])databases.ToArray(typeof(string));
             }
             return table;
         }

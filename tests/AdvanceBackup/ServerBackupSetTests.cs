@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AdvanceBackup;
@@ -40,22 +41,7 @@ namespace Tests.AdvanceBackup
         [Fact]
         public void SqlServerSetHoldsServerLoginAndCheckedDatabasesForTheMonitor()
         {
-            SQLServerControl control = new SQLServerControl { ApplicationDetails = details };
-            Set(control, "util", new Util(details.AppDataPath, details.ExePath));
-            Set(control, "m_strServerName", "HOST\\SQLEXPRESS");
-            Set(control, "m_strUserName", "sa");
-            Set(control, "m_strPassword", "s3cret");
-            ListView databases = Get<ListViewControl>(control, "lvwBkpDatabases").m_ListViewControl;
-            databases.CheckBoxes = true;
-            databases.Items.Add("master").Checked = true;
-            databases.Items.Add("sales").Checked = true;
-            databases.Items.Add("archive");
-            control.txtBackupDest.Text = destination;
-            Get<RadioButton>(control, "rbOnlineBkp").Checked = true;
-            Get<RadioButton>(control, "rbLocalBkp").Checked = false;
-            Get<RadioButton>(control, "rbBothBackup").Checked = false;
-            Get<RadioButton>(control, "rbDiff").Checked = true;
-            Get<RadioButton>(control, "rbInc").Checked = false;
+            SQLServerControl control = SqlControl();
             ScheduleEventArgs scheduled = null;
             control.LaunchSchedulerScreen += e => scheduled = e;
 
@@ -72,7 +58,20 @@ namespace Tests.AdvanceBackup
             Assert.Equal("s3cret", set["Password"]);
             Assert.Equal(destination, set["LocalPath"]);
             Assert.Equal("diff", set["BackupType"]);
-            Assert.Equal(new[] { "master", "sales" }, ((ArrayList)set["Databases"]).ToArray());
+            Assert.Equal(new[] { "master", "sales" }, (string[])set["Databases"]);
+        }
+
+        [Fact]
+        public void ReopenedSqlServerSetShowsItsDatabasesChecked()
+        {
+            Invoke(SqlControl(), "btnSqlBkpSchNow_Click");
+            SQLServerControl reopened = SqlControl();
+            ListView databases = Get<ListViewControl>(reopened, "lvwBkpDatabases").m_ListViewControl;
+            databases.Items.Cast<ListViewItem>().ToList().ForEach(item => item.Checked = false);
+
+            Invoke(reopened, "rbOnlineBackup_CheckedChanged");
+
+            Assert.Equal(new[] { "master", "sales" }, databases.CheckedItems.Cast<ListViewItem>().Select(item => item.Text));
         }
 
         [Fact]
@@ -108,6 +107,27 @@ namespace Tests.AdvanceBackup
             machine.ReadUserProfile(common, ini, section, "APIEXCHANGE_ONLINE", ref online);
             Assert.Equal("2010", version);
             Assert.Equal(destination, online);
+        }
+
+        /// <summary>The SQL Server screen signed in to HOST\SQLEXPRESS, master and sales of its three databases checked.</summary>
+        private SQLServerControl SqlControl()
+        {
+            SQLServerControl control = new SQLServerControl { ApplicationDetails = details };
+            Set(control, "util", new Util(details.AppDataPath, details.ExePath));
+            Set(control, "m_strServerName", "HOST\\SQLEXPRESS");
+            Set(control, "m_strUserName", "sa");
+            Set(control, "m_strPassword", "s3cret");
+            ListView databases = Get<ListViewControl>(control, "lvwBkpDatabases").m_ListViewControl;
+            databases.CheckBoxes = true;
+            databases.Items.AddRange(new[] { new ListViewItem("master"), new ListViewItem("sales"), new ListViewItem("archive") });
+            databases.Items[0].Checked = databases.Items[1].Checked = true;
+            control.txtBackupDest.Text = destination;
+            Get<RadioButton>(control, "rbOnlineBkp").Checked = true;
+            Get<RadioButton>(control, "rbLocalBkp").Checked = false;
+            Get<RadioButton>(control, "rbBothBackup").Checked = false;
+            Get<RadioButton>(control, "rbDiff").Checked = true;
+            Get<RadioButton>(control, "rbInc").Checked = false;
+            return control;
         }
 
         private static T Get<T>(object target, string name)

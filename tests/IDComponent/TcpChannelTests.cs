@@ -101,6 +101,38 @@ namespace Tests.IDComponent
             client.StopListening();
         }
 
+        [Fact]
+        public void CloseTrayEndsTheTrayConnectionSoItsNextPingRegistersAgain()
+        {
+            TCPClient mainUI = new TCPClient();
+            TCPClient tray = new TCPClient();
+            int connections = 0;
+            ManualResetEvent closed = new ManualResetEvent(false);
+            tray.clientConnected += (sender, e) =>
+            {
+                Interlocked.Increment(ref connections);
+                tray.SendMessage(new TCPCommand(Commands.Register, "TRAY"));
+            };
+            tray.CloseApp += (sender, e) => closed.Set();
+            BlockingCollection<TCPMessage> received = Collect(tray);
+            tray.SendMessage(new TCPCommand(Commands.Ping, "10:15:00"));
+            Next<TCPCommand>(received);
+
+            mainUI.SendMessage(new TCPCommand(Commands.MainUI, "MAINUI"));
+            mainUI.SendMessage(new TCPCommand(Commands.CloseTray, "CloseTray"));
+            Assert.True(closed.WaitOne(Wait));
+            DateTime end = DateTime.Now + Wait;
+            while (connections < 2 && DateTime.Now < end)
+            {
+                tray.SendMessage(new TCPCommand(Commands.Ping, "10:15:30"));
+                Thread.Sleep(100);
+            }
+
+            Assert.Equal(2, connections);
+            mainUI.StopListening();
+            tray.StopListening();
+        }
+
         private static BlockingCollection<TCPMessage> Collect(TCPClient client)
         {
             BlockingCollection<TCPMessage> received = new BlockingCollection<TCPMessage>();
