@@ -31,6 +31,10 @@ namespace Tests.Client
             new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sLogPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\",
                 ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "StatusKey", "0");
             Main_UI main = new Main_UI(string.Empty, mutex);
+            // The service-stopped warning is a modal box opened from the poll timer's thread, and a
+            // closed window's timer would go on polling into the next tests: neither is wanted here.
+            typeof(Main_UI).GetField("bIsSvcStopWarningShown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            main.Disposed += (sender, e) => Field<System.Timers.Timer>(main, "servicetestertimer").Stop();
             main.Show();
             Application.DoEvents();
             return main;
