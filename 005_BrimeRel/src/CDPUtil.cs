@@ -205,7 +205,7 @@ namespace BrimeRel
                 foreach (GlobalType.Scheduledval sch in objSch.m_schlist)
                 {
                     if (string.Equals(sch.username, username, StringComparison.OrdinalIgnoreCase) && string.Equals(sch.ProfileUser, profile, StringComparison.OrdinalIgnoreCase)
-                        && sch.BackupsetName.StartsWith("Default BackupSet", StringComparison.OrdinalIgnoreCase))
+                        && sch.BackupsetName.StartsWith("Default BackupSet", StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(sch.destination) && sch.destination != "/")
                     {
                         destination = sch.destination;
                     }

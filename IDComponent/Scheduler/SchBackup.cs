@@ -379,12 +379,13 @@ namespace IDComponent.Scheduler
         {
             string user = sch.username;
             string userFolder = m_AppPath + IBCOMMON + "\\" + user + "\\";
-            string password = string.Empty, pvtKey = string.Empty, errors = string.Empty;
+            string password = string.Empty, pvtKey = string.Empty, errors = string.Empty, encryption = string.Empty;
             m_Util.Read_File(userFolder, user + ".txt", ref password);
             password = Util.DecryptPwd(password);
             m_Util.GetPvtKey(user, ref pvtKey);
 
             string listFile = m_Util.GetBackupsetFilename(sch.BackupsetName, user, true);
+            string destination = string.IsNullOrEmpty(sch.destination) || sch.destination == "/" ? m_Util.BuildBackupDestination(user, false, ref encryption, m_Util.GetCompName(user), string.Empty) : sch.destination;
 
             string termFile = m_AppPath + ResourceDictionary.Resources.GetResource("scheduletermfile");
             TCPIP.Instance.SendMessage(new TCPCommand(Commands.SCH_JOB_STARTED, "1") { ProfileName = sProfileName });
@@ -404,7 +405,7 @@ namespace IDComponent.Scheduler
                     }
                 }, null, 1000, 1000))
                 {
-                    result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, sch.destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
+                    result = backup.StartBackup(m_AppPath, m_ExePath, user, password, pvtKey, listFile, destination, m_Util.GetDeviceInfo(user).DeviceID, m_Util.GetProxyStatus(), ref errors, termFile);
                 }
                 Util.DeleteFileEx(termFile);
                 while (paused && ProfileSetting(sProfileName, "PAUSEBACKUP_SCH") == "1" && !File.Exists(Util.NativePath(termFile)))
