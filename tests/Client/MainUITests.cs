@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -221,6 +223,45 @@ namespace Tests.Client
                 Assert.Equal(string.Empty, main.TreeView_Remote.m_treeViewAdv.DeviceID);
                 Assert.Equal(string.Empty, main.TreeView_Remote.m_treeViewAdv.DiskID);
                 main.Hide();
+            }
+        }
+
+        [Fact]
+        public void TheTrashViewOfANonDedupAccountAsksHerServerForHerTrash()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string server = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            using (HttpListener listener = new HttpListener())
+            {
+                // A non-dedup account whose database the engine reports as optimized opens her Trash view.
+                listener.Prefixes.Add(server + "/");
+                listener.Start();
+                string asked = null;
+                listener.GetContextAsync().ContinueWith(call => { asked = new StreamReader(call.Result.Request.InputStream).ReadToEnd(); call.Result.Response.Close(); });
+                GlobalOperation global = new GlobalOperation();
+                new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sAppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\nora\\",
+                    ResourceDictionary.Resources.GetResource("IBWINSERVERINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "QUOTASERVER", server);
+                UserDetails.GetUserDetailsObj().sUsername = "nora";
+                UserDetails.IsOptimizedDB = true;
+                main.IsTrashSearch = true;
+                try
+                {
+                    FolderBrowserModel model = new FolderBrowserModel(0, "Remote");
+                    object trash = model.GetChildren(global::TreeView.Controls.Tree.TreePath.Empty).Cast<object>().Single();
+                    model.GetChildren(new global::TreeView.Controls.Tree.TreePath(new[] { trash }));
+                    Assert.Contains("&trash=yes", asked);
+                }
+                finally
+                {
+                    main.IsTrashSearch = false;
+                    UserDetails.IsOptimizedDB = false;
+                    UserDetails.GetUserDetailsObj().sUsername = string.Empty;
+                    main.Hide();
+                }
             }
         }
     }

@@ -680,6 +680,8 @@ namespace Client.Utility
                                     strPostData = strPostData + "&start_date=" + Util.DatetimeToLong(m_mainUI.SnapShotStartDate) + "000123" + "&end_date=" + Util.DatetimeToLong(m_mainUI.SnapShotEndDate) + "000123";
                                 }
                             }
+                            else if (m_mainUI.IsTrashSearch)
+                                strPostData += "&trash=yes";
                             bool bUseproxy = false;
                             
                             bUseproxy = GlobalOp.GetProxyStatus();
