@@ -894,7 +894,7 @@ namespace Client.Forms
             {
                 // May be called from a worker thread, so the call is posted back to the UI thread
                 // and runs again there.
-                if (this.lbl_OpeartionMessage.InvokeRequired)
+                if (this.InvokeRequired)
                 {
                     this.Invoke(new valueDelegate(delegate ()
                     {
