@@ -51,6 +51,11 @@ namespace BackupTray
 
         void Instance_CloseApp(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventHandler<EventArgs>(Instance_CloseApp), new object[] { sender, e });
+                return;
+            }
             ServiceStopped = true;
             this.frmProgress.Visible = false;
             this.frmProgress.Hide();
@@ -59,6 +64,11 @@ namespace BackupTray
 
         void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             string sEmailID = string.Empty;
             try
             {
