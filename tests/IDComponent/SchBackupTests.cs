@@ -81,41 +81,11 @@ namespace Tests.IDComponent
             string[] engine = File.ReadAllLines(log);
             Assert.Equal("--backup", engine[0]);
             Assert.Contains("/data/docs", engine);
+            // no MIRROR key: the page saved dstpath="/", and the run goes where Backup Now puts the set
+            Assert.Contains("--dest=/" + util.GetCompName("u") + "/", engine);
             // the engine knows the set, and so its kind, by the list it is handed
             Assert.Equal("Default BackupSet_" + Util.StripSpecialChars(Util.GetCurrentProfilename()), util.GetBackupSetName("u", Array.Find(engine, a => a.StartsWith("--files-from=")).Substring(13)));
             Assert.True(SchUtil.TryParseTime(Assert.Single(service.m_schlist).Nexttransfer, out time) && time > DateTime.Now.AddHours(23));
-        }
-
-        [Fact]
-        public void ScheduleSavedWithTheRootBacksUpWhereBackupNowPutsTheSet()
-        {
-            if (Path.DirectorySeparatorChar != '/')
-            {
-                return;
-            }
-            string app = Path.Combine(Path.GetTempPath(), "schtest_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(app);
-            Util util = new Util(app, app);
-            util.WriteUserProfile(app + Util.IBCOMMON + "\\", Util.IBWINIDRIVEINI, Util.ELMERAIDRIVE, "UserName", "u");
-            util.WriteProfileNames();
-            List<string> profiles = new List<string>();
-            util.ReadProfileNames(ref profiles);
-            util.WriteBackupSetContent("Default BackupSet_" + Util.StripSpecialChars(Util.GetCurrentProfilename()), "u", new List<string> { "/data/docs" }, (int)BackupSetType.Default, false, false);
-            string log = app + "engine.log";
-            File.WriteAllText(app + "Engine.exe", "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done >> " + log + "\n");
-            Process.Start("chmod", "+x " + app + "Engine.exe").WaitForExit();
-
-            // no MIRROR key: the Schedule page saves dstpath="/"
-            SchControl page = new SchControl();
-            page.SetUserDetails("u", app, app);
-            page.ReadSchData(false, false);
-            DateTime time = DateTime.Now.AddSeconds(2);
-            page.Sch_ShowSelectedRecord(new GlobalType.Scheduledval { ScheduledForDay = "1234567", Nexttransfer = time.ToString(SchUtil.TimeFormat, CultureInfo.InvariantCulture), CuttOffTime = "" });
-            page.SaveScheduleData();
-            Thread.Sleep(time - DateTime.Now + TimeSpan.FromSeconds(1));
-            Assert.Equal(1, new SchBackup(app, app).ExecuteSchBackup("Service", profiles[0], "backup", 100, false));
-
-            Assert.Contains("--dest=/" + util.GetCompName("u") + "/", File.ReadAllLines(log));
         }
     }
 }
