@@ -150,9 +150,7 @@ namespace Tests.Client
             {
                 main.Show();
                 Application.DoEvents();
-                // The service-stopped warning is a modal box; no service runs here.
-                typeof(Main_UI).GetField("bIsSvcStopWarningShown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
-                main.Disposed += (sender, e) => ((System.Timers.Timer)Field(main, "servicetestertimer")).Stop();
+                MainUITests.KeepQuiet(main);
                 Login login = Application.OpenForms.OfType<Login>().Single(form => form.Visible);
                 login.textBox_Username.Text = email;
                 login.textBox_Password.Text = password;

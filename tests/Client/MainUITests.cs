@@ -12,6 +12,7 @@ using Backup.Controls;
 using Client.Forms;
 using Client.Utility;
 using IDComponent.AppResource;
+using IDComponent.TCP;
 using IDComponent.Utility;
 using Tests.UserControls;
 using UserControls;
@@ -33,13 +34,25 @@ namespace Tests.Client
             new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sLogPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\",
                 ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "StatusKey", "0");
             Main_UI main = new Main_UI(string.Empty, mutex);
-            // The service-stopped warning is a modal box opened from the poll timer's thread, and a
-            // closed window's timer would go on polling into the next tests: neither is wanted here.
-            typeof(Main_UI).GetField("bIsSvcStopWarningShown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
-            main.Disposed += (sender, e) => Field<System.Timers.Timer>(main, "servicetestertimer").Stop();
+            KeepQuiet(main);
             main.Show();
             Application.DoEvents();
             return main;
+        }
+
+        /// <summary>
+        /// The service-stopped warning is a modal box opened from the poll timer's thread: a window of these tests never
+        /// shows it. A closed window stays subscribed to this process's channel, where each reconnect would arm the warning
+        /// again and each Server-tab answer restarts its timer, so once closed it neither polls nor takes reconnects.
+        /// </summary>
+        internal static void KeepQuiet(Main_UI main)
+        {
+            typeof(Main_UI).GetField("bIsSvcStopWarningShown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            main.Disposed += (sender, e) =>
+            {
+                TCPClientWrapper.Instance.clientConnected -= (EventHandler<EventArgs>)Delegate.CreateDelegate(typeof(EventHandler<EventArgs>), main, "client_clientConnected");
+                Field<System.Timers.Timer>(main, "servicetestertimer").Elapsed -= (System.Timers.ElapsedEventHandler)Delegate.CreateDelegate(typeof(System.Timers.ElapsedEventHandler), main, "servicetestertimer_Elapsed");
+            };
         }
 
         private static T Field<T>(object owner, string name)
