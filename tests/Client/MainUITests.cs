@@ -208,6 +208,38 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void PutBackWithNothingTickedAfterAnEarlierPutBackStartsNoMove()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                GlobalOperation global = new GlobalOperation();
+                string temp = Path.Combine(global.sLogPath, global.sLocalTemp).Replace('\\', Path.DirectorySeparatorChar);
+                string engineArgs = Path.Combine(temp, "MTO_Args.txt");
+                // An earlier put back left its list; now nothing is ticked in the search results and the user reads the message.
+                Directory.CreateDirectory(temp);
+                File.WriteAllText(Path.Combine(temp, "MTOFile.txt"), "/docs/a.txt");
+                File.Delete(engineArgs);
+                bool told = false;
+                user.Tick += delegate
+                {
+                    MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
+                    if (box != null)
+                    {
+                        told = true;
+                        ((Button)box.Controls.Find("btnOK", true).Single()).PerformClick();
+                    }
+                };
+                user.Start();
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<PictureBox>(main, "pic_TrashPutBack"), new object[] { EventArgs.Empty });
+                Assert.True(told);
+                Assert.False(File.Exists(engineArgs));
+                main.Hide();
+            }
+        }
+
+        [Fact]
         public void TheRestoreTreeStaysOpenToTheUserOnceItsRootIsListed()
         {
             using (Mutex mutex = new Mutex(false))

@@ -422,15 +422,17 @@ namespace Client.ClientEVSOperations
 
 
         /// <summary>
-        /// Always returns true unless an exception escapes, because the result of
-        /// WritetoDeleteFileFromTreeView is ignored. An empty selection therefore still reaches the
-        /// move.
+        /// Returns the result of WritetoDeleteFileFromTreeView, so an empty selection stops after
+        /// its message and never reaches the move; false also when an exception escapes.
         /// </summary>
         private bool WritetoMoveFile(GlobalOperation m_GlobalOp, Util objUtil, TreeViewControl_Old TVControl = null)
         {
             try
             {
-                WritetoDeleteFileFromTreeView(m_GlobalOp, TVControl, objUtil, m_UIForm);
+                if (!WritetoDeleteFileFromTreeView(m_GlobalOp, TVControl, objUtil, m_UIForm))
+                {
+                    return false;
+                }
                 string path = m_GlobalOp.sAppPath + IBCOMMON + "\\" + m_GlobalOp.sUsername + "\\" + "ListViewRestoreSet.txt";
                 return true;
             }
