@@ -60,6 +60,23 @@ namespace Tests.Client
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        /// <summary>The user answers each box the window opens with the named button.</summary>
+        private static System.Windows.Forms.Timer AnswerEachBox(string button, Action answered)
+        {
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += delegate
+            {
+                MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
+                if (box != null)
+                {
+                    answered();
+                    ((Button)box.Controls.Find(button, true).Single()).PerformClick();
+                }
+            };
+            user.Start();
+            return user;
+        }
+
         private static void WaitFor(Func<bool> condition)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -176,21 +193,12 @@ namespace Tests.Client
         {
             using (Mutex mutex = new Mutex(false))
             using (Main_UI main = OpenMainWindow(mutex))
-            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            using (AnswerEachBox("btnYes", delegate { }))
             {
                 GlobalOperation global = new GlobalOperation();
                 string input = (global.sAppPath + Util.CurrentUser(global.sLogPath) + "\\IDTEMP\\InputFile_EmptyTrash.txt").Replace('\\', Path.DirectorySeparatorChar);
                 // A dedup account empties its trash through the remote tree; the user answers Yes.
                 UtilDedup.Instance.IsDedupServer = true;
-                user.Tick += delegate
-                {
-                    MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
-                    if (box != null)
-                    {
-                        ((Button)box.Controls.Find("btnYes", true).Single()).PerformClick();
-                    }
-                };
-                user.Start();
                 try
                 {
                     for (int i = 0; i < 2; i++)
@@ -210,9 +218,10 @@ namespace Tests.Client
         [Fact]
         public void PutBackWithNothingTickedAfterAnEarlierPutBackStartsNoMove()
         {
+            bool told = false;
             using (Mutex mutex = new Mutex(false))
             using (Main_UI main = OpenMainWindow(mutex))
-            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            using (AnswerEachBox("btnOK", () => told = true))
             {
                 GlobalOperation global = new GlobalOperation();
                 string temp = Path.Combine(global.sLogPath, global.sLocalTemp).Replace('\\', Path.DirectorySeparatorChar);
@@ -221,17 +230,6 @@ namespace Tests.Client
                 Directory.CreateDirectory(temp);
                 File.WriteAllText(Path.Combine(temp, "MTOFile.txt"), "/docs/a.txt");
                 File.Delete(engineArgs);
-                bool told = false;
-                user.Tick += delegate
-                {
-                    MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
-                    if (box != null)
-                    {
-                        told = true;
-                        ((Button)box.Controls.Find("btnOK", true).Single()).PerformClick();
-                    }
-                };
-                user.Start();
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<PictureBox>(main, "pic_TrashPutBack"), new object[] { EventArgs.Empty });
                 Assert.True(told);
                 Assert.False(File.Exists(engineArgs));
