@@ -238,6 +238,41 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void TheTrashViewOfAnAccountWhoseDatabaseIsNotOptimizedListsHerWholeTrash()
+        {
+            // The engine stand-in on a cloud data folder of the test's own: a non-dedup account, her database not optimized, with one file in her trash.
+            string cloud = Path.Combine(Path.GetTempPath(), "trash_" + Guid.NewGuid().ToString("N"));
+            string trash = Path.Combine(cloud, "store", "nora", "default", "trash", "PC1");
+            Directory.CreateDirectory(trash);
+            File.WriteAllText(Path.Combine(trash, "old.txt"), "old");
+            File.WriteAllText(Path.Combine(cloud, "accounts.txt"), "nora@example.com|nora|Secret1|A|DEFAULT|NOT SET||0|1073741824|0\n");
+            Environment.SetEnvironmentVariable("CLOUD_DATA", cloud);
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                // The engine stand-in lies beside the tests, not in the test host's folder.
+                string exe = UserDetails.GetUserDetailsObj().sEXEPath;
+                UserDetails.GetUserDetailsObj().sEXEPath = AppDomain.CurrentDomain.BaseDirectory;
+                UserDetails.GetUserDetailsObj().sUsername = "nora";
+                UserDetails.GetUserDetailsObj().sPassword = "Secret1";
+                UserDetails.GetUserDetailsObj().sPvtKey = "DEFAULTACCOUNT";
+                try
+                {
+                    // The Backup page fills the search box with its placeholder after sign-in; then the user opens Trash.
+                    typeof(Main_UI).GetMethod("UpdateUIComponents", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { "Backuptabpage" });
+                    typeof(Main_UI).GetMethod("pictureBox1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(new[] { "/PC1/old.txt" }, Field<ListViewControl>(main, "listView_Search").m_ListViewControl.Items.Cast<ListViewItem>().Select(item => item.Text));
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().sEXEPath = exe;
+                    UserDetails.GetUserDetailsObj().ResetUserDetails();
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void TheRestoreTreeStaysOpenToTheUserOnceItsRootIsListed()
         {
             using (Mutex mutex = new Mutex(false))
