@@ -95,7 +95,7 @@ namespace WindowsApplication4
                String[] arguments = Environment.GetCommandLineArgs();
                 // The named mutex is global, so a second copy started in any session finds it held
                 // and exits at once without doing any work.
-                using (Mutex mutex = new Mutex(false, @"Global\" + appGuid))
+                Mutex mutex = instanceMutex = new Mutex(false, @"Global\" + appGuid);
                 {
                     // WaitOne with a zero timeout does not block. It returns false when another
                     // process already owns the mutex.
@@ -197,9 +197,9 @@ namespace WindowsApplication4
                             if (psOutput.Count > 0)
                             {
                                 bool commandexec = false;
-                                // Polls without any delay. The loop ends only when a request
-                                // reports a status containing "Completed", or when the request can
-                                // no longer be found.
+                                // Polls once a second. The loop ends when a request reports a
+                                // status containing "Completed" or "Failed", or when the request
+                                // can no longer be found.
                                 while (true)
                                 {
                                     String CheckCommand = "Get-MailboxImportRequest -Name " + jobName;
@@ -209,12 +209,18 @@ namespace WindowsApplication4
                                     {
                                         foreach (PSObject resultObj in psOutputCheckDomain)
                                         {
-                                            // A Status of Failed or Queued keeps the loop polling.
-                                            // Only "Completed" counts as done.
+                                            // A Status of Queued keeps the loop polling.
+                                            // "Completed" or "Failed" ends it.
                                             string status = resultObj.Properties["Status"].Value.ToString();
                                             if (status.Contains("Completed"))
                                             {
                                                 writetraceforcluster("completed the restore operaion for user :: " + Commandline[2].ToString());
+                                                commandexec = true;
+                                                break;
+                                            }
+                                            if (status.Contains("Failed"))
+                                            {
+                                                writetraceforcluster("Failed the restore operaion for user :: " + Commandline[2].ToString());
                                                 commandexec = true;
                                                 break;
                                             }
@@ -230,6 +236,7 @@ namespace WindowsApplication4
                                     {
                                         break;
                                     }
+                                    Thread.Sleep(1000);
                                 }
                             }
                             else
@@ -1307,6 +1314,12 @@ namespace WindowsApplication4
                                     commandexec = true;
                                     break;
                                 }
+                                if (status.Contains("Failed"))
+                                {
+                                    writetraceforcluster("Failed the cluster mailbox backup operation "+ username);
+                                    commandexec = true;
+                                    break;
+                                }
                             }
                         }
                         else
@@ -1319,12 +1332,12 @@ namespace WindowsApplication4
                             CheckDomainpipe.Dispose();
                             break;
                         }
-                        // Polls once a second. Only a "Completed" status ends the wait normally.
+                        // Polls once a second. A "Completed" or "Failed" status ends the wait normally.
                         Thread.Sleep(1000);
                     }
                     if (commandexec)
                     {
-                        // Completed requests are removed so they do not build up on the server.
+                        // Completed or failed requests are removed so they do not build up on the server.
                         removeclustermailbox(username+"\\"+jobName);
                     }
                     psOutput.Clear();
@@ -1739,7 +1752,7 @@ namespace WindowsApplication4
                 // The exec step runs this file, which blocks until VSS_status.txt reads "2". That
                 // keeps the backup session open while the files are copied from the shadows.
                 StreamWriter wr = new StreamWriter(vssexportfolder + "\\vssdisk.cmd");
-                wr.Write("START /Wait wscript " + '"' + scrippath + '"' + "vss_wait.vbs");
+                wr.Write("START /Wait wscript " + '"' + scrippath + "vss_wait.vbs" + '"');
                 wr.Close();
                 Create_waitscript(scrippath);
                 fdfd = fdfd + "exec  " + vssexportfolder + "\\vssdisk.cmd\r\n";
@@ -1968,6 +1981,8 @@ namespace WindowsApplication4
                     {
                         loopcont = "5";
                         writetrace("Exited from the Diskshadow with null", 1);
+                        status = 0;
+                        break;
                     }
                     if (line.Contains(search))
                     {
@@ -2486,5 +2501,7 @@ namespace WindowsApplication4
         private RunspaceConfiguration rsconfig_cluster;
 
         private Runspace runSpace_cluster;
+
+        private static Mutex instanceMutex;
     }
 }
