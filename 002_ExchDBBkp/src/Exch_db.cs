@@ -558,7 +558,7 @@ namespace ExchDBBkp
         /// </summary>
         private static void RestartWindowsService(string serviceName)
         {
-            MessageBox.Show(serviceName);
+            Trace.WriteLine(serviceName);
             ServiceController MyTestService = new ServiceController(serviceName);
             try
             {
@@ -3182,7 +3182,13 @@ namespace ExchDBBkp
                 using (PowerShell PowerShellInstance = PowerShell.Create())
                 {
                     PowerShellInstance.AddCommand("Get-Mailboxserver");
-                    PowerShellInstance.Invoke();
+                    try
+                    {
+                        PowerShellInstance.Invoke();
+                    }
+                    catch (System.Exception)
+                    {
+                    }
 
                 }
                 RunspaceConfiguration rsconfig = RunspaceConfiguration.Create();
@@ -3203,7 +3209,7 @@ namespace ExchDBBkp
                 System.Collections.ObjectModel.Collection<PSObject> myCollection1 = pipeline1.Invoke();
                 foreach (PSObject the_result in myCollection1)
                 {
-                    cluster_name = ((PSObject)(the_result.BaseObject)).ToString();
+                    cluster_name = the_result.BaseObject.ToString();
 
 
                 }
