@@ -349,10 +349,9 @@ namespace RemoteManageReadWrite
                                     {
                                         if (!string.IsNullOrEmpty(item))
                                         {
-                                            // Containment is a plain substring test, not a
-                                            // path-prefix test. For example, "C:\Doc" matches
-                                            // "C:\Docs\a.txt".
-                                            if (item.Contains(fileName))
+                                            // Containment is a path-prefix test. For example,
+                                            // "C:\Doc" does not match "C:\Docs\a.txt".
+                                            if (IsSameOrUnderPath(item, fileName))
                                             {
                                                 if (item.Equals(fileName))
                                                 {
@@ -362,7 +361,7 @@ namespace RemoteManageReadWrite
                                                 {
                                                     int index = 0;
                                                     string newItem = item;
-                                                    while (newItem.Contains(fileName))
+                                                    while (IsSameOrUnderPath(newItem, fileName))
                                                     {
                                                         index++;
                                                         // index counts the matched entries. When the end of
@@ -384,7 +383,7 @@ namespace RemoteManageReadWrite
                                                     break;
                                                 }
                                             }
-                                            else if (fileName.Contains(item))
+                                            else if (IsSameOrUnderPath(fileName, item))
                                             {
                                                 if ((File.GetAttributes(item) & FileAttributes.Directory) == FileAttributes.Directory)
                                                 {
@@ -443,6 +442,11 @@ namespace RemoteManageReadWrite
                 objUtil.Write_Trace("Error in AddContextMenuItemsToBackupSet. Reason: " + ex.Message);
                 return false;
             }
+        }
+
+        private static bool IsSameOrUnderPath(string path, string folder)
+        {
+            return path.Equals(folder) || path.StartsWith(folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal);
         }
 
         void client_clientConnected(object sender, EventArgs e)
