@@ -65,12 +65,16 @@ namespace AdvanceBackup
                 bool isbackup = sender.Equals(btnHyperVBackup_AdvBkpfrm);
                 CurrentScreen = isbackup ? AdvanceScreen.HyperVBackup : AdvanceScreen.HyperVRestore;
 
-                // These subscriptions run on every click and are never removed here, so after n
-                // clicks each child event reaches this screen n times. Code that subscribes
-                // elsewhere must keep that in mind.
+                // These subscriptions are removed before being added on every click, so each child
+                // event reaches this screen once however often the button is clicked. Code that
+                // subscribes elsewhere must keep that in mind.
+                hyperVControl1.LaunchSchedulerScreen -= Control_LaunchSchedulerScreen;
                 hyperVControl1.LaunchSchedulerScreen += Control_LaunchSchedulerScreen;
+                hyperVControl1.RefreshSchedulerScreen -= Control_RefreshSchedulerScreen;
                 hyperVControl1.RefreshSchedulerScreen += Control_RefreshSchedulerScreen;
+                hyperVControl1.VersionInfoVisibleChanged -= Control_VersionInfoVisibleChanged;
                 hyperVControl1.VersionInfoVisibleChanged += Control_VersionInfoVisibleChanged;
+                hyperVControl1.StopServicePolling -= Control1_StopServicePolling;
                 hyperVControl1.StopServicePolling += Control1_StopServicePolling;
                 hyperVControl1.ApplicationDetails = ApplicationDetails;
 
@@ -195,9 +199,13 @@ namespace AdvanceBackup
                 bool isbackup = sender.Equals(btnVMWareBackup_AdvBkpfrm);
                 CurrentScreen = isbackup ? AdvanceScreen.VmwareBackup : AdvanceScreen.VmwareRestore;
 
+                vMwareControl1.LaunchSchedulerScreen -= Control_LaunchSchedulerScreen;
                 vMwareControl1.LaunchSchedulerScreen += Control_LaunchSchedulerScreen;
+                vMwareControl1.RefreshSchedulerScreen -= Control_RefreshSchedulerScreen;
                 vMwareControl1.RefreshSchedulerScreen += Control_RefreshSchedulerScreen;
+                vMwareControl1.VersionInfoVisibleChanged -= Control_VersionInfoVisibleChanged;
                 vMwareControl1.VersionInfoVisibleChanged += Control_VersionInfoVisibleChanged;
+                vMwareControl1.StopServicePolling -= Control1_StopServicePolling;
                 vMwareControl1.StopServicePolling += Control1_StopServicePolling;
                 vMwareControl1.ApplicationDetails = ApplicationDetails;
 
@@ -283,9 +291,13 @@ namespace AdvanceBackup
                 bool isbackup = sender.Equals(btnOffice365Backup_AdvBkpfrm);
                 CurrentScreen = isbackup ? AdvanceScreen.Office365Backup : AdvanceScreen.Office365Restore;
 
+                office365Control1.LaunchSchedulerScreen -= Control_LaunchSchedulerScreen;
                 office365Control1.LaunchSchedulerScreen += Control_LaunchSchedulerScreen;
+                office365Control1.RefreshSchedulerScreen -= Control_RefreshSchedulerScreen;
                 office365Control1.RefreshSchedulerScreen += Control_RefreshSchedulerScreen;
+                office365Control1.VersionInfoVisibleChanged -= Control_VersionInfoVisibleChanged;
                 office365Control1.VersionInfoVisibleChanged += Control_VersionInfoVisibleChanged;
+                office365Control1.StopServicePolling -= Control1_StopServicePolling;
                 office365Control1.StopServicePolling += Control1_StopServicePolling;
                 office365Control1.ApplicationDetails = ApplicationDetails;
 
