@@ -478,6 +478,7 @@ namespace AdvanceBackup.Exchange
                 // The loop polls every millisecond until the child exits, so the caller blocks for
                 // the whole run. That is why it is used only on the background worker.
                 StreamReader srOutput = Proc.StandardOutput;
+                srOutput.ReadToEnd();
                 do
                 {
                     System.Threading.Thread.Sleep(1);
@@ -518,7 +519,7 @@ namespace AdvanceBackup.Exchange
                 IDComponent.Utility.Util.Delete(false, applicationpath + "\\" + IBCOMMON + "\\Session\\restore\\IBExchBrickRestore.txt");
                 try
                 {
-                    System.IO.File.CreateText(applicationpath + "\\" + IBCOMMON + "\\Session\\IBExchBrickRestore.txt");
+                    System.IO.File.CreateText(applicationpath + "\\" + IBCOMMON + "\\Session\\IBExchBrickRestore.txt").Dispose();
                 }
                 catch (Exception)
                 {
@@ -558,7 +559,7 @@ namespace AdvanceBackup.Exchange
                 IsRestoreInProgress = false;
                 // The status file is reset to "0" whatever the tool did. This handler does not
                 // inspect e.Error.
-                WriteExchangeStatus(ApplicationDetails.AppDataPath + IBCOMMON + "\\" + BRICKSTATUS, "0");
+                WriteExchangeStatus(ApplicationDetails.ExePath + IBCOMMON + "\\IBExchBrickRestoreStatus.txt", "0");
                 objUtil.Write_Trace("Completed Exchange Server brick level restore for mailbox");
                 UserControls.MessageBoxForm.Show(UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_BRICK_RESTORECOMPLETE"));
             }
@@ -1896,19 +1897,25 @@ namespace AdvanceBackup.Exchange
                 {
                     clusterExch = cmbClusterExchange.Text;
                 }
-                objUtil.Read_File_ASCII(string.Format("{0}\\{1}\\{2}\\", ApplicationDetails.AppDataPath, IBCOMMON, ApplicationDetails.UserName), EXCHBRICKBKSET, ref bkpsetInfo);
-                string[] separator = new string[] { "\b\b" };
-                // The split drops empty fields, so the positions of later fields move left
-                // whenever earlier ones are empty. The entry read at index 9 depends on which of
-                // the earlier fields held text when the file was written.
-                string[] backupSelValue = bkpsetInfo.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-                // More than ten parts are required before index 9 is read. A missing or short file
-                // restores no check marks.
-                if (backupSelValue != null && backupSelValue.Length > 10)
+                if (!string.IsNullOrEmpty(clusterExch.Trim()))
                 {
-                    if (!string.IsNullOrEmpty(backupSelValue[9]))
+                    objUtil.Read_File_ASCII(string.Format("{0}\\{1}\\{2}\\", ApplicationDetails.AppDataPath, IBCOMMON, ApplicationDetails.UserName), EXCHBRICKBKSET.Replace(".txt", "_" + clusterExch + ".txt"), ref bkpsetInfo);
+                }
+                if (string.IsNullOrEmpty(bkpsetInfo))
+                {
+                    objUtil.Read_File_ASCII(string.Format("{0}\\{1}\\{2}\\", ApplicationDetails.AppDataPath, IBCOMMON, ApplicationDetails.UserName), EXCHBRICKBKSET, ref bkpsetInfo);
+                }
+                string[] separator = new string[] { "\b\b" };
+                // The split keeps empty fields, so every field stays at its written position. The
+                // mailbox list is the field at index 11.
+                string[] backupSelValue = bkpsetInfo.Split(separator, StringSplitOptions.None);
+                // More than eleven parts are required before index 11 is read. A missing or short
+                // file restores no check marks.
+                if (backupSelValue != null && backupSelValue.Length > 11)
+                {
+                    if (!string.IsNullOrEmpty(backupSelValue[11]))
                     {
-                        foreach (string stringvalue in backupSelValue[9].Trim().Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries))
+                        foreach (string stringvalue in backupSelValue[11].Trim().Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries))
                         {
                             // Substring(3) removes the three-character node-kind prefix, such as
                             // "US_" or "MB_", before the path is matched against node text under
