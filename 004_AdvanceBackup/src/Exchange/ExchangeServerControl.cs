@@ -855,7 +855,7 @@ namespace AdvanceBackup.Exchange
                     // "D_SRV\Annot\SG1\\r\n" followed by "F_SRV\Annot\SG1\DB1\\r\n".
                     // SetStoredValues splits on the same "\\r\n" pair, so both sides must keep
                     // this terminator.
-                    strSelectedItems = string.Join("\\" + "\r\n", strSplitItems) + "\\" + "\r\n";
+                    strSelectedItems = strSplitItems.Length > 0 ? string.Join("\\" + "\r\n", strSplitItems) + "\\" + "\r\n" : string.Empty;
                 }
                 else if (sExchangeVersion == 2010 || sExchangeVersion == 2013)
                 {
@@ -1383,10 +1383,11 @@ namespace AdvanceBackup.Exchange
                         string[] subItems = objArr[2] as string[];
                         if (subItems != null)
                         {
+                            resultRstr = subItems.Length > 0;
                             foreach (string subItem in subItems)
                             {
                                 objExchangeServer.WriteExchangeProfile(ref arrData, objArr[0].ToString() + "\\", subItem, (int)sExchangeVersion, ref Complete, ref pCount);
-                                resultRstr = objExchangeServer.ExchSrvrRestore(objArr[1].ToString(), objArr[0].ToString() + "\\ExchBackupINI.ini", sExchangeVersion);
+                                resultRstr &= objExchangeServer.ExchSrvrRestore(objArr[1].ToString(), objArr[0].ToString() + "\\ExchBackupINI.ini", sExchangeVersion);
                                 // The counters are reset so that each storage group/database entry
                                 // starts its profile write from zero.
                                 Complete = 0;
