@@ -79,10 +79,10 @@ namespace AdvanceBackup
         private static extern long GetBackupRestoreRegistered([MarshalAs(UnmanagedType.LPWStr)] String wszServername, [MarshalAs(UnmanagedType.LPWStr)] String wszRegisterApps);
 
         [DllImport("ExchangeAPI.dll", EntryPoint = "GetInstanceNames")]
-        private static extern long GetInstanceNames(String wszServername, String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] String wszInstancenames);
+        private static extern long GetInstanceNames([MarshalAs(UnmanagedType.LPWStr)] String wszServername, [MarshalAs(UnmanagedType.LPWStr)] String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] String wszInstancenames);
         
         [DllImport("ExchangeAPI.dll", EntryPoint = "GetDatabaseDisplaynames")]
-        private static extern long GetDatabaseDisplaynames(String wszServername, String wszAnnotation, String wszInstancenames, [MarshalAs(UnmanagedType.LPWStr)] String wszDatabasename);
+        private static extern long GetDatabaseDisplaynames([MarshalAs(UnmanagedType.LPWStr)] String wszServername, [MarshalAs(UnmanagedType.LPWStr)] String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] String wszInstancenames, [MarshalAs(UnmanagedType.LPWStr)] String wszDatabasename);
 
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal,int size, string filePath);
