@@ -45,10 +45,10 @@ namespace AdvanceBackup
         extern static private Int64 GetBackupRestoreRegistered([MarshalAs(UnmanagedType.LPWStr)] string wszServername, [MarshalAs(UnmanagedType.LPWStr)] string wszRegisterApps);
 
         [DllImport("ExchangeAPI64.dll", EntryPoint = "GetInstanceNames")]
-        extern static private Int64 GetInstanceNames(String wszServername, String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] string wszInstancenames);
+        extern static private Int64 GetInstanceNames([MarshalAs(UnmanagedType.LPWStr)] String wszServername, [MarshalAs(UnmanagedType.LPWStr)] String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] string wszInstancenames);
 
         [DllImport("ExchangeAPI64.dll", EntryPoint = "GetDatabaseDisplaynames")]
-        extern static private Int64 GetDatabaseDisplaynames(String wszServername, String wszAnnotation, String wszInstancenames, [MarshalAs(UnmanagedType.LPWStr)] string wszDatabasename);
+        extern static private Int64 GetDatabaseDisplaynames([MarshalAs(UnmanagedType.LPWStr)] String wszServername, [MarshalAs(UnmanagedType.LPWStr)] String wszAnnotation, [MarshalAs(UnmanagedType.LPWStr)] String wszInstancenames, [MarshalAs(UnmanagedType.LPWStr)] string wszDatabasename);
         
         /// <summary>
         /// Verifies whether Exchange server is installed or not
@@ -112,11 +112,10 @@ namespace AdvanceBackup
             {
                 string ExchangeInformation = "";
                 IDComponent.Utility.Util objUtil = new IDComponent.Utility.Util("", "");
-                Exchange.ExchangeUtil.ShellExecuteforSQlExchange(Application.StartupPath + "\\" + IB_ID_EXCHBKP64EXE, "3");
-                // This delete runs after the helper call and before the read, so the read sees the
-                // file only if it still exists; moving the delete ahead of the helper call changes
-                // what this method returns.
+                // This delete runs before the helper call, so the read sees only the file the
+                // helper writes in this call.
                 IDComponent.Utility.Util.Delete(false, Application.StartupPath + "\\ExchTreeInfo.ini");
+                Exchange.ExchangeUtil.ShellExecuteforSQlExchange(Application.StartupPath + "\\" + IB_ID_EXCHBKP64EXE, "3");
                 objUtil.ReadUserProfile(Application.StartupPath, "\\ExchTreeInfo.ini", "IBEXCHINFO", "EXCHANGE", ref  ExchangeInformation);
                 if (ExchangeInformation == "1")
                 {
@@ -416,7 +415,7 @@ namespace AdvanceBackup
                     string exchangeVersionPath = "";
                     if (iVal >= 6)
                     {
-                        exchangeVersionPath = (IDComponent.Utility.Util.ReadFromRegistry("HKEY_CURRENT_USER", @"SYSTEM\CurrentControlSet\Control\BackupRestore\DllPaths", "esebcli2")).ToString();
+                        exchangeVersionPath = (IDComponent.Utility.Util.ReadFromRegistry("HKEY_LOCAL_MACHINE", @"SYSTEM\CurrentControlSet\Control\BackupRestore\DllPaths", "esebcli2")).ToString();
                     }
                     else
                     {
