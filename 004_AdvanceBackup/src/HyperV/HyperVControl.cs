@@ -710,7 +710,7 @@ namespace AdvanceBackup.HyperV
             try
             {
                 objUtil = new Util(ApplicationDetails.AppDataPath, ApplicationDetails.ExePath);
-                string backupsetFile = objUtil.GetBackupsetFilename(this.hyperVBkset, ApplicationDetails.UserName, false);
+                string backupsetFile = objUtil.GetBackupsetFilename(this.rbLocalBkp.Checked ? this.hyperVBkset + "[Local]" : this.hyperVBkset, ApplicationDetails.UserName, false);
                 if (!string.IsNullOrEmpty(backupsetFile) && objUtil.Read_File(string.Format("{0}\\{1}\\{2}\\", ApplicationDetails.AppDataPath, "IBCOMMON", ApplicationDetails.UserName), backupsetFile + "_bkpdata.txt", ref data))
                 {
                     vmInfoList = data.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -1223,8 +1223,9 @@ namespace AdvanceBackup.HyperV
                             objValue.Write_Trace("Resore ini file exists" + strBackupDirPath + "\\" + tempVM.Name + "_" + tempVM.VMID + "\\Hypervbackup.ini");
                             bIsEmailReport = true;
                         }
-                        // Blocks until the status file appears. The outcome is then taken from
-                        // bRestoreSuccess and strRestoreErrorMsg, not from the return value.
+                        // Blocks until the status file appears, the service answers or the connection
+                        // to it ends. The outcome is then taken from bRestoreSuccess and
+                        // strRestoreErrorMsg, not from the return value.
                         RestoreHyperV(tempVM, strBackupDirPath);
                         if (bIsEmailReport)
                         {
@@ -1382,7 +1383,7 @@ namespace AdvanceBackup.HyperV
                 {
                     Thread.Sleep(500);
                     Application.DoEvents();
-                } while (!File.Exists(commonPath + "\\hypvrest.txt"));
+                } while (!File.Exists(commonPath + "\\hypvrest.txt") && !isFinished && this.IsRestoreInProgress);
                 objUtil.Write_Trace("hypvrest.txt exists inside loop. Hence breaking the loop. " + commonPath + "\\hypvrest.txt");
                 objUtil.Write_Trace("hypvrest.txt exists after loop. ");
                 // Gives the writer of hypvrest.txt four seconds to finish before the file is read.
