@@ -64,6 +64,11 @@ namespace AdvanceBackup.Office365
         /// </summary>
         bool bIsRSyncUser;
 
+        /// <summary>
+        /// Outcome of the last Office365Restore response, passed on to the completion handler.
+        /// </summary>
+        volatile bool bRestoreSucceeded;
+
         #endregion
 
         #region Events
@@ -146,6 +151,7 @@ namespace AdvanceBackup.Office365
                 {                                      
                     // Set before the success check so that a failed restore also ends the wait.
                     // The error is then shown to the user.
+                    bRestoreSucceeded = advanceBackupResponse.IsSuccess;
                     bTCPResponceReceived = true;
                     if (!advanceBackupResponse.IsSuccess)
                     {
@@ -366,12 +372,13 @@ namespace AdvanceBackup.Office365
                                 txtOflFilePath.Text = strRestoreVal[1].Replace("onlinepath:", "").Trim();
                                 txtRestoreLocalPath.Text = strRestoreVal[2].Replace("localpath:", "").Trim();
 
-                                // Watching runs on a separate thread, but ThreadMethod immediately
-                                // marshals back onto the UI thread.
+                                // Watching runs on a separate thread. ThreadMethod marshals back
+                                // onto the UI thread only for the completion handling.
                                 Thread threadRestoreRefresh = new Thread(() =>
                                 {
                                     ThreadMethod();
                                 });
+                                threadRestoreRefresh.IsBackground = true;
                                 threadRestoreRefresh.Start();
                             }
                         }
@@ -403,9 +410,8 @@ namespace AdvanceBackup.Office365
         public delegate void ParameterizedMethodInvoker(object param, TCPMessage message);
         /// <summary>
         /// Waits until ofc365rst.txt is deleted, then runs the same completion handling as the
-        /// background worker. When called off the UI thread, it re-enters through Invoke. The wait
-        /// loop then runs on the UI thread and keeps the window responsive with DoEvents, checking
-        /// once per second.
+        /// background worker. When called off the UI thread, it waits there, checking once per
+        /// second, and then runs the completion handling on the UI thread through Invoke.
         /// </summary>
         private void ThreadMethod()
         {
@@ -414,7 +420,11 @@ namespace AdvanceBackup.Office365
 
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(new MethodInvoker(RunThreadMethod));
+                    while (File.Exists(ApplicationDetails.AppDataPath + @"\IBCOMMON\ofc365rst.txt"))
+                    {
+                        Thread.Sleep(1000);
+                    }
+                    this.Invoke(new MethodInvoker(() => bgWorkerRestore_RunWorkerCompleted(null, null)));
                     return;
                 }
 
@@ -1271,6 +1281,10 @@ namespace AdvanceBackup.Office365
                 EnableDisableCtrl(true);
                 lblRestoreProgress.Visible = false;
                 IsRestoreInProgress = false;
+                if (e != null && !(e.Result is bool && (bool)e.Result))
+                {
+                    return;
+                }
                 if (rbRestoreLocal.Checked)
                 {
                     if (MessageBoxForm.Show("Microsoft 365 restore completed.", MessageBoxFormButtons.OKOpen) == DialogResult.OK)
@@ -1303,6 +1317,7 @@ namespace AdvanceBackup.Office365
                     // Cleared before subscribing so that an earlier restore's response cannot end
                     // this wait.
                     bTCPResponceReceived = false;
+                    bRestoreSucceeded = false;
 
                     #region 2.16 service TCP client event
                     try
@@ -1338,6 +1353,7 @@ namespace AdvanceBackup.Office365
                         Application.DoEvents();
                     }
                     while (!bTCPResponceReceived);
+                    e.Result = bRestoreSucceeded;
                     // Detached after the response so later messages from the shared TCP client no
                     // longer reach this control.
                     IDComponent.TCP.TCPClientWrapper.Instance.MessageReceived -= new MessageReceivedEventHandler(Instance_MessageReceived);
