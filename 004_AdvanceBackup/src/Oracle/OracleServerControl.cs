@@ -195,10 +195,10 @@ namespace AdvanceBackup.Oracle
                         if (result.Contains("RMAN-20207: UNTIL TIME"))
                         {
                             oracleInstance.Database_InComplete_Recovery(this.ibLocalpath + @"\", userName, password, this.m_dbname, this.m_Backuppath + @"\", this.m_Date, this.m_time, true, ref sError);
-                            if (string.IsNullOrEmpty(this.sError))
-                            {
-                                this.sError = "Error";
-                            }
+                        }
+                        if (string.IsNullOrEmpty(this.sError))
+                        {
+                            this.sError = "Error";
                         }
                         // This message box is shown from the worker thread, so it is not owned by
                         // the form.
@@ -209,6 +209,10 @@ namespace AdvanceBackup.Oracle
             }
             catch (Exception bk_exp)
             {
+                if (string.IsNullOrEmpty(this.sError))
+                {
+                    this.sError = "Error";
+                }
                 util.Write_Trace(util.FormatExceptionData(bk_exp));
             }
         }
@@ -424,8 +428,16 @@ namespace AdvanceBackup.Oracle
 
                     // These calls apply the label, box width and browse state of the current mode
                     // without any user click.
-                    rbOnlineBackup_CheckedChanged(null, null);
-                    rbLocalOrBothBackup_CheckedChanged(null, null);
+                    if (isBackup && IsFromLocalBackup)
+                    {
+                        string strLocation = this.txtOracleBackupLoc.Text;
+                        rbLocalOrBothBackup_CheckedChanged(rbLocalBackup, EventArgs.Empty);
+                        this.txtOracleBackupLoc.Text = strLocation;
+                    }
+                    else
+                    {
+                        rbOnlineBackup_CheckedChanged(null, null);
+                    }
 
                     // isLoadSuccess is reset before the worker starts, so a failed listing cannot
                     // inherit an earlier true value.
