@@ -47,6 +47,8 @@ namespace AdvanceBackup
                      // Util is built from the local path and the start-up folder. It reads and
                      // writes AutoComp.ini and the trace log.
                      objUtil = new Util(Util.GetLocalPath(), Application.StartupPath);
+            if (!this.IsHandleCreated)
+                this.CreateHandle();
             TCPClientWrapper.Instance.MessageReceived += new MessageReceivedEventHandler(Instance_MessageReceived);
                         // The instance list is requested as soon as the form is built, so the
                         // reply can arrive before Load or Show.
