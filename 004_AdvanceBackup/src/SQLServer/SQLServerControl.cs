@@ -125,7 +125,7 @@ namespace AdvanceBackup.SQLServer
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         fileName = Path.GetFileName(fileName);
-                        if (fileName == lblDMPFileName.Text)
+                        if (fileName == lblDMPFileName.Text && lvwRstDatabases.m_ListViewControl.SelectedIndices[0] == selectedIndex)
                         {
                             return;
                         }
@@ -723,6 +723,13 @@ namespace AdvanceBackup.SQLServer
 
         void Instance_ServerStopped(object sender, EventArgs e)
         {
+            // Releases the wait loop in RestoreDB, since no reply will arrive.
+            restCompleted = true;
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             EnableDisableCtrl(true);
             lblRestoreProgress.Visible = false;
             IsRestoreInProgress = false;
@@ -2025,24 +2032,23 @@ namespace AdvanceBackup.SQLServer
                             // separators. An empty password leaves two adjacent separators and
                             // matches a different pattern.
                             util.Write_Trace("sTempCmds: " + sTempCmds.Replace("\u0008" + m_strPassword + "\u0008", "\u0008****\u0008"));
+                            // Must be cleared before SendMessage; the reply handler sets it to
+                            // true, and clearing it after sending could overwrite an early reply.
+                            this.restCompleted = false;
                             TCPClientWrapper.Instance.SendMessage(new SQLRestore(tmpDmpDetails.sDMPName, sTempCmds, tmpDmpDetails.sOriginalUncPath));
 
                             if (StopServicePolling != null)
                             {
                                 StopServicePolling(this, new Util.StatusEventArgs("1"));
                             }
-                            // Must be cleared after SendMessage and before the wait loop; the
-                            // reply handler sets it to true, and clearing it earlier or later
-                            // changes which reply ends the wait.
-                            this.restCompleted = false;
 
                             // Blocks the restore loop until the SQLRestore reply sets
                             // restCompleted back to true, so only one restore request is
                             // outstanding at a time and replies map to files in send order.
                             // DoEvents keeps pumping messages while the loop waits. No timeout
-                            // exists, so a reply that never arrives keeps the worker busy until
-                            // the server-stopped path or process exit.
-                            while (!this.restCompleted)
+                            // exists; once the server has stopped, Instance_ServerStopped ends
+                            // this wait and those of the dumps that follow.
+                            while (!this.restCompleted && this.IsRestoreInProgress)
                             {
                                 Application.DoEvents();
                                 Thread.Sleep(1000);
