@@ -339,6 +339,7 @@ namespace AdvanceBackup.SharePoint
                     if (!string.IsNullOrEmpty(strBackupsetPath))
                     {
                         txtLocalBackupLoc.Text = strBackupsetPath;
+                        strTempBackupLocation = strBackupsetPath;
                     }
 
                     List<string> lstName = new List<string>();
@@ -361,6 +362,9 @@ namespace AdvanceBackup.SharePoint
                     if (IsFromLocalBackup)
                     {
                         rbLocalBackup.Checked = true;
+                        // Called directly, as the online handler below, and before the drive is applied,
+                        // which the handler would otherwise clear.
+                        this.rbLocalBackup_CheckedChanged(null, null);
                         string backupDrive = string.Empty;
                         util.ReadUserProfile(ApplicationDetails.AppDataPath + "IBCOMMON" + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "PortableDrive", ref backupDrive);
                         // Only the first character of the stored drive is used as the letter, for
@@ -377,17 +381,16 @@ namespace AdvanceBackup.SharePoint
                     {
                         rbOnlineBackup.Checked = true;
                     }
-                    // The radio handlers are called directly because setting Checked to a value it
-                    // already has raises no CheckedChanged event.
-                    this.rbOnlineBackup_CheckedChanged(null, null);
                 }
                 else
                 {
                     this.btnViewLog.Left = this.btnRestore.Left - this.btnViewLog.Width - 8;
                 }
 
-                this.rbOnlineBackup_CheckedChanged(null, null);
-                this.rbLocalBackup_CheckedChanged(null, null);
+                // The online handler is called directly because setting Checked to a value it
+                // already has raises no CheckedChanged event.
+                if (!IsBackup || !IsFromLocalBackup)
+                    this.rbOnlineBackup_CheckedChanged(null, null);
             }
             catch (Exception ex)
             {
@@ -810,6 +813,11 @@ namespace AdvanceBackup.SharePoint
 
             IsRestoreInProgress = false;
 
+            if (e.Error != null)
+            {
+                MessageBoxForm.Show("Unable to restore the SharePoint data.");
+            }
+
             //show the 'View Log' button if log file exists
             if (File.Exists(strLogFilePath))
             {
@@ -824,7 +832,11 @@ namespace AdvanceBackup.SharePoint
             {
                 objSharePoint.RestoreSPData(this.txtRestoreTmpLoc.Text, strRestDestination, this.strRestSourceParent, this.restoreSourceNode, this.strXMLData);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                util.Write_Trace("Error in SharePointControl.bgSharepointRestore_DoWork: " + ex.Message.ToString());
+                throw;
+            }
         }
 
         private void btnViewLog_Click(object sender, EventArgs e)
@@ -1362,7 +1374,7 @@ namespace AdvanceBackup.SharePoint
         {
             try
             {
-                if ((sender as RadioButton).Name == rbLocalBackup.Name)
+                if (sender == null || (sender as RadioButton).Name == rbLocalBackup.Name)
                 {
                     BackupTypeValue = BackupType.LocalBackup;
                 }
