@@ -81,9 +81,8 @@ namespace AdvanceBackup.SystemState
         public bool IsRestoreInProgress { get; set; }
 
         /// <summary>
-        /// Runs on a worker thread, yet it reads txtTempPathBkp.Text and, through
-        /// LaunchVistaRestore, shows message boxes. The restore path comes from the backup text
-        /// box, not txtTempPathRst.
+        /// Runs on a worker thread. It reads txtTempPathRst.Text through the UI thread and,
+        /// through LaunchVistaRestore, shows message boxes.
         /// </summary>
         void bgSysStateRestore_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -94,7 +93,7 @@ namespace AdvanceBackup.SystemState
                 // start in which IsRestoreInProgress is still false. All exceptions are swallowed,
                 // and the completed handler still resets the UI.
                 IsRestoreInProgress = true;
-                LaunchVistaRestore(localPath, txtTempPathBkp.Text.Trim());
+                LaunchVistaRestore(localPath, (string)this.Invoke(new Func<string>(() => txtTempPathRst.Text.Trim())));
             }
             catch { }
         }
@@ -406,8 +405,7 @@ namespace AdvanceBackup.SystemState
                         u.WriteUserProfile(u.APPDATA_PATH, IBWININI, INISECTION, "SYSSTATE", TempPath);
                     }
 
-                    // If the set XML cannot be written, control falls through to the final return
-                    // true, so the caller still treats the save as a success.
+                    // If the set XML cannot be written, the save is reported as failed.
                     if (u.WriteBackupSetXML(TempBkpName, ApplicationDetails.UserName, BackupSetType.SYSTEMSTATE))
                     {
                         u.GetBackupsetFilename(TempBkpName, ApplicationDetails.UserName, false);
@@ -417,6 +415,7 @@ namespace AdvanceBackup.SystemState
 
                         return true;
                     }
+                    return false;
             }
             catch (Exception ex)
             {
@@ -445,9 +444,9 @@ namespace AdvanceBackup.SystemState
                                      };
                  var p = Process.Start(startinfo);
                  StreamReader output = p.StandardOutput;
-                 // Polls every millisecond until exit. Standard output is redirected but never
-                 // read, so a helper that writes more than the pipe buffer holds can block and
-                 // never exit.
+                 output.ReadToEnd();
+                 // Polls every millisecond until exit. Standard output is read to the end first,
+                 // so the helper cannot block on a full pipe buffer.
                  do
                  {
                      Thread.Sleep(1);
@@ -679,9 +678,10 @@ namespace AdvanceBackup.SystemState
             {
                 if (this.rbLocalBackup.Checked)
                     sSysStBkp += "[Local]";
+                else if (this.rbBothBackup.Checked)
+                    sSysStBkp += "[Both]";
 
-                // Only the "[Local]" suffix is handled, so with "Both" selected the plain online
-                // set name is the one deleted.
+                // The suffix matches the one SaveBackupSet adds for the selected option.
                 if (MessageBoxForm.Show(Util.GetMsg(LocalizationUtility.GetLocalizedMessage("MSG_BKPSET_DELETE"), sSysStBkp), string.Empty, MessageBoxFormButtons.YesNo) == DialogResult.Yes)
                 {
                     if (u.RemoveBackupSet(sSysStBkp, BackupSetType.SYSTEMSTATE, ApplicationDetails.UserName))
