@@ -116,6 +116,8 @@ namespace AdvanceBackup.VMware
                 // A 6.5.0 library goes to "bin 6.5\" and every other version goes to "bin\". The
                 // old target folder is deleted first so that no files from an earlier kit remain
                 // next to the new ones.
+                if (!Directory.Exists(ExtractDir + "tmp\\bin\\"))
+                    throw new System.IO.DirectoryNotFoundException();
                 if (vixDiskLibDllVer.StartsWith("6.5.0"))
                 {
                     if (Directory.Exists(ExtractDir + "bin 6.5\\"))
