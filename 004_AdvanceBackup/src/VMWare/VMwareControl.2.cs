@@ -1649,8 +1649,8 @@ namespace AdvanceBackup.VMWare
                             {
                                 objUtil.Write_Trace(error_create);
                                 RestoreLogList.Add(error_create);
-                                continue;
                             }
+                            continue;
                         }
 
                         #endregion
@@ -1994,6 +1994,7 @@ namespace AdvanceBackup.VMWare
                             }
 
                             ShellExeVMRestore(executablepath, vmdkCompletePath, strVMVersion);
+                            Util.DeleteFileEx(diskdestdir + "psd.txt");
 
                             string msg = string.Empty;
 
