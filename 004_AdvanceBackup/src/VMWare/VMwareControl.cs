@@ -1712,6 +1712,8 @@ namespace AdvanceBackup.VMWare
                                 IDComponent.Utility.Util.DeleteFileEx(strStatusFile);
 
                             ShellExeVMRestore(vmdiskExeLocation, cmdlineargs, strVMVersion);
+                            if (File.Exists(Exe6_5path + "psd.txt"))
+                                IDComponent.Utility.Util.DeleteFileEx(Exe6_5path + "psd.txt");
 
                             string resmessage = string.Empty;
 
