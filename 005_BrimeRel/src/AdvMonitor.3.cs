@@ -495,13 +495,14 @@ namespace BrimeRel
                 }
                 if (!isbackupSuccess)
                 {
-                    // An empty wrapper message is replaced with the generic reason, but that
-                    // branch writes no session log entry; only the trace below records it. Other
+                    // An empty wrapper message is replaced with the generic reason, and that
+                    // branch logs it to the session log as a failure. Other
                     // messages are matched by lower-case substrings, and the first match decides
                     // the log text.
                     if (string.IsNullOrEmpty(sData.Trim()))
                     {
                         sData = "Unable to perform Backup for vmware, Please check the configuration and network connectivity";
+                        objUtil.Write_Log(sSessionlog, "VMware Backup failed for - VM Name: " + vmname + " Destination Path: " + sDestPath + "\nReason: " + sData, 2);
                     }
                     else if (sData.ToLowerInvariant().Contains("snapshot failure"))
                     {
