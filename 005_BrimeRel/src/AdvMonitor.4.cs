@@ -264,6 +264,9 @@ namespace BrimeRel
                                 // still recorded, but only after the call returns.
                                 obj.vm_backup(words[0], words[1], strBackupSetDestPath, ref err);
                                 objUtil.Write_Trace("After calling obj.vm_backup() in AdvMonitor.StartHyperVBackup()");
+                                if (!string.IsNullOrEmpty(err))
+                                    objUtil.Write_Trace("AdvMonitor.StartHyperVBackup():: obj.vm_backup error: " + err);
+                                bAutomatic = string.IsNullOrEmpty(err);
 
                                 //Read the termfile
                                 string sFlag = string.Empty;
@@ -353,10 +356,10 @@ namespace BrimeRel
                     objUtil.Write_Trace("Eoor in AdvMonitor.StartHyperVBackup() for HyperV:: " + e.Message.ToString());
                 }
                 System.Threading.Thread.Sleep(100);
-                // bAutomatic is true only after the exe was started and not cancelled, so status
-                // "1" means the external backup ran to the end. Every other path, including the
-                // in-process one and all early failures caught above, writes "3". The early
-                // returns skip this step and write no status.
+                // bAutomatic is true only after the exe was started, or the in-process backup
+                // returned no error, and not cancelled, so status "1" means the backup ran to the
+                // end. Every other path, including all early failures caught above, writes "3".
+                // The early returns skip this step and write no status.
                 if (bAutomatic)
                 {
                     objUtil.WriteFile(strLocalPath + IBCOMMON + "\\", strAdmStatus, "1", System.Text.Encoding.Unicode);
@@ -727,12 +730,10 @@ namespace BrimeRel
                         continue;
                     }
 
-                    var destPath = string.Empty;
+                    var destPath = ConstructVMwareBackupFolderPath(sDestPath, sDataCentre, sVmIP, vmname);
                     bool isIncremental = IsIncrementalBackup(sDestPath, sDataCentre, sVmIP, vmname);
                     if (isIncremental)
                     {
-                        destPath = ConstructVMwareBackupFolderPath(sDestPath, sDataCentre, sVmIP, vmname);
-                        
                         long test = objUtil.GetVMBackupLocalSize(destPath);
                         objUtil.Write_Trace("AdvMonitor.StartVMwareBackup - Local vmdk files size in folder " + destPath + " is: " + Convert.ToString(test));
 
@@ -756,8 +757,8 @@ namespace BrimeRel
 
                     if (lnDiskFreeSpace < requiredVmSize)
                     {
-                        // destPath is still empty when the backup is not incremental, so
-                        // backup.ini is then written relative to an empty folder path.
+                        // destPath is the VM's own backup folder for both full and incremental
+                        // backups, so backup.ini is written there.
                         objUtil.WriteUserProfile(destPath, "\\backup.ini", vmname, "BackupStatus", "");
                         objUtil.WriteUserProfile(destPath, "\\backup.ini", vmname, "NoFreeSpace", "true");
                         strLogLine = "Available free disk space " + IDComponent.Utility.Util.FormatSizeWithCulture(lnDiskFreeSpace) + " at " + sDestPath + " is less than vm size " + IDComponent.Utility.Util.FormatSizeWithCulture(nVmSize) + ".\nHence skipping the backup of vmname: " + vmname + " vmxpath: " + vmxpath;
