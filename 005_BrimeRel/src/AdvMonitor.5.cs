@@ -755,7 +755,7 @@ namespace BrimeRel
                             isbitlocked = true;
 
                             objUtil.Write_Trace(AccessPaths[0] + " is a bit locked drive,  skipping backup for this  drive of disk " + diskNumber);
-                            lastdisk = diskNumber;
+                            lastdisk = (disk != null) ? disk.GetAttribute("Index") : diskNumber;
 
                             // If the locked partition is the boot partition, the whole scan stops
                             // with an empty result and isOsDriveLocked set, so no backup runs.
