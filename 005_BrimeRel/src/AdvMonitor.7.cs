@@ -41,14 +41,13 @@ namespace BrimeRel
                 // dropped, so adjacent separators never produce empty slots.
                 string[] val = sCmdArgs.Split(Convert.ToChar(8).ToString().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
-                // The guard only checks for more than one piece, but val[2] and val[3] are read
-                // below. A two-piece argument string therefore throws IndexOutOfRangeException,
-                // which lands in the outer catch.
+                // The guard only checks for more than one piece. val[2] and val[3] are read
+                // only when present; otherwise the service's folder and the saved user are used.
                 if (val.Length > 1)
                 {
                     sbkpsetName = val[0];
-                    ApplicationStartupPath = val[2];
-                    username = val[3];
+                    ApplicationStartupPath = val.Length > 2 ? val[2] : APPPATH.TrimEnd(Path.DirectorySeparatorChar);
+                    username = val.Length > 3 ? val[3] : string.Empty;
                     // This comparison is exact and case-sensitive. The lowercase comparisons
                     // further down treat the set name case-insensitively.
                     if (val[0].Equals("IBMachineBkset"))
