@@ -207,7 +207,7 @@ namespace BrimeRel
             string errorTxtFile = EntireMachineBackup.Instance.EnumerationFolderPath + "ntfsReaderProcessError.txt";            
             // Each path is quoted and the two folder arguments end in a backslash, so spaces in
             // the paths do not split the arguments.
-            string ntfsCmdArgs = "\"" + dbPath + "\"" + " \"" + ApplicationStartupPath + "\\\" " + "\"" + EntireMachineBackup.Instance.EnumerationFolderPath + "\\\" " + "PROCESSBITMAPERROR";
+            string ntfsCmdArgs = "\"" + dbPath + "\"" + " \"" + ApplicationStartupPath + "\\\\\" " + "\"" + EntireMachineBackup.Instance.EnumerationFolderPath + "\\\" " + "PROCESSBITMAPERROR";
             string ntfsProcessLogZip = EntireMachineBackup.Instance.EnumerationFolderPath + "ntfsLaunched.txt";
             //Reset the Status on every cycle so that we wont get in-progress always.
             EntireMachineBackup.Instance.EMBStatusPath = errorTxtFile;
@@ -501,9 +501,9 @@ namespace BrimeRel
                 string strPassCode = string.Empty;
                 string sType = string.Empty;
                 string strVersion = string.Empty;
-                // Exactly two lines passes this check, yet index 2 below then throws; the catch
-                // logs it and the command file is left where it is.
-                if (sDrives.Length >= 2)
+                // Fewer than three lines skips the dispatch, and the command file is then deleted
+                // below.
+                if (sDrives.Length >= 3)
                 {
                     strCmdLine = sDrives[0].TrimEnd(new char[] { '\r', '\n' });
                     sSource = sDrives[1].TrimEnd(new char[] { '\r', '\n' });
