@@ -174,8 +174,8 @@ namespace BrimeRel
         }
 
         /// <summary>
-        /// Thread entry point for starting the TCP channel. If Start throws, the rethrow escapes a
-        /// worker thread, reaches CurrentDomain_UnhandledException, and then ends the process.
+        /// Thread entry point for starting the TCP channel. If Start throws, the error is traced
+        /// and the service keeps running.
         /// </summary>
         private void CreateClient()
         {
@@ -183,9 +183,9 @@ namespace BrimeRel
                 {
                     TCPIP.Instance.Start();
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    throw;
+                    new Util(localPath, ExePath).Write_Trace("Error in CreateClient->" + e.ToString());
                 }
            
         }
@@ -705,7 +705,7 @@ namespace BrimeRel
 
         /// <summary>
         /// Polls every 50 seconds, forever, and runs the scheduled backup for each profile. An
-        /// exception ends the loop for good, because the catch sits outside the while.
+        /// exception in one pass is traced and polling continues with the next pass.
         /// </summary>
         private void StartBackup(string guid)
         {
@@ -734,6 +734,8 @@ namespace BrimeRel
                 {
                     Thread.Sleep(50000);
 
+                    try
+                    {
                     if (guid.ToLowerInvariant() == "brimerel")
                     {
                         List<string> allProfiles = new List<string>();
@@ -799,6 +801,11 @@ namespace BrimeRel
                         {
                             objUtil.WriteProfileNames();
                         }
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        objUtil.Write_Trace("Error in StartBackup->" + ex.ToString());
                     }
                 }
             }
