@@ -139,7 +139,7 @@ namespace BrimeRel.RemoteManage
                                         string source = (string)items[i];
                                         int index = source.LastIndexOf("\\");
                                         source = source.Substring(index + 1);                                     
-                                        strLogRow += logColumns[i] + "=\"" + source + "\" ";
+                                        strLogRow += logColumns[i] + "=\"" + Util.xmlCharConversion(source) + "\" ";
                                     }
                                     else
                                     {
@@ -157,10 +157,11 @@ namespace BrimeRel.RemoteManage
                                             items[i] = "Restore";
                                         else if (items[i].ToString() == String.Empty)
                                             continue;
-                                        // Only the mpc value is passed through XML character
-                                        // conversion.
+                                        // The mpc value is passed through XML character
+                                        // conversion, and the lpath value is escaped as it
+                                        // goes into its attribute.
                                         items[i] = logColumns[i] == "mpc" ? Util.xmlCharConversion(items[i].ToString(), false) : items[i];
-                                        strLogRow += logColumns[i] + "=\"" + items[i] + "\" ";
+                                        strLogRow += logColumns[i] + "=\"" + (logColumns[i] == "lpath" ? Util.xmlCharConversion(items[i].ToString()) : items[i]) + "\" ";
                                     }
                                 }
                                 strLogRow += "prof=\"" + Util.xmlCharConversion(profilename, false) + "\"";
