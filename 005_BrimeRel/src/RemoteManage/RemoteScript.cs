@@ -343,7 +343,7 @@ namespace BrimeRel.RemoteManage
 				objUtil.GetRemoteManageLockSettings(username);
 				foreach (var item in SettingsMap)
 				{
-					if (data.Contains(item.Key))
+					if (data.Contains(item.Key + "=\""))
 					{
 						string attribute = item.Key;
 						string replaceStr = SettingsMap[attribute];
