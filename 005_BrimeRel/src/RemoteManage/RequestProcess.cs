@@ -837,6 +837,14 @@ namespace BrimeRel.RemoteManage
                                 else
                                     lstremovecontent.Add(path);
                             }
+                            else
+                            {
+                                path = Environment.ExpandEnvironmentVariables(path) + "\\";
+                                if (!isremovepath)
+                                    lstbkpsetcontent.Add(path);
+                                else
+                                    lstremovecontent.Add(path);
+                            }
                         }
                         else
                         {
