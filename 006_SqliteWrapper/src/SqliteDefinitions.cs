@@ -34,7 +34,7 @@ namespace SqliteWrapper
 		[DllImport("sqlite3.dll")]
 		public static extern int sqlite3_prepare_v2(
 				IntPtr db,          /* Database handle */
-				string zSql,       /* SQL statement, UTF-8 encoded */
+				[MarshalAs(UnmanagedType.LPUTF8Str)] string zSql,       /* SQL statement, UTF-8 encoded */
 				int nByte,          /* Maximum length of zSql in bytes. */
 				out IntPtr ppStmpt,  /* OUT: Statement handle */
 				IntPtr pzTail     /* OUT: Pointer to unused portion of zSql */
