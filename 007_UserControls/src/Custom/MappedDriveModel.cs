@@ -46,6 +46,8 @@ namespace UserControls.Custom
         /// <returns></returns>
         [DllImport("kernel32", CharSet = CharSet.Unicode)]
         public static extern IntPtr FindFirstFile(string lpFileName, out WIN32_FIND_DATA lpFindFileData);
+        [DllImport("kernel32")]
+        private static extern bool FindClose(IntPtr hFindFile);
         #endregion
         #region "Constructor"
         /// <summary>
@@ -267,14 +269,16 @@ namespace UserControls.Custom
             // Appending *.* searches for entries inside the path; the explicit null ends the
             // string for the native call.
             string driveLetter = path + "*.*" + '\0';
+            IntPtr hFind;
             if (driveLetter.Length > 240)
             {
-                FindFirstFile(baseDirectory + driveLetter, out fileInfo);
+                hFind = FindFirstFile(baseDirectory + driveLetter, out fileInfo);
             }
             else
             {
-                FindFirstFile(driveLetter, out fileInfo);
+                hFind = FindFirstFile(driveLetter, out fileInfo);
             }
+            if (hFind != new IntPtr(-1)) { FindClose(hFind); }
             
             // The 64-bit size is built from two 32-bit halves: high 1 and low 5 give 4294967301
             // bytes.
@@ -478,7 +482,7 @@ namespace UserControls.Custom
                             string tempfolder = itemfolder.Substring(0, itemfolder.Length - 1);
                             // Only paths strictly below this node count; the node itself is
                             // skipped.
-                            if (tempfolder.StartsWith(item.ItemPath) && tempfolder != item.ItemPath)
+                            if (tempfolder.StartsWith(item.ItemPath) && tempfolder != item.ItemPath && (item.ItemPath.EndsWith("\\") || tempfolder[item.ItemPath.Length] == '\\'))
                             {
                                 tempfolder = tempfolder.Substring(item.ItemPath.Length);
                                 if (tempfolder.StartsWith("\\"))
@@ -521,7 +525,7 @@ namespace UserControls.Custom
                         {
                             string tempfolder = itemfolder;
 
-                            if (tempfolder.StartsWith(item.ItemPath) && tempfolder != item.ItemPath)
+                            if (tempfolder.StartsWith(item.ItemPath) && tempfolder != item.ItemPath && (item.ItemPath.EndsWith("\\") || tempfolder[item.ItemPath.Length] == '\\'))
                             {
                                 tempfolder = tempfolder.Substring(item.ItemPath.Length);
                                 if (tempfolder.StartsWith("\\"))
