@@ -407,8 +407,8 @@ namespace UserControls
 
                     if (ImageStyle.ShowImage)
                     {
-                        // Only MiddleLeft and MiddleRight image alignments draw anything; with any
-                        // other ImageAlign and ShowImage true, neither image nor text is drawn.
+                        // Only MiddleLeft and MiddleRight image alignments draw the image; with any
+                        // other ImageAlign and ShowImage true, only the text is drawn.
                         if (this.ImageAlign == ContentAlignment.MiddleLeft)
                         {
 
@@ -420,6 +420,10 @@ namespace UserControls
                             pe.Graphics.DrawImage(this.Image, this.Width - (ImageStyle.Padding.Right + ImageStyle.ImageSize.Width), ImageStyle.Padding.Top, ImageStyle.ImageSize.Width, ImageStyle.ImageSize.Height);
                             System.Windows.Forms.TextRenderer.DrawText(pe.Graphics, buttonText, this.Font, rec, this.ForeColor, flags);
 
+                        }
+                        else
+                        {
+                            System.Windows.Forms.TextRenderer.DrawText(pe.Graphics, buttonText, this.Font, rec, this.ForeColor, flags);
                         }
                     }
                     else
