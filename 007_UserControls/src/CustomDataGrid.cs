@@ -263,11 +263,11 @@ namespace UserControls
                     }
                 }
 
-                this.BindToGrid();
                 this.modifiedBkpSetItems.Clear();
                 // modifiedBkpSetItems holds only the paths that this add introduced.
                 // WorkerCompleted passes them on in the grid-changed event.
                 this.modifiedBkpSetItems = pathcollection.Select(item => item.Path).ToList().Except(existingItems).ToList();
+                this.BindToGrid();
                 
             }
             catch (Exception ex)
@@ -1113,7 +1113,7 @@ namespace UserControls
                 _worker.ProgressChanged += new ProgressChangedEventHandler(_worker_ProgressChanged);
                 _worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_worker_RunWorkerCompleted);
                 bck_wrkers.Add(_worker);
-                _worker.RunWorkerAsync(new object[] { collection });
+                _worker.RunWorkerAsync(new object[] { new List<FileDetails>(collection) });
                 
             }
         }
@@ -1157,12 +1157,12 @@ namespace UserControls
             // uncancelled. Otherwise a partial total would be shown.
             if (bck_wrkers.Any(wrkr => wrkr.IsBusy && !wrkr.CancellationPending) == false)
             {
+                CalculateBackupsetSize();
                 string lblsize = Util.FormatSize(EstBackupSetSize);
                 lblBkpsetSizeValue.Text = lblsize;
                 // The grid is rebound to a copy of pathcollection. Later in-place changes to
                 // pathcollection do not reach the grid until the next rebind.
                 dataGridView1.DataSource = new List<FileDetails>(pathcollection);
-                CalculateBackupsetSize();
             }
         }
 
@@ -1753,8 +1753,9 @@ namespace UserControls
                     if (!(_items.Contains(item_to_add)))
                     {
                         string temppath = null;
+                        bool ancestorInSet = false;
                         // Each ancestor folder is checked in turn. If one is already in the set,
-                        // the handler returns at once and the rest of the drop is not processed.
+                        // this item is skipped and the rest of the drop is still processed.
                         if (!(isroot))
                         {
                             temppath = item_to_add.TrimEnd(@"\".ToCharArray());
@@ -1769,7 +1770,8 @@ namespace UserControls
                             {
                                 if (_items.Contains(temppath))
                                 {
-                                    return;
+                                    ancestorInSet = true;
+                                    break;
                                 }
                                 temppath = temppath.TrimEnd(@"\".ToCharArray());
                                 if (temppath.Contains("\\"))
@@ -1779,6 +1781,10 @@ namespace UserControls
                                 temppath = temppath + @"\";
                             }
 
+                        }
+                        if (ancestorInSet)
+                        {
+                            continue;
                         }
                         if (isfolder || isroot)
                         {
@@ -1949,6 +1955,7 @@ namespace UserControls
 
             DataGridViewSelectedRowCollection selrows = dataGridView1.SelectedRows;
             string rows = "selected";
+            bool multipleRemoved = false;
 
             #region --- To Be Removed ---
 
@@ -2007,6 +2014,7 @@ namespace UserControls
                         lstComponentPaths.Clear();
                         lstComponentPaths = null;
                         selrows = null;
+                        multipleRemoved = true;
                         if (this.BackupSetGridChanged != null)
                         {
                             this.BackupSetGridChanged(this, new BackupSetGridChangedEventArgs(new List<string>(this.modifiedBkpSetItems), BackupSetChangeType.Remove));
@@ -2063,7 +2071,7 @@ namespace UserControls
 
                 // ItemsChanged fires here only when more than one path was changed. The single-row
                 // path already raised it through the list event.
-                if (this.modifiedBkpSetItems != null && this.modifiedBkpSetItems.Count > 1 && this.ItemsChanged != null)
+                if (multipleRemoved && this.ItemsChanged != null)
                 {
                     this.ItemsChanged(this, new EventArgs());
                 }
