@@ -26,8 +26,8 @@ namespace UserControls
         /// </summary>
         public int Compare(FileDetails x, FileDetails y)
         {
-            // Stays -1 when the Path branch meets an empty path, so such pairs always report x
-            // before y.
+            // Stays -1 when the sort order is neither Ascending nor Descending and both values
+            // are filled.
             int result = -1;
 
             if (x == null || y == null)
@@ -157,6 +157,11 @@ namespace UserControls
                         {
                             result = y.Path.CompareTo(x.Path);
                         }
+                    }
+                    else
+                    {
+                        int empty = string.IsNullOrEmpty(y.Path).CompareTo(string.IsNullOrEmpty(x.Path));
+                        result = sort_order == SortOrder.Descending ? -empty : empty;
                     }
                     break;
             }
