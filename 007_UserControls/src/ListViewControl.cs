@@ -806,11 +806,12 @@ namespace UserControls
                 string columnType = "string";
                 // With a null Tag nothing is compared and every pair returns 0, so the current
                 // order is kept.
-                if (columnHeader.Tag != null)
+                if (columnHeader == null || columnHeader.Tag != null)
                 {
-                    columnType = columnHeader.Tag.ToString();
-                    objValue1 = ((ListViewItem)x).SubItems[columnHeader.Index].Text;
-                    objValue2 = ((ListViewItem)y).SubItems[columnHeader.Index].Text;
+                    columnType = columnHeader != null ? columnHeader.Tag.ToString() : (bDateColumn ? "DateTime" : "string");
+                    int columnIndex = columnHeader != null ? columnHeader.Index : col;
+                    objValue1 = ((ListViewItem)x).SubItems[columnIndex].Text;
+                    objValue2 = ((ListViewItem)y).SubItems[columnIndex].Text;
 
                     switch (columnType)
                     {
