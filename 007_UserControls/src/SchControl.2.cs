@@ -159,9 +159,8 @@ namespace UserControls
                     if (AppID == "1" && currnt_bkpset.ToLowerInvariant().Contains(sBackupnowsetName.ToLowerInvariant()))
                     { return; }
                     // The prompt appears when the list is visible, or when the running record has
-                    // this control's set name and user. Names are compared case-insensitively, but
-                    // m_schstruct.username is not lowered.
-                    if (Sch_list_lv.Visible || ((m_schstruct.BackupsetName.ToLowerInvariant() == currnt_bkpset.ToLowerInvariant()) && (CurrentSchUsername().ToLowerInvariant() == m_schstruct.username)))
+                    // this control's set name and user. Names are compared case-insensitively.
+                    if (Sch_list_lv.Visible || ((m_schstruct.BackupsetName.ToLowerInvariant() == currnt_bkpset.ToLowerInvariant()) && (CurrentSchUsername().ToLowerInvariant() == m_schstruct.username.ToLowerInvariant())))
                     {
                         m_ExDest = weekdayDescrcode(GetDayChkBoxCaption());
                         if (chkImmediate_schctrl.Checked)
@@ -311,9 +310,8 @@ namespace UserControls
             }
             // Runs even after an exception, so the struct always reflects the controls.
             Sch_Filldata(ref m_schstruct);
-            // Items[m_SelectedIndex] throws if the index is past the end, and this line is outside
-            // the try.
-            if (_showlistview && Sch_list_lv.Items.Count > 0 && Sch_list_lv.Items[m_SelectedIndex] != null)
+            // The index is checked against the item count, since this line is outside the try.
+            if (_showlistview && Sch_list_lv.Items.Count > 0 && m_SelectedIndex < Sch_list_lv.Items.Count && Sch_list_lv.Items[m_SelectedIndex] != null)
             {
                 Sch_list_lv.Focus();
                 Sch_list_lv.Items[m_SelectedIndex].Selected = true;
