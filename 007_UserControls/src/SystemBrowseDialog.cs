@@ -347,9 +347,9 @@ namespace UserControls
                             if (file.Contains("."))
                             {
                                 // An empty filter list or "*.*" accepts every file. Otherwise a
-                                // pattern must contain "*" plus the extension, compared with the
-                                // case the file name has.
-                                if (lstFilterExtn.Count == 0 || lstFilterExtn.Contains("*.*") || lstFilterExtn.Any(tmplstErrLine => tmplstErrLine.Contains(string.Format("*{0}", file.Substring(file.LastIndexOf('.'))))))
+                                // pattern must contain "*" plus the extension, compared in
+                                // lower case.
+                                if (lstFilterExtn.Count == 0 || lstFilterExtn.Contains("*.*") || lstFilterExtn.Any(tmplstErrLine => tmplstErrLine.Contains(string.Format("*{0}", file.Substring(file.LastIndexOf('.')).ToLowerInvariant()))))
                                 {
                                     TreeNode newNode = new TreeNode(file, (int)impageListIcons.imgFileNode, (int)impageListIcons.imgFileNode);
                                     if (trvLocalReeview.InvokeRequired)
