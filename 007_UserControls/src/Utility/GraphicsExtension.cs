@@ -56,7 +56,7 @@ namespace UserControls.Utility
             }
             else
             {
-                path.AddLine(rectangle.Location, new PointF(rectangle.Right, rectangle.Top));
+                path.AddLine(new PointF(rectangle.Right, rectangle.Top), new PointF(rectangle.Right, rectangle.Top));
             }
 
 
@@ -79,7 +79,7 @@ namespace UserControls.Utility
             }
             else
             {
-                path.AddLine(new PointF(rectangle.Left, rectangle.Bottom), rectangle.Location);
+                path.AddLine(new PointF(rectangle.Left, rectangle.Bottom), new PointF(rectangle.Left, rectangle.Bottom));
             }
             // Joins the last point back to the first, supplying the left edge when the bottom-left
             // corner is rounded.
