@@ -313,10 +313,10 @@ namespace Backup.Controls
                         }
 
                         // Both the list and lstLocalBkSet are joined with CRLF into one saved set.
-                        // Duplicates between the two are not removed here.
+                        // Items of lstLocalBkSet already in the list are not added again.
                         List<string> finalized = new List<string>();
                         finalized.AddRange(cstmdtgdBkpSetContent.Items);
-                        finalized.AddRange(lstLocalBkSet);
+                        finalized.AddRange(lstLocalBkSet.Except(cstmdtgdBkpSetContent.Items).ToList());
                         objUtil.WriteBackupSetXML(backupSetName, objGlobalOperation.sUsername, backupsetType);
                         objUtil.WriteBackupSetContent(backupSetName, objGlobalOperation.sUsername, string.Join("\r\n", finalized));
 
@@ -363,7 +363,7 @@ namespace Backup.Controls
                         if (!bIsMappedBkset)
                         {
                             //restore removed local item from machine content	
-                            cstmdtgdBkpSetContent.Items.AddRange(lstLocalBkSet);
+                            cstmdtgdBkpSetContent.Items.AddRange(lstLocalBkSet.Except(cstmdtgdBkpSetContent.Items).ToList());
                         }
                         #endregion
 
