@@ -553,6 +553,13 @@ namespace Backup.Controls
             {
                 dictMappedPaths.Add(driveletter, NetworkResourceEnumerator.NetResourceEnum.GetNetworkSharePathofDrive(driveletter));
             }
+            // This overload can run before objUtil is set, so it builds one on demand before the
+            // Wi-Fi connect paths and the write check below use it.
+            if (objUtil == null)
+            {
+                GlobalOperation objGlobalOperation = new GlobalOperation();
+                objUtil = new Util(objGlobalOperation.sLogPath, objGlobalOperation.sEXEPath);
+            }
             if (drivebrowsedialog.SelectedDrive != null)
             {
                 WifiDetails wifidevice = drivebrowsedialog.WifiDevice;
@@ -583,13 +590,6 @@ namespace Backup.Controls
                         MessageBoxForm.Show(string.Format(LocalizationUtility.GetLocalizedMessage("MSG_SELECT_DRIVE_NOT_CONNECTED"), browsedrive.DisplayName), "", MessageBoxFormButtons.Ok);
                     }
                     return "";
-                }
-                // This overload can run before objUtil is set, so it builds one on demand. The
-                // Wi-Fi connect paths above also use objUtil and run before this check.
-                if (objUtil == null)
-                {
-                    GlobalOperation objGlobalOperation = new GlobalOperation();
-                    objUtil = new Util(objGlobalOperation.sLogPath, objGlobalOperation.sEXEPath);
                 }
                 if (!objUtil.ChkforWriteAccess_Folder(browsedrive.Path + "\\" + UserDetails.strPortablePath + "\\"))
                 {
