@@ -39,7 +39,7 @@ namespace Backup.Controls
                     // SelectedIndexChanged, which sets backupSetName and reloads the grid for this
                     // set.
                     cmbbox_BackupsetName.SelectedIndex = cmbbox_BackupsetName.Items.Add(DEFAULT_BKPSET + "_" + Util.GetCurrentProfilename());
-                    objutil.WriteBackupSetXML(DEFAULT_BKPSET + "_", objglobal.sUsername, BackupSetType.Backup);
+                    objutil.WriteBackupSetXML(DEFAULT_BKPSET + "_" + Util.GetCurrentProfilename(), objglobal.sUsername, BackupSetType.Backup);
                 }
                 else
                 {
@@ -324,7 +324,7 @@ namespace Backup.Controls
             List<string> lstcollistdetails = new List<string>();
             // The column header shows the localized caption with the set name appended, for
             // example "… [ name:Set1 ]".
-            cstmdtgdBkpSetContent.DataGridView.Columns[1].HeaderText = string.Format(LocalizationUtility.GetLocalizedMessage("MAINUI_LOCALTV_COLUMN_SELECTEDFILESFORBKP") + " [ " + LocalizationUtility.GetLocalizedMessage("LBLBKPSETNAME") + ":" + backupSetName + " ]");
+            cstmdtgdBkpSetContent.DataGridView.Columns[1].HeaderText = string.Format("{0}", LocalizationUtility.GetLocalizedMessage("MAINUI_LOCALTV_COLUMN_SELECTEDFILESFORBKP") + " [ " + LocalizationUtility.GetLocalizedMessage("LBLBKPSETNAME") + ":" + backupSetName + " ]");
 
             if (objUtil.ReadBackupSetContent(sBackupsetUserSelected, userName, ref lstcollistdetails))
             {
