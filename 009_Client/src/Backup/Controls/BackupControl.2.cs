@@ -958,13 +958,13 @@ ELMERAIDRIVE, "MIRROR", ref ch_mirror);
                    break;
                case ConnectionStatus.InvalidPath:
                    MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_WIFI_NOT_A_STORAGE"));
-                   break;
+                   return null;
                case ConnectionStatus.NetworkUnReachable:
                    MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_WIFI_CANNOT_ACCESS"));
-                   break;
+                   return null;
                case ConnectionStatus.Failed:
                    MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_WIFI_CONNECT_ERROR"));
-                   break;
+                   return null;
            }
 
            // Cancelling the login or folder dialog returns null and saves nothing.
