@@ -273,9 +273,8 @@ namespace Backup.Controls
             cstmdtgdBkpSetContent.DataGridClicked += new EventHandler(cstmdtgdBkpSetContent_DataGridClicked);
             cstmdtgdBkpSetContent.ShowGridHeaders = true;
             GlobalOperation objGlobal = new GlobalOperation();
-            // This local shadows the objUtil field, so the field keeps whatever value it had
-            // before.
-            var objUtil = new IDComponent.Utility.Util(objGlobal.sLogPath, objGlobal.sEXEPath);
+            // This assigns the objUtil field used by the drive and backup set writers.
+            objUtil = new IDComponent.Utility.Util(objGlobal.sLogPath, objGlobal.sEXEPath);
             // The server INI name is taken only when the resource is non-empty; otherwise
             // IBWINSERVERINI keeps its empty default.
             if (IDComponent.AppResource.ResourceDictionary.Resources.GetResource("IBWINSERVERINI").Length > 0)
@@ -446,8 +445,7 @@ namespace Backup.Controls
             }
             catch (Exception ex)
             {
-                // This uses the objUtil field, which the constructor never assigns (it declares a
-                // local of the same name), so the trace call itself may throw inside the catch.
+                // This uses the objUtil field, which the constructor assigns.
                 objUtil.Write_Trace("cstmdtgdLclBkpSetContent_ItemsChanged: " + ex.ToString());
             }
         }
