@@ -257,8 +257,9 @@ namespace Backup.Controls
                         string drive = cmbbox_Drives.Text.Trim() + ":\\";
                         // The backup is retried with the drive chosen in the combo box and the
                         // selected list row, where subitem 4 is the disk id. With no selected row,
-                        // SelectedItems[0] throws, and this path has no catch around it.
-                        DoDiskImageBackup(drive, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].Text, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].SubItems[4].Text, false);
+                        // the retry is skipped.
+                        if (((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems.Count > 0)
+                            DoDiskImageBackup(drive, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].Text, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].SubItems[4].Text, false);
                     }
                     else
                     {
