@@ -191,8 +191,8 @@ namespace Backup.Controls
                 volProcess.StartInfo.CreateNoWindow = true;
                 volProcess.Start();
 
-                volProcess.WaitForExit();
                 result = volProcess.StandardOutput.ReadToEnd();
+                volProcess.WaitForExit();
                 volProcess.Close();
                 volProcess.Dispose();
 
@@ -508,6 +508,7 @@ namespace Backup.Controls
             catch (Exception ex)
             {
                 objUtil.Write_Trace("Error in DiskImageControl.ShellExecDiskImage: " + ex.ToString());
+                throw;
             }
         }
 
@@ -762,6 +763,8 @@ namespace Backup.Controls
                 this.Refresh();
                 Application.DoEvents();
                 this.EnableDisableCtrls(true);
+                if (e.Error != null)
+                    throw e.Error;
                 // If the image file is missing, FileInfo.Length throws and the catch shows the
                 // restore error message.
                 FileInfo fi = new FileInfo(this.txtDiskImgFilePath.Text.Trim());
@@ -822,6 +825,7 @@ namespace Backup.Controls
             catch (Exception excpn)
             {
                 objUtil.Write_Trace("Error in DiskImageControl.bgDiskImgRestore_DoWork: " + excpn.Message);
+                throw;
             }
         }
 
