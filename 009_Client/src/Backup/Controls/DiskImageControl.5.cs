@@ -173,7 +173,7 @@ namespace Backup.Controls
                     // the file sits anywhere under <root>\IBIDDISKIMAGEDATA\. Paths that fail both
                     // checks are rejected.
                     if (!parentDir.Equals(IBIDDISKIMAGEDATA) &&
-                        !sSelectedPath.StartsWith(rootPath + @"\" + IBIDDISKIMAGEDATA + @"\"))
+                        !sSelectedPath.StartsWith(rootPath.TrimEnd('\\') + @"\" + IBIDDISKIMAGEDATA + @"\"))
                     {
 
                         MessageBoxForm.Show("Invalid Path. Please select image from " + IBIDDISKIMAGEDATA + " folder.");
