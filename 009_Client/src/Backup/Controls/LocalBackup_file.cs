@@ -1422,6 +1422,8 @@ namespace Backup.Controls
             // The device passed in is replaced by the details of the currently connected network.
             // Host, SSID and credential matching all follow the live connection.
             selectedwifidevice = IDComponent.Wifi.WifiManager.Instance.GetConnectedWifiDetails();
+            if (selectedwifidevice == null)
+                return null;
             remotehost = @"\\" + selectedwifidevice.GatewayIP;
             bool bshowlogin_withoutuserhost = false;
             bool bshowlogin_withhost = false;
