@@ -220,7 +220,8 @@ namespace Backup.Forms
                         new IDComponent.TCP.RemoteManageAdoptionRequestCommand(objOper.sUsername, objOper.sprofilename, bucketInfo.Location, bucketInfo.UID, false, bucketInfo.DeviceId, false));
                 }
                 // Setting DialogResult on a modal form closes it and returns Yes to the caller.
-                this.DialogResult = DialogResult.Yes;
+                if (dr != System.Windows.Forms.DialogResult.Cancel)
+                    this.DialogResult = DialogResult.Yes;
             }
             else if (result == IDComponent.BackupRestore.BucketCreationError.DeviceAlreadyAdopted)
             {
@@ -321,7 +322,7 @@ namespace Backup.Forms
                     this.Close();
                 }
             }
-            else if (result == IDComponent.BackupRestore.BucketCreationError.DeviceIdNotFound)
+            else
             {
                 this.Hide();
                 var adoptPCNickname = Application.OpenForms["AdoptPCRename"] as AdoptPCRename;
@@ -365,7 +366,15 @@ namespace Backup.Forms
             var currentComputerName = objUtil.GetCompName(objOper.sUsername);
             IDComponent.BackupRestore.BucketManagement objBucketMgmt = new IDComponent.BackupRestore.BucketManagement(System.Environment.UserName);
             bucketInfoResponse = new IDComponent.BackupRestore.BucketInfo();
-            objBucketMgmt.AdoptPC(objOper.sUsername, bucketInfo.DeviceId, bucketInfo.ServerRoot, currentComputerName, bucketInfo.OS, Client.Utility.UserDetails.GetUserDetailsObj().sProfilename, out bucketInfoResponse, out bucketCreationError);
+            try
+            {
+                objBucketMgmt.AdoptPC(objOper.sUsername, bucketInfo.DeviceId, bucketInfo.ServerRoot, currentComputerName, bucketInfo.OS, Client.Utility.UserDetails.GetUserDetailsObj().sProfilename, out bucketInfoResponse, out bucketCreationError);
+            }
+            catch (Exception ex)
+            {
+                bucketCreationError = IDComponent.BackupRestore.BucketCreationError.UnableToCreateBucket;
+                objUtil.Write_Trace("Error in AdoptPCLocation: " + ex);
+            }
             return bucketCreationError;
         }
         #endregion
@@ -556,8 +565,8 @@ namespace Backup.Forms
                     bucketInfo.IPAddress = selectedDevice.SubItems[5].Text.ToString();
                     // The Tag holds "Location>>>UID", as built in FillPCDetails, so element 0 is
                     // the location and element 1 is the UID.
-                    bucketInfo.Location = selectedDevice.Tag.ToString().Split(new string[] { ">>>" }, StringSplitOptions.RemoveEmptyEntries)[0];
-                    bucketInfo.UID = selectedDevice.Tag.ToString().Split(new string[] { ">>>" }, StringSplitOptions.RemoveEmptyEntries)[1];
+                    bucketInfo.Location = selectedDevice.Tag.ToString().Split(new string[] { ">>>" }, StringSplitOptions.None)[0];
+                    bucketInfo.UID = selectedDevice.Tag.ToString().Split(new string[] { ">>>" }, StringSplitOptions.None)[1];
                     // The replace dialog opens only when the location is non-empty, is not "na" or
                     // "bangalore" (case-insensitive), and the OS text is empty or contains
                     // "windows" or "microsoft". Any other device goes straight to the background
@@ -596,6 +605,7 @@ namespace Backup.Forms
                         }
                     }
                     objUtil.Write_Trace("[ADOPTION] Skipped pulling data, " + bucketInfo.Location.ToLowerInvariant());
+                    this.DisableButtons();
                     this.picProcessing.Show();
                     bgWorker.RunWorkerAsync(bucketInfo);
 
