@@ -287,7 +287,7 @@ namespace Backup.Forms
         {
             IDComponent.BackupRestore.BucketInfo objBInfo = default(IDComponent.BackupRestore.BucketInfo);
 
-            // Starts as Error, so an exception before or inside CreateNewBucket_API returns Error.
+            // Starts as Error. An exception before or inside CreateNewBucket_API returns Failed.
             // The completion handler treats Error with a success screen ("create"), not an error
             // screen.
             IDComponent.BackupRestore.BucketCreationError ErrorKind = IDComponent.BackupRestore.BucketCreationError.Error;
@@ -453,8 +453,10 @@ namespace Backup.Forms
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                objUtil.Write_Trace("Error in CreateNewLocation" + ex.ToString());
+                ErrorKind = IDComponent.BackupRestore.BucketCreationError.Failed;
             }
             return ErrorKind;
         }
@@ -508,6 +510,7 @@ namespace Backup.Forms
 
                 if (diaRes == DialogResult.Yes)
                 {
+                    isValidClosing = true;
                     this.Close();
                 }
                 EnableButtons();
@@ -540,6 +543,7 @@ namespace Backup.Forms
                 {
                     // This Close succeeds only if isValidClosing was set. Otherwise FormClosing
                     // cancels it.
+                    isValidClosing = true;
                     this.Close();
                     return;
                 }
@@ -564,6 +568,7 @@ namespace Backup.Forms
 
                     if (diaRes == DialogResult.Yes)
                     {
+                        isValidClosing = true;
                         this.Close();
                     }
 
@@ -613,6 +618,7 @@ namespace Backup.Forms
 
                 if (diaRes == DialogResult.Yes)
                 {
+                    isValidClosing = true;
                     this.Close();
                     return;
                 }
@@ -640,6 +646,7 @@ namespace Backup.Forms
 
                 if (diaRes == DialogResult.Yes)
                 {
+                    isValidClosing = true;
                     this.Close();
                 }
             }
