@@ -78,7 +78,8 @@ namespace Backup.Forms
             // The text is read here on the UI thread and passed as the worker argument, so the
             // worker never touches the text box. Calling RunWorkerAsync while the worker is still
             // busy throws InvalidOperationException.
-            bgWorker.RunWorkerAsync(txtMPCName.Text);
+            if (!bgWorker.IsBusy)
+                bgWorker.RunWorkerAsync(txtMPCName.Text);
             
             
         }
@@ -205,11 +206,11 @@ namespace Backup.Forms
                         {
                             if (adoptPCNickname.InvokeRequired)
                             {
-                                adoptPCNickname.Invoke(new MethodInvoker(() => HideAdoptPCForm(adoptPCNickname)));
+                                adoptPCNickname.Invoke(new MethodInvoker(() => adoptPCNickname.Hide()));
                             }
                             else
                             {
-                                HideAdoptPCForm(adoptPCNickname);
+                                adoptPCNickname.Hide();
                             }
                         }
                         AdoptPC adoptPCForm = (AdoptPC)Application.OpenForms["AdoptPC"];
@@ -372,7 +373,8 @@ namespace Backup.Forms
                         // When the result dialog returns Yes, this dialog closes.
                         Close();
                     }
-                    DialogResult = DialogResult.Yes;
+                    if (adoptionResult != DialogResult.Cancel)
+                        DialogResult = DialogResult.Yes;
                 }
             }
             else if (bucketCreationError == BucketCreationError.BucketNameAlreadyExists)
