@@ -162,7 +162,7 @@ namespace Backup.Forms
             {
                 // Control characters are let through so Backspace and similar keys keep working.
                 // Shortcuts are disabled on the box, so pasting cannot bring in other characters.
-                if (!char.IsLetterOrDigit(e.KeyChar) && !char.IsControl(e.KeyChar) && !(e.KeyChar == '_') && (e.KeyChar != '-')) // Checks only for Alphanumerics, control Characters, '_' and '-'. will not accept other special characters
+                if ((!char.IsLetterOrDigit(e.KeyChar) && !char.IsControl(e.KeyChar) && !(e.KeyChar == '_') && (e.KeyChar != '-')) || e.KeyChar == '\r' || e.KeyChar == '\n') // Checks only for Alphanumerics, control Characters, '_' and '-'. will not accept other special characters
                     e.Handled = true;
             }
             catch { }
@@ -270,6 +270,7 @@ namespace Backup.Forms
                     this.DialogResult = System.Windows.Forms.DialogResult.None;
                     EnableButtons();
                     this.Show();
+                    return;
                 }
 
                 // Yes on the result form closes this dialog.
