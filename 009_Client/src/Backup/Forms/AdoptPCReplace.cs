@@ -217,6 +217,13 @@ namespace Backup.Forms
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Client.Utility.GlobalOperation objOper = new Client.Utility.GlobalOperation();
+            if (e.Error != null)
+            {
+                objUtil.Write_Trace("Error in bgWorker_RunWorkerCompleted: " + e.Error.ToString());
+                picProcessing.Hide();
+                EnableButtons();
+                return;
+            }
             var hasResult = e.Result as object[];
             var bucketInfo = hasResult[0] as BucketInfo;
             var bucketInfoResponse = hasResult[1] as BucketInfo;
@@ -431,6 +438,10 @@ namespace Backup.Forms
                     this.Close();
                 }
             }
+            else
+            {
+                EnableButtons();
+            }
         }
 
         
@@ -541,7 +552,8 @@ namespace Backup.Forms
         }
 
         /// <summary>
-        /// Called only when a follow-up dialog is cancelled and this form is shown again.
+        /// Called when a follow-up dialog is cancelled and this form is shown again, or when the
+        /// worker ends with an error or an unhandled status.
         /// </summary>
         private void EnableButtons()
         {
