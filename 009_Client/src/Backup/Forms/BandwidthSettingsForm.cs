@@ -751,6 +751,10 @@ namespace Backup.Forms
         
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                TCPClientWrapper.Instance.MessageReceived -= new MessageReceivedEventHandler(Instance_MessageReceived);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
