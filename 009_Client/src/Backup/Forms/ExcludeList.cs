@@ -1019,8 +1019,8 @@ namespace Backup.Forms
                                             // A path that does not exist as a file, including a
                                             // missing one, is shown as a folder.
                                             lvwExclFullPath.Items.Add(strfile, strfile, File.Exists(strfile) ? (int)LstViewImageFlag.FILEIMAGE : (int)LstViewImageFlag.FOLDERIMAGE);
+                                            lvwExclFullPath.Items[lvwExclFullPath.Items.Count - 1].Checked = true;
                                         }
-                                        lvwExclFullPath.Items[lvwExclFullPath.Items.Count - 1].Checked = true;
                                     }
                                 }
                             }
@@ -1212,6 +1212,10 @@ namespace Backup.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                TCPClientWrapper.Instance.MessageReceived -= new MessageReceivedEventHandler(Instance_MessageReceived);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
