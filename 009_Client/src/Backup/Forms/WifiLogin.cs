@@ -339,7 +339,7 @@ namespace Backup.Forms
                 lblError.Visible = true;
                 lblError.Text = LocalizationUtility.GetLocalizedMessage("MSG_WIFI_EMPTY_USERNAME");
             }
-            else
+            else if (!this.bgLogin.IsBusy)
             {
                 this.lblError.Visible = false;
                 // Stores the credentials before authenticating because the mapping step reads
@@ -358,6 +358,8 @@ namespace Backup.Forms
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void cstbtnConnect_Click(object sender, EventArgs e)
         {
+            if (this.bgLogin.IsBusy)
+                return;
             string sharedPath = string.Format(@"\\{0}\{1}", strPath.Trim('\\'), cmbSharedFolders.SelectedItem);
             lblError.Visible = false;
             // Copies the stored credentials back into the text boxes, because the Connected case
