@@ -733,8 +733,8 @@ namespace Client.ClientEVSOperations
                     }
                 }
 
-                // Only reached when nothing above throws; the outer catch traces only, so an error
-                // leaves the processing panel and wait cursor showing.
+                // Only reached when nothing above throws; the outer catch also clears the
+                // processing panel and wait cursor.
                 m_MainUI.ShowProcessing(false, errMessage);
                 try
                 {
@@ -753,6 +753,21 @@ namespace Client.ClientEVSOperations
             catch (Exception ex)
             {
                 Write_Trace(ex.ToString());
+                try
+                {
+                    if (m_MainUI != null)
+                    {
+                        m_MainUI.ShowProcessing(false, LocalizationUtility.GetLocalizedMessage("MSG_CALC_FOLDER_SIZE"));
+                        if (m_MainUI.TreeView_Remote.InvokeRequired)
+                            m_MainUI.TreeView_Remote.Invoke(new System.Action(SetArrowCursor));
+                        else
+                            m_MainUI.TreeView_Remote.m_treeViewAdv.Cursor = System.Windows.Forms.Cursors.Arrow;
+                    }
+                }
+                catch (Exception ex2)
+                {
+                    Write_Trace("cont_GetFolderSize: " + ex2.ToString());
+                }
             }
         }
 
