@@ -38,8 +38,7 @@ namespace Client.ClientEVSOperations
         /// <summary>
         /// Reads the size of the folder at m_sPath and returns it formatted, or "" when another
         /// size or reindexing run is still busy, when the run fails, or when an exception is
-        /// caught. The rsync path never sets m_TotalSpaceUsed, so it returns whatever an earlier
-        /// call on this instance left there.
+        /// caught. The rsync path returns the size its worker read, or "" when the worker failed.
         /// </summary>
         public string cont_GetFolderSize(bool showMsgbox)
         {
@@ -139,6 +138,7 @@ namespace Client.ClientEVSOperations
                             Application.DoEvents();
                         }
                         m_MainUI.ShowProcessing(false, m_StrBusyMsg);
+                        m_TotalSpaceUsed = m_RysncSize;
                         // m_RysncSize stays "" if the worker failed, so the message then shows an
                         // empty size.
                         sFSize = Util.GetMsg(LocalizationUtility.GetLocalizedMessage("MSG_FOLDERSIZE"), new string[] { m_RysncSize, "" });
