@@ -161,7 +161,11 @@ namespace Client.ClientEVSOperations
                             }
                             XMLParsing(m_GlobalOp, objUtil, stroutputcontents, ref attribs, bQuotaFrom);
                         }
+                        else
+                            QuatoFromFile(objUtil, m_GlobalOp);
                     }
+                    else
+                        QuatoFromFile(objUtil, m_GlobalOp);
                     // A successful engine run clears the stored retry count and retry time for
                     // this user, along with the in-memory counter.
                     m_MainUI.nPvtRetryCnt = 0;
@@ -190,12 +194,12 @@ namespace Client.ClientEVSOperations
                             else if (sTempContent == "0")
                                 m_MainUI.ShowPrivateKeyScreen(LoginUI, m_GlobalOp.sUsername, m_GlobalOp.sPassword, false, true);                            
                         }
-                        strResourceValue = LocalizationUtility.GetLocalizationString("MSG_CALC_QUOTA");
-                        // The English fallback is used when the resource is missing or empty. The
-                        // same pattern repeats wherever strResourceValue is loaded.
-                        strResourceValue = string.IsNullOrEmpty(strResourceValue) ? "Click to calculate used quota" : strResourceValue;
-                        DisplayQuota(0, strResourceValue);
                     }
+                    strResourceValue = LocalizationUtility.GetLocalizationString("MSG_CALC_QUOTA");
+                    // The English fallback is used when the resource is missing or empty. The
+                    // same pattern repeats wherever strResourceValue is loaded.
+                    strResourceValue = string.IsNullOrEmpty(strResourceValue) ? "Click to calculate used quota" : strResourceValue;
+                    DisplayQuota(0, strResourceValue);
                 }
                 Main_UI.m_OperComplete.IsGetQuatoComplete = true;
             }
