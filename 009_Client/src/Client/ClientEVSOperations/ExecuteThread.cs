@@ -169,8 +169,8 @@ namespace Client.ClientEVSOperations
 
         /// <summary>
         /// Runs on the worker thread. It sets THREAD_ENGINE_COMPLETE only after the response has
-        /// been written to the output file. Any exception is swallowed, and in that case the flag
-        /// is never set by this method.
+        /// been written to the output file. Any exception is swallowed, and in that case the error
+        /// flag and the completion flag are both set.
         /// </summary>
         private void QuotaThreadMethod(GlobalOperation objEngine, Util objUtil, bool bProxy)
         {
@@ -223,6 +223,8 @@ namespace Client.ClientEVSOperations
             }
             catch
             {
+                THREAD_ENGINE_ERROR = true;
+                THREAD_ENGINE_COMPLETE = true;
             }
             #endregion
         }
@@ -696,7 +698,6 @@ namespace Client.ClientEVSOperations
             {
                 objUtil.ReadUserProfile(objEngine.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "SSL_Enabled", ref sPortNum);
 
-                sPortNum = "1";
                 if (sPortNum == "1" || sPortNum == "")
                 {
                     sPortNum = "443";
