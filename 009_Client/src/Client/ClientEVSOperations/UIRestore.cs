@@ -103,9 +103,9 @@ namespace Client.ClientEVSOperations
                         .ToList();
                     // Impersonation is needed for every local backup restore, and for any
                     // destination whose root matches a network drive. GetPathRoot of "Z:\Data\"
-                    // gives "Z:\", the same form as DriveInfo.Name, so the plain string match
-                    // works.
-                    if (gblope.bIsLocalBackup || removableDrives.Any(item => item == dirName))
+                    // gives "Z:\", the same form as DriveInfo.Name, so a case-insensitive string
+                    // match works.
+                    if (gblope.bIsLocalBackup || removableDrives.Any(item => string.Equals(item, dirName, StringComparison.OrdinalIgnoreCase)))
                         gblope.IsImpersonationRequired = true;
                     gblope.sDestPath = path;
                 }
@@ -117,8 +117,11 @@ namespace Client.ClientEVSOperations
                     gblope.sDestPath = urf.txtbox_RestoreDestination.Text;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Write_Trace("cont_Restore" + ex.Message);
+                RestoreEnd(urf);
+                return;
             }
             // The retry count and terminate file name are passed to the worker thread along with
             // the other settings.
