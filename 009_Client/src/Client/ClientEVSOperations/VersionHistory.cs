@@ -167,7 +167,7 @@ namespace Client.ClientEVSOperations
                     }
                     else
                     {
-                        string sPortableDir = m_GlobalOp.sDestPath.Replace(m_GlobalOp.sPortablePath, "");
+                        string sPortableDir = m_GlobalOp.sDestPath.Replace(m_GlobalOp.sPortablePath, "").Replace('\\', '/').TrimStart('/');
                         int nIndex = 0;
                         // The first "/" is searched for from index 1 unless the string starts with
                         // "/", in which case the index is 0.
@@ -201,7 +201,7 @@ namespace Client.ClientEVSOperations
                             if (sCheckparam.Substring(2) != "")
                             {
                                 IDComponent.Utility.EVSXmlOper objXmlOper = new IDComponent.Utility.EVSXmlOper();
-                                string sQuerry = @"/root/file[@fname='" + m_VersionPath.Substring(nIndex + 1) + "']";
+                                string sQuerry = @"/root/file[@fname=" + XPathLiteral(m_VersionPath.Substring(nStartPos + 1)) + "]";
                                 if (objXmlOper.ReadXMLString_By_APIPath(m_GlobalOp.sAppPath + Util.CurrentUser(m_GlobalOp.sAppPath) + "\\IDTEMP\\", "OutFile_Search.txt", "", "", sQuerry, out sQuerry))
                                 {
                                     sCheckparam = Util.BackSpaceString(sCheckparam);// getting BackupEngine/IVS with out hex0 char
@@ -209,9 +209,10 @@ namespace Client.ClientEVSOperations
                                     if (!objManager.UpdateChildElementIntoXml(sQuerry, sCheckparam, m_GlobalOp.sAppPath + Util.CurrentUser(m_GlobalOp.sAppPath) + "\\IDTEMP\\OutFile_GetENCDirNew.txt"))
                                     {
                                         Write_Trace("Verion History updating BackupEngine/IVS into DB file is failed. ");
-                                        // This return skips ShowProcessing(false) and the flag
-                                        // reset, so the indicator stays on and later version
-                                        // requests are refused.
+                                        // The indicator is hidden and the flag reset before this
+                                        // return, so later version requests are accepted.
+                                        ShowProcessing(false);
+                                        Client.Forms.Main_UI.m_OperComplete.IsVersionHistryComplete = true;
                                         return;
                                     }
 
@@ -271,6 +272,13 @@ namespace Client.ClientEVSOperations
         private void ShowVersionHistory()
         {
             m_UIForm.ShowVersionHistory();
+        }
+
+        private static string XPathLiteral(string s)
+        {
+            if (!s.Contains("'")) return "'" + s + "'";
+            if (!s.Contains("\"")) return "\"" + s + "\"";
+            return "concat('" + s.Replace("'", "',\"'\",'") + "')";
         }
 
         #endregion
