@@ -822,9 +822,9 @@ namespace Client.Forms
                 if (m.Msg == 0x84)
                 {
                     // LParam holds the screen cursor position, x in the low 16 bits and y in the
-                    // high 16 bits. The y shift keeps the sign, but masking x with 0xffff turns a
-                    // negative x on a monitor left of the primary one into a large positive value.
-                    Point pos = new Point(m.LParam.ToInt32() & 0xffff, m.LParam.ToInt32() >> 16);
+                    // high 16 bits. The y shift keeps the sign, and x is cast to short so a
+                    // negative x on a monitor left of the primary one stays negative.
+                    Point pos = new Point((short)(m.LParam.ToInt32() & 0xffff), m.LParam.ToInt32() >> 16);
                     pos = this.PointToClient(pos);
                     if (pos.X >= this.ClientSize.Width - 8)
                     {
