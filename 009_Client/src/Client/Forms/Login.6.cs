@@ -777,9 +777,9 @@ namespace Client.Forms
                     }
                 }
                 // This is reached only when no usable stamp was read, so the first call records
-                // the time and returns zero; it always writes the LTRYTIME_ key, even when
-                // bIsPvtKey asks about the PTRYTIME_ key.
-                objUtil.WriteUserProfile(GO.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "LTRYTIME_" + sUsername, DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") + "/" + DateTime.Now.Hour + "/" + DateTime.Now.Minute + "/" + DateTime.Now.Second);
+                // the time and returns zero; it writes the PTRYTIME_ key when bIsPvtKey is set
+                // and the LTRYTIME_ key otherwise.
+                objUtil.WriteUserProfile(GO.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, (bIsPvtKey ? "PTRYTIME_" : "LTRYTIME_") + sUsername, DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") + "/" + DateTime.Now.Hour + "/" + DateTime.Now.Minute + "/" + DateTime.Now.Second);
             
                 return 0;           
             }
