@@ -47,8 +47,8 @@ namespace Client.Forms
                     objWifiPass.AuthenticateWifiDevice(txtWifiUsername.Text, txtWifiPassword.Text);
                 }
 
-                // This cast throws if nothing is selected. The empty catch then swallows the
-                // error, so the connecting label and picture stay visible.
+                // With nothing selected this is null and the next line throws. The catch below
+                // then traces the error and hides the connecting label and picture.
                 WifiSSIDDetails wifiSSIDDetails = (WifiSSIDDetails)listBox_WifiList.SelectedValue;
 
                 string sAuthenticateWifi = objWifiPass.AuthenticateWifiNetwork(wifiSSIDDetails.SSID, wifiSSIDDetails.MACID, txtWifiNetworkPassword.Text.Trim());
@@ -97,25 +97,31 @@ namespace Client.Forms
                     }
                     // Remember Me is locked only for the length of the login call.
                     checkBox_RememberMe_Lgn.Enabled = false;
-                    Login_Click(LGS);
-                    checkBox_RememberMe_Lgn.Enabled = true;
-                    if (IsItSSO == "1")
+                    try
                     {
-                        sso_UserName.Enabled = true;
-                        normalLogin.Enabled = true;
-                        ssoLoginBtn.Visible = true;
-                        ssoSignup.Enabled = true;
+                        Login_Click(LGS);
                     }
-                    else
+                    finally
                     {
-                        btnLogin_Lgn.Visible = true;
-                        btnLogin_Lgn.Enabled = true;
-                        lblForgotPassword_Lgn.Enabled = true;
-                        lblNewSignup_Lgn.Enabled = true;
-                        lblSwitchAcc.Enabled = true;
-                        // The SSO link is re-enabled only when APP_ID is "1", which matches how
-                        // DefaultLoginSettings shows it.
-                        lbl_SSO.Enabled = APP_ID == "1";
+                        checkBox_RememberMe_Lgn.Enabled = true;
+                        if (IsItSSO == "1")
+                        {
+                            sso_UserName.Enabled = true;
+                            normalLogin.Enabled = true;
+                            ssoLoginBtn.Visible = true;
+                            ssoSignup.Enabled = true;
+                        }
+                        else
+                        {
+                            btnLogin_Lgn.Visible = true;
+                            btnLogin_Lgn.Enabled = true;
+                            lblForgotPassword_Lgn.Enabled = true;
+                            lblNewSignup_Lgn.Enabled = true;
+                            lblSwitchAcc.Enabled = true;
+                            // The SSO link is re-enabled only when APP_ID is "1", which matches how
+                            // DefaultLoginSettings shows it.
+                            lbl_SSO.Enabled = APP_ID == "1";
+                        }
                     }
                     // The network join comes after the login, and the success flag is set before
                     // it, so the next click will skip device authentication.
@@ -136,9 +142,11 @@ namespace Client.Forms
                 lblWifiConnecting2_Lgn.Hide();
                 pictWifiConnecting2_Lgn.Hide();
             }
-            catch
+            catch (Exception ex)
             {
-                //Ignore 
+                objUtil.Write_Trace("btnWifiConnect2_Lgn_Click: " + ex.Message);
+                lblWifiConnecting2_Lgn.Hide();
+                pictWifiConnecting2_Lgn.Hide();
             }
         }
 
