@@ -292,6 +292,7 @@ namespace Client.Forms
                     // Switch Account appears only when the username is locked, which happens when
                     // it was prefilled from a saved profile.
                     lblSwitchAcc.Visible = !textBox_Username.Enabled;
+                    ssoPanel.Visible = false;
                     // The single sign-on link and Switch Account are never shown together.
                     lbl_SSO.Visible = !lblSwitchAcc.Visible && APP_ID == "1" ? true: false;
                     this.panel_PrivateKey.Visible = false;
