@@ -443,7 +443,11 @@ namespace Client.Forms
 
 					// The gray placeholder text counts as no search term, so "*" lists all trash
 					// items. Any text not containing the placeholder is sent as the search term.
-					if (!SearchBar.m_RoundTextbox.Text.Contains("Search your account"))
+					string placeholderText = LocalizationUtility.GetLocalizationString("SEARCHACCOUNT");
+
+					placeholderText = string.IsNullOrEmpty(placeholderText) ? "Search your account" : placeholderText;
+
+					if (!SearchBar.m_RoundTextbox.Text.Contains(placeholderText))
 
 					{
 
