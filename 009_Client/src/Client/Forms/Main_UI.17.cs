@@ -673,9 +673,10 @@ namespace Client.Forms
                             TVControl.EnumRstSet.Clear();
                             TVControl.TraverseColTreeForBkSetSmart(root, tree.SelectedNode, ref TVControl.EnumRstSet, ref TVControl.EnumRstSetTmp);
                             TVControl.ParentCheck(root);
-                            // Both lists end up as the same List instance after this line, so a
-                            // later change to one is seen through the other.
-                            TVControl.EnumRstSetTmp = TVControl.EnumRstSet = TVControl.EnumRstSet.Distinct().ToList();
+                            // The temporary list gets its own copy of the saved entries, so a
+                            // later change to one is not seen through the other.
+                            TVControl.EnumRstSet = TVControl.EnumRstSet.Distinct().ToList();
+                            TVControl.EnumRstSetTmp = TVControl.EnumRstSet.ToList();
                             tree.Refresh();
                             // Trash and snapshot flags are passed on only for a dedup server;
                             // otherwise the set is saved as a plain restore.
