@@ -448,7 +448,7 @@ namespace Client.Forms
         }
 
         /// <summary>
-        /// This clears every check in the remote tree and empties the backup selection. Nothing
+        /// This clears every check in the remote tree and empties the restore selection. Nothing
         /// happens when the tree has no top-level item.
         /// </summary>
         public void ClearRestoreTreeView()
@@ -460,7 +460,7 @@ namespace Client.Forms
                     TreeNodeAdv allnode = _treeView_Remote.Root.Children[0].Children[0];
                     ((BaseItem)allnode.Tag).Parent.IsChecked = CheckState.Unchecked;            
                     TVControl.ClearLocalTreeTraverse(allnode);
-                    TVControl.EnumBkupSet.Clear();
+                    TVControl.EnumRstSet.Clear();
                     Refresh();
                 }
             }
@@ -780,8 +780,10 @@ namespace Client.Forms
                 {
                     Thread.Sleep(1);
                     bool isExist = false;
-                    for (int iis = ik + 1; iis < Array.Length; iis++)
+                    for (int iis = 0; iis < Array.Length; iis++)
                     {
+                        if (iis == ik)
+                            continue;
                         Thread.Sleep(1);
                         // Window messages are pumped every 50 comparisons because this pairwise
                         // loop is quadratic and runs on the caller's thread.
@@ -812,7 +814,7 @@ namespace Client.Forms
                         }
                         cnt++;
                     }
-                    // An entry that has no prefix relation to any later entry is kept as it is.
+                    // An entry that has no prefix relation to any other entry is kept as it is.
                     if (isExist == false)
                     {
                         objList.Add(Array[ik]);
