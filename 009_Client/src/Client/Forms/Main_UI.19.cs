@@ -210,10 +210,9 @@ namespace Client.Forms
                         // Scheduledval is treated as a value copy here, so renaming sch_online
                         // leaves sch as it is for the write of the default schedule below.
                         sch_online = sch;
-                        // The name is built from sprofilename without StripSpecialChars, while
-                        // CreateMappedDriveBkpSetsforElmeRa strips them, so a profile name with
-                        // special characters gives two different set names.
-                        sch_online.BackupsetName = "MappedDriveBackupSet_Online_" + objGlobalOperation.sprofilename;
+                        // The name is built the same way as in CreateMappedDriveBkpSetsforElmeRa,
+                        // with special characters stripped, so both refer to the same set.
+                        sch_online.BackupsetName = "MappedDriveBackupSet_Online_" + IDComponent.Utility.Util.StripSpecialChars(UserDetails.GetUserDetailsObj().sProfilename);
                         // A fresh record number keeps the copied entry from overwriting the
                         // default set's record.
                         sch_online.recordno = SchBkp.m_SchPresenter.GetNewSchRecordNo(IDComponent.Utility.Util.IBCOMMON).ToString();
