@@ -462,7 +462,7 @@ namespace Client.Forms
                     var deviceId = cmbbox_DeviceList.SelectedItem as ComboBoxItemDeviceID;
 
                     // On a dedup server the call needs a selected device. With no device selected,
-                    // nothing is started, but the running flags stay set. Snapshot searches pass
+                    // nothing is started and the running flags are cleared. Snapshot searches pass
                     // isLocalRestore as false along with the snapshot date range.
                     if (UtilDedup.Instance.IsDedupServer)
                     {
@@ -476,6 +476,11 @@ namespace Client.Forms
                             {
                                 m_Restore.cont_Restore(otherRestore, sRestoresetFile, version, isLocalRestore, isTrashRestoreClicked, this.IsSnapshotSearch, deviceId.DeviceID, null);
                             }
+                        }
+                        else
+                        {
+                            Main_UI.bRestoreIsRunning = false;
+                            bRestoreShowProgreesPanel = false;
                         }
 
                     }
@@ -574,8 +579,8 @@ namespace Client.Forms
                     sVersionFileName = m_VersionFileName;
                     if (listview_VersionHistory.m_ListViewControl.SelectedItems.Count == 0)
                     {
-                        // With no history row selected, version 001 is used. The size is still
-                        // read from SelectedItems[0], though, which throws and is only traced.
+                        // With no history row selected, version 001 is used. The size is read
+                        // from the history row for that version.
                         sVersionNo = "001";
                     }
                     else
@@ -584,7 +589,11 @@ namespace Client.Forms
                         // stays "123".
                         sVersionNo = listview_VersionHistory.m_ListViewControl.SelectedItems[0].SubItems[0].Text.PadLeft(3, '0');
                     }
-                    sWriteToRestoreSetFile = (sVersionFileName + "_IBVER" + sVersionNo + ":" + Util.GetProperBytes(listview_VersionHistory.m_ListViewControl.SelectedItems[0].SubItems[1].Text));
+                    ListViewItem versionItem = listview_VersionHistory.m_ListViewControl.SelectedItems.Count == 0
+                        ? listview_VersionHistory.m_ListViewControl.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[0].Text.PadLeft(3, '0') == sVersionNo)
+                        : listview_VersionHistory.m_ListViewControl.SelectedItems[0];
+                    if (versionItem != null)
+                        sWriteToRestoreSetFile = (sVersionFileName + "_IBVER" + sVersionNo + ":" + Util.GetProperBytes(versionItem.SubItems[1].Text));
                 }
                 else if (listview_VersionHistory.m_ListViewControl.SelectedItems[0] != null && m_VersionFileName != null)
                 {
