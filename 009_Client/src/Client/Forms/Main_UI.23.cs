@@ -27,9 +27,8 @@ using System.Security.Authentication;
     {
         private void mnu_GetFolderSize_Click(object sender, EventArgs e)
         {
-            // This throws when no remote node is selected, because the dereference runs before the
-            // try block.
-            BaseItem tag = (BaseItem)this._treeView_Remote.SelectedNode.Tag;
+            // When no remote node is selected, tag is null and nothing is sized.
+            BaseItem tag = (BaseItem)this._treeView_Remote.SelectedNode?.Tag;
             EVSGetFolderSize folderSize;
             GlobalOperation op = new GlobalOperation();
             try
@@ -410,13 +409,15 @@ using System.Security.Authentication;
                     if( UserDetails.GetUserDetailsObj().bIsRsyncUser && bRestoreIsRunning && treeView == _treeView_Remote)
                     {
                         MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_RSTUNDERWAY"), "", MessageBoxFormButtons.OK);
-                        // This return, and the one below, leave bRefreshCompleted false, so later
-                        // refreshes keep returning early.
+                        // This return, and the one below, reset bRefreshCompleted so later
+                        // refreshes can run.
+                        bRefreshCompleted = true;
                         return;
                     }
 
                     if (!m_OperComplete.IsAuthlistComplete)
                     {
+                        bRefreshCompleted = true;
                         return;
                     }
 
@@ -483,12 +484,14 @@ using System.Security.Authentication;
                     if (UserDetails.GetUserDetailsObj().bIsRsyncUser && bRestoreIsRunning && treeView == _treeView_Remote)
                     {
                         MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_RSTUNDERWAY"), "", MessageBoxFormButtons.OK);
+                        bRefreshCompleted = true;
                         return;
                     }
 
                     if (!m_OperComplete.IsAuthlistComplete)
                     {
                         Write_Trace("[CollapseTree_ReadChilds]Returning and IsAuthlistComplete is :" + m_OperComplete.IsAuthlistComplete.ToString());
+                        bRefreshCompleted = true;
                         return;
                     }
 
