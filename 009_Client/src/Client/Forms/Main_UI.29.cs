@@ -365,9 +365,10 @@ namespace Client.Forms
         {
             try
             {
+                // The handler is detached while the list is rebound and attached once again, so
+                // rebinding starts no restore and one selection runs the handler once.
+                versionsCombo.SelectedIndexChanged -= new EventHandler(this.versionsCombo_SelectedIndexChanged);
                 bindVersionDetailToCombo(sender);
-                // The handler is attached again on every drop-down. Each attach adds another
-                // subscription, so one selection can run the handler once per drop-down opened.
                 versionsCombo.SelectedIndexChanged += new EventHandler(this.versionsCombo_SelectedIndexChanged);
             }
             catch
