@@ -710,9 +710,9 @@ namespace Client.Forms
                         foreach (var item in Sch_LV_Restoreset_Ctrl.m_ListViewControl.Items.Cast<ListViewItem>().Where(q => q.Text.Contains(selectedItems[0].Replace(@"\", "/"))))
                         {
                             var selectRestoreItem = TVControl.EnumRstSet.FirstOrDefault(s => s.Equals(CompareString(s, item.Text)));
-                            item.Text = item.Text.Replace(selectedItems[0], selectedItems[1]);
+                            item.Text = item.Text.Replace(selectedItems[0].Replace(@"\", "/"), selectedItems[1].Replace(@"\", "/"));
                             TVControl.EnumRstSet.Remove(selectRestoreItem);
-                            TVControl.EnumRstSet.Add(selectRestoreItem.Replace(selectedItems[0], selectedItems[1]));
+                            TVControl.EnumRstSet.Add(selectRestoreItem.Replace(selectedItems[0].Replace(@"\", "/"), selectedItems[1].Replace(@"\", "/")));
                         }
 
                         // EnumRstSetTmp is pointed at the same list as EnumRstSet before the
