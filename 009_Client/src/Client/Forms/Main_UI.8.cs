@@ -57,11 +57,11 @@ namespace Client.Forms
 				TVControl.EnumRstSet.Clear();
 
 				//To maintain the listview data in the listview order.
-				TVControl.EnumRstSet = (Sch_LV_Restoreset.Items.Cast<ListViewItem>().Select(item => item.Text).ToList());
+				TVControl.EnumRstSet = new List<string>();
 
 				for (int i = Sch_LV_Restoreset.Items.Count - 1; i >= 0; i--)
 				{
-					TVControl.EnumRstSet.Add(Sch_LV_Restoreset.Items[i].Text);
+					TVControl.EnumRstSet.Insert(0, Sch_LV_Restoreset.Items[i].Text);
 				}
 				#endregion
 
