@@ -324,8 +324,8 @@ namespace Client.Forms
 			new Thread(() =>
 			{
 				IDComponent.Utility.Util objUtil = new IDComponent.Utility.Util(GlobalOp.sLogPath, GlobalOp.sEXEPath);
-				// Major and minor are compared separately; 6.2 passes.
-				if ((System.Environment.OSVersion.Version.Major >= 6) && (System.Environment.OSVersion.Version.Minor >= 2))
+				// The full version is compared; 6.2 and later pass.
+				if (System.Environment.OSVersion.Version >= new Version(6, 2))
 				{
 					objUtil.WriteUserProfile(GlobalOp.sAppPath + @"\" + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, "ISCPUTHROTTLE", "1");
 					this.objUtil.GetLSOstatus();
