@@ -91,7 +91,7 @@ namespace Client.Forms
                                 // The drive is rejected when the backup set already lists that
                                 // drive's root or the current portable path. A drive that is also
                                 // a backup source would hold copies of its own files.
-                                if (strLocalSource.Contains(strSelectedItem + ":\\\b") || (strLocalSource.Substring(strLocalSource.Length - 3).Contains(strSelectedItem + ":\\")) || (strLocalSource.Contains(GetPortablePath())))
+                                if (System.Array.Exists(strLocalSource.Split(new char[] { '\r', '\n', '\b' }), s => s.Trim() == strSelectedItem + ":\\") || (strLocalSource.Substring(strLocalSource.Length - 3).Contains(strSelectedItem + ":\\")) || (strLocalSource.Contains(GetPortablePath())))
                                 {
                                         return false;
                                 }
@@ -495,8 +495,8 @@ namespace Client.Forms
                         if (IsShowUpgradeSubAcc()) {
                                 if (Client.Utility.UserDetails.IDRIVEAPPLICATION == 1 || Client.Utility.UserDetails.IDRIVEAPPLICATION == 4) {
                                         // The dialog offers OK and Cancel, and its result is
-                                        // compared with DialogResult.Yes.
-                                        if (UserControls.MessageBoxForm.Show(UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_UPGRADEACCOUNT"), "", UserControls.MessageBoxFormButtons.OKCancel) == System.Windows.Forms.DialogResult.Yes) {
+                                        // compared with DialogResult.OK.
+                                        if (UserControls.MessageBoxForm.Show(UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_UPGRADEACCOUNT"), "", UserControls.MessageBoxFormButtons.OKCancel) == System.Windows.Forms.DialogResult.OK) {
                                                 UpgradeAccount();
                                         }
                                 }
