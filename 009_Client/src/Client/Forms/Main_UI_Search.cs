@@ -67,15 +67,22 @@ namespace Client.Forms
                 // space, so the label stays where it appeared on the form after re-parenting.
                 // Setting Parent first would make the old Location be read against the strip. The
                 // +10 moves it slightly right.
-                Point ScreenPos = this.PointToScreen(this.lbl_Header.Location);
-                ScreenPos = this.pnl_BlueStrip.PointToClient(ScreenPos);
-                this.lbl_Header.Parent = this.pnl_BlueStrip;
-                this.lbl_Header.Location = new Point(ScreenPos.X + 10, ScreenPos.Y);
+                Point ScreenPos;
+                if (this.lbl_Header.Parent != this.pnl_BlueStrip)
+                {
+                    ScreenPos = this.PointToScreen(this.lbl_Header.Location);
+                    ScreenPos = this.pnl_BlueStrip.PointToClient(ScreenPos);
+                    this.lbl_Header.Parent = this.pnl_BlueStrip;
+                    this.lbl_Header.Location = new Point(ScreenPos.X + 10, ScreenPos.Y);
+                }
 
-                ScreenPos = this.PointToScreen(this.lblSearchPath.Location);
-                ScreenPos = this.pnl_BlueStrip.PointToClient(ScreenPos);
-                this.lblSearchPath.Parent = this.pnl_BlueStrip;
-                this.lblSearchPath.Location = new Point(ScreenPos.X + 10, ScreenPos.Y);
+                if (this.lblSearchPath.Parent != this.pnl_BlueStrip)
+                {
+                    ScreenPos = this.PointToScreen(this.lblSearchPath.Location);
+                    ScreenPos = this.pnl_BlueStrip.PointToClient(ScreenPos);
+                    this.lblSearchPath.Parent = this.pnl_BlueStrip;
+                    this.lblSearchPath.Location = new Point(ScreenPos.X + 10, ScreenPos.Y);
+                }
 
                 this.pnl_Help.Parent = this.pnl_BlueStrip;
                 // The help panel sits 5 px from the strip's right edge. For example, a strip 800
@@ -696,9 +703,9 @@ namespace Client.Forms
                     // The change button sits right of the snapshot date label, so it depends on
                     // lbl_snapshotdate being placed first.
                     btnChange.Location = new Point(lbl_snapshotdate.Right + 30 - this.pictHelp.Width, 7);
-                    // Compares against the English literal, so when MSG_SNAPSHOT is localized to
-                    // other text, the button stays hidden.
-                    if (lbl_Header.Text == "Snapshots")
+                    // Compares against the snapshot heading, localized or its English default,
+                    // so localized headings also show the button.
+                    if (lbl_Header.Text == LocalizationUtility.GetLocalizationString("MSG_SNAPSHOT") || lbl_Header.Text == "Snapshots")
                     {
                         btnChange.Show();
                     }
