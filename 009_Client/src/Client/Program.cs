@@ -113,7 +113,7 @@ namespace Client
                                     // Localization failures are appended to LocalizationTrace.txt
                                     // beside the executable.
                                     string tracePath = Path.Combine(Application.StartupPath, "LocalizationTrace.txt");
-                                    File.WriteAllText(tracePath, File.ReadAllText(tracePath) + "Exception in Program.cs " + ex.ToString() + Environment.NewLine);
+                                    File.AppendAllText(tracePath, "Exception in Program.cs " + ex.ToString() + Environment.NewLine);
                                 }
                             }
 
