@@ -347,7 +347,7 @@ namespace Client.TreeViews
                             }
                             else
                             {
-                                SelNode.Parent.Children.Remove(SelNode);
+                                listChild.Add(SelNode);
                             }
                         }
                         else if (Tag.IsChecked == CheckState.Indeterminate)
@@ -567,17 +567,17 @@ namespace Client.TreeViews
 
                     if (iIndex > 0)
                     {
-                        sTemp = WhatStr.Substring(0, iIndex - 1);
+                        sTemp = WhatStr.Substring(0, iIndex);
                     }
                     else
                     {
                         sTemp = WhatStr;
                     }
 
-                    iIndex = WhatStr.IndexOf('\0');
+                    iIndex = sTemp.IndexOf('\0');
                     if (iIndex > 0)
                     {
-                        return sTemp.Substring(0, iIndex - 1);
+                        return sTemp.Substring(0, iIndex);
                     }
 
                     return sTemp;
@@ -588,18 +588,18 @@ namespace Client.TreeViews
 
                     if (iIndex > 0)
                     {
-                        sTemp = WhatStr.Substring(0, iIndex - 1);
+                        sTemp = WhatStr.Substring(0, iIndex);
                     }
                     else
                     {
                         sTemp = WhatStr;
                     }
 
-                    iIndex = WhatStr.IndexOf('\0');
+                    iIndex = sTemp.IndexOf('\0');
 
                     if (iIndex > 0)
                     {
-                        return sTemp.Substring(0, iIndex - 1);
+                        return sTemp.Substring(0, iIndex);
                     }
 
                     return sTemp;
@@ -845,7 +845,7 @@ namespace Client.TreeViews
                                 {
                                     EnumSet.Add(Tag.ItemPath);
                                 }
-                                else if (SelNode.ToString().Length > 1 && !EnumSet.Contains(Tag.ItemPath + @"\"))
+                                else if (!Tag.IsFile && SelNode.ToString().Length > 1 && !EnumSet.Contains(Tag.ItemPath + @"\"))
                                 {
                                     EnumSet.Add(Tag.ItemPath + @"\");
                                 }
@@ -931,7 +931,7 @@ namespace Client.TreeViews
                                     {
                                         if (ChildTag.Parent.IsChecked != CheckState.Checked)
                                         {
-                                            if (SelNode.Tree.Root.Children[0].ToString() != "My Account" || SelNode.Tree.Root.Children[0].ToString() != "My Device" || SelNode.Tree.Root.Children[0].ToString() != "My Trash")
+                                            if (SelNode.Tree.Root.Children[0].ToString() != "My Account" && SelNode.Tree.Root.Children[0].ToString() != "My Device" && SelNode.Tree.Root.Children[0].ToString() != "My Trash")
                                             {
                                                 if (((BaseItem)SelNode.Children[k].Tag).IsFile)
                                                 {
@@ -1108,7 +1108,7 @@ namespace Client.TreeViews
                                 {
                                     EnumSet.Add(Tag.ItemPath);
                                 }
-                                else if (!EnumSet.Contains(@"/" + Tag.ItemPath + @"/"))
+                                else if (!Tag.IsFile && !EnumSet.Contains(@"/" + Tag.ItemPath + @"/"))
                                 {
                                     EnumSet.Add(@"/" + Tag.ItemPath + @"/");
                                 }
@@ -1324,6 +1324,8 @@ namespace Client.TreeViews
                                     break;
                                 }
 
+                                Tag = (BaseItem)nodx1.Tag;
+
                                 // sPath is the parent's tag text with any doubled backslash
                                 // collapsed, so a parent tag of "C:\\Data" compares as "C:\Data"
                                 // against the backup set entries below.
@@ -1356,7 +1358,7 @@ namespace Client.TreeViews
                                                 }
                                             }
                                         }
-                                        else if (EnumTmp[k].ToUpper().IndexOf(sPath.ToUpper()) > 0)
+                                        else if (EnumTmp[k].ToUpper().IndexOf(sPath.ToUpper()) >= 0)
                                         {
                                             if (nodx1.IsLeaf == true)
                                             {
@@ -1393,11 +1395,11 @@ namespace Client.TreeViews
                                             // While not logged in, every qualifying node is
                                             // descended. After login, children of "My Computer"
                                             // are skipped at this level.
-                                            this.TraverseColTreeForBkSetSmart(nodx1.Children[1], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
+                                            this.TraverseColTreeForBkSetSmart(nodx1.Children[0], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
                                         }
                                         else if (nodx1.Parent.Tag.ToString() != "My Computer")
                                         {
-                                            this.TraverseColTreeForBkSetSmart(nodx1.Children[1], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
+                                            this.TraverseColTreeForBkSetSmart(nodx1.Children[0], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
                                         }
                                     }
                                 }
@@ -1409,7 +1411,7 @@ namespace Client.TreeViews
                                     // catch.
                                     if (nodx1.Tag.ToString().Substring(nodx1.Tag.ToString().Length - 3, 2) != @"\\" || (nodx1.Tag.ToString().Substring(nodx1.Tag.ToString().Length - 3, 2) == @"\\" && nodx1.IsExpanded == true))
                                     {
-                                        this.TraverseColTreeForBkSetSmart(nodx1.Children[1], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
+                                        this.TraverseColTreeForBkSetSmart(nodx1.Children[0], false, EnumTmp, bRemote, bClearCheckBox, deletefile, bTopLevelOnly);
                                     }
                                 }
 
