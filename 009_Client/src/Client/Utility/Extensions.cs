@@ -18,10 +18,10 @@ namespace Client.Utility
             {
                 lst.Sort((left,right) => 
                 { 
-                    // Items of different types always compare as -1 in both directions, which
-                    // breaks the consistency List.Sort expects, so the mixed-type order is not
-                    // defined and the sort may throw, which the catch hides.
-                    int res = -1;
+                    // Items of different types keep folders before files, as the listing adds
+                    // them, so the comparison stays consistent in both directions as List.Sort
+                    // expects.
+                    int res = (left is FileItem).CompareTo(right is FileItem);
                     if (left.GetType() == right.GetType())
                     {
                         res = left.Name.CompareTo(right.Name);
