@@ -1290,6 +1290,13 @@ namespace Client.Utility
                             // still null here, so the tree receives null.
                             if (remoteGlobalOp.deviceID == string.Empty)
                             {
+                                OPER_EXPAND_COMPLETE = true;
+                                if (m_TreeType == "Remote")
+                                {
+                                    Main_UI.m_OperComplete.IsAuthlistComplete = true;
+                                    m_mainUI.TreeView_Remote.Cursor = System.Windows.Forms.Cursors.Arrow;
+                                    m_mainUI.TreeView_Remote.Enabled = true;
+                                }
                                 m_mainUI.ShowProcessing(false, strResourceValue);
                                 return items;
                             }
@@ -1536,6 +1543,10 @@ namespace Client.Utility
                                             {
                                                 Main_UI.m_OperComplete.IsAuthlistComplete = true;
                                                 m_mainUI.TreeView_Remote.Cursor = System.Windows.Forms.Cursors.Arrow;
+                                                if (bDataReceiveCompleted)
+                                                {
+                                                    m_mainUI.TreeView_Remote.Enabled = true;
+                                                }
                                                 m_mainUI.ShowProcessing(false, strResourceValue);
                                                 if (bLoadRestoreSet)
                                                 {
@@ -1547,6 +1558,10 @@ namespace Client.Utility
                                         {
                                             Main_UI.m_OperComplete.IsAuthlistComplete = true;
                                             m_mainUI.TreeView_Remote.Cursor = System.Windows.Forms.Cursors.Arrow;
+                                            if (bDataReceiveCompleted)
+                                            {
+                                                m_mainUI.TreeView_Remote.Enabled = true;
+                                            }
                                             m_mainUI.ShowProcessing(false, strResourceValue);
                                             if (bLoadRestoreSet)
                                             {
