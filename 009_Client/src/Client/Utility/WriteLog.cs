@@ -426,8 +426,8 @@ namespace Client.Utility
                 }
 
 
-                // sXMLFileName is still empty at this point, so the second log target here gets an
-                // empty name.
+                // The XML log name is derived from the session file name before the header is written.
+                Util.CreateXMLTimeStampFile(filename, ref sXMLFileName);
                 CreateHeader(m_GlobalOp, objUtil, filename, sXMLFileName, strSartTime);
 
                 compname = objUtil.GetCompName(m_GlobalOp.sUsername.Trim());
