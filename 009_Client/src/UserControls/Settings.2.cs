@@ -37,12 +37,12 @@ namespace UserControls
                 {
                     sReturnMsg = "0000000000000000000000000000000000000000";
                 }
-                else if (sReturnMsg.Length < 28)
+                else if (sReturnMsg.Length < 35)
                 {
                     // Shorter strings are right-padded with '0', so positions the server did not
-                    // send count as unlocked. For example, "101" becomes "101" followed by 25
+                    // send count as unlocked. For example, "101" becomes "101" followed by 32
                     // zeros.
-                    for (int i = sReturnMsg.Length; i < 28; i++)
+                    for (int i = sReturnMsg.Length; i < 35; i++)
                     {
                         sReturnMsg = sReturnMsg + "0";
                     }
@@ -634,9 +634,9 @@ namespace UserControls
                 int iMinutes = Convert.ToInt32(arrVerifySelectionValues[1]);
                 int iSeconds = Convert.ToInt32(arrVerifySelectionValues[2]);
                 
-                // Any hour part below one is replaced with "1:00:00" and written back to the
-                // server profile, so the minute and second branches below are never reached.
-                if (iHours < ONE)
+                // A duration whose parts are all below one is replaced with "1:00:00" and written
+                // back to the server profile.
+                if (iHours < ONE && iMinutes < ONE && iSeconds < ONE)
                 {
                     sVerifySelectionDuration = "1:00:00"; // Default Value of 1h for all duration zero values
                     objUtil.WriteUserServerProfile("VerifySelectionDuration", "1:00:00", g_strUserName);
