@@ -642,16 +642,16 @@ namespace UserControls
                     sNo = string.Empty;
                     decimal defVal = 1;
                     objUtil.ReadUserProfile(sAppPath + IBCOMMON + "\\" + g_strUserName + "\\", IBWINSERVERINI, ELMERAIDRIVE, "AUTO_BKP_ENABLED", ref sNo);
-                    // Auto backup counts as enabled when the value is empty or "1", yet the
-                    // starting state is recorded as "0" in both branches. When the value is empty,
+                    // Auto backup counts as enabled when the value is empty or "1", and the
+                    // starting state is recorded to match the checkbox. When the value is empty,
                     // defaults are also written to the server profile.
                     if (string.IsNullOrEmpty(sNo) || sNo == "1")
                     {
                         chkStartAutoBkp.Checked = true;
-                        AddToBriveDorInitialSettings("AUTO_BKP_ENABLED", "0");
+                        AddToBriveDorInitialSettings("AUTO_BKP_ENABLED", "1");
                         if (string.IsNullOrEmpty(sNo))
                         {
-                            objUtil.WriteUserServerProfile("AUTO_BKP_ENABLED", "0", g_strUserName);
+                            objUtil.WriteUserServerProfile("AUTO_BKP_ENABLED", "1", g_strUserName);
                             objUtil.WriteUserServerProfile("AUTO_BKP_INTERVAL", "15", g_strUserName);
                         }
                     }
