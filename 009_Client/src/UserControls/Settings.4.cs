@@ -625,9 +625,10 @@ namespace UserControls
                     AddToBriveDorIniDict("CDPCHECKED", "1");
                     cmbCDPFreq.Enabled = true;
                     lblCDPFreq.Enabled = true;
-                    // This stores the combo's display text trimmed, not the mapped value used in
-                    // the SelectedIndexChanged handler.
-                    AddToBriveDorIniDict("CDPFREQ", cmbCDPFreq.Text.Trim());
+                    // This stores the mapped value for the combo's display text, as the
+                    // SelectedIndexChanged handler does.
+                    string cdpFreq = dictCDPFrequencyItems.Where(item => string.Compare(item.Key, cmbCDPFreq.Text.Trim(), true) == 0).FirstOrDefault().Value;
+                    AddToBriveDorIniDict("CDPFREQ", cdpFreq);
                 }
                 else
                 {
