@@ -681,28 +681,26 @@ namespace UserControls
                         {
                             if ((sFile.ToLowerInvariant().Trim() != "My Computer".ToLowerInvariant()) || (sFile.Contains(":\\")))
                             {
-                                foreach (ListViewItem item in lvwExclFullPath.Items)
+                                ListViewItem existingItem = lvwExclFullPath.Items.Cast<ListViewItem>().FirstOrDefault(item => item.Text == sFile);
                                 {
-                                    // Inside the item loop, a non-matching item adds the file at
-                                    // most once. Each further non-matching item then re-checks the
-                                    // last row, which may not be the new file.
-                                    if (sFile == item.Text)
+                                    // An existing row with the same text is checked; otherwise the
+                                    // file is added as a new checked row.
+                                    if (existingItem != null)
                                     {
-                                        item.Checked = true;
+                                        existingItem.Checked = true;
                                     }
                                     else
                                     {
                                         lvwExclFullPath.SmallImageList = imageListFilesDir;
-                                        if (!lvwExclFullPath.Items.ContainsKey(sFile))
-                                            lvwExclFullPath.Items.Add(sFile, sFile, (File.Exists(sFile) ? 0 : 1));
-                                        lvwExclFullPath.Items[lvwExclFullPath.Items.Count - 1].Checked = true;
+                                        lvwExclFullPath.Items.Add(sFile, sFile, (File.Exists(sFile) ? 0 : 1)).Checked = true;
                                     }
                                 }
                             }
                         }
                     }
-                    // With an empty list this gets index -1.
-                    lvwExclFullPath.EnsureVisible(lvwExclFullPath.Items.Count - 1);
+                    // Skipped when the list is still empty.
+                    if (lvwExclFullPath.Items.Count > 0)
+                        lvwExclFullPath.EnsureVisible(lvwExclFullPath.Items.Count - 1);
                 }
             }
             catch (Exception ex)
