@@ -248,7 +248,7 @@ namespace UserControls
                         {
                             int index = machinePath.IndexOf(@"\",  2 );
                             if (index > 1)
-                                machinePath = machinePath.Substring(2, index - 1);
+                                machinePath = machinePath.Substring(2, index - 2);
                         }
                     }
                     else
