@@ -94,6 +94,12 @@ namespace BackupTray.Forms
                     strucOptType.getquotasizefrom = false;
                 }
             }
+            else
+            {
+                objUtil_q.Write_Trace("--get-quota will be executed from Tray");
+                strucOptType.getquotasize = true;
+                strucOptType.getquotasizefrom = false;
+            }
 
             string sPwd = string.Empty;
             objUtil_q.Read_File(sAppPath + IBCOMMON + "\\" + sUserName.Trim() + "\\", sUserName + ".txt", ref sPwd);
