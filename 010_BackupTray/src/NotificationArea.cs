@@ -229,8 +229,10 @@ namespace BackupTray
                             xmlReader.XmlResolver = null;
                             xmlReader.DtdProcessing = DtdProcessing.Ignore;
 
-                            while (xmlReader.Read())
+                            bool onChild = false;
+                            while (onChild || xmlReader.Read())
                             {
+                                onChild = false;
                                 if (xmlReader.IsStartElement())
                                 {
                                     string strName = xmlReader.Name;
@@ -247,7 +249,9 @@ namespace BackupTray
                                         // ReadString returns the text of the current element. Only
                                         // elements with non-blank text are stored, so empty
                                         // wrapper elements are skipped.
+                                        bool emptyElement = xmlReader.IsEmptyElement;
                                         value = xmlReader.ReadString();
+                                        onChild = !emptyElement && xmlReader.NodeType == XmlNodeType.Element;
 
                                         if (!string.IsNullOrEmpty(value.Trim()))
                                             dictNotify.Add(xmlReader.Name, value);
