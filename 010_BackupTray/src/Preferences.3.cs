@@ -388,7 +388,8 @@ namespace BackupTray
                             {
                                 if (this.InvokeRequired)
                                 {
-                                    this.Invoke(new RemoteLoadDelegate(RemoteLoadMethod));
+                                    this.Invoke(new MethodInvoker(ShowNotification));
+                                    return;
                                 }
 
                                 if (str_manageschedule != "0" && str_manageschedule != "")
@@ -409,7 +410,8 @@ namespace BackupTray
                             {
                                 if (this.InvokeRequired)
                                 {
-                                    this.Invoke(new RemoteLoadDelegate(RemoteLoadMethod));
+                                    this.Invoke(new MethodInvoker(ShowNotification));
+                                    return;
                                 }
 
                                 if (str_manageschedule != "0" && str_manageschedule != "")
