@@ -274,13 +274,13 @@ namespace BackupTray
 
                                     objUtil.LoadToSchedulerStruct(sLine[i], ref objScheduledval);
 
-                                    // As in CheckforEmptySchJob, every line overwrites the flag
-                                    // and the last non-empty line wins. This check does not
-                                    // compare the user name.
+                                    // As in CheckforEmptySchJob, the first valid job ends the
+                                    // search. This check does not compare the user name.
                                     if (!string.IsNullOrEmpty(objScheduledval.BackupsetName) && !string.IsNullOrEmpty(objScheduledval.username) && !string.IsNullOrEmpty(objScheduledval.ScheduledForDay))
                                     {
                                         AddToIniParams("ScheduleEmpty", "0");
                                         bEmptySch = false;
+                                        break;
                                     }
                                     else
                                     {
@@ -487,9 +487,9 @@ namespace BackupTray
                         {
                             objParser.XMLParser(strData, ref attr);
 
-                            // Here any percentage with fBkupstart other than "0" updates the bar,
-                            // which differs from the message path above.
-                            if (!string.IsNullOrEmpty(attr.fTotpercentage) && attr.fBkupstart != "0")
+                            // Here any percentage with fBkupstart "0" updates the bar, as in the
+                            // message path above.
+                            if (!string.IsNullOrEmpty(attr.fTotpercentage) && attr.fBkupstart == "0")
                             {
                                 strBalloonTipText = strOperationType + Utility.LocalizationUtility.GetLocalizedMessage("MSG_STAT") + attr.fTotpercentage + "%" + Utility.LocalizationUtility.GetLocalizedMessage("MSG_COMPL") + Utility.LocalizationUtility.GetLocalizedMessage("MSG_CLICK_DETAILS");
 
@@ -787,12 +787,12 @@ namespace BackupTray
                                     IDComponent.Utility.GlobalType.Scheduledval objScheduledval = new IDComponent.Utility.GlobalType.Scheduledval();
 
                                     objUtil.LoadToSchedulerStruct(sLine[i], ref objScheduledval);
-                                    // Each non-empty line overwrites bRetVal, so only the last
-                                    // non-empty line decides the result. A valid job on an earlier
-                                    // line is lost if a later line belongs to another user.
+                                    // Each non-empty line overwrites bRetVal until a valid job for
+                                    // the user is found, which ends the search.
                                     if (!string.IsNullOrEmpty(objScheduledval.BackupsetName) && !string.IsNullOrEmpty(objScheduledval.username) && objScheduledval.username == sUserName && !string.IsNullOrEmpty(objScheduledval.ScheduledForDay))
                                     {
                                         bRetVal = false;
+                                        break;
                                     }
                                     else
                                     {
