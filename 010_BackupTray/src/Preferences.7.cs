@@ -81,7 +81,7 @@ namespace BackupTray
                     else if (mnuWebManagement.Checked)
                     {
                         string serverResult = string.Empty;
-                        objUtil.WriteUserProfile(LOCALPATH + IBCOMMON + "\\" + sUsername + "\\", IBWINSERVERINI, ELMERAIDRIVE, "RemoteLogout", serverResult);
+                        objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sUsername + "\\", IBWINSERVERINI, ELMERAIDRIVE, "RemoteLogout", ref serverResult);
                         if (serverResult == "1")
                         {
                             MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_REMOTEMANAGE_LOGIN"), "", MessageBoxFormButtons.OK);
