@@ -573,11 +573,11 @@ namespace BackupTray
                 else if (m.Msg == 0x84)
                 {
                     // WM_NCHITTEST packs screen coordinates in LParam: the low 16 bits are X and
-                    // the high 16 bits are Y. Casting to int before masking drops the sign of X,
-                    // so on a monitor placed left of the primary screen a negative X becomes a
-                    // large positive value. The point is converted to client coordinates before it
+                    // the high 16 bits are Y. Each half is read as a signed 16-bit value, so a
+                    // monitor placed left of or above the primary screen keeps its negative
+                    // coordinates. The point is converted to client coordinates before it
                     // is tested against the 8-pixel borders.
-                    Point p = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16);
+                    Point p = new Point((short)((int)m.LParam & 0xFFFF), (short)(((int)m.LParam >> 16) & 0xFFFF));
                     p = PointToClient(p);
 
                     // The corners are tested before the plain edges, so an 8-by-8 corner area
