@@ -186,15 +186,19 @@ namespace RemoteManagement.Channels
                 // account status is still read on this pass.
                 if (Util.GetJsonAttribValue(WebManageConstants.TYPE, outdata) == WebManageConstants.RESET)
                 {
-                    RemoteUtil.RunOldAPI = true;
-                    WebManageConstants.ConvertToOldAPI();
-                    CheckAccStatus();
+                    if (!RemoteUtil.RunOldAPI)
+                    {
+                        RemoteUtil.RunOldAPI = true;
+                        WebManageConstants.ConvertToOldAPI();
+                        CheckAccStatus();
+                    }
+                    return;
                 }
                 
                 string content = Util.GetJsonAttribValue(WebManageConstants.CONTENT, outdata);
                 // A NOOP reply means no start/stop command is waiting. Only real content is
                 // decrypted and passed on as a startstop message.
-                if (content != WebManageConstants.NOOP)
+                if (!string.IsNullOrEmpty(content) && content != WebManageConstants.NOOP)
                 {
                     content = Util.DecryptContent(content);
                     WebManageDataDetails datadetail = new WebManageDataDetails();
@@ -698,6 +702,8 @@ namespace RemoteManagement.Channels
                 RemoteLog.Write_Trace("sst: " + channelParam.TokenServerTime.GetServerTime());
                 while (!stop)
                 {
+                    try
+                    {
                     // While disabled, the loop keeps running but only sleeps. Re-enabling resumes
                     // polling with no need to restart the thread.
                     if (!isRemoteManageEnabled)
@@ -792,6 +798,10 @@ namespace RemoteManagement.Channels
                         }
                     }
                     
+                    }
+                    catch (Exception)
+                    {
+                    }
                     // BrowserThreadSleep is 5 seconds while any live browser entry was seen on the
                     // last pass, and 10 seconds when none was.
                     Thread.Sleep(BrowserThreadSleep);
@@ -1150,9 +1160,9 @@ namespace RemoteManagement.Channels
                                         connectedbrowserlist.Remove(browserid);
                                     }
                                     // The entry is kept as item.ToString(). The server-side
-                                    // removal below is sent using the last bid, stage and time
-                                    // read from the array.
+                                    // removal is sent with this entry's bid, stage and time.
                                     toberemoved.Add(item.ToString());
+                                    RemoveBrowserDetails(browserid, stage, time, profilename);
                                 }
                             }
                         }
@@ -1163,11 +1173,6 @@ namespace RemoteManagement.Channels
                         BrowserThreadSleep = 10000;
                     }
 
-                    //marking browsers for removal for server cleanup
-                    if (toberemoved.Count > 0)
-                    {
-                        RemoveBrowserDetails(browserid, stage, time, profilename);
-                    }
                 }
                 else
                 {
