@@ -42,7 +42,7 @@ namespace RemoteManagement
                     }
                     else
                     {
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                     }
                 }
 
