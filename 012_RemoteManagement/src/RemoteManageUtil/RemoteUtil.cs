@@ -200,7 +200,7 @@ namespace RemoteManagement.RemoteManageUtil
                     status = "2";
                 }
 
-                if (pause == "1" && logout == "1")
+                if (pause == "0" && logout == "1")
                 {
                     status = "3"; //both paused and logged out
                 }
