@@ -84,7 +84,11 @@ namespace RemoteManagement.RemoteManageUtil
         /// </summary>
         public void stop()
         {
-            timer_servertime.Dispose();
+            if (timer_servertime != null)
+            {
+                timer_servertime.Dispose();
+                timer_servertime = null;
+            }
         }
 
         /// <summary>
