@@ -92,6 +92,21 @@ namespace Tests.RemoteManageReadWrite
             Assert.Equal(Account, (string)changed["UserName"]);
         }
 
+        [Fact]
+        public void Function5KeepsASiblingFolderWhoseNameBeginsWithTheAddedFolder()
+        {
+            string setName = "Default BackupSet_" + Util.GetCurrentProfilename();
+            Directory.CreateDirectory(items + "docs2");
+            util.WriteBackupSetContent(setName, Account, new List<string> { items + "docs2", items + "other.txt" }, 0, false, false);
+            WriteTempList("Temp", "Default BackupSet", items + "docs");
+
+            Run("15Temp");
+
+            List<string> set = new List<string>();
+            Assert.True(util.ReadBackupSetContent(setName, Account, ref set));
+            Assert.Equal(new[] { items + "docs2", items + "other.txt", items + "docs" }, set);
+        }
+
         private void WriteTempList(string name, params string[] lines)
         {
             Directory.CreateDirectory(folder + "IBCOMMON/" + Account);
