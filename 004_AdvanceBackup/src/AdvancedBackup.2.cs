@@ -272,11 +272,15 @@ namespace AdvanceBackup
 
                 sqlServerControl.ApplicationDetails = ApplicationDetails;
 
-                // These subscriptions are added on every click and never removed in this method,
-                // so the handlers are attached once per click on this tile.
+                // Each subscription is removed before it is added, so the handlers stay attached
+                // once however often this tile is clicked.
+                sqlServerControl.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 sqlServerControl.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                sqlServerControl.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 sqlServerControl.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                sqlServerControl.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 sqlServerControl.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
+                sqlServerControl.StopServicePolling -= new System.EventHandler<Util.StatusEventArgs>(Control1_StopServicePolling);
                 sqlServerControl.StopServicePolling += new System.EventHandler<Util.StatusEventArgs>(Control1_StopServicePolling);
 
                 // The same handler serves both tiles' buttons, so the mode is read from which
@@ -352,8 +356,11 @@ namespace AdvanceBackup
                 }
 
                 exchangeServerControl.ApplicationDetails = ApplicationDetails;
+                exchangeServerControl.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 exchangeServerControl.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                exchangeServerControl.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 exchangeServerControl.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                exchangeServerControl.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 exchangeServerControl.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
 
                 bool isBackup = sender.Equals(btnExchBackup_AdvBkpfrm);
@@ -412,8 +419,11 @@ namespace AdvanceBackup
                     currentBtn.Enabled = false;
                 }
 
+                oracleServerControl1.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 oracleServerControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                oracleServerControl1.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 oracleServerControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                oracleServerControl1.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 oracleServerControl1.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
 
                 bool isBackup = sender.Equals(btnOraclekBackup_AdvBkpfrm);
@@ -478,8 +488,11 @@ namespace AdvanceBackup
 
                 CurrentScreen = isBrickBackup ? AdvanceScreen.DataBackup : AdvanceScreen.DataRestore;
 
+                exchBrickControl1.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 exchBrickControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                exchBrickControl1.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 exchBrickControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                exchBrickControl1.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 exchBrickControl1.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 exchBrickControl1.ApplicationDetails = ApplicationDetails;
                 bool isControlLaunched = exchBrickControl1.Launch(isBrickBackup, IsFromLocalBackup);
@@ -551,8 +564,11 @@ namespace AdvanceBackup
 
                 CurrentScreen = isSPBackup ? AdvanceScreen.ShadowBackup : AdvanceScreen.ShadowRestore;
 
+                sharePointControl1.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 sharePointControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                sharePointControl1.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 sharePointControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                sharePointControl1.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 sharePointControl1.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 sharePointControl1.ApplicationDetails = ApplicationDetails;
 
@@ -625,8 +641,11 @@ namespace AdvanceBackup
 
                 CurrentScreen = isSysStateBackup ? AdvanceScreen.SystemImageBackup : AdvanceScreen.SystemImageRestore;
 
+                systemStateControl1.LaunchSchedulerScreen -= new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
                 systemStateControl1.LaunchSchedulerScreen += new AdvancedBackup.LaunchScheduleHandler(Control_LaunchSchedulerScreen);
+                systemStateControl1.RefreshSchedulerScreen -= new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
                 systemStateControl1.RefreshSchedulerScreen += new AdvancedBackup.RefreshScheduleHandler(Control_RefreshSchedulerScreen);
+                systemStateControl1.VersionInfoVisibleChanged -= new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 systemStateControl1.VersionInfoVisibleChanged += new System.EventHandler<VersionInfoArgs>(Control_VersionInfoVisibleChanged);
                 systemStateControl1.ApplicationDetails = ApplicationDetails;
                 bool isControlLaunched = systemStateControl1.Launch(isSysStateBackup, IsFromLocalBackup);
