@@ -489,9 +489,7 @@ namespace AdvanceBackup.SystemState
                 IDComponent.Utility.Util.Delete(false, sLaunchStatusFileName);
                 if (!File.Exists(sLaunchStatusFileName))
                 {
-                    // File.CreateText returns a StreamWriter that is never disposed, so the empty
-                    // launch-status file stays open until the writer is finalized.
-                    File.CreateText(sLaunchStatusFileName);
+                    File.CreateText(sLaunchStatusFileName).Dispose();
                 }
 
                 string sSysStateInputFileName = sLocalAppPath + @"\" + SysStateInput;
