@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -109,6 +110,53 @@ namespace Tests.AdvanceBackup
             Assert.Equal(destination, online);
         }
 
+        [Fact]
+        public void Exchange2007ScheduleWithNoStoreCheckedAsksForOneAndSavesNothing()
+        {
+            ExchangeServerControl control = new ExchangeServerControl { ApplicationDetails = details };
+            Set(control, "util", new Util(details.AppDataPath, details.ExePath));
+            Set(control, "sExchangeVersion", 2007L);
+            TreeNode group = Get<System.Windows.Forms.TreeView>(control, "tvExchange").Nodes.Add("SG", "First Storage Group");
+            group.Nodes.Add("DB", "Mailbox Database");
+            Get<TextBox>(control, "txtTempLocation").Text = destination;
+            Get<RadioButton>(control, "rbOnlineBackup").Checked = true;
+            Get<RadioButton>(control, "rbLocalBackup").Checked = false;
+            Get<RadioButton>(control, "rbBothBackup").Checked = false;
+            ScheduleEventArgs scheduled = null;
+            control.LaunchSchedulerScreen += e => scheduled = e;
+            bool asked = false;
+
+            using (Timer user = AnswerBox("btnOK", () => asked = true))
+            {
+                Invoke(control, "btnExchBkpSchNow_Click");
+            }
+
+            Assert.True(asked);
+            Assert.Null(scheduled);
+            Assert.Null(new Util(details.AppDataPath, details.ExePath).GetBackupsetType(Constants.EXCH_BKPSET, User));
+        }
+
+        [Fact]
+        public void DeletingTheSystemStateBothSetKeepsTheOnlineSet()
+        {
+            Util util = new Util(details.AppDataPath, details.ExePath);
+            util.WriteBackupSetXML(Constants.SYSST_BKPSET, User, BackupSetType.SYSTEMSTATE);
+            util.WriteBackupSetXML(Constants.SYSST_BKPSET + "[Both]", User, BackupSetType.SYSTEMSTATE);
+            global::AdvanceBackup.SystemState.SystemStateControl control = new global::AdvanceBackup.SystemState.SystemStateControl { ApplicationDetails = details };
+            Get<RadioButton>(control, "rbOnlineBackup").Checked = false;
+            Get<RadioButton>(control, "rbLocalBackup").Checked = false;
+            Get<RadioButton>(control, "rbBothBackup").Checked = true;
+
+            using (Timer user = AnswerBox("btnYes", () => { }))
+            {
+                Invoke(control, "btnDeleteBkpset_Click");
+            }
+
+            List<string> sets = new List<string>();
+            util.ReadXMLBackupset(User, ref sets, -1);
+            Assert.Equal(new[] { Constants.SYSST_BKPSET }, sets);
+        }
+
         /// <summary>The SQL Server screen signed in to HOST\SQLEXPRESS, master and sales of its three databases checked.</summary>
         private SQLServerControl SqlControl()
         {
@@ -128,6 +176,24 @@ namespace Tests.AdvanceBackup
             Get<RadioButton>(control, "rbDiff").Checked = true;
             Get<RadioButton>(control, "rbInc").Checked = false;
             return control;
+        }
+
+        /// <summary>The user answers the first message box with the named button.</summary>
+        private static Timer AnswerBox(string button, Action answered)
+        {
+            Timer user = new Timer { Interval = 50 };
+            user.Tick += delegate
+            {
+                MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
+                if (box != null)
+                {
+                    user.Stop();
+                    answered();
+                    ((Button)box.Controls.Find(button, true).Single()).PerformClick();
+                }
+            };
+            user.Start();
+            return user;
         }
 
         private static T Get<T>(object target, string name)
