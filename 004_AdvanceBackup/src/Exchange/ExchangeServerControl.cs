@@ -531,6 +531,11 @@ namespace AdvanceBackup.Exchange
        
         private void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             // The same re-enable as in the completed handler, so a stopped server does not leave
             // the restore controls locked.
             this.btnExchRestore.Enabled = this.rbOriginalLoc.Enabled = rbRecoveryDB.Enabled = txtRecDBName.Enabled = true;            

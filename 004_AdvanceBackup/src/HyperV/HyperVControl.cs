@@ -1448,6 +1448,11 @@ namespace AdvanceBackup.HyperV
         /// <param name="e"></param>
         private void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             // If the service connection drops, the restore controls are enabled again and the
             // in-progress flag is cleared, so the user is not stuck on a disabled screen.
             this.btnResore.Enabled = this.treeListViewCtrlRestore.Enabled = this.btnBrowseHypFolder.Enabled = true;

@@ -487,6 +487,11 @@ namespace AdvanceBackup.Oracle
         /// </summary>
         void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             this.lblProgress.Visible = false;
             this.IsRestoreInProgress = false;
             this.btnOracleRestore.Enabled = true;

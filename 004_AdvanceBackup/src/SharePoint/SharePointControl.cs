@@ -410,6 +410,11 @@ namespace AdvanceBackup.SharePoint
         /// </summary>
         void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             lblRestoreStatus.Hide();
             btnRestore.Enabled = true;
 

@@ -274,6 +274,11 @@ namespace AdvanceBackup.SystemState
 
         void Instance_ServerStopped(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler<EventArgs>(Instance_ServerStopped), new object[] { sender, e });
+                return;
+            }
             btnRestoreNow.Enabled = true;
             this.IsRestoreInProgress = false;
             lblRestoreProgSysState.Hide();
