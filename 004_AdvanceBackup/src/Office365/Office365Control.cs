@@ -1345,14 +1345,14 @@ namespace AdvanceBackup.Office365
 
                     #region Waiting for TCP server responce
 
-                    // There is no timeout. The loop ends only when an Office365Restore response of
-                    // any outcome sets bTCPResponceReceived.
+                    // There is no timeout. The loop ends when an Office365Restore response of any
+                    // outcome sets bTCPResponceReceived, or when the service has stopped.
                     do
                     {
                         System.Threading.Thread.Sleep(1000);
                         Application.DoEvents();
                     }
-                    while (!bTCPResponceReceived);
+                    while (!bTCPResponceReceived && !Util.IsServiceStopped());
                     e.Result = bRestoreSucceeded;
                     // Detached after the response so later messages from the shared TCP client no
                     // longer reach this control.
