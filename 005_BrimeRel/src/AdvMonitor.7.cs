@@ -493,7 +493,7 @@ namespace BrimeRel
                 string ntfsStatusFile = EntireMachineBackup.Instance.EnumerationFolderPath + "ntfsReaderSync.txt";
                 string ntfsStatusCompleteFile = EntireMachineBackup.Instance.EnumerationFolderPath + "ntfsReaderSyncComplete.txt";
                 string usnStatusFile = EntireMachineBackup.Instance.EnumerationFolderPath + "UsnStatus.txt";
-                string ntfsCmdArgs = "\"" + ntfsDBFolder + "\" \"" + ApplicationStartupPath + @"\" + "\" \"" + EntireMachineBackup.Instance.EnumerationFolderPath + @"\" + "\" UPDATE";
+                string ntfsCmdArgs = "\"" + ntfsDBFolder + "\" \"" + ApplicationStartupPath + @"\\" + "\" \"" + EntireMachineBackup.Instance.EnumerationFolderPath + @"\" + "\" UPDATE";
 
                 string ntfsLaunchedFile = EntireMachineBackup.Instance.EnumerationFolderPath + "ntfsLaunched.txt";
                 string DBntfsFile = EntireMachineBackup.Instance.EMBdbPath + "_NTFS";
@@ -634,7 +634,7 @@ namespace BrimeRel
                         objUtil.Write_SystemBkpRestrTrace("IncrementalEMBBackup: Setting Failure in status " + EntireMachineBackup.Instance.EMBStatusPath, Util.Operation.SystemBackup);
                         return;
                     }
-                    ntfsCmdArgs = "\"" + ntfsDBFolder + "\" \"" + ApplicationStartupPath + @"\" + "\" \"" + EntireMachineBackup.Instance.EnumerationFolderPath + @"\" + "\" UPDATEACL";
+                    ntfsCmdArgs = "\"" + ntfsDBFolder + "\" \"" + ApplicationStartupPath + @"\\" + "\" \"" + EntireMachineBackup.Instance.EnumerationFolderPath + @"\" + "\" UPDATEACL";
                     Thread updateAclThread = new Thread(delegate ()
                     {
                         LaunchDBProcess("\"" + ApplicationStartupPath + "\\" + "NtfsReaderSync.exe" + "\"", ntfsCmdArgs, termfile, strAdmStatus);
