@@ -42,7 +42,7 @@ namespace Client.Forms
                     // LParam carries the screen position, with X in the low 16 bits and Y in the
                     // high 16 bits. It must be converted to client coordinates before it can be
                     // compared with ClientSize.
-                    Point pos = new Point(m.LParam.ToInt32() & 0xffff, m.LParam.ToInt32() >> 16);
+                    Point pos = new Point((short)(m.LParam.ToInt32() & 0xffff), m.LParam.ToInt32() >> 16);
                     pos = PointToClient(pos);
 
                     // The four corners are tested before the plain edges, so an 8-pixel square at
