@@ -10,6 +10,7 @@ using System.ServiceProcess;
 using System.Text;
 using System.Collections.Generic;
 using System.Threading;
+using System.Xml;
 using IDComponent.Scheduler;
 using IDComponent.TCP;
 using IDComponent.Utility;
@@ -109,6 +110,36 @@ namespace Tests.BrimeRel
 
             Assert.Contains("user=" + user, File.ReadAllText(argsFile));
             Assert.DoesNotContain(new SchUtil(service.LocalPath).GetSchListItems(Util.IBCOMMON), item => item.Contains(user));
+        }
+
+        [Fact]
+        public void LogListForTheWebConsoleStaysXmlWhenARestoreFolderHasAnAmpersand()
+        {
+            string profile = "LogViewTest";
+            new Util(service.LocalPath, null, profile).WriteProfileNames();
+            string logs = Path.Combine(service.LocalPath, Util.IBCOMMON, profile, "Session", "LOGXML");
+            Directory.CreateDirectory(logs);
+            // One operation log as the engine leaves it after a restore into "C:\Tom & Jerry".
+            XmlDocument log = new XmlDocument();
+            XmlElement root = log.CreateElement("log");
+            string[] attributes = { "optype", "Restore", "datetime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture), "duration", "00:00:01",
+                "status", "1", "files", "1", "bkpfiles", "1", "type", "Online", "size", "5", "alert", "0", "mpc", "PC1", "lpath", "C:\\Tom & Jerry",
+                "filename", "C:\\Logs\\Tom & Jerry.txt", "username", "logs@example.com" };
+            for (int i = 0; i < attributes.Length; i += 2)
+            {
+                root.SetAttribute(attributes[i], attributes[i + 1]);
+            }
+            log.AppendChild(root);
+            log.Save(Path.Combine(logs, "restore.xml"));
+
+            object logView = Activator.CreateInstance(Type.GetType("BrimeRel.RemoteManage.LogviewProcess, BrimeRel", true), service.LocalPath, service.LocalPath);
+            string items = (string)logView.GetType().GetMethod("ReadLatestLogs").Invoke(logView, new object[] { "logs@example.com", 30 });
+
+            XmlDocument list = new XmlDocument();
+            list.LoadXml("<items>" + items + "</items>");
+            XmlElement item = (XmlElement)list.DocumentElement.SelectSingleNode("item");
+            Assert.Equal("C:\\Tom & Jerry", item.GetAttribute("lpath"));
+            Assert.Equal("Tom & Jerry.txt", item.GetAttribute("filename"));
         }
 
         [Fact]
