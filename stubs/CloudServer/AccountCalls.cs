@@ -236,8 +236,7 @@ namespace CloudServer
 
         /// <summary>
         /// The daily desktop notice of notice.xml (its elements TITLE, message1 desc=, LHS_IMG, Button_IMG,
-        /// Button_LINK) for an account, or result failure. The account's name comes first, as the client skips
-        /// the first element.
+        /// Button_LINK) for an account, or result failure; the account's name comes first.
         /// </summary>
         public Answer DesktopNotification(Call call)
         {
