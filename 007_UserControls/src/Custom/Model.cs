@@ -45,6 +45,8 @@ namespace UserControls.Custom
 
         [DllImport("kernel32", CharSet = CharSet.Unicode)]
 		public static extern IntPtr FindFirstFile(string lpFileName, out WIN32_FIND_DATA lpFindFileData);
+        [DllImport("kernel32")]
+		private static extern bool FindClose(IntPtr hFindFile);
 
 
         ExtendedList<string> excluded_paths = new ExtendedList<string>(); 
@@ -313,7 +315,7 @@ namespace UserControls.Custom
                 findHandle = FindFirstFile(prepend + search, out findData);
             else
                 findHandle = FindFirstFile(search, out findData);
-
+            if (findHandle != new IntPtr(-1)) { FindClose(findHandle); }
             
 
             // The 64-bit size is rebuilt from its two halves. For example, a high part of 1 and a
@@ -604,7 +606,7 @@ namespace UserControls.Custom
                                 // equality test compare folder paths in the same form.
                                 string strTemp = strFileorFolder.Substring(0, strFileorFolder.Length - 1);
 
-                                if (strTemp.StartsWith(pathItem.ItemPath) && strTemp != pathItem.ItemPath)
+                                if (strTemp.StartsWith(pathItem.ItemPath) && strTemp != pathItem.ItemPath && (pathItem.ItemPath.EndsWith(@"\") || strTemp[pathItem.ItemPath.Length] == '\\'))
                                 {
                                     string path;
                                     // Keep only the first path segment below the expanded node,
@@ -651,7 +653,7 @@ namespace UserControls.Custom
                             {
                                 string strTemp = strFileorFolder;
 
-                                if (strTemp.StartsWith(pathItem.ItemPath) && strTemp != pathItem.ItemPath)
+                                if (strTemp.StartsWith(pathItem.ItemPath) && strTemp != pathItem.ItemPath && (pathItem.ItemPath.EndsWith(@"\") || strTemp[pathItem.ItemPath.Length] == '\\'))
                                 {
                                     string path;
                                     strTemp = strTemp.Substring(pathItem.ItemPath.Length);
