@@ -12,6 +12,7 @@ namespace UserControls
     using System.Windows.Forms;
     using System.Threading;
     using System.Collections.Generic;
+    using System.Linq;
     using UserControls;
     using IDComponent;
     using IDComponent.AppResource;
@@ -157,7 +158,7 @@ namespace UserControls
                     lblCDPFreq.Enabled = true;
                     pnlKnowMore.Visible = true;
                     pnlKnowMore.Location = new Point(pnlCDP.Left + 22, pnlCDP.Top + 50);
-                    AddToBriveDorIniDict("CDPFREQ", cmbCDPFreq.Text.Trim());
+                    AddToBriveDorIniDict("CDPFREQ", dictCDPFrequencyItems.FirstOrDefault(item => string.Compare(item.Key, cmbCDPFreq.Text.Trim(), true) == 0).Value);
                 }
                 else
                 {
