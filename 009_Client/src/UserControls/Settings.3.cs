@@ -97,11 +97,11 @@ namespace UserControls
                     chkCDP.Checked = true;
                     string strOutString = string.Empty;
                     objUtil.ReadUserProfile(sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CDPFREQ", ref strOutString);
-                    // A missing CDPFREQ is written back as the localized real-time label, so later
-                    // loads find a value and match it against the frequency dictionary.
+                    // A missing CDPFREQ is written back as "Real-time", so later loads find a
+                    // value and match it against the frequency dictionary.
                     if (String.IsNullOrEmpty(strOutString))
                     {
-                        strOutString = LocalizationUtility.GetLocalizationString("CMB_FREQ_ITEM_REALTIME");
+                        strOutString = "Real-time";
                         objUtil.WriteUserProfile(sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CDPFREQ", strOutString);                        
                     }
                     // The stored frequency is matched case-insensitively against the dictionary
