@@ -44,6 +44,8 @@ namespace Backup.Controls
             // rest of the method works against the connected gateway, not the device the dialog
             // returned.
             wifi = WifiManager.Instance.GetConnectedWifiDetails();
+            if (wifi == null)
+                return null;
             name = @"\\" + wifi.GatewayIP;
             bool bFailure = false;
             bool bSelect = false;

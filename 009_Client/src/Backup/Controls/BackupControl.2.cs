@@ -861,6 +861,8 @@ ELMERAIDRIVE, "MIRROR", ref ch_mirror);
            // The passed device is replaced by the currently connected Wi-Fi network, and the share
            // is addressed through that network's gateway IP.
            _wifidetails = WifiManager.Instance.GetConnectedWifiDetails();
+           if (_wifidetails == null)
+               return null;
            wifi_path = string.Format(@"\\{0}", _wifidetails.GatewayIP);
            bool bFoundPath = false;
            bool bShowSelectFolderDialog = false;
