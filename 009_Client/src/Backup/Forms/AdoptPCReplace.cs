@@ -272,7 +272,8 @@ namespace Backup.Forms
                 // "\" + user + "\".
                 objUtil.WriteUserProfile(objOper.sAppPath + IBCOMMON + @"\" + objOper.sUsername + @"\", IBWINSERVERINI, ELMERAIDRIVE, "AdoptLogout", string.Empty);
                 // Yes tells the caller that the replacement went through.
-                this.DialogResult = DialogResult.Yes;
+                if (dr != DialogResult.Cancel)
+                    this.DialogResult = DialogResult.Yes;
 
             }
             else if (BucketStatus == BucketCreationError.BucketNameExists)
