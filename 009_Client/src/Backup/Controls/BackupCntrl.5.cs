@@ -907,12 +907,14 @@ namespace Backup.Controls
         {
             BandwidthSettingsForm objBandwidthSettingsForm = new BandwidthSettingsForm();
             objBandwidthSettingsForm.ShowDialog();
+            objBandwidthSettingsForm.Dispose();
         }
 
         private void cstBtnViewExcludeList_Click(object sender, EventArgs e)
         {
             ExcludeList excludelist = new ExcludeList();
             excludelist.ShowDialog();
+            excludelist.Dispose();
         }
 
         /// <summary>
