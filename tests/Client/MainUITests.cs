@@ -189,6 +189,64 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void AddingTheMissingDefaultSetStoresItUnderTheNameTheListShows()
+        {
+            string user = "defset" + Guid.NewGuid().ToString("N");
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                UserDetails.GetUserDetailsObj().sUsername = user;
+                try
+                {
+                    // The list lacks the default set, so the add button creates it.
+                    BackupCntrl online = Field<BackupCntrl>(main, "OnlineBackupControl");
+                    ComboBox sets = Field<ComboBox>(online, "cmbbox_BackupsetName");
+                    sets.Items.Clear();
+                    typeof(BackupCntrl).GetMethod("pic_BkpsetAdd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(online, new object[] { null, EventArgs.Empty });
+
+                    List<string> stored = new List<string>();
+                    new Util(new GlobalOperation().sAppPath, string.Empty).ReadXMLBackupset(user, ref stored);
+                    Assert.Equal(new[] { sets.Text }, stored.ToArray());
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().sUsername = string.Empty;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
+        public void ASetWhoseNameHoldsABraceShowsItsItemsWhenChosen()
+        {
+            string user = "braceset" + Guid.NewGuid().ToString("N");
+            string name = "Docs {home}";
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                UserDetails.GetUserDetailsObj().sUsername = user;
+                try
+                {
+                    BackupCntrl online = Field<BackupCntrl>(main, "OnlineBackupControl");
+                    typeof(BackupCntrl).GetField("userName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(online, user);
+                    Util util = new Util(new GlobalOperation().sAppPath, string.Empty);
+                    util.WriteBackupSetXML(name, user, BackupSetType.Backup);
+                    util.WriteBackupSetContent(name, user, "/home/docs/a.txt");
+
+                    // The user picks the set in the list.
+                    ComboBox sets = Field<ComboBox>(online, "cmbbox_BackupsetName");
+                    sets.SelectedIndex = sets.Items.Add(name);
+                    Assert.Equal(new[] { "/home/docs/a.txt" }, Field<CustomDataGrid>(online, "cstmdtgdBkpSetContent").Items.ToArray());
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().sUsername = string.Empty;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void EmptyTrashHandsTheEngineTheWholeTrashEachTimeItIsPressed()
         {
             using (Mutex mutex = new Mutex(false))
