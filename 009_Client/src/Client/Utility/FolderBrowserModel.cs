@@ -1932,8 +1932,8 @@ namespace Client.Utility
         }
 
         /// <summary>
-        /// Cuts a string at the first '\r' and then at the first '\0', dropping one more character
-        /// before each. A terminator at position 0 leaves the string unchanged.
+        /// Cuts a string at the first '\r' and then at the first '\0'. A terminator at position 0
+        /// leaves the string unchanged.
         /// </summary>
         public string StripNull(string WhatStr)
         {
@@ -1942,12 +1942,12 @@ namespace Client.Utility
                 int iNull = WhatStr.IndexOf('\r');
                 string sRet;
                 if (iNull > 0)
-                    sRet = WhatStr.Substring(0, iNull - 1);
+                    sRet = WhatStr.Substring(0, iNull);
                 else
                     sRet = WhatStr;
-                iNull = WhatStr.IndexOf('\0');            // windows delimits w/ \0
+                iNull = sRet.IndexOf('\0');               // windows delimits w/ \0
                 if (iNull > 0)                          // as well as \r\n
-                    return sRet.Substring(0, iNull - 1);
+                    return sRet.Substring(0, iNull);
                 else
                     return sRet;
             }
