@@ -18,5 +18,26 @@ namespace Tests.Client
             // A folder under it is chosen by its own path, "/tmp", not "/\tmp".
             Assert.Contains(model.GetLocalFolderContents(root, "*.*", false), item => item.Name == "tmp" && item.ItemPath == Path.Combine(root.ItemPath, "tmp"));
         }
+
+        [Fact]
+        public void TheLocalTreeListsTheFoldersOfAFolderBeforeItsFilesEachInOrderOfName()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "listing" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "d"));
+            File.WriteAllText(Path.Combine(folder, "c.txt"), "c");
+            Directory.CreateDirectory(Path.Combine(folder, "b"));
+            File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+            try
+            {
+                FolderBrowserModel model = new FolderBrowserModel("Local");
+                FolderItem parent = new FolderItem(folder, null, model);
+
+                Assert.Equal(new[] { "b", "d", "a.txt", "c.txt" }, model.GetLocalFolderContents(parent, "*.*", false).Select(item => item.Name).ToArray());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
