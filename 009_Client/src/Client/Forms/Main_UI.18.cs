@@ -382,13 +382,14 @@ namespace Client.Forms
                     TreeNodeAdv allnode = _treeView_Remote.Root.Children[0].Children[0];
 
                     BaseItem itemnode = (BaseItem)allnode.Tag;
-                    // Both restore sets are cleared and rebuilt by the traversal. Afterwards they
-                    // refer to one de-duplicated list.
+                    // Both restore sets are cleared and rebuilt by the traversal. Afterwards the
+                    // temporary set is its own copy of the de-duplicated list.
                     TVControl.EnumRstSet.Clear();
                     TVControl.EnumRstSetTmp.Clear();
                     TVControl.TraverseColTreeForBkSetSmart(allnode, temptree.SelectedNode, ref TVControl.EnumRstSet, ref TVControl.EnumRstSetTmp);
                     TVControl.ParentCheck(allnode);
-                    TVControl.EnumRstSetTmp = TVControl.EnumRstSet = TVControl.EnumRstSet.Distinct().ToList();
+                    TVControl.EnumRstSet = TVControl.EnumRstSet.Distinct().ToList();
+                    TVControl.EnumRstSetTmp = TVControl.EnumRstSet.ToList();
                     temptree.Refresh();
                     // Trash and snapshot search flags are passed on only for a dedup server;
                     // otherwise both are false.
