@@ -247,6 +247,35 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void APortableDriveWhoseRootIsOneOfSeveralEntriesOfTheBackupSetIsRefused()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                UserDetails.GetUserDetailsObj().sUsername = "dora";
+                GlobalOperation global = new GlobalOperation();
+                string folder = (global.sAppPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\dora").Replace('\\', Path.DirectorySeparatorChar);
+                Directory.CreateDirectory(folder);
+                // Her backup set holds the root of drive E and a folder of drive C, one a line.
+                File.WriteAllText(Path.Combine(folder, "BackSetData.txt"), "E:\\\r\nC:\\docs\\");
+                ComboBox drives = Field<ComboBox>(main, "cmbbox_PortableDrive");
+                try
+                {
+                    drives.Items.Clear();
+                    drives.Items.AddRange(new object[] { "D", "E" });
+                    drives.SelectedIndex = 1;
+                    Assert.False((bool)typeof(Main_UI).GetMethod("IsDestPathValid", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null));
+                }
+                finally
+                {
+                    File.Delete(Path.Combine(folder, "BackSetData.txt"));
+                    UserDetails.GetUserDetailsObj().sUsername = string.Empty;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void EmptyTrashHandsTheEngineTheWholeTrashEachTimeItIsPressed()
         {
             using (Mutex mutex = new Mutex(false))
@@ -342,6 +371,32 @@ namespace Tests.Client
                 Assert.True(main.TreeView_Remote.Enabled);
                 main.EnableControls(false);
                 main.Hide();
+            }
+        }
+
+        [Fact]
+        public void ARefreshPressedWhileTheTreeIsStillListedLeavesTheNextRefreshFreeToListIt()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                // The tree lists this machine's folders, so no server is needed for its listing.
+                global::TreeView.Controls.Tree.TreeViewAdv tree = Field<global::TreeView.Controls.Tree.TreeViewAdv>(main, "_treeView_Remote");
+                tree.Model = new global::TreeView.Controls.Tree.SortedTreeModel(new FolderBrowserModel(0, "Local"));
+                try
+                {
+                    // The user presses Refresh while a listing is still under way, and again once it is done.
+                    Main_UI.m_OperComplete.IsAuthlistComplete = false;
+                    main.RefreshTree(tree);
+                    Main_UI.m_OperComplete.IsAuthlistComplete = true;
+                    main.RefreshTree(tree);
+                    Assert.NotEmpty(tree.Root.Children[0].Children);
+                }
+                finally
+                {
+                    Main_UI.m_OperComplete.IsAuthlistComplete = true;
+                    main.Hide();
+                }
             }
         }
 
