@@ -540,7 +540,7 @@ namespace Backup.Forms
             {  // Trap WM_NCHITTEST
                 // LParam packs the screen cursor position with X in the low 16 bits and Y in the
                 // high 16 bits. It is converted to client coordinates before the grip tests.
-                Point pos = new Point(m.LParam.ToInt32() & 0xffff, m.LParam.ToInt32() >> 16);
+                Point pos = new Point((short)(m.LParam.ToInt32() & 0xffff), m.LParam.ToInt32() >> 16);
                 pos = this.PointToClient(pos);
                 // Corners are tested before edges, so a point inside both grips resizes
                 // diagonally. Any point more than cGrip (8) pixels from every edge falls through
@@ -1002,31 +1002,26 @@ namespace Backup.Forms
                             if (!((strfile.ToLowerInvariant().Trim() == ("My Computer".ToLowerInvariant())) && (!strfile.Contains(":\\"))))
                             {
                                 // A chosen path that matches an existing item only checks that
-                                // item. Otherwise it is added once, keyed by its path, and marked
+                                // item. Otherwise it is added, keyed by its path, and marked
                                 // with the file or folder image according to File.Exists.
-                                foreach (ListViewItem it in lvwExclFullPath.Items)
+                                ListViewItem it = lvwExclFullPath.Items.Cast<ListViewItem>().FirstOrDefault(item => strfile == item.Text);
+                                if (it != null)
                                 {
-                                    if (strfile == it.Text)
-                                    {
-                                        it.Checked = true;
-                                    }
-                                    else
-                                    {
-                                        lvwExclFullPath.SmallImageList = imageListFilesDir;
+                                    it.Checked = true;
+                                }
+                                else
+                                {
+                                    lvwExclFullPath.SmallImageList = imageListFilesDir;
 
-                                        if(!lvwExclFullPath.Items.ContainsKey(strfile))
-                                        {
-                                            // A path that does not exist as a file, including a
-                                            // missing one, is shown as a folder.
-                                            lvwExclFullPath.Items.Add(strfile, strfile, File.Exists(strfile) ? (int)LstViewImageFlag.FILEIMAGE : (int)LstViewImageFlag.FOLDERIMAGE);
-                                            lvwExclFullPath.Items[lvwExclFullPath.Items.Count - 1].Checked = true;
-                                        }
-                                    }
+                                    // A path that does not exist as a file, including a
+                                    // missing one, is shown as a folder.
+                                    lvwExclFullPath.Items.Add(strfile, strfile, File.Exists(strfile) ? (int)LstViewImageFlag.FILEIMAGE : (int)LstViewImageFlag.FOLDERIMAGE).Checked = true;
                                 }
                             }
                         }
                     }
-                    lvwExclFullPath.EnsureVisible(lvwExclFullPath.Items.Count - 1);
+                    if (lvwExclFullPath.Items.Count > 0)
+                        lvwExclFullPath.EnsureVisible(lvwExclFullPath.Items.Count - 1);
                 }
             }
             catch (Exception ee)
