@@ -117,7 +117,7 @@ namespace UserControls.Custom
             BkpSetFileName = objUtil.GetBackupsetFilename(backupSetName, userName,false);
             if (backupSetName.StartsWith("Default"))
             {
-                MappedBackupSetFileName = "MappedDriveBackupSet_Online_" + System.Environment.UserName;
+                MappedBackupSetFileName = "MappedDriveBackupSet_Online_" + Util.StripSpecialChars(System.Environment.UserName);
             }
             MappedBkpSetFileName = objUtil.GetBackupsetFilename(MappedBackupSetFileName, userName,false);
             bshowmappeddrives = isMappedDriveToBeShown;

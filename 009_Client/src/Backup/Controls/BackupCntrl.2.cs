@@ -345,7 +345,7 @@ namespace Backup.Controls
                         if (BackupControlType == Util.BackupControlType.PortableHardDisk)
                             cbkpSetName = "LocalBackupSet_" + Util.GetCurrentProfilename();
                         else
-                            cbkpSetName = "MappedDriveBackupSet_Online_" + Util.GetCurrentProfilename();
+                            cbkpSetName = "MappedDriveBackupSet_Online_" + Util.StripSpecialChars(Util.GetCurrentProfilename());
                     }
                     else
                         cbkpSetName = backupSetName;

@@ -402,7 +402,7 @@ namespace Client.Forms
 
         public bool IsNetworkBackupsetAvailable(string username)
         {
-            string backupSet = @"MappedDriveBackupSet_Online_" + Environment.UserName;
+            string backupSet = @"MappedDriveBackupSet_Online_" + IDComponent.Utility.Util.StripSpecialChars(Environment.UserName);
             List<string> lstBkpContents = new List<string>();
             GlobalOperation gOpn = new GlobalOperation();
             IDComponent.Utility.Util objUtil = new IDComponent.Utility.Util(gOpn.sLogPath, gOpn.sEXEPath);

@@ -765,7 +765,7 @@ namespace Client.Forms
             try
             {
                 List<string> NwList = new List<string>();
-                string NwBpkSetName = "MappedDriveBackupSet_Online_" + IDComponent.Utility.Util.GetCurrentProfilename();
+                string NwBpkSetName = "MappedDriveBackupSet_Online_" + IDComponent.Utility.Util.StripSpecialChars(IDComponent.Utility.Util.GetCurrentProfilename());
                 GlobalOperation m_GlobalOp = new GlobalOperation();
                 objUtil.ReadBackupSetContent(NwBpkSetName, m_GlobalOp.sUsername, ref NwList);
                 if (NwList.Count > 0)
