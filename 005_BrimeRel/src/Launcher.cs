@@ -358,10 +358,8 @@ namespace BrimeRel
                 
                 StartRsyncLDBRecreation(guid);
 
-                // Meant to target Windows 8 and later (6.2 and up). Because the minor check stands
-                // on its own, it fails for any major 10 build with minor 0, so that case skips
-                // throttling.
-                if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor >= 2)
+                // Windows 8 and later (6.2 and up): the full version is compared.
+                if (Environment.OSVersion.Version >= new Version(6, 2))
                 {
                     string cpuThrottledValue = "";
                     objUtil.ReadUserProfile(localPath + "IBCOMMON\\", IBWINIDRIVEINI, ELMERAIDRIVE, "CPUTHROTTLE", ref cpuThrottledValue);

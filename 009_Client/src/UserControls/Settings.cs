@@ -461,7 +461,7 @@ namespace UserControls
             {
                 // Adding or removing a row here means shifting every Y coordinate below it in both
                 // branches and changing the panel height by the same amount.
-                if ((Environment.OSVersion.Version.Major >= 6) && Environment.OSVersion.Version.Minor >= 2)
+                if (Environment.OSVersion.Version >= new Version(6, 2))
                 {
                     chkoptintwrk.Visible = true;
                     pictoptintwrkUpdate.Visible = true;

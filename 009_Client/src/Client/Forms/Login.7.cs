@@ -197,9 +197,8 @@ namespace Client.Forms
         {
             try
             {
-                // Returns true only for major version 6 or above with a nonzero minor version, so
-                // 6.0 gives false. Any 7.0 or 10.0 also gives false.
-                if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor != 0) return true;
+                // The full version is compared, so 6.0 gives false and 6.1, 10.0 and later true.
+                if (Environment.OSVersion.Version >= new Version(6, 1)) return true;
                 return false;
             }
             catch (Exception ex)
