@@ -1162,7 +1162,7 @@ namespace Engine
             StringBuilder record = new StringBuilder("<item");
             for (int i = 0; i < pairs.Length; i += 2)
             {
-                record.Append(' ').Append(pairs[i]).Append("=\"").Append(Util.xmlCharConversion(pairs[i + 1] ?? string.Empty, true)).Append('"');
+                record.Append(' ').Append(pairs[i]).Append("=\"").Append(Util.xmlCharConversion(pairs[i + 1] ?? string.Empty)).Append('"');
             }
             record.Append("/>\r\n");
             m_StdOut.Write(record.ToString());
