@@ -1723,13 +1723,13 @@ namespace WindowsApplication4
         }
         string CreateDiskShadowScript(string backuppath, string VolshadLet, string scrippath)
         {
-            string fdfd = "";
+            string script = "";
             try
             {
-                fdfd = "set verbose on \r\n";
+                script = "set verbose on \r\n";
                 // This assignment replaces the verbose line above, so the script starts with the
                 // context line.
-                fdfd = "set context volatile \r\n";
+                script = "set context volatile \r\n";
                 
                 
                 string vssexportfolder = "";
@@ -1738,16 +1738,16 @@ namespace WindowsApplication4
                 vssexportfolder = Applocation.ToString().Substring(0, 3) + "IBVSS";
                 // Writer metadata is saved to ib-data.cab. The restore later loads this file to
                 // match the writers.
-                fdfd = fdfd + "set metadata " + vssexportfolder + "\\ib-data.cab" + "\r\n";
-                fdfd = fdfd + GetWriters() + "\r\n";
-                fdfd = fdfd + "begin backup \r\n";
+                script = script + "set metadata " + vssexportfolder + "\\ib-data.cab" + "\r\n";
+                script = script + GetWriters() + "\r\n";
+                script = script + "begin backup \r\n";
                 int k;
                 for (k = 0; k < volumes.Count; k++)
                 {
                     // Example: volume "D:" gets alias "shadow_D".
-                    fdfd = fdfd + "Add volume " + volumes[k] + " alias shadow_" + volumes[k].ToString().Substring(0, 1) + "\r\n";
+                    script = script + "Add volume " + volumes[k] + " alias shadow_" + volumes[k].ToString().Substring(0, 1) + "\r\n";
                 }
-                fdfd = fdfd + "create\r\n";
+                script = script + "create\r\n";
                 System.IO.Directory.CreateDirectory(vssexportfolder);
                 // The exec step runs this file, which blocks until VSS_status.txt reads "2". That
                 // keeps the backup session open while the files are copied from the shadows.
@@ -1755,11 +1755,11 @@ namespace WindowsApplication4
                 wr.Write("START /Wait wscript " + '"' + scrippath + "vss_wait.vbs" + '"');
                 wr.Close();
                 Create_waitscript(scrippath);
-                fdfd = fdfd + "exec  " + vssexportfolder + "\\vssdisk.cmd\r\n";
-                fdfd = fdfd + "end backup";
+                script = script + "exec  " + vssexportfolder + "\\vssdisk.cmd\r\n";
+                script = script + "end backup";
             }
             catch (Exception ex) { writetrace("Error in CreateDiskShadowScript" + ex.ToString(),2); }
-            return fdfd;
+            return script;
         }
         void Create_waitscript(string scrippath)
         {

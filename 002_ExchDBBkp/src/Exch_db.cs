@@ -1207,16 +1207,16 @@ namespace ExchDBBkp
 
                         writetrace("Started the Restore for the database in Do_EdbRestore for the database :" + dbname_1, 2);
 
-                        StringBuilder sb2 = new StringBuilder(255);
+                        StringBuilder guidBuffer = new StringBuilder(255);
                         // All INI lookups concatenate Backuppath and "ExchBackupINI.ini" directly,
                         // so Backuppath must end in a separator.
-                        GetPrivateProfileString(dbname[i], dbname[i] + "->GUID", "", sb2, 255, Backuppath + "ExchBackupINI.ini");
+                        GetPrivateProfileString(dbname[i], dbname[i] + "->GUID", "", guidBuffer, 255, Backuppath + "ExchBackupINI.ini");
 
                         StringBuilder sblog = new StringBuilder(255);
                         GetPrivateProfileString(dbname[i], dbname[i] + "->Database LogFolder Path", "", sblog, 255, Backuppath + "ExchBackupINI.ini");
 
                         string logpath_values = sblog.ToString();
-                        string guid_values = sb2.ToString();
+                        string guid_values = guidBuffer.ToString();
                         StringBuilder incremental = new StringBuilder(255);
                         GetPrivateProfileString(dbname[i], "Incremental-Logs", "", incremental, 255, Backuppath + "ExchBackupINI.ini");
                         string incremental_values = incremental.ToString();
@@ -1258,9 +1258,9 @@ namespace ExchDBBkp
                                 }
                             }
                         }
-                        StringBuilder sb6 = new StringBuilder(255);
-                        GetPrivateProfileString(dbname[i], "FULL-Logs", "", sb6, 255, Backuppath + "ExchBackupINI.ini");
-                        string logname = sb6.ToString();
+                        StringBuilder fullLogsBuffer = new StringBuilder(255);
+                        GetPrivateProfileString(dbname[i], "FULL-Logs", "", fullLogsBuffer, 255, Backuppath + "ExchBackupINI.ini");
+                        string logname = fullLogsBuffer.ToString();
 
                         StringBuilder sbedbmovelog = new StringBuilder(255);
                         GetPrivateProfileString(dbname[i], "EDB-MOVE", "", sbedbmovelog, 255, Backuppath + "ExchBackupINI.ini");
@@ -1471,8 +1471,8 @@ namespace ExchDBBkp
                 bool mountsuccess = false;
 
                 // Invoke the runspace
-                System.Collections.ObjectModel.Collection<PSObject> ps12 = pipeline1_1.Invoke();
-                foreach (PSObject the_result in ps12)
+                System.Collections.ObjectModel.Collection<PSObject> mountedMailboxDatabases = pipeline1_1.Invoke();
+                foreach (PSObject the_result in mountedMailboxDatabases)
                 {
                     string servername1 = ((the_result.Properties["Name"]).Value).ToString();
                     if (dbmountlist_2.Contains(servername1))
@@ -1486,8 +1486,8 @@ namespace ExchDBBkp
                     }
 
                 }
-                System.Collections.ObjectModel.Collection<PSObject> ps22 = pipeline2_2.Invoke();
-                foreach (PSObject the_result1 in ps22)
+                System.Collections.ObjectModel.Collection<PSObject> mountedPublicFolderDatabases = pipeline2_2.Invoke();
+                foreach (PSObject the_result1 in mountedPublicFolderDatabases)
                 {
                     string servername1 = ((the_result1.Properties["Name"]).Value).ToString();
                     if (dbmountlist_2.Contains(servername1))
@@ -1544,10 +1544,10 @@ namespace ExchDBBkp
                 string executePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 if (File.Exists(executePath + "\\IBLocalAppPath.txt"))
                 {
-                    using (StreamReader sr123 = new StreamReader(System.Windows.Forms.Application.StartupPath + "\\IBLocalAppPath.txt"))
+                    using (StreamReader reader = new StreamReader(System.Windows.Forms.Application.StartupPath + "\\IBLocalAppPath.txt"))
                     {
-                        string line = sr123.ReadLine();
-                        sr123.Close();
+                        string line = reader.ReadLine();
+                        reader.Close();
                         Applocation = line;
                     }
                 }
@@ -2851,7 +2851,7 @@ namespace ExchDBBkp
                                                     File.Move(Backup_path + "\\tmp\\" + databasepriv, Folder_name + "\\" + movednewedbfile);
                                                     bmovepriv = true;
                                                 }
-                                                catch (Exception ex123)
+                                                catch (Exception)
                                                 {
                                                     success = false;
                                                 }
@@ -3126,10 +3126,10 @@ namespace ExchDBBkp
             {
                 if (File.Exists(Applocation + "\\IBCOMMON\\ExchBackupStatus.txt"))
                 {
-                    using (StreamReader sr123 = new StreamReader(Applocation + "\\IBCOMMON\\ExchBackupStatus.txt"))
+                    using (StreamReader reader = new StreamReader(Applocation + "\\IBCOMMON\\ExchBackupStatus.txt"))
                     {
-                        string line = sr123.ReadLine();
-                        sr123.Close();
+                        string line = reader.ReadLine();
+                        reader.Close();
                         cancel_flag = line;
                     }
                     if (cancel_flag == "2")

@@ -884,212 +884,212 @@ namespace office365lib
 			try
 			{
 				Microsoft.Exchange.WebServices.Data.Task task = Microsoft.Exchange.WebServices.Data.Task.Bind(service, item.Id, props);
-				string text = "";
-				text = "<root><startdate>";
+				string xml = "";
+				xml = "<root><startdate>";
 				try
 				{
 					if (task.StartDate.HasValue)
 					{
 						DateTime dateTime = Convert.ToDateTime(task.StartDate);
-						text += dateTime.ToString();
+						xml += dateTime.ToString();
 					}
-					text += "</startdate>";
+					xml += "</startdate>";
 				}
 				catch (Exception)
 				{
-					text += "</startdate>";
+					xml += "</startdate>";
 				}
 				try
 				{
 					if (task.DueDate.HasValue)
 					{
-						text += "<duedate>";
+						xml += "<duedate>";
 						DateTime dateTime2 = Convert.ToDateTime(task.DueDate);
-						text = text + dateTime2.ToString() + "</duedate>";
+						xml = xml + dateTime2.ToString() + "</duedate>";
 					}
 				}
 				catch (Exception)
 				{
-					text += "</duedate>";
+					xml += "</duedate>";
 				}
-				string text2 = task.Subject;
-				text = text + "<subject>" + text2 + "</subject>";
+				string subject = task.Subject;
+				xml = xml + "<subject>" + subject + "</subject>";
 				try
 				{
-					text += "<txtbody>";
-					string text3 = Base64Encode(task.Body.ToString());
-					text = text + text3 + "</txtbody>";
+					xml += "<txtbody>";
+					string body = Base64Encode(task.Body.ToString());
+					xml = xml + body + "</txtbody>";
 				}
 				catch (Exception)
 				{
-					text += "</txtbody>";
+					xml += "</txtbody>";
 				}
 				try
 				{
-					text += "<totalwork>";
-					string text4 = task.TotalWork.ToString();
-					text = text + text4 + "</totalwork>";
+					xml += "<totalwork>";
+					string totalWork = task.TotalWork.ToString();
+					xml = xml + totalWork + "</totalwork>";
 				}
 				catch (Exception)
 				{
-					text += "</totalwork>";
+					xml += "</totalwork>";
 				}
 				try
 				{
-					text += "<Listcomp>";
-					string text5 = "";
+					xml += "<Listcomp>";
+					string companyList = "";
 					StringList companies = task.Companies;
 					if (companies.Count > 0)
 					{
 						for (int i = 0; i < companies.Count; i++)
 						{
-							text5 = text5 + ";" + companies[i];
+							companyList = companyList + ";" + companies[i];
 						}
 					}
-					text = text + text5 + "</Listcomp>";
+					xml = xml + companyList + "</Listcomp>";
 				}
 				catch (Exception)
 				{
-					text += "</Listcomp>";
+					xml += "</Listcomp>";
 				}
 				try
 				{
-					text += "<CompleteDate>";
-					string text6 = task.CompleteDate.ToString();
-					text = text + text6 + "</CompleteDate>";
+					xml += "<CompleteDate>";
+					string completeDate = task.CompleteDate.ToString();
+					xml = xml + completeDate + "</CompleteDate>";
 				}
 				catch (Exception)
 				{
-					text += "</CompleteDate>";
+					xml += "</CompleteDate>";
 				}
 				try
 				{
-					text += "<percentcomplete>";
-					string text7 = task.PercentComplete.ToString();
-					text = text + text7 + "</percentcomplete>";
+					xml += "<percentcomplete>";
+					string percentComplete = task.PercentComplete.ToString();
+					xml = xml + percentComplete + "</percentcomplete>";
 				}
 				catch (Exception)
 				{
-					text += "</percentcomplete>";
+					xml += "</percentcomplete>";
 				}
 				try
 				{
-					text += "<owner>";
-					string text8 = task.Owner;
-					text = text + text8 + "</owner>";
+					xml += "<owner>";
+					string owner = task.Owner;
+					xml = xml + owner + "</owner>";
 				}
 				catch (Exception)
 				{
-					text += "</owner>";
+					xml += "</owner>";
 				}
 				try
 				{
-					text += "<teamtask>";
-					string text9 = task.IsTeamTask.ToString();
-					text = text + text9 + "</teamtask>";
+					xml += "<teamtask>";
+					string isTeamTask = task.IsTeamTask.ToString();
+					xml = xml + isTeamTask + "</teamtask>";
 				}
 				catch (Exception)
 				{
-					text += "</teamtask>";
+					xml += "</teamtask>";
 				}
 				try
 				{
-					text += "<LastModifiedName>";
-					string text10 = task.LastModifiedName;
-					text = text + text10 + "</LastModifiedName>";
+					xml += "<LastModifiedName>";
+					string lastModifiedName = task.LastModifiedName;
+					xml = xml + lastModifiedName + "</LastModifiedName>";
 				}
 				catch (Exception)
 				{
-					text += "</LastModifiedName>";
+					xml += "</LastModifiedName>";
 				}
 				try
 				{
-					text += "<Billing>";
-					string text11 = task.BillingInformation;
-					text = text + text11 + "</Billing>";
+					xml += "<Billing>";
+					string billingInformation = task.BillingInformation;
+					xml = xml + billingInformation + "</Billing>";
 				}
 				catch (Exception)
 				{
-					text += "</Billing>";
+					xml += "</Billing>";
 				}
 				try
 				{
-					text += "<Status>";
-					string text12 = task.Status.ToString();
-					text = text + text12 + "</Status>";
+					xml += "<Status>";
+					string status = task.Status.ToString();
+					xml = xml + status + "</Status>";
 				}
 				catch (Exception)
 				{
-					text += "</Status>";
+					xml += "</Status>";
 				}
 				try
 				{
-					text += "<Mileage>";
-					string text13 = task.Mileage;
-					text = text + text13 + "</Mileage>";
+					xml += "<Mileage>";
+					string mileage = task.Mileage;
+					xml = xml + mileage + "</Mileage>";
 				}
 				catch (Exception)
 				{
 				}
 				try
 				{
-					text += "<ReminderDueBy>";
-					string text14 = task.ReminderDueBy.ToString();
-					text = text + text14 + "</ReminderDueBy>";
+					xml += "<ReminderDueBy>";
+					string reminderDueBy = task.ReminderDueBy.ToString();
+					xml = xml + reminderDueBy + "</ReminderDueBy>";
 				}
 				catch (Exception)
 				{
-					text += "</ReminderDueBy>";
+					xml += "</ReminderDueBy>";
 				}
 				try
 				{
-					text += "<ReminderDueBy_minutes>";
-					string text15 = task.ReminderMinutesBeforeStart.ToString();
-					text = text + text15 + "</ReminderDueBy_minutes>";
+					xml += "<ReminderDueBy_minutes>";
+					string reminderMinutesBeforeStart = task.ReminderMinutesBeforeStart.ToString();
+					xml = xml + reminderMinutesBeforeStart + "</ReminderDueBy_minutes>";
 				}
 				catch (Exception)
 				{
-					text += "</ReminderDueBy_minutes>";
+					xml += "</ReminderDueBy_minutes>";
 				}
 				try
 				{
-					text += "<IsReminderSet>";
-					string text16 = task.IsReminderSet.ToString();
-					text = text + text16 + "</IsReminderSet>";
+					xml += "<IsReminderSet>";
+					string isReminderSet = task.IsReminderSet.ToString();
+					xml = xml + isReminderSet + "</IsReminderSet>";
 				}
 				catch (Exception)
 				{
-					text += "</IsReminderSet>";
+					xml += "</IsReminderSet>";
 				}
 				try
 				{
-					text += "<actualwork>";
-					string text17 = task.ActualWork.ToString();
-					text = text + text17 + "</actualwork>";
+					xml += "<actualwork>";
+					string actualWork = task.ActualWork.ToString();
+					xml = xml + actualWork + "</actualwork>";
 				}
 				catch (Exception)
 				{
-					text += "</actualwork>";
+					xml += "</actualwork>";
 				}
 				try
 				{
-					text += "<DisplayCc>";
-					string text18 = task.DisplayCc;
-					text = text + text18 + "</DisplayCc>";
+					xml += "<DisplayCc>";
+					string displayCc = task.DisplayCc;
+					xml = xml + displayCc + "</DisplayCc>";
 				}
 				catch (Exception)
 				{
-					text += "</DisplayCc>";
+					xml += "</DisplayCc>";
 				}
 				try
 				{
-					text += "<DisplayTo>";
-					string text19 = task.DisplayTo;
-					text = text + text19 + "</DisplayTo>";
+					xml += "<DisplayTo>";
+					string displayTo = task.DisplayTo;
+					xml = xml + displayTo + "</DisplayTo>";
 				}
 				catch (Exception)
 				{
-					text += "</DisplayCc>";
+					xml += "</DisplayCc>";
 				}
 				Recurrence recurrence = task.Recurrence;
 				if (recurrence != null)
@@ -1097,39 +1097,39 @@ namespace office365lib
 					_ = task.Sensitivity;
 					try
 					{
-						text += "<recurrence.StartDate>";
-						string text20 = recurrence.StartDate.ToString();
-						text = text + text20 + "</recurrence.StartDate>";
+						xml += "<recurrence.StartDate>";
+						string recurrenceStartDate = recurrence.StartDate.ToString();
+						xml = xml + recurrenceStartDate + "</recurrence.StartDate>";
 					}
 					catch (Exception)
 					{
-						text += "</recurrence.StartDate>";
+						xml += "</recurrence.StartDate>";
 					}
 					try
 					{
-						text += "<recurrence.EndDate>";
-						string text21 = recurrence.EndDate.ToString();
-						text = text + text21 + "</recurrence.EndDate>";
+						xml += "<recurrence.EndDate>";
+						string recurrenceEndDate = recurrence.EndDate.ToString();
+						xml = xml + recurrenceEndDate + "</recurrence.EndDate>";
 					}
 					catch (Exception)
 					{
-						text += "</recurrence.EndDate>";
+						xml += "</recurrence.EndDate>";
 					}
 					try
 					{
-						text += "<recurrence.NumberOfOccurrences>";
-						string text22 = recurrence.NumberOfOccurrences.ToString();
-						text = text + text22 + "</recurrence.NumberOfOccurrences>";
+						xml += "<recurrence.NumberOfOccurrences>";
+						string numberOfOccurrences = recurrence.NumberOfOccurrences.ToString();
+						xml = xml + numberOfOccurrences + "</recurrence.NumberOfOccurrences>";
 					}
 					catch (Exception)
 					{
-						text += "</recurrence.NumberOfOccurrences>";
+						xml += "</recurrence.NumberOfOccurrences>";
 					}
 					try
 					{
-						text += "<sensisitivity>";
+						xml += "<sensisitivity>";
 						Sensitivity sensitivity = task.Sensitivity;
-						text = text + sensitivity.ToString() + "</sensisitivity>";
+						xml = xml + sensitivity.ToString() + "</sensisitivity>";
 					}
 					catch (Exception)
 					{
@@ -1137,52 +1137,52 @@ namespace office365lib
 				}
 				try
 				{
-					text += "<LastModifiedtime>";
-					string text23 = task.LastModifiedName.ToString();
-					text = text + text23 + "</LastModifiedtime>";
+					xml += "<LastModifiedtime>";
+					string lastModifiedName = task.LastModifiedName.ToString();
+					xml = xml + lastModifiedName + "</LastModifiedtime>";
 				}
 				catch (Exception)
 				{
-					text += "</LastModifiedtime>";
+					xml += "</LastModifiedtime>";
 				}
 				try
 				{
-					text += "<LastModifiedName>";
-					string text24 = task.LastModifiedName.ToString();
-					text = text + text24 + "</LastModifiedName>";
+					xml += "<LastModifiedName>";
+					string lastModifiedName = task.LastModifiedName.ToString();
+					xml = xml + lastModifiedName + "</LastModifiedName>";
 				}
 				catch (Exception)
 				{
-					text += "</LastModifiedName>";
+					xml += "</LastModifiedName>";
 				}
 				try
 				{
-					text += "<totalwork>";
-					string text25 = task.TotalWork.ToString();
-					text = text + text25 + "</totalwork>";
+					xml += "<totalwork>";
+					string totalWork = task.TotalWork.ToString();
+					xml = xml + totalWork + "</totalwork>";
 				}
 				catch (Exception)
 				{
-					text += "</totalwork>";
+					xml += "</totalwork>";
 				}
 				try
 				{
-					text += "<importance>";
-					string text26 = task.Importance.ToString();
-					text = text + text26 + "</importance>";
+					xml += "<importance>";
+					string importance = task.Importance.ToString();
+					xml = xml + importance + "</importance>";
 				}
 				catch (Exception)
 				{
-					text += "</importance>";
+					xml += "</importance>";
 				}
-				text += "</root>";
+				xml += "</root>";
 				props = new PropertySet(ItemSchema.MimeContent);
 				task = Microsoft.Exchange.WebServices.Data.Task.Bind(service, item.Id, props);
-				writemailbytearray(task.MimeContent.Content, item.Subject, ".task", destination, displayname, text, item.Id.UniqueId);
+				writemailbytearray(task.MimeContent.Content, item.Subject, ".task", destination, displayname, xml, item.Id.UniqueId);
 			}
-			catch (Exception ex26)
+			catch (Exception ex)
 			{
-				Write_trace("Error " + ex26.ToString());
+				Write_trace("Error " + ex.ToString());
 			}
 		}
 
@@ -2197,15 +2197,15 @@ namespace office365lib
 		{
 			try
 			{
-				string text = "";
-				string text2 = "";
-				string text3 = "";
-				string text4 = "";
-				string text5 = "";
-				string text6 = "";
-				string text7 = "";
-				string text8 = "";
-				string value3 = "";
+				string startDate = "";
+				string dueDate = "";
+				string subject = "";
+				string totalWork = "";
+				string percentComplete = "";
+				string mileage = "";
+				string reminderDueBy = "";
+				string importance = "";
+				string isReminderSet = "";
 				XmlTextReader r = new XmlTextReader(new StringReader(task_string));
 				r.DtdProcessing = DtdProcessing.Prohibit;
 				XmlDocument xmlDocument = new XmlDocument();
@@ -2214,14 +2214,14 @@ namespace office365lib
 				{
 					if (item.Name == "startdate")
 					{
-						text = item.InnerText;
-						if (text.Length <= 1)
+						startDate = item.InnerText;
+						if (startDate.Length <= 1)
 						{
 							continue;
 						}
 						try
 						{
-							task.StartDate = Convert.ToDateTime(text);
+							task.StartDate = Convert.ToDateTime(startDate);
 						}
 						catch (Exception)
 						{
@@ -2229,14 +2229,14 @@ namespace office365lib
 					}
 					else if (item.Name == "CompleteDate")
 					{
-						string arg2 = item.InnerText;
-						if (arg2.Length <= 0)
+						string completeDate = item.InnerText;
+						if (completeDate.Length <= 0)
 						{
 							continue;
 						}
 						try
 						{
-							task.CompleteDate = Convert.ToDateTime(arg2);
+							task.CompleteDate = Convert.ToDateTime(completeDate);
 						}
 						catch (Exception)
 						{
@@ -2244,14 +2244,14 @@ namespace office365lib
 					}
 					else if (item.Name == "duedate")
 					{
-						text2 = item.InnerText;
-						if (text2.Length <= 0)
+						dueDate = item.InnerText;
+						if (dueDate.Length <= 0)
 						{
 							continue;
 						}
 						try
 						{
-							task.DueDate = Convert.ToDateTime(text2);
+							task.DueDate = Convert.ToDateTime(dueDate);
 						}
 						catch (Exception)
 						{
@@ -2259,10 +2259,10 @@ namespace office365lib
 					}
 					else if (item.Name == "subject")
 					{
-						text3 = item.FirstChild.Value.ToString();
-						if (text3.Length > 0)
+						subject = item.FirstChild.Value.ToString();
+						if (subject.Length > 0)
 						{
-							task.Subject = text3;
+							task.Subject = subject;
 						}
 					}
 					else
@@ -2271,10 +2271,10 @@ namespace office365lib
 						{
 							try
 							{
-								text4 = item.FirstChild.Value.ToString();
-								if (text4.Length > 0)
+								totalWork = item.FirstChild.Value.ToString();
+								if (totalWork.Length > 0)
 								{
-									task.TotalWork = Convert.ToInt32(text4);
+									task.TotalWork = Convert.ToInt32(totalWork);
 								}
 								continue;
 							}
@@ -2287,10 +2287,10 @@ namespace office365lib
 						{
 							try
 							{
-								text5 = item.FirstChild.Value.ToString();
-								if (text5.Length > 0)
+								percentComplete = item.FirstChild.Value.ToString();
+								if (percentComplete.Length > 0)
 								{
-									task.PercentComplete = Convert.ToDouble(text5);
+									task.PercentComplete = Convert.ToDouble(percentComplete);
 								}
 								continue;
 							}
@@ -2303,10 +2303,10 @@ namespace office365lib
 						{
 							try
 							{
-								string text13 = item.FirstChild.Value.ToString();
-								if (text13.Length > 0)
+								string reminderMinutesBeforeStart = item.FirstChild.Value.ToString();
+								if (reminderMinutesBeforeStart.Length > 0)
 								{
-									task.ReminderMinutesBeforeStart = Convert.ToInt32(text13);
+									task.ReminderMinutesBeforeStart = Convert.ToInt32(reminderMinutesBeforeStart);
 								}
 								continue;
 							}
@@ -2343,24 +2343,24 @@ namespace office365lib
 						{
 							try
 							{
-								string text9 = item.FirstChild.Value.ToString();
-								if (text9.ToLower() == "inprogress")
+								string status = item.FirstChild.Value.ToString();
+								if (status.ToLower() == "inprogress")
 								{
 									task.Status = TaskStatus.InProgress;
 								}
-								if (text9.ToLower() == "deferred")
+								if (status.ToLower() == "deferred")
 								{
 									task.Status = TaskStatus.Deferred;
 								}
-								if (text9.ToLower() == "notstarted")
+								if (status.ToLower() == "notstarted")
 								{
 									task.Status = TaskStatus.NotStarted;
 								}
-								if (text9.ToLower() == "waitingonothers")
+								if (status.ToLower() == "waitingonothers")
 								{
 									task.Status = TaskStatus.WaitingOnOthers;
 								}
-								if (text9.ToLower() == "completed")
+								if (status.ToLower() == "completed")
 								{
 									task.Status = TaskStatus.Completed;
 								}
@@ -2375,10 +2375,10 @@ namespace office365lib
 						{
 							try
 							{
-								string text10 = item.FirstChild.Value.ToString();
-								if (text10 != null)
+								string actualWork = item.FirstChild.Value.ToString();
+								if (actualWork != null)
 								{
-									task.ActualWork = Convert.ToInt32(text10);
+									task.ActualWork = Convert.ToInt32(actualWork);
 								}
 							}
 							catch (Exception)
@@ -2389,10 +2389,10 @@ namespace office365lib
 						{
 							try
 							{
-								string text11 = item.FirstChild.Value.ToString();
-								if (text11.Length > 0)
+								string companyList = item.FirstChild.Value.ToString();
+								if (companyList.Length > 0)
 								{
-									string[] array = Regex.Split(text11, ";");
+									string[] array = Regex.Split(companyList, ";");
 									if (array.Length != 0)
 									{
 										for (int i = 0; i < array.Length; i++)
@@ -2415,10 +2415,10 @@ namespace office365lib
 						{
 							try
 							{
-								text6 = item.FirstChild.Value.ToString();
-								if (text6.Length > 0)
+								mileage = item.FirstChild.Value.ToString();
+								if (mileage.Length > 0)
 								{
-									task.Mileage = text6;
+									task.Mileage = mileage;
 								}
 								continue;
 							}
@@ -2431,10 +2431,10 @@ namespace office365lib
 						{
 							try
 							{
-								text7 = item.FirstChild.Value.ToString();
-								if (text7.Length > 0)
+								reminderDueBy = item.FirstChild.Value.ToString();
+								if (reminderDueBy.Length > 0)
 								{
-									task.ReminderDueBy = Convert.ToDateTime(text7);
+									task.ReminderDueBy = Convert.ToDateTime(reminderDueBy);
 								}
 								continue;
 							}
@@ -2447,10 +2447,10 @@ namespace office365lib
 						{
 							try
 							{
-								value3 = item.FirstChild.Value.ToString();
-								if (value3.Length > 0)
+								isReminderSet = item.FirstChild.Value.ToString();
+								if (isReminderSet.Length > 0)
 								{
-									if (value3.ToLower() == "false")
+									if (isReminderSet.ToLower() == "false")
 									{
 										task.IsReminderSet = false;
 									}
@@ -2480,18 +2480,18 @@ namespace office365lib
 						{
 							try
 							{
-								text8 = item.FirstChild.Value.ToString();
-								if (text8.Length > 0)
+								importance = item.FirstChild.Value.ToString();
+								if (importance.Length > 0)
 								{
-									if (text8 == "Normal")
+									if (importance == "Normal")
 									{
 										task.Importance = Importance.Normal;
 									}
-									if (text8 == "Low")
+									if (importance == "Low")
 									{
 										task.Importance = Importance.Low;
 									}
-									if (text8 == "High")
+									if (importance == "High")
 									{
 										task.Importance = Importance.High;
 									}
@@ -2733,42 +2733,42 @@ namespace office365lib
 				{
 					Dictionary<ContactSchemaProperties, string> dictionary = new Dictionary<ContactSchemaProperties, string>();
 					bool flag = true;
-					string text26;
+					string line;
 					do
 					{
-						text26 = streamReader.ReadLine();
-						if (string.IsNullOrWhiteSpace(text26))
+						line = streamReader.ReadLine();
+						if (string.IsNullOrWhiteSpace(line))
 						{
 							continue;
 						}
-						int num = text26.IndexOf(":");
+						int num = line.IndexOf(":");
 						if (num < 0)
 						{
 							continue;
 						}
-						string text27 = null;
-						string text28 = null;
-						if ((!text26.StartsWith("N:")) && (!text26.StartsWith("N;LANGUAGE")))
+						string propertyName = null;
+						string propertyValue = null;
+						if ((!line.StartsWith("N:")) && (!line.StartsWith("N;LANGUAGE")))
 						{
-							text27 = text26.Substring(0, num);
-							text28 = text26.Substring(num + 1);
-							if (text27.StartsWith("ADR;"))
+							propertyName = line.Substring(0, num);
+							propertyValue = line.Substring(num + 1);
+							if (propertyName.StartsWith("ADR;"))
 							{
 								string text29 = "";
 								text29 = streamReader.ReadLine();
 								if (!text29.StartsWith("LABEL;"))
 								{
-									text28 += text29;
+									propertyValue += text29;
 								}
 							}
 						}
-						else if (text26.StartsWith("N:"))
+						else if (line.StartsWith("N:"))
 						{
 							try
 							{
-								text27 = "Names";
-								text28 = text26.Substring(num + 1);
-								string[] array = text28.Split(';');
+								propertyName = "Names";
+								propertyValue = line.Substring(num + 1);
+								string[] array = propertyValue.Split(';');
 								if (array.Length >= 2)
 								{
 									text3 = array[0];
@@ -2782,105 +2782,105 @@ namespace office365lib
 							{
 							}
 						}
-						if (text27.StartsWith("NOTE"))
+						if (propertyName.StartsWith("NOTE"))
 						{
-							text = text28;
+							text = propertyValue;
 						}
-						if (text27.StartsWith("TEL;TYPE=FAX"))
+						if (propertyName.StartsWith("TEL;TYPE=FAX"))
 						{
-							text9 = text28;
+							text9 = propertyValue;
 						}
-						else if (text27.StartsWith("EMAIL;TYPE=TLX"))
+						else if (propertyName.StartsWith("EMAIL;TYPE=TLX"))
 						{
-							text19 = text28;
+							text19 = propertyValue;
 						}
-						else if (text27.StartsWith("TEL;TYPE=PAGER"))
+						else if (propertyName.StartsWith("TEL;TYPE=PAGER"))
 						{
-							text10 = text28;
+							text10 = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-TEL;TYPE=ASSISTANT"))
+						else if (propertyName.StartsWith("X-MS-TEL;TYPE=ASSISTANT"))
 						{
-							text11 = text28;
+							text11 = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-TEL;TYPE=TTYTDD"))
+						else if (propertyName.StartsWith("X-MS-TEL;TYPE=TTYTDD"))
 						{
-							item = text28;
+							item = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-TEL;TYPE=CALLBACK"))
+						else if (propertyName.StartsWith("X-MS-TEL;TYPE=CALLBACK"))
 						{
-							text12 = text28;
+							text12 = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-TEL;TYPE=COMPANY"))
+						else if (propertyName.StartsWith("X-MS-TEL;TYPE=COMPANY"))
 						{
-							text13 = text28;
+							text13 = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-TEL;TYPE=RADIO"))
+						else if (propertyName.StartsWith("X-MS-TEL;TYPE=RADIO"))
 						{
-							text14 = text28;
+							text14 = propertyValue;
 						}
-						else if (text27.StartsWith("X-MS-SPOUSE;TYPE=N"))
+						else if (propertyName.StartsWith("X-MS-SPOUSE;TYPE=N"))
 						{
-							item2 = text28;
+							item2 = propertyValue;
 						}
-						else if (text27.StartsWith("NICKNAME"))
+						else if (propertyName.StartsWith("NICKNAME"))
 						{
-							text15 = text28;
+							text15 = propertyValue;
 						}
-						else if (!text27.StartsWith("X-MS-INTERESTS"))
+						else if (!propertyName.StartsWith("X-MS-INTERESTS"))
 						{
-							if (text27.StartsWith("URL;TYPE=HOME"))
+							if (propertyName.StartsWith("URL;TYPE=HOME"))
 							{
-								text16 = text28;
+								text16 = propertyValue;
 							}
-							else if (text27.StartsWith("URL;TYPE=WORK"))
+							else if (propertyName.StartsWith("URL;TYPE=WORK"))
 							{
-								text18 = text28;
+								text18 = propertyValue;
 							}
-							else if (text27.StartsWith("BDAY;"))
+							else if (propertyName.StartsWith("BDAY;"))
 							{
-								text20 = text28;
+								text20 = propertyValue;
 							}
-							else if (text27.StartsWith("X-MS-ANNIVERSARY;"))
+							else if (propertyName.StartsWith("X-MS-ANNIVERSARY;"))
 							{
-								text21 = text28;
+								text21 = propertyValue;
 							}
-							else if (text27.StartsWith("X-MS-MANAGER"))
+							else if (propertyName.StartsWith("X-MS-MANAGER"))
 							{
-								text2 = text28;
+								text2 = propertyValue;
 							}
-							else if (text27.StartsWith("X-MS-ASSISTANT"))
+							else if (propertyName.StartsWith("X-MS-ASSISTANT"))
 							{
-								text17 = text28;
+								text17 = propertyValue;
 							}
-							else if (text27.StartsWith("X-MS-IMADDRESS"))
+							else if (propertyName.StartsWith("X-MS-IMADDRESS"))
 							{
-								text22 = text28;
+								text22 = propertyValue;
 							}
-							else if (text27.StartsWith("TITLE"))
+							else if (propertyName.StartsWith("TITLE"))
 							{
-								item3 = text28;
+								item3 = propertyValue;
 							}
-							else if (text27.StartsWith("TEL;TYPE=WORK,FAX"))
+							else if (propertyName.StartsWith("TEL;TYPE=WORK,FAX"))
 							{
-								text23 = text28;
+								text23 = propertyValue;
 							}
-							else if (text27.StartsWith("TEL;TYPE=CAR"))
+							else if (propertyName.StartsWith("TEL;TYPE=CAR"))
 							{
-								text24 = text28;
+								text24 = propertyValue;
 							}
-							else if (text27.StartsWith("TEL;TYPE=VOICE"))
+							else if (propertyName.StartsWith("TEL;TYPE=VOICE"))
 							{
-								text25 = text28;
+								text25 = propertyValue;
 							}
-							else if (text27.StartsWith("TEL;TYPE=HOME,FAX"))
+							else if (propertyName.StartsWith("TEL;TYPE=HOME,FAX"))
 							{
-								text8 = text28;
+								text8 = propertyValue;
 							}
 							else
 							{
 								try
 								{
-									ImportContactDetail(dictionary, text27, text28, streamReader);
+									ImportContactDetail(dictionary, propertyName, propertyValue, streamReader);
 								}
 								catch (Exception)
 								{
@@ -2888,7 +2888,7 @@ namespace office365lib
 							}
 						}
 					}
-					while (text26 != null);
+					while (line != null);
 					if (flag)
 					{
 						string uniqueId = (string)Guid_restore[zipfilename];

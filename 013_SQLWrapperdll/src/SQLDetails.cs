@@ -943,8 +943,8 @@ namespace SQLWrapperdll
                 writetrace("Restore database with  differential to different location::", sApploc);
                 if (recovery_option == "No Recovery")
                 {
-                    string flag = "12";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                    string operationCode = "12";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -961,7 +961,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restore restorediffdmpdiff", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -988,8 +988,8 @@ namespace SQLWrapperdll
                 }
                 else
                 {
-                    string flag = "12";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + fileneumber + "\"" + " " + "\"" + "Recovery" + "\"";
+                    string operationCode = "12";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + fileneumber + "\"" + " " + "\"" + "Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1006,7 +1006,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmps", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1057,8 +1057,8 @@ namespace SQLWrapperdll
 
                 if (recovery_option == "No Recovery")
                 {
-                    string flag = "9";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                    string operationCode = "9";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1075,7 +1075,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmpsmae", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1102,8 +1102,8 @@ namespace SQLWrapperdll
                 }
                 else
                 {
-                    string flag = "9";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*********" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + fileneumber + "\"" + " " + "\"" + "Recovery" + "\"";
+                    string operationCode = "9";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*********" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + fileneumber + "\"" + " " + "\"" + "Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1119,7 +1119,7 @@ namespace SQLWrapperdll
 
                     if (myobst == null)
                         return;
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1175,8 +1175,8 @@ namespace SQLWrapperdll
 
                 if (recovery_option == "No Recovery")
                 {
-                    string flag = "15";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                    string operationCode = "15";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1193,7 +1193,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmpsmae", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1221,8 +1221,8 @@ namespace SQLWrapperdll
                 }
                 else
                 {
-                    string flag = "15";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                    string operationCode = "15";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1239,7 +1239,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmpsmae", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1290,8 +1290,8 @@ namespace SQLWrapperdll
 
                 if (recovery_option == "No Recovery")
                 {
-                    string flag = "16";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                    string operationCode = "16";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1308,7 +1308,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmpsmae", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1337,8 +1337,8 @@ namespace SQLWrapperdll
                 }
                 else
                 {
-                    string flag = "16";
-                    sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
+                    string operationCode = "16";
+                    sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + newdbname + "\"" + " " + "\"" + mdfpath + "\"" + " " + "\"" + ldfpath + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
 
                     if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                     {
@@ -1355,7 +1355,7 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restorediffdmpsmae", sApploc);
-                    myobst.WriteLine(flag);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1564,8 +1564,8 @@ namespace SQLWrapperdll
                     if (myobst == null)
                         return;
                     writetrace("Entered restoredmpdatabase false", sApploc);
-                    string flag1 = "2";
-                    myobst.WriteLine(flag1);
+                    string operationCode = "2";
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1587,7 +1587,7 @@ namespace SQLWrapperdll
 
                     string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
 
-                    string sCmdLine = "\"" + flag1 + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "********" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
+                    string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "********" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
 
                     writetrace("Restoring the Single dmp to original location cmd " + sCmdLine, sApploc);
                     writetrace("Restoring the Single dmp to original location ", sApploc);
@@ -1603,11 +1603,11 @@ namespace SQLWrapperdll
 
                     if (myobst == null)
                         return;
-                    string flag1 = "5";
+                    string operationCode = "5";
                     writetrace("Entered restoredmpdatabase true", sApploc);
 
                     writetrace("Entered restoredmpdatabase false", sApploc);
-                    myobst.WriteLine(flag1);
+                    myobst.WriteLine(operationCode);
                     myobst.WriteLine(sServerName);
                     myobst.WriteLine("[" + sDatabase + "]");
                     myobst.WriteLine(sUsername);
@@ -1629,7 +1629,7 @@ namespace SQLWrapperdll
 
 
                     string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
-                    string sCmdLine = "\"" + flag1 + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "[" + newdbname + "]" + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
+                    string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "[" + newdbname + "]" + "\"" + " " + "\"" + mdfpath + "\\" + "\"" + " " + "\"" + ldfpath + "\\" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
                     writetrace("Restoring the Single dmp to original location cmd " + sCmdLine, sApploc);
 
                     writetrace("Restoring the Single dmp to original location cmd " + commands, sApploc);
@@ -1693,18 +1693,18 @@ namespace SQLWrapperdll
 
                 string expath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\ib_sqlbackup.exe";
 
-                string flag = "18";
+                string operationCode = "18";
 
                 string destinationfolder = destinationpath;
 
 
-                string sCmdLine = "\"" + flag + "\"" + " " + "\"" + servername + "\"" + " " + "\"" + "[" + database + "]" + "\"" + " " + "\"" + username + "\"" + " " + "\"" + "password" + "\"" + " " + "\"" + destinationpath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
+                string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + servername + "\"" + " " + "\"" + "[" + database + "]" + "\"" + " " + "\"" + username + "\"" + " " + "\"" + "password" + "\"" + " " + "\"" + destinationpath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "Recovery" + "\"";
                 System.IO.StreamWriter myobst = new System.IO.StreamWriter(sApploc + "\\IBCOMMON\\SQLcmd.txt");
 
                 if (myobst == null)
                     return;
                 writetrace("Entered restorerecovery", sApploc);
-                myobst.WriteLine(flag);
+                myobst.WriteLine(operationCode);
                 myobst.WriteLine(servername);
                 myobst.WriteLine("[" + database + "]");
                 myobst.WriteLine(username);
@@ -2269,7 +2269,7 @@ namespace SQLWrapperdll
 
                 string expath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\ib_sqlbackup.exe";
 
-                string flag = "1";
+                string operationCode = "1";
                 string localour = sDestPath;
                 string templocalpath;
                 removedbfromini(sServerName, sDatabase, sDestPath);
@@ -2284,7 +2284,7 @@ namespace SQLWrapperdll
 
                 if (myobst == null)
                     return;
-                myobst.WriteLine(flag);
+                myobst.WriteLine(operationCode);
                 myobst.WriteLine(sServerName);
                 myobst.WriteLine("[" + sDatabase + "]");
                 myobst.WriteLine(sUsername);
@@ -2304,7 +2304,7 @@ namespace SQLWrapperdll
                 myobst.WriteLine("");
                 myobst.Close();
                 string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
-                string sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "No Recovery" + "\"";
                 writetrace("SQL commands Full backup:: " + sCmdLine, sApploc);
 
                 writetrace("Entered  DoFullBackup SQL commands:: " + commands, sApploc);
@@ -2503,12 +2503,12 @@ namespace SQLWrapperdll
                         sver++;
                     }
                 }
-                string flag = "7";
+                string operationCode = "7";
                 System.IO.StreamWriter myobst = new System.IO.StreamWriter(sApploc + "\\IBCOMMON\\SQLcmd.txt");
 
                 if (myobst == null)
                     return;
-                myobst.WriteLine(flag);
+                myobst.WriteLine(operationCode);
                 myobst.WriteLine(sServerName);
                 myobst.WriteLine("[" + sDatabase + "]");
                 myobst.WriteLine(sUsername);
@@ -2528,7 +2528,7 @@ namespace SQLWrapperdll
                 myobst.WriteLine("");
                 myobst.Close();
                 string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
-                string sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + sver.ToString() + "\"" + " " + "\"" + "No Recovery" + "\"";
+                string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + sver.ToString() + "\"" + " " + "\"" + "No Recovery" + "\"";
                 writetrace("Incremental Backup commands :: " + sCmdLine, sApploc);
 
                 ExecuteShellforSQLExchange(expath, commands);
@@ -2786,7 +2786,7 @@ namespace SQLWrapperdll
                     templocalserver = sServerName;
                     sDestPath = sDestPath + "\\" + sServerName + "\\" + sDatabase + "\\";
                 }
-                string flag = "6";
+                string operationCode = "6";
                 if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                 {
                     System.IO.File.Delete(sApploc + "\\IBCOMMON\\SQLcmd.txt");
@@ -2794,7 +2794,7 @@ namespace SQLWrapperdll
                 System.IO.StreamWriter myobst = new System.IO.StreamWriter(sApploc + "\\IBCOMMON\\SQLcmd.txt");
                 if (myobst == null)
                     return;
-                myobst.WriteLine(flag);
+                myobst.WriteLine(operationCode);
                 myobst.WriteLine(sServerName);
                 myobst.WriteLine("[" + sDatabase + "]");
                 myobst.WriteLine(sUsername);
@@ -2814,7 +2814,7 @@ namespace SQLWrapperdll
                 myobst.WriteLine("");
                 myobst.Close();
                 string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
-                string sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "1" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "1" + "\"" + " " + "\"" + "No Recovery" + "\"";
                 writetrace("Differential Backup for database commands :: " + sCmdLine, sApploc);
 
                 writetrace("Differential Backup for database commands :: " + commands, sApploc);
@@ -3004,7 +3004,7 @@ namespace SQLWrapperdll
                     templocalserver = sServerName;
                     sDestPath = sDestPath + "\\" + sServerName + "\\" + sDatabase + "\\";
                 }
-                string flag = "7";
+                string operationCode = "7";
                 if (System.IO.File.Exists(sApploc + "\\IBCOMMON\\SQLcmd.txt"))
                 {
                     System.IO.File.Delete(sApploc + "\\IBCOMMON\\SQLcmd.txt");
@@ -3013,7 +3013,7 @@ namespace SQLWrapperdll
 
                 if (myobst == null)
                     return;
-                myobst.WriteLine(flag);
+                myobst.WriteLine(operationCode);
                 myobst.WriteLine(sServerName);
                 myobst.WriteLine("[" + sDatabase + "]");
                 myobst.WriteLine(sUsername);
@@ -3033,7 +3033,7 @@ namespace SQLWrapperdll
                 myobst.WriteLine("");
                 myobst.Close();
                 string commands = "\"" + sApploc + "\\IBCOMMON\\SQLcmd.txt" + "\"";
-                string sCmdLine = "\"" + flag + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "1" + "\"" + " " + "\"" + "No Recovery" + "\"";
+                string sCmdLine = "\"" + operationCode + "\"" + " " + "\"" + sServerName + "\"" + " " + "\"" + "[" + sDatabase + "]" + "\"" + " " + "\"" + sUsername + "\"" + " " + "\"" + "*******" + "\"" + " " + "\"" + sDestPath + "\\" + "\"" + " " + "\"" + sfullpath + "\"" + " " + "\"" + OutputFile + "\"" + " " + "\"" + SqlStatus + "\"" + " " + "\"" + errorfile + "\"" + " " + "\"" + SqlTrace + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "\"" + " " + "\"" + "1" + "\"" + " " + "\"" + "No Recovery" + "\"";
                 writetrace("Differential Backup for database commands :: " + sCmdLine, sApploc);
 
                 writetrace("Differential Backup for database commands :: " + commands, sApploc);

@@ -607,7 +607,7 @@ namespace BrimeRel.RemoteManage
                                 string id = IDComponent.Utility.Util.GetAttributeValue("id=\"", lines);
                                 string key = IDComponent.Utility.Util.GetAttributeValue("key=\"", lines);
                                 string value = IDComponent.Utility.Util.GetAttributeValue("value=\"", lines);
-                                string dummy = string.Empty;
+                                string storedId = string.Empty;
 
                                 switch (a_type.ToLowerInvariant())
                                 {
@@ -631,8 +631,8 @@ namespace BrimeRel.RemoteManage
                                                 bkpid = (bkpsetname.Contains("Default") ? "d" : "l") + key + "_" + username;
                                             }
 
-                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, bkpid, ref dummy);
-                                            if (dummy != id)
+                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, bkpid, ref storedId);
+                                            if (storedId != id)
                                             {
                                                 string outdata = string.Empty;
                                                 objutil.ReadUserProfile(APPPATH + IBCOMMON + "\\" + username + "\\", IBWINSERVERINI, ELMERAIDRIVE, "UpdatePersistant", ref outdata);
@@ -652,8 +652,8 @@ namespace BrimeRel.RemoteManage
                                         {
                                             #region SettingsPropagation
                                             string setid = "set_" + key + "_" + username;
-                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, setid, ref dummy);
-                                            if (dummy != id)
+                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, setid, ref storedId);
+                                            if (storedId != id)
                                             {
                                                 objUtil.WriteUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, setid, id);
                                                 string outdata = string.Empty;
@@ -713,8 +713,8 @@ namespace BrimeRel.RemoteManage
                                                     fixid = bkspetnameid + username;
                                                 }
                                             }
-                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, fixid, ref dummy);
-                                            if (dummy != id)
+                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "/" + userprofile + "/", WEBMANAGEINI, ELMERAIDRIVE, fixid, ref storedId);
+                                            if (storedId != id)
                                             {
                                                 string outdata = string.Empty;
                                                 objutil.ReadUserProfile(APPPATH + IBCOMMON + "\\" + username + "\\", IBWINSERVERINI, ELMERAIDRIVE, "UpdatePersistant", ref outdata);
@@ -745,8 +745,8 @@ namespace BrimeRel.RemoteManage
                                     case "arch_cleanup":
                                         {
                                             string sFix = "arch_" + key + "_" + username;
-                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "\\" + userprofile + "\\", WEBMANAGEINI, ELMERAIDRIVE, sFix, ref dummy);
-                                            if (dummy != id)
+                                            objUtil.ReadUserProfile(APPPATH + IBCOMMON + "\\" + userprofile + "\\", WEBMANAGEINI, ELMERAIDRIVE, sFix, ref storedId);
+                                            if (storedId != id)
                                             {
                                                 string data1 = string.Format(@"<item cmd=""cleanup"" {0}=""{1}""/>", key, value);
                                                 Parsearchivecleanup(username, data1);

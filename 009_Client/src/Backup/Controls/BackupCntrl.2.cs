@@ -91,21 +91,21 @@ namespace Backup.Controls
         /// </summary>
         public void InitializeBackupControl()
         {
-            GlobalOperation objPath = new GlobalOperation();
-            objUtil = new Util(objPath.sLogPath, objPath.sEXEPath);
+            GlobalOperation globalOp = new GlobalOperation();
+            objUtil = new Util(globalOp.sLogPath, globalOp.sEXEPath);
             try
             {
-                userName = objPath.sUsername;
-                cstmdtgdBkpSetContent.UserName = objPath.sUsername;
+                userName = globalOp.sUsername;
+                cstmdtgdBkpSetContent.UserName = globalOp.sUsername;
                 cstmdtgdBkpSetContent.BACKUPSET_NAME = this.backupSetName;
                 string enableMirror = string.Empty;
-                objUtil.ReadUserProfile(objPath.sAppPath + IBCOMMON + @"\" + objPath.sUsername + @"\", IBWINSERVERINI, ELMERAIDRIVE, "MIRROR", ref enableMirror);
+                objUtil.ReadUserProfile(globalOp.sAppPath + IBCOMMON + @"\" + globalOp.sUsername + @"\", IBWINSERVERINI, ELMERAIDRIVE, "MIRROR", ref enableMirror);
                 // Any value other than "0", including an unread empty value, turns mirror paths
                 // on.
                 cstmdtgdBkpSetContent.IsMirrorPath = (enableMirror == "0") ? false : true;
                 cstmdtgdBkpSetContent.AddContextMenu(true);
                 string datacentername = string.Empty;
-                objUtil.ReadUserProfile(objPath.sLogPath + IBCOMMON + @"\" + objPath.sUsername + @"\", IBWINSERVERINI, ELMERAIDRIVE, "DATACENTER", ref datacentername);
+                objUtil.ReadUserProfile(globalOp.sLogPath + IBCOMMON + @"\" + globalOp.sUsername + @"\", IBWINSERVERINI, ELMERAIDRIVE, "DATACENTER", ref datacentername);
 
                 pnlTitle.Show();
                 cstmdtgdBkpSetContent.Top = pnlTitle.Bottom + 1;
@@ -114,7 +114,7 @@ namespace Backup.Controls
                 {
                     // Defaults are used only when no user name is known and the grid is still
                     // empty, so existing selections are never overwritten.
-                    if (string.IsNullOrEmpty(objPath.sUsername) && cstmdtgdBkpSetContent.Items.Count == 0)
+                    if (string.IsNullOrEmpty(globalOp.sUsername) && cstmdtgdBkpSetContent.Items.Count == 0)
                     {
                         // Handlers are detached while the default items are added, so filling the
                         // grid with defaults does not count as a user edit. They are attached
@@ -147,7 +147,7 @@ namespace Backup.Controls
                     }
 
                 }
-                LoadBackupSet(objPath.sUsername);
+                LoadBackupSet(globalOp.sUsername);
 
                 this.AlignLocalBackupControls();
                 // With an empty portable set, the host is asked to show the local backup-set
@@ -184,7 +184,7 @@ namespace Backup.Controls
 
         private void Loadcontrolswithbackuptype()
         {
-            GlobalOperation objgPath = new GlobalOperation();
+            GlobalOperation globalOp = new GlobalOperation();
             try
             {
                 ToolTip LocalBackupToolTip = new ToolTip();
@@ -192,11 +192,11 @@ namespace Backup.Controls
                 {
                     string drivestr = string.Empty;
                     cstmdtgdBkpSetContent.SelectedBackupSetType = BackupSetType.Local;
-                    objUtil.ReadUserProfile(objgPath.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, "PortableDrive", ref drivestr);
+                    objUtil.ReadUserProfile(globalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI, ELMERAIDRIVE, "PortableDrive", ref drivestr);
                     if (!string.IsNullOrEmpty(drivestr))
                     {
                         string driveNameandType = string.Empty;
-                        objUtil.ReadUserProfile(objgPath.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI,
+                        objUtil.ReadUserProfile(globalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI,
                             ELMERAIDRIVE,
                             "PortableNameAndType",
                             ref driveNameandType);
@@ -207,7 +207,7 @@ namespace Backup.Controls
                     else
                     {
                         string driveNameandType = string.Empty;
-                        objUtil.ReadUserProfile(objgPath.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI,
+                        objUtil.ReadUserProfile(globalOp.sLogPath + IBCOMMON + @"\", IBWINIDRIVEINI,
                             ELMERAIDRIVE,
                             "PortableNameAndType",
                             ref driveNameandType);
@@ -217,7 +217,7 @@ namespace Backup.Controls
 
                     LocalBackupToolTip.SetToolTip(pictBoxBackupNow, LocalizationUtility.GetLocalizedMessage("TT_MSG_LOCAL_BACKUPNOW"));
 
-                    if (!string.IsNullOrEmpty(objgPath.sUsername))
+                    if (!string.IsNullOrEmpty(globalOp.sUsername))
                     {
                         // Quota is fetched on a background thread so loading the control does not
                         // block on it.
@@ -237,12 +237,12 @@ namespace Backup.Controls
         }
         public void UpdateBackupSetLockSettings()
         {
-            GlobalOperation g1 = new GlobalOperation();
+            GlobalOperation globalOp = new GlobalOperation();
             if (objUtil == null)
             {
-                objUtil = new Util(g1.sAppPath, g1.sEXEPath);
+                objUtil = new Util(globalOp.sAppPath, globalOp.sEXEPath);
             }
-            string lockSettings = objUtil.GetRemoteManageLockSettings(g1.sUsername);
+            string lockSettings = objUtil.GetRemoteManageLockSettings(globalOp.sUsername);
             if (!string.IsNullOrEmpty(lockSettings) && lockSettings.Length >= 22)
                 isOnlineBkpSetLocked = lockSettings[7] == '1';
             if (!string.IsNullOrEmpty(lockSettings) && lockSettings.Length >= 22)

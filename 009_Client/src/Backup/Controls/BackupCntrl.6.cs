@@ -224,8 +224,8 @@ namespace Backup.Controls
             {
                 if (cmbbox_BackupsetName.Text == DEFAULT_BKPSET + "_" + Util.GetCurrentProfilename())
                 {
-                    ContextMenu m2 = new ContextMenu();
-                    cmbbox_BackupsetName.ContextMenu = m2;
+                    ContextMenu emptyMenu = new ContextMenu();
+                    cmbbox_BackupsetName.ContextMenu = emptyMenu;
                 }
             }
         }

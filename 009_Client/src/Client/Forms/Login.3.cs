@@ -61,9 +61,9 @@ namespace Client.Forms
                         // every 2 ms until it ends; the result comes back only through
                         // m_EmailUserName, so that field must be read after the loop and not
                         // before.
-                        Thread th3 = new Thread(() => ExecutePost(sUserName.Trim(), bIsAutoLogin));
-                        th3.Start();
-                        do { Thread.Sleep(2); Application.DoEvents(); } while (th3.IsAlive);
+                        Thread postThread = new Thread(() => ExecutePost(sUserName.Trim(), bIsAutoLogin));
+                        postThread.Start();
+                        do { Thread.Sleep(2); Application.DoEvents(); } while (postThread.IsAlive);
 
                         strEmailUserName = m_EmailUserName;
                         // An empty reply means ExecutePost got no response or threw; the Wi-Fi

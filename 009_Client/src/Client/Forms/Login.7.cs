@@ -19,13 +19,13 @@ namespace Client.Forms
         {
             string displayName = string.Empty;
 
-            Client.Utility.GlobalOperation golptn = new Client.Utility.GlobalOperation();
+            Client.Utility.GlobalOperation globalOp = new Client.Utility.GlobalOperation();
 
             // The profile folder is named after the stored user name, so this read must run before
             // the SSO flag can be found under that folder.
-            objUtil.ReadUserProfile(golptn.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE,
+            objUtil.ReadUserProfile(globalOp.sAppPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE,
                   "UserName", ref displayName);
-            objUtil.ReadUserProfile(golptn.sAppPath + IBCOMMON + "\\" + displayName + "\\", IBWINSERVERINI,
+            objUtil.ReadUserProfile(globalOp.sAppPath + IBCOMMON + "\\" + displayName + "\\", IBWINSERVERINI,
                 ELMERAIDRIVE, "ISSSOACCOUNT", ref IsItSSO);
             // The typed credentials are captured before the disconnect call below, because they
             // are written back into the boxes once it returns. An empty user box falls back to the

@@ -489,9 +489,9 @@ namespace Client.Forms
                 Int32 FunctionPointerInt = FunctionPointerVal.ToInt32();//convert the pointer to Int32
                 lpPrevWndProc = SetWindowLong(this.Handle, GWL_WNDPROC, FunctionPointerInt);
             }
-            catch (Exception exphk)
+            catch (Exception ex)
             {
-                Write_Trace("pHook: " + exphk.ToString());
+                Write_Trace("pHook: " + ex.ToString());
             }
         }
 
@@ -502,9 +502,9 @@ namespace Client.Forms
                 //Restore the original, unoverridden form proc
                 SetWindowLong(this.Handle, GWL_WNDPROC, lpPrevWndProc);
             }
-            catch (Exception exUnhk)
+            catch (Exception ex)
             {
-                Write_Trace("pUnHook: " + exUnhk.ToString());
+                Write_Trace("pUnHook: " + ex.ToString());
             }
         }
 
@@ -536,9 +536,9 @@ namespace Client.Forms
                 chkAutoPause.Visible = false;
                 return true;
             }
-            catch (Exception exsbpct)
+            catch (Exception ex)
             {
-                Write_Trace("SetResetBkpProgressctl: " + exsbpct.ToString());
+                Write_Trace("SetResetBkpProgressctl: " + ex.ToString());
                 return false;
             }
         }
@@ -558,9 +558,9 @@ namespace Client.Forms
                 chkAutoPause.Visible = false;
                 return true;
             }
-            catch (Exception exsrpct)
+            catch (Exception ex)
             {
-                Write_Trace("SetResetRestoreProgressctl: " + exsrpct.ToString());
+                Write_Trace("SetResetRestoreProgressctl: " + ex.ToString());
                 return false;
             }
         }
