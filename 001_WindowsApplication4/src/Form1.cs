@@ -1195,8 +1195,7 @@ namespace WindowsApplication4
         }
         public string getemailaddress(string servername, string mailbox)
         {
-            string emailaddress1 = "";
-            return emailaddress1;
+            return "";
         }
         public void BackupclusterMailbox()
         {
@@ -1715,11 +1714,11 @@ namespace WindowsApplication4
                 }
                 // Takes the lowest letter not in use by any drive. With none free, diskdet[0]
                 // throws and only ":" is returned.
-                returnval = System.Char.ConvertFromUtf32(System.Convert.ToInt32((diskdet[0]))).ToString();
-                arr_Exposedisk.Add(returnval + (":").ToString());
+                returnval = System.Char.ConvertFromUtf32(System.Convert.ToInt32((diskdet[0])));
+                arr_Exposedisk.Add(returnval + ":");
             }
             catch (Exception ex) { writetrace("Error in GetDiskExposerure" + ex.ToString(),2); }
-            return returnval + (":").ToString();
+            return returnval + ":";
         }
         string CreateDiskShadowScript(string backuppath, string VolshadLet, string scrippath)
         {

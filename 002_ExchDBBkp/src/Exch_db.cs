@@ -2863,8 +2863,7 @@ namespace ExchDBBkp
                                                     // reflects this backup run rather than the
                                                     // database's own time.
                                                     File.SetLastWriteTime(Folder_name + "\\" + movednewedbfile, System.DateTime.Now);
-                                                    string dt123 = "Setting the datetime ::";
-                                                    writetrace(dt123 + System.DateTime.Now, 2);
+                                                    writetrace("Setting the datetime ::" + System.DateTime.Now, 2);
                                                 }
                                                 catch (System.Exception ex)
                                                 {

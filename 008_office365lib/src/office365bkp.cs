@@ -358,7 +358,7 @@ namespace office365lib
 					{
 						string text2 = "discoverysearchmailbox";
 						string text3 = current.Members["PrimarySmtpAddress"].Value.ToString();
-						if (!text3.ToLower().ToString().StartsWith(text2))
+						if (!text3.ToLower().StartsWith(text2))
 						{
 							Write_trace("Mailbox Listing from runspace" + text3);
 							list.Add(text3);
@@ -395,7 +395,7 @@ namespace office365lib
 					if (item.Contact.Alias != null)
 					{
 						num++;
-						if (item.Mailbox.MailboxType.Value.ToString().ToLower().ToString() == "mailbox")
+						if (item.Mailbox.MailboxType.Value.ToString().ToLower() == "mailbox")
 						{
 							list.Add(item.Mailbox.Address);
 							Write_trace("Mailbox Listing :" + item.Mailbox.Address);

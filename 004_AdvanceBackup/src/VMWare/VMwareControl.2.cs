@@ -1569,7 +1569,7 @@ namespace AdvanceBackup.VMWare
                         #region Restore
                         string tempVMName = sVmName.Substring(sVmName.LastIndexOf("\\") + 1);
                         string tempBackupOfVMwareVM = string.Empty;
-                        string sBackupDir = System.IO.Path.DirectorySeparatorChar.ToString() + System.IO.Path.DirectorySeparatorChar.ToString().ToString() +
+                        string sBackupDir = System.IO.Path.DirectorySeparatorChar.ToString() + System.IO.Path.DirectorySeparatorChar.ToString() +
                             ReplaceLastOccurrence(sVmName, "\\", " ") + System.IO.Path.DirectorySeparatorChar.ToString();
                         string vmLocalRestorePath = strVMBackupDir + sBackupDir;
                         long vmSize = objUtil.GetVMLocalSize(vmLocalRestorePath);

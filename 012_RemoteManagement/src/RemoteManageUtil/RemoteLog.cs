@@ -34,7 +34,7 @@ namespace RemoteManagement.RemoteManageUtil
 
                 using (sw = new StreamWriter(new FileStream(logPath + "Remote_Trace.txt", FileMode.Append, FileAccess.Write, FileShare.Write), Encoding.Unicode))
                 {
-                    sw.WriteLine(String.Format("[{0}] - {1}", DateTime.Now.ToString("MM/dd/yyyy H:mm:ss").ToString(), message));
+                    sw.WriteLine(String.Format("[{0}] - {1}", DateTime.Now.ToString("MM/dd/yyyy H:mm:ss"), message));
                     sw.Close();
                     sw.Dispose();
                     sw = null;

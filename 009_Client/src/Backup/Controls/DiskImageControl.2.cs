@@ -156,7 +156,7 @@ namespace Backup.Controls
                                     {
                                         string strDestDrive = contentsplit[1].TrimEnd(new char[] { '\r', '\n' });
                                         Func<ListViewItem, bool> srcListViewItem = item => item.Text == strDestDrive;
-                                        var existingItem = ((ListView)this.listView_DrivesList.m_ListViewControl).Items.Cast<ListViewItem>().Where(srcListViewItem).FirstOrDefault();
+                                        var existingItem = this.listView_DrivesList.m_ListViewControl.Items.Cast<ListViewItem>().Where(srcListViewItem).FirstOrDefault();
                                         if (existingItem != null)
                                         {
                                             existingItem.Selected = true;
@@ -258,8 +258,8 @@ namespace Backup.Controls
                         // The backup is retried with the drive chosen in the combo box and the
                         // selected list row, where subitem 4 is the disk id. With no selected row,
                         // the retry is skipped.
-                        if (((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems.Count > 0)
-                            DoDiskImageBackup(drive, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].Text, ((ListView)this.listView_DrivesList.m_ListViewControl).SelectedItems[0].SubItems[4].Text, false);
+                        if (this.listView_DrivesList.m_ListViewControl.SelectedItems.Count > 0)
+                            DoDiskImageBackup(drive, this.listView_DrivesList.m_ListViewControl.SelectedItems[0].Text, this.listView_DrivesList.m_ListViewControl.SelectedItems[0].SubItems[4].Text, false);
                     }
                     else
                     {

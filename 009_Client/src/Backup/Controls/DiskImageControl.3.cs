@@ -32,7 +32,7 @@ namespace Backup.Controls
                 DiskBackup objDiskBackup = new DiskBackup();
                 string osDrive = objDiskBackup.GetOSDrive();
                 string systemDrive = osDrive + Path.DirectorySeparatorChar.ToString();
-                foreach (ListViewItem lvi in ((ListView)listView_DrivesList.m_ListViewControl).CheckedItems)
+                foreach (ListViewItem lvi in listView_DrivesList.m_ListViewControl.CheckedItems)
                 {
                     DriveInfo di = new DriveInfo(lvi.Text[0].ToString());
                     requiredSpace += di.TotalSize;
@@ -96,7 +96,7 @@ namespace Backup.Controls
                 DriveInfo di = new DriveInfo(destinationDrivePath);
                 freeSpace = di.TotalFreeSpace;
 
-                foreach (ListViewItem lvi in ((ListView)listView_DrivesList.m_ListViewControl).CheckedItems)
+                foreach (ListViewItem lvi in listView_DrivesList.m_ListViewControl.CheckedItems)
                 {
                     // Then calculate the free size in the destination Hard disk with the corresponding suffix.
                     string destFilesPath = destinationDrivePath + IBIDDISKIMAGEDATA + "\\" + compname + Path.DirectorySeparatorChar +
@@ -215,7 +215,7 @@ namespace Backup.Controls
             bool isValid = false;
             try
             {
-                if (((ListView)lvwRestoreHDD.m_ListViewControl).SelectedItems.Count <= 0)
+                if (lvwRestoreHDD.m_ListViewControl.SelectedItems.Count <= 0)
                 {
                     MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_SELECT_DISK_FOR_RESTORE"));
                     lvwRestoreHDD.Focus();
@@ -224,7 +224,7 @@ namespace Backup.Controls
 
                 // A single entry means no second disk is attached, so there is nothing that could
                 // receive the restore.
-                if (((ListView)lvwRestoreHDD.m_ListViewControl).Items.Count == 1)
+                if (lvwRestoreHDD.m_ListViewControl.Items.Count == 1)
                 {
                     MessageBoxForm.Show(LocalizationUtility.GetLocalizedMessage("MSG_ATTACH_DISK_FOR_RESTORE"));
                     lvwRestoreHDD.Focus();
@@ -238,7 +238,7 @@ namespace Backup.Controls
 
                 // Item text is expected as "<name> <index>". The disk comparisons run only when it
                 // splits into exactly two tokens.
-                string[] targetDrive = ((ListView)lvwRestoreHDD.m_ListViewControl).SelectedItems[0].Text.Split(' ');
+                string[] targetDrive = lvwRestoreHDD.m_ListViewControl.SelectedItems[0].Text.Split(' ');
                 if (targetDrive.Length == 2)
                 {
                     if (targetDrive[1] == sourceDiskIndex)
@@ -362,9 +362,9 @@ namespace Backup.Controls
                 long requiredSize = Convert.ToInt64(mbrGptSize) + (string.IsNullOrEmpty(partitionSize) ? 0 : Convert.ToInt64(partitionSize));
 
                 // The check is strict, so a disk exactly equal to the required size passes.
-                if (Convert.ToInt64(((ListView)lvwRestoreHDD.m_ListViewControl).SelectedItems[0].SubItems[4].Text) < requiredSize)
+                if (Convert.ToInt64(lvwRestoreHDD.m_ListViewControl.SelectedItems[0].SubItems[4].Text) < requiredSize)
                 {
-                    string targetDrive = ((ListView)lvwRestoreHDD.m_ListViewControl).SelectedItems[0].SubItems[0].Text;
+                    string targetDrive = lvwRestoreHDD.m_ListViewControl.SelectedItems[0].SubItems[0].Text;
                     MessageBoxForm.Show(string.Format(LocalizationUtility.GetLocalizedMessage("MSG_RESTORE_INSUFFICIENT_SPACE"), targetDrive), ELMERAIDRIVE);
                     return isValid;
                 }
@@ -442,12 +442,12 @@ namespace Backup.Controls
                     string[] contentcollection = cachedresponse.Contents.Split(new string[] { "::" },
                                                                                StringSplitOptions.None);
                     DiskImageParserResponse parseresponse = Parse(contentcollection[1]);
-                    ((ListView)listView_DrivesList.m_ListViewControl).Items.Cast<ListViewItem>().Where(item => item.Text == parseresponse.SourceDrive).FirstOrDefault().Selected = true;
+                    listView_DrivesList.m_ListViewControl.Items.Cast<ListViewItem>().Where(item => item.Text == parseresponse.SourceDrive).FirstOrDefault().Selected = true;
                     cmbbox_Drives.SelectedIndex = cmbbox_Drives.Items.IndexOf(parseresponse.DestinationDrive);
                 }
                 else // Restore Handling
                 {
-                    ((ListView)listView_DrivesList.m_ListViewControl).Items.Cast<ListViewItem>().Where(item => item.Text == strRestoreDestDrivePath).FirstOrDefault().Selected = true;
+                    listView_DrivesList.m_ListViewControl.Items.Cast<ListViewItem>().Where(item => item.Text == strRestoreDestDrivePath).FirstOrDefault().Selected = true;
                 }
             }
             catch (Exception excon)
@@ -770,7 +770,7 @@ namespace Backup.Controls
                 FileInfo fi = new FileInfo(this.txtDiskImgFilePath.Text.Trim());
                 long dataSize = fi.Length;
                 // Check if the drive used for Restore is available
-                DriveInfo di = new DriveInfo(((ListView)listView_DrivesList.m_ListViewControl).SelectedItems[0].SubItems[0].Text.Trim());
+                DriveInfo di = new DriveInfo(listView_DrivesList.m_ListViewControl.SelectedItems[0].SubItems[0].Text.Trim());
                 if (di.IsReady)
                 {
                     objUtil.ReadUserProfile(GlobalOp.sLogPath + this.IBCOMMON + @"\", this.IBWINIDRIVEINI,
@@ -838,7 +838,7 @@ namespace Backup.Controls
             try
             {
                 // remove any selected items.
-                foreach (ListViewItem lvi in ((ListView)listView_DrivesList.m_ListViewControl).Items)
+                foreach (ListViewItem lvi in listView_DrivesList.m_ListViewControl.Items)
                     lvi.Checked = false;
 
                 string diskBkpSetPath = IDComponent.Utility.Constants.DISKIMG_BKPSET;
@@ -852,7 +852,7 @@ namespace Backup.Controls
 
                 if (diskimginf != null && diskimginf.Count > 0)
                 {
-                    foreach (ListViewItem lvi in ((ListView)listView_DrivesList.m_ListViewControl).Items)
+                    foreach (ListViewItem lvi in listView_DrivesList.m_ListViewControl.Items)
                     {
                         // ProgDestination and strDestinationPath end up holding the destination of
                         // the last entry in the set. The destination combo is selected by that

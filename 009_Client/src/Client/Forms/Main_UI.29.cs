@@ -554,7 +554,7 @@ namespace Client.Forms
             {
                 // A stopped service exe also triggers the service-stop handling here, so this
                 // check has a side effect and is more than a query.
-                if (!IDComponent.Utility.Util.IsExeRunning((string)ResourceDictionary.Resources.GetResource("SERVICEEXE"), false))
+                if (!IDComponent.Utility.Util.IsExeRunning(ResourceDictionary.Resources.GetResource("SERVICEEXE"), false))
                 {
                     HandleServiceStop();
                     return false;
@@ -573,8 +573,7 @@ namespace Client.Forms
 
             try
             {
-                bool isStopped = IDComponent.Utility.Util.IsServiceStopped();
-                return isStopped;
+                return IDComponent.Utility.Util.IsServiceStopped();
             }
             catch (Exception)
             {
