@@ -147,9 +147,8 @@ namespace Backup.Forms
                 ReleaseCapture();
                 // Starts a native title-bar drag: with capture released, sending WM_NCLBUTTONDOWN
                 // with HT_CAPTION makes the press on the client area act like a caption press, so
-                // the borderless form can be moved. The literals repeat WM_NCLBUTTONDOWN and
-                // HT_CAPTION.
-                SendMessage(this.Handle, 0xA1, 0x2, 0);
+                // the borderless form can be moved.
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
             catch
             {

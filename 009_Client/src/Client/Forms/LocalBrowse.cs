@@ -826,47 +826,47 @@ namespace Client.Forms
                     // negative x on a monitor left of the primary one stays negative.
                     Point pos = new Point((short)(m.LParam.ToInt32() & 0xffff), m.LParam.ToInt32() >> 16);
                     pos = this.PointToClient(pos);
-                    if (pos.X >= this.ClientSize.Width - 8)
+                    if (pos.X >= this.ClientSize.Width - cGrip)
                     {
-                        if (pos.Y >= this.ClientSize.Height - 8)
+                        if (pos.Y >= this.ClientSize.Height - cGrip)
                         {
                             m.Result = (System.IntPtr)17; return;
                         }
                     }
-                    if (pos.X >= this.ClientSize.Width - 8)
+                    if (pos.X >= this.ClientSize.Width - cGrip)
                     {
-                        if (pos.Y <= 8)
+                        if (pos.Y <= cGrip)
                         {
                             m.Result = (System.IntPtr)14; return;
                         }
                     }
-                    if (pos.X <= 8)
+                    if (pos.X <= cGrip)
                     {
-                        if (pos.Y <= 8)
+                        if (pos.Y <= cGrip)
                         {
                             m.Result = (System.IntPtr)13; return;
                         }
                     }
-                    if (pos.X <= 8)
+                    if (pos.X <= cGrip)
                     {
-                        if (pos.Y >= this.ClientSize.Height - 8)
+                        if (pos.Y >= this.ClientSize.Height - cGrip)
                         {
                             m.Result = (System.IntPtr)16; return;
                         }
                     }
-                    if (pos.X >= this.ClientSize.Width - 8)
+                    if (pos.X >= this.ClientSize.Width - cGrip)
                     {
                         m.Result = (System.IntPtr)11; return;
                     }
-                    if (pos.X <= 8)
+                    if (pos.X <= cGrip)
                     {
                         m.Result = (System.IntPtr)10; return;
                     }
-                    if (pos.Y <= 8)
+                    if (pos.Y <= cGrip)
                     {
                         m.Result = (System.IntPtr)12; return;
                     }
-                    if (pos.Y >= this.ClientSize.Height - 8)
+                    if (pos.Y >= this.ClientSize.Height - cGrip)
                     {
                         m.Result = (System.IntPtr)15; return;
                     }

@@ -49,9 +49,9 @@ namespace Client.Forms
                     // each corner resizes in both directions. On an 800x600 client area, a point
                     // with X >= 792 and Y >= 592 counts as the bottom-right corner, not the right
                     // edge.
-                    if (pos.X >= ClientSize.Width - 8)
+                    if (pos.X >= ClientSize.Width - cGrip)
                     {
-                        if (pos.Y >= ClientSize.Height - 8)
+                        if (pos.Y >= ClientSize.Height - cGrip)
                         {
                             m.Result = (IntPtr)17;
                             return;
@@ -60,21 +60,21 @@ namespace Client.Forms
 
                     // The top-right corner returns the value of CSIDL_MYVIDEO as the hit-test
                     // code.
-                    if (pos.X >= ClientSize.Width - 8 && pos.Y <= 8)
+                    if (pos.X >= ClientSize.Width - cGrip && pos.Y <= cGrip)
                     {
                         m.Result = (IntPtr)CSIDL_MYVIDEO;
                         return;
                     }
 
-                    if (pos.X <= 8 && pos.Y <= 8)
+                    if (pos.X <= cGrip && pos.Y <= cGrip)
                     {
                         m.Result = (IntPtr)13;
                         return;
                     }
 
-                    if (pos.X <= 8)
+                    if (pos.X <= cGrip)
                     {
-                        if (pos.Y >= ClientSize.Height - 8)
+                        if (pos.Y >= ClientSize.Height - cGrip)
                         {
                             m.Result = (IntPtr)16;
                             return;
@@ -83,22 +83,22 @@ namespace Client.Forms
 
                     // Only edges remain from here on. The left, right, top and bottom bands are
                     // each 8 pixels wide.
-                    if (pos.X >= ClientSize.Width - 8)
+                    if (pos.X >= ClientSize.Width - cGrip)
                     {
                         m.Result = (IntPtr)11;
                         return;
                     }
-                    if (pos.X <= 8)
+                    if (pos.X <= cGrip)
                     {
                         m.Result = (IntPtr)10;
                         return;
                     }
-                    if (pos.Y <= 8)
+                    if (pos.Y <= cGrip)
                     {
                         m.Result = (IntPtr)12;
                         return;
                     }
-                    if (pos.Y >= ClientSize.Height - 8)
+                    if (pos.Y >= ClientSize.Height - cGrip)
                     {
                         m.Result = (IntPtr)15;
                         return;

@@ -40,9 +40,9 @@ namespace Client.Forms
                                                         System.Diagnostics.Process.Start("https://www.vendor.example/thankyou_win.htm");
                                                 }
                                         } else {
-                                                // In ShowWindow, 1 is SW_SHOWNORMAL, which restores
-                                                // a minimised window before SetForegroundWindow.
-                                                ShowWindow(hWnd, 1);
+                                                // SW_SHOWNORMAL restores a minimised window before
+                                                // SetForegroundWindow.
+                                                ShowWindow(hWnd, SW_SHOWNORMAL);
                                                 SetForegroundWindow(hWnd);
                                         }
                                 } else if (Client.Utility.UserDetails.IDRIVEAPPLICATION == 3) {
@@ -54,7 +54,7 @@ namespace Client.Forms
                                                         System.Diagnostics.Process.Start("http://www.vendor.example/downloads/setup.exe");
                                                 }
                                         } else {
-                                                ShowWindow(hWnd, 1);
+                                                ShowWindow(hWnd, SW_SHOWNORMAL);
                                                 SetForegroundWindow(hWnd);
                                         }
                                 }

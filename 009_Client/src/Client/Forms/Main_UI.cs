@@ -67,7 +67,6 @@ namespace Client.Forms
         public static RSyncOperationCompleteStatus m_RsyncOperComplete = new RSyncOperationCompleteStatus();
         private bool bMoveFlag;
 
-        private const int SW_NORMAL = 1;
         /// <summary>
         /// Sending WM_NCLBUTTONDOWN with HT_CAPTION after ReleaseCapture makes Windows treat a
         /// mouse press as a press on the title bar. This lets a window without a standard frame be
