@@ -294,7 +294,7 @@ namespace BrimeRel
                     // only ullNeededSize is enlarged for the OS drive.
                     ullNeededSize = ullDriveSize = drvSource.TotalSize;
 
-                    /* Bug 1334: If the drive to be backed up is OS drive then add the size of system partition 
+                    /* If the drive to be backed up is OS drive then add the size of system partition 
                     * available in OS drive. Because we copy the entire system partition to OS image (kernel.img).
                     * This calculation is very imperative for ROBO backups.
                     */

@@ -174,7 +174,7 @@ namespace BackupTray
 
                 // LoadIniDetails needs sUserName, which was read earlier in this method.
                 LoadIniDetails();
-                //Bug #5489: If DefaultApplication is BriveDor Online do not show these menu items.
+                //If DefaultApplication is BriveDor Online do not show these menu items.
                 if (IDRIVEAPPLICATION == 2 || IDRIVEAPPLICATION == 3)
                 {
                     notifyIconTray.Text = strPortable;

@@ -44,7 +44,7 @@ namespace Client.ClientEVSOperations
             Client.Utility.GlobalOperation m_GlobalOp = new Client.Utility.GlobalOperation();
             Util objUtil = new Util(m_GlobalOp.sLogPath, m_GlobalOp.sEXEPath);
 
-            // Phase 3 - Initializing all vars with default value
+            // Initializing all vars with default value
             strucSearch = new GlobalType.SearchMethods();
 
             GlobalType.RenameDetail renameDetail;

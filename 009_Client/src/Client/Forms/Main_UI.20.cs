@@ -408,7 +408,6 @@ namespace Client.Forms
                     mnu_RestoreVersions.Visible = false;
                     mnu_Reindex.Visible = false;
 
-                    //fix for bug 11510
                     if (UserDetails.IDRIVEAPPLICATION == 2 || UserDetails.IDRIVEAPPLICATION == 3 || IsLocalTreeview)
                         mnu_Rename.Visible = false;
                     else if (!UtilDedup.Instance.IsDedupServer)
@@ -629,7 +628,6 @@ namespace Client.Forms
 
                     }
 
-                    //fix for bug 11510
                     if (UserDetails.IDRIVEAPPLICATION == 3)
                         mnu_Version.Visible = false;
 
