@@ -95,13 +95,11 @@ namespace WindowsApplication4
                String[] arguments = Environment.GetCommandLineArgs();
                 // The named mutex is global, so a second copy started in any session finds it held
                 // and exits at once without doing any work.
-                Mutex mutex = instanceMutex = new Mutex(false, @"Global\" + appGuid);
-                {
-                    // WaitOne with a zero timeout does not block. It returns false when another
-                    // process already owns the mutex.
-                    if (!mutex.WaitOne(0, false))
-                    { Environment.Exit(0); }
-                }
+                instanceMutex = new Mutex(false, @"Global\" + appGuid);
+                // WaitOne with a zero timeout does not block. It returns false when another
+                // process already owns the mutex.
+                if (!instanceMutex.WaitOne(0, false))
+                { Environment.Exit(0); }
                 // Trace, status and script files all live under Applocation\IBCOMMON. A path read
                 // from IBLocalAppPath.txt next to the executable replaces the startup folder.
                 Applocation = System.Windows.Forms.Application.StartupPath;

@@ -36,14 +36,7 @@ namespace RemoteManagement
                 if (connectParams.http == "https://")
                 {
                     ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
-                    if (connectParams.TLS)
-                    {
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
-                    }
-                    else
-                    {
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
-                    }
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                 }
 
                 request = WebRequest.Create(link);

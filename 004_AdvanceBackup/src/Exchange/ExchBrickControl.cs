@@ -23,7 +23,6 @@ namespace AdvanceBackup.Exchange
     {
         public static string EXCHBRICKINI = IDComponent.AppResource.ResourceDictionary.Resources.GetResource("IBIDEXCHBRICKINI");
         public static string IBREGEXE = IDComponent.AppResource.ResourceDictionary.Resources.GetResource("ELMERA_BRIVEDOR_REGEXE");
-        public static string BRICKSTATUS = IDComponent.AppResource.ResourceDictionary.Resources.GetResource("IBIDEXCHBRICKSTATUSTXT");
         private long ExchVersion = 0;
         private bool IsBackupOp = false;
         BackgroundWorker bgRestore = null;

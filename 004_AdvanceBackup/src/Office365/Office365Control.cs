@@ -961,11 +961,6 @@ namespace AdvanceBackup.Office365
             catch { }
         }
 
-        void RunThreadMethod()
-        {
-            this.ThreadMethod();
-        }
-
         public event EventHandler<VersionInfoArgs> VersionInfoVisibleChanged;
         #region GuiEvent
         /// <summary>

@@ -427,8 +427,6 @@ namespace AdvanceBackup.SystemState
                 u.Write_Trace("Error in SaveBackupSet. Reason : " + ex.ToString());
                 return false;
             }
-
-            return true;
         }
    
       /// <summary>

@@ -682,18 +682,16 @@ namespace UserControls
                             if ((sFile.ToLowerInvariant().Trim() != "My Computer".ToLowerInvariant()) || (sFile.Contains(":\\")))
                             {
                                 ListViewItem existingItem = lvwExclFullPath.Items.Cast<ListViewItem>().FirstOrDefault(item => item.Text == sFile);
+                                // An existing row with the same text is checked; otherwise the
+                                // file is added as a new checked row.
+                                if (existingItem != null)
                                 {
-                                    // An existing row with the same text is checked; otherwise the
-                                    // file is added as a new checked row.
-                                    if (existingItem != null)
-                                    {
-                                        existingItem.Checked = true;
-                                    }
-                                    else
-                                    {
-                                        lvwExclFullPath.SmallImageList = imageListFilesDir;
-                                        lvwExclFullPath.Items.Add(sFile, sFile, (File.Exists(sFile) ? 0 : 1)).Checked = true;
-                                    }
+                                    existingItem.Checked = true;
+                                }
+                                else
+                                {
+                                    lvwExclFullPath.SmallImageList = imageListFilesDir;
+                                    lvwExclFullPath.Items.Add(sFile, sFile, (File.Exists(sFile) ? 0 : 1)).Checked = true;
                                 }
                             }
                         }

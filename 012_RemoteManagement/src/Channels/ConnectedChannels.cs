@@ -1102,7 +1102,6 @@ namespace RemoteManagement.Channels
                 if (!isRemoteManageEnabled)
                     return;
 
-                List<string> toberemoved = new List<string>();
                 var sr = new JavaScriptSerializer();
                 object dynObj = sr.Deserialize<object>(sJsonOutData);
                 object content = JavaScriptSerializerObjectExtensions.JsonPropertyValue(dynObj, WebManageConstants.CONTENT);
@@ -1159,9 +1158,8 @@ namespace RemoteManagement.Channels
                                     {
                                         connectedbrowserlist.Remove(browserid);
                                     }
-                                    // The entry is kept as item.ToString(). The server-side
-                                    // removal is sent with this entry's bid, stage and time.
-                                    toberemoved.Add(item.ToString());
+                                    // The server-side removal is sent with this entry's bid,
+                                    // stage and time.
                                     RemoveBrowserDetails(browserid, stage, time, profilename);
                                 }
                             }
