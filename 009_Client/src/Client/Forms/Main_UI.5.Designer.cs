@@ -1,6 +1,0 @@
-namespace Client.Forms 
-{
-	partial class Main_UI 
-    {
-    }
-}
