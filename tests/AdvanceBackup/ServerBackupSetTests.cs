@@ -126,7 +126,7 @@ namespace Tests.AdvanceBackup
             control.LaunchSchedulerScreen += e => scheduled = e;
             bool asked = false;
 
-            using (Timer user = AnswerBox("btnOK", () => asked = true))
+            using (Timer user = Tests.Client.MainUITests.AnswerEachBox("btnOK", () => asked = true))
             {
                 Invoke(control, "btnExchBkpSchNow_Click");
             }
@@ -147,7 +147,7 @@ namespace Tests.AdvanceBackup
             Get<RadioButton>(control, "rbLocalBackup").Checked = false;
             Get<RadioButton>(control, "rbBothBackup").Checked = true;
 
-            using (Timer user = AnswerBox("btnYes", () => { }))
+            using (Timer user = Tests.Client.MainUITests.AnswerEachBox("btnYes", () => { }))
             {
                 Invoke(control, "btnDeleteBkpset_Click");
             }
@@ -176,24 +176,6 @@ namespace Tests.AdvanceBackup
             Get<RadioButton>(control, "rbDiff").Checked = true;
             Get<RadioButton>(control, "rbInc").Checked = false;
             return control;
-        }
-
-        /// <summary>The user answers the first message box with the named button.</summary>
-        private static Timer AnswerBox(string button, Action answered)
-        {
-            Timer user = new Timer { Interval = 50 };
-            user.Tick += delegate
-            {
-                MessageBoxForm box = Application.OpenForms.OfType<MessageBoxForm>().LastOrDefault(form => form.Visible);
-                if (box != null)
-                {
-                    user.Stop();
-                    answered();
-                    ((Button)box.Controls.Find(button, true).Single()).PerformClick();
-                }
-            };
-            user.Start();
-            return user;
         }
 
         private static T Get<T>(object target, string name)

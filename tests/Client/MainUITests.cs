@@ -61,7 +61,7 @@ namespace Tests.Client
         }
 
         /// <summary>The user answers each box the window opens with the named button.</summary>
-        private static System.Windows.Forms.Timer AnswerEachBox(string button, Action answered)
+        internal static System.Windows.Forms.Timer AnswerEachBox(string button, Action answered)
         {
             System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
             user.Tick += delegate
