@@ -689,6 +689,8 @@ namespace AdvanceBackup
                 lblSysState.Height = CalcLabelHeight(lblSysState);
                 lblOffice365Desc1.Height = CalcLabelHeight(lblOffice365Desc1);
                 lblOffice365Desc2.Height = CalcLabelHeight(lblOffice365Desc2);
+                lblVMWareDesc1.Height = CalcLabelHeight(lblVMWareDesc1);
+                lblVMWareDesc2.Height = CalcLabelHeight(lblVMWareDesc2);
 
                 // The second description is placed 5 px below the bottom of the first. This must
                 // run after the heights above, because Bottom depends on them. Example: Desc1 at
@@ -700,6 +702,7 @@ namespace AdvanceBackup
                 lblOracleDesc2.Top = lblOracleDesc1.Bottom + 5;
                 lblHyperVDesc2.Top = lblHyperVDesc1.Bottom + 5;
                 lblOffice365Desc2.Top = lblOffice365Desc1.Bottom + 5;
+                lblVMWareDesc2.Top = lblVMWareDesc1.Bottom + 5;
             }
             catch { }
         }
