@@ -168,8 +168,8 @@ namespace AdvanceBackup
             {
                 IDComponent.Utility.Util Objutil = new IDComponent.Utility.Util("", "");
                 // Helper mode "0" writes the server and database details to ExchTreeInfo.ini,
-                // which is read just after; sError is set only when the file exists and its flag
-                // is not "1".
+                // which is read just after; sError is set when the file exists and its flag is
+                // not "1", or to the error message when a step fails.
                 AdvanceBackup.Exchange.ExchangeUtil.ShellExecuteforSQlExchange(Application.StartupPath + @"\" + ExeName, "0");
 
                 if (System.IO.File.Exists(Applocation + "\\ExchTreeInfo.ini"))
@@ -185,7 +185,7 @@ namespace AdvanceBackup
                         Exchange = "";
                         Objutil.ReadUserProfile(Applocation, "ExchTreeInfo.ini", "IBEXCHINFO", "EXCHDatabaseNames", ref  Exchange);
                         // Hashtable.Add throws if the caller's table already holds this key, and
-                        // the empty catch then drops the error without notice.
+                        // the catch then passes the error message back through sError.
                         m_ExchangeDB.Add("EXCHDatabaseNames", Exchange);
                     }
                     else
@@ -195,7 +195,7 @@ namespace AdvanceBackup
                 }
 
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { sError = ex.Message; }
         }
 
         /// <summary>
@@ -334,6 +334,7 @@ namespace AdvanceBackup
             catch (Exception ex) 
             {
                 Objutil.Write_Trace("Error in ExchangeServer2010.FillMailboxfortree: " + ex.Message.ToString());
+                return false;
             }
             return true;
         }
