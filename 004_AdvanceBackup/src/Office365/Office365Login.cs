@@ -669,8 +669,12 @@ namespace AdvanceBackup.Office365
                 gfxPath.AddArc(Bounds.X + Bounds.Width - CornerRadius, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 0, 90);
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
 
             }
             catch
