@@ -257,7 +257,7 @@ namespace AdvanceBackup.VMware
                     e.Graphics.DrawRectangle(SystemPens.Control, new System.Drawing.Rectangle(setBounds.X, setBounds.Y, (listView1.Columns[0].Width + listView1.Columns[1].Width + listView1.Columns[2].Width) - (e.Bounds.X), setBounds.Height));
                     // Column 0 text is clipped to the first column's width, so long names end with
                     // an ellipsis instead of running into column 1.
-                    TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont, new Rectangle(setBounds.X, setBounds.Y, listView1.Columns[0].Width - e.Bounds.X, setBounds.Height), e.Node.ForeColor, e.Node.BackColor, TextFormatFlags.EndEllipsis | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                    TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont, new Rectangle(setBounds.X, setBounds.Y, listView1.Columns[0].Width - setBounds.X, setBounds.Height), e.Node.ForeColor, e.Node.BackColor, TextFormatFlags.EndEllipsis | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                     for (int i = 1; i < listView1.Columns.Count; i++)
                     {
                         if (i == 1)
@@ -341,7 +341,10 @@ namespace AdvanceBackup.VMware
             {
                 // The header is painted as a flat grey bar with its text offset 15 px, independent
                 // of each column's TextAlign.
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(255, 238, 238, 238)), e.Bounds.X, 0, e.Bounds.Width - 1, e.Bounds.Height - 1);
+                using (SolidBrush headerBrush = new SolidBrush(Color.FromArgb(255, 238, 238, 238)))
+                {
+                    e.Graphics.FillRectangle(headerBrush, e.Bounds.X, 0, e.Bounds.Width - 1, e.Bounds.Height - 1);
+                }
                 using (Font font = new Font("Arial", 13, FontStyle.Regular, GraphicsUnit.Pixel))
                 {
                     e.Graphics.DrawString(e.Header.Text, font, Brushes.Black, new Point(e.Bounds.X + 15, e.Bounds.Y + 3));
