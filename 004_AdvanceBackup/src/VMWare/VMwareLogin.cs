@@ -591,8 +591,12 @@ namespace AdvanceBackup.VMware
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception)
             {
@@ -647,7 +651,7 @@ namespace AdvanceBackup.VMware
                     }
                 }
                 // Ctrl+A selects the whole password.
-                if (e.Control && e.KeyData == (Keys.A))
+                if (e.Control && e.KeyCode == (Keys.A))
                 {
                     txtPassword.SelectAll();
                 }
