@@ -247,6 +247,7 @@ namespace BrimeRel
                             objUtil.Write_Trace(sErrorMesg);
                             objUtil.Write_Log(strSessionFile, sErrorMesg, 2);
                             System.IO.File.WriteAllText(objUtil.APPDATA_PATH + IBCOMMON + "\\map_perm.txt", "1"); // may be user doesn't have permission to map the drive
+                            DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                             return returnValue;
                         }
                     }
@@ -331,6 +332,7 @@ namespace BrimeRel
                 catch (Exception ex)
                 {
                     objUtil.Write_Trace("Error in AdvMonitor.DoDiskImageBackup DriveInfo" + objUtil.FormatExceptionData(ex));
+                    DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                     return returnValue;
                 }
                 
@@ -352,6 +354,7 @@ namespace BrimeRel
                             string sMsg = string.Format("File system type of destination location is not supported. You may try again by changing the destination location from \"{0}:\" drive to any other drive of your choice.", destFolder[0].ToString());
                             objUtil.Write_Trace(sMsg);
                             objUtil.Write_Log(strSessionFile, sMsg, 2);
+                            DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                             return returnValue;
                         }
                     }
@@ -374,6 +377,7 @@ namespace BrimeRel
                     objUtil.Write_Trace(sErrMsg);
                     objUtil.Write_Log(strSessionFile, sErrMsg, 2);
                     objUtil.WriteDiskBackupIniFile(destFolder + @"\", "Backup.ini", "DiskBackup", "BackupDiskSpaceAvailable", "False");
+                    DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                     return returnValue;
                 }
 
@@ -390,12 +394,14 @@ namespace BrimeRel
                         sErrorMesg = string.Format("Unable to continue the operation. Ensure that you have write access permission for the destination location", ELMERAIDRIVE);
                         objUtil.Write_Trace(sErrorMesg);
                         objUtil.Write_Log(strSessionFile, sErrorMesg, 2);
+                        DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                         return returnValue;
                     }
                 }
                 catch (Exception ex)
                 {
                     objUtil.Write_Trace(objUtil.FormatExceptionData(ex));
+                    DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                     return returnValue;
                 }
 
@@ -407,6 +413,7 @@ namespace BrimeRel
                 catch (Exception ex)
                 {
                     objUtil.Write_Trace(objUtil.FormatExceptionData(ex));
+                    DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                     return returnValue;
                 }
 
@@ -446,12 +453,14 @@ namespace BrimeRel
                     if(bIncremental)
                     {
                         // An incremental run writes into the existing image, so a read-only file
-                        // or any Deny rule stops the run before the backup is started.
+                        // or a Deny rule on writing for this account stops the run before the
+                        // backup is started.
                         if(! CheckForFileWriteAccess(destFolder))
                         {
                              string strMsgToShow = "There is no write permission for the file " + destFolder + "Incremental backup cannot continue.";
                              objUtil.Write_Trace(strMsgToShow);
                              objUtil.Write_Log(strSessionFile, strMsgToShow, 2);
+                             DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                              return returnValue;
                         }
                     }
@@ -468,6 +477,7 @@ namespace BrimeRel
                             string strMsgToShow = "Unable to continue backup as " + destFolder + " file could not be deleted. \n" + "\n" + "Try deleting the file manually and then try the backup again.";
                             objUtil.Write_Trace(strMsgToShow);
                             objUtil.Write_Log(strSessionFile, strMsgToShow, 2);
+                            DeleteNetUseConnection(strDiskImgDestPath, strAccMissing);
                             return returnValue;
                         }
 
@@ -581,11 +591,14 @@ namespace BrimeRel
                     return false;
                 }
 
-                AuthorizationRuleCollection acl = f.GetAccessControl().GetAccessRules(true, true, typeof(NTAccount));
+                AuthorizationRuleCollection acl = f.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
 
                 foreach (FileSystemAccessRule rule in acl)
                 {
-                    if (rule.AccessControlType == AccessControlType.Deny)
+                    if (rule.AccessControlType == AccessControlType.Deny
+                        && (rule.FileSystemRights & (FileSystemRights.WriteData | FileSystemRights.AppendData)) != 0
+                        && (rule.IdentityReference.Equals(identity.User) || (identity.Groups != null && identity.Groups.Contains(rule.IdentityReference))))
                     {
                         return false;
                     }
@@ -595,6 +608,19 @@ namespace BrimeRel
             catch (Exception)
             {
                 return false;
+            }
+        }
+
+        private void DeleteNetUseConnection(string strDestPath, string strConnection)
+        {
+            if (string.IsNullOrEmpty(strDestPath) || !strDestPath.StartsWith(@"\\"))
+            {
+                return;
+            }
+            string sNetUseDisCMDOutput = string.Empty;
+            if (!objUtil.CheckNetUse_Delete(strConnection, ref sNetUseDisCMDOutput, ""))
+            {
+                objUtil.Write_Trace("[ExecuteNetUseCommands]: Connection could not be deleted. Error:" + sNetUseDisCMDOutput);
             }
         }
 
