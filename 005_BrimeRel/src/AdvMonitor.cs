@@ -225,6 +225,7 @@ namespace BrimeRel
 					catch (Exception ex)
 					{
 						objUtil.Write_Trace("StartOffice365Backup:selectAll exception in token generation:" + ex.Message.ToString());
+						pswd = string.Empty;
 					}
 
 					if (string.IsNullOrEmpty(pswd))
