@@ -74,6 +74,8 @@ namespace BrimeRel.RemoteManage
                 wifiDetails = WifiManager.Instance.GetConnectedWifiDetails();
                 foreach (string driveletter in ntwklist)
                 {
+                    try
+                    {
                     string folderDescription = string.Empty, type = string.Empty;
                     string driveName = driveletter.Substring(0, driveletter.Length - 2);
                     DriveInfo inf = new DriveInfo(driveName);
@@ -119,7 +121,12 @@ namespace BrimeRel.RemoteManage
                         folderDescription = driveletter;
                         type = "n";
                     }
-                    serverResponse += string.Format("<item type=\"" + type + "\" name=\"{0}\"/>", folderDescription);
+                    serverResponse += string.Format("<item type=\"" + type + "\" name=\"{0}\"/>", System.Security.SecurityElement.Escape(folderDescription));
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                 }
                 return serverResponse;
             }catch(Exception)
