@@ -70,6 +70,8 @@ namespace SqliteWrapper
 				{
 					string strErrMsg = string.Empty;
 					strErrMsg = Util.PointerToString(SqliteDefinitions.sqlite3_errmsg(dbPointer));
+					SqliteDefinitions.sqlite3_close(dbPointer);
+					dbPointer = IntPtr.Zero;
 					bSuccess = false;
 					strMessage = string.Format("[ERROR] Unable to open mdb: error string: {0} for path {1}",strErrMsg,databasePath);
 				}
@@ -138,7 +140,7 @@ namespace SqliteWrapper
 				{
 					iResult = SqliteDefinitions.sqlite3_exec(dbPointer, pszUtf8, IntPtr.Zero, IntPtr.Zero, out pException);
 					// The query buffer is released right after the exec; when the database is
-					// closed it is never released because this branch is skipped.
+					// closed it is released in the finally block instead.
 					SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, pszUtf8);
 					pszUtf8 = IntPtr.Zero;
 					if(iResult == 0)
@@ -173,6 +175,8 @@ namespace SqliteWrapper
 			finally
 			{
 			    pException = IntPtr.Zero;
+				if(pszUtf8 != IntPtr.Zero)
+					SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, pszUtf8);
 				pszUtf8 = IntPtr.Zero;
 			}
 			return res;
