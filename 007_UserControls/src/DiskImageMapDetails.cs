@@ -312,8 +312,10 @@ namespace UserControls
                 gfxPath.AddArc(Bounds.X + Bounds.Width - CornerRadius, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 0, 90);
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                    gfx.FillPath(fillBrush, gfxPath);
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception exc)
             {
@@ -331,6 +333,7 @@ namespace UserControls
                 {
                     SolidBrush regionBrush = new SolidBrush(Color.FromArgb(251, 253, 254));
                     e.Graphics.FillRectangle(regionBrush, regionRect);
+                    regionBrush.Dispose();
                 }
 
                 //Draw the external rectangle
@@ -345,6 +348,7 @@ namespace UserControls
 
                 //Draw the header rectangle
                 rect = new Rectangle(-1, 60, this.Width + 1, 4);
+                drawPen.Dispose();
                 drawPen = new Pen(Color.FromArgb(146, 192, 222), 1);
                 DrawRoundedRectangle(gfx, rect, 1, drawPen, Color.FromArgb(146, 192, 222));
 
@@ -365,8 +369,8 @@ namespace UserControls
                 lblErrorMsg.Visible = false;
                 this.Height = 328;
                 this.Invalidate();
-                // Checks run on the raw text; the values stored in UserName and Password are
-                // trimmed.
+                // Checks run on the raw text; the user name is stored trimmed, the password as
+                // typed, and both are sent as stored.
                 if (string.IsNullOrEmpty(txtMapUserName.Text))
                 {
                     lblErrorMsg.Text = "Enter mapped drive host user name.";
@@ -382,7 +386,7 @@ namespace UserControls
                 }
 
                 UserName = txtMapUserName.Text.Trim();
-                Password = txtMapPassword.Text.Trim();
+                Password = txtMapPassword.Text;
 
                 ExecuteNetUseCommands();
             }
@@ -412,7 +416,7 @@ namespace UserControls
                 // reply ever arrives.
                 NetUseCommandStatusTimer.Start();
                 objUtil.Write_Trace("sending NetUseCommand TCP message.");
-                TCPClientWrapper.Instance.SendMessage(new NetUseCommand(txtDriveLetter.Text, txtUNCPath.Text, txtMapUserName.Text, txtMapPassword.Text));
+                TCPClientWrapper.Instance.SendMessage(new NetUseCommand(txtDriveLetter.Text, txtUNCPath.Text, UserName, Password));
                 // "1" is raised when a request goes out. "0" is raised when a response or tick
                 // arrives.
                 if (StopServicePolling != null) StopServicePolling(this, new Util.StatusEventArgs("1"));
