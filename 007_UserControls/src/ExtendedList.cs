@@ -155,9 +155,9 @@ namespace UserControls
 
         public void RemoveRange(List<T> collection)
         {
-            // Except also removes duplicates from the remaining items and rebuilds the list, so
+            // Rebuilds the list without the given items, keeping any duplicates among the rest, so
             // items become a new instance. It fires even if none of the given items were present.
-            items = items.Except(collection).ToList();            
+            items = items.Where(i => !collection.Contains(i)).ToList();            
             if (collection.Count > 0 && ItemRangeRemoved != null)
             {
                 ItemRangeRemoved(this, new ListChangedEventArgs<T> { collection = collection });
