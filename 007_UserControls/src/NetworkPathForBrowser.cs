@@ -177,7 +177,8 @@ namespace UserControls
                             {
                                 string pathUNC = reader.GetAttribute("unc");
                                 ippathcomboBox.Items.Add(pathUNC);
-                                validatedServers.Add(pathUNC);
+                                if (!validatedServers.Contains(pathUNC))
+                                    validatedServers.Add(pathUNC);
                                 if (ippathcomboBox.Text == "")
                                 {
                                     this.ippathcomboBox.Text = reader.GetAttribute("unc").Trim();
@@ -404,10 +405,15 @@ namespace UserControls
                     Application.DoEvents();
                 }
 
-                // Set when a close happened during the wait loop or from pic_Close_Click. After
-                // the form has closed, no control may be touched again.
+                // Set when a close was requested from pic_Close_Click. The form is closed here in
+                // case the wait loop ended before it saw MapTrmn.txt, and no control is touched
+                // afterwards.
                 if (this.closed)
+                {
+                    this.DialogResult = DialogResult.Cancel;
+                    this.Close();
                     return;
+                }
 
                 if (ping == false)
                 {
@@ -553,14 +559,13 @@ namespace UserControls
                 sxml = sxml.Replace("&", "&amp;");
                 sxml = sxml.Replace("'", "&apos;");
                 strTempFile = objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\MapIMDet.txt";
-                // The file is read into memory and then deleted, and the whole contents are
-                // rewritten below. A failure between the delete and the write loses every saved
-                // entry.
+                // The file is read into memory here and deleted only just before the whole
+                // contents are rewritten below. If that rewrite fails, the earlier contents are
+                // written back.
                 if (File.Exists(strTempFile))
                 {
                     objUtil.Write_Trace("NetworkPathForBrowser.SaveMapDetails: Deleting file: " + strTempFile);
                     objUtil.Read_File(objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\", @"MapIMDet.txt", ref strRead);
-                    Util.DeleteFileEx(strTempFile);
                 }
                 string[] arrXml = strRead.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string mapDetailsx in arrXml)
@@ -592,12 +597,16 @@ namespace UserControls
                         }
                     }
                 }
+                if (File.Exists(strTempFile))
+                    Util.DeleteFileEx(strTempFile);
                 objUtil.WriteFile_Append(objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\", @"MapIMDet.txt", sxml, Encoding.Unicode);
                 objUtil.Write_Trace("NetworkPathBroswer.SaveMapDetails: Saving details to file " + strTempFile);
             }
             catch (Exception ex)
             {
                 objUtil.Write_Trace("Error in NetworkPathForBrowser.SaveMapDetails: " + ex.ToString());
+                if (!File.Exists(strTempFile) && !string.IsNullOrEmpty(strRead))
+                    objUtil.WriteFile_Append(objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\", @"MapIMDet.txt", strRead, Encoding.Unicode);
             }
         }
 
@@ -717,6 +726,10 @@ namespace UserControls
             {
                 objUtil.Write_Trace("Error in NetworkPathForBrowser.PingDrive: " + ex.ToString());
                 return false;
+            }
+            finally
+            {
+                ping.Dispose();
             }
         }
 
