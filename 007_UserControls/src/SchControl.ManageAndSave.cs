@@ -238,7 +238,7 @@ namespace UserControls
                 {
                     //If no backupsetname is set, default the cmb box to default backupset. Else set the backupset name.
                     if (this.cmbbox_Backupsetname.Items.Cast<string>().ToList<string>().Any(s => s.ToLowerInvariant() == _currentBkpSet.Trim().ToLowerInvariant()))
-                        this.cmbbox_Backupsetname.SelectedIndex = this.cmbbox_Backupsetname.Items.IndexOf(_currentBkpSet);
+                        this.cmbbox_Backupsetname.SelectedIndex = this.cmbbox_Backupsetname.Items.Cast<string>().ToList<string>().FindIndex(s => s.ToLowerInvariant() == _currentBkpSet.Trim().ToLowerInvariant());
                     else
                         this.cmbbox_Backupsetname.SelectedIndex = 0;
                 }
