@@ -327,8 +327,11 @@ namespace UserControls
         {
             // Checked day boxes are shown in bold so the chosen days stand out; a new Font is made
             // on each change.
+            Font oldFont = (sender as CheckBox).Font;
             if ((sender as CheckBox).Checked == true) (sender as CheckBox).Font = new Font(strFontName, 12, FontStyle.Bold, GraphicsUnit.Pixel, 0);
             else (sender as CheckBox).Font = new Font(strFontName, 12, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+            if (!ReferenceEquals(oldFont, Control.DefaultFont) && ((sender as CheckBox).Parent == null || !ReferenceEquals(oldFont, (sender as CheckBox).Parent.Font)))
+                oldFont.Dispose();
         }
 
         /// <summary>
@@ -574,9 +577,11 @@ namespace UserControls
                 try
                 {
                     Graphics g = e.Graphics;
-                    Pen p = new Pen(Color.FromArgb(255, 171, 180, 197));
-                    g.DrawRectangle(p, 0, panelSch6.Bottom, flowLayoutPanel1.Width + 3,
-                                    flowLayoutPanel1.Height + bufferedFlowLayoutPanel1.Height + 5);
+                    using (Pen p = new Pen(Color.FromArgb(255, 171, 180, 197)))
+                    {
+                        g.DrawRectangle(p, 0, panelSch6.Bottom, flowLayoutPanel1.Width + 3,
+                                        flowLayoutPanel1.Height + bufferedFlowLayoutPanel1.Height + 5);
+                    }
                 }
                 catch
                 {
@@ -712,10 +717,10 @@ namespace UserControls
                     operation = Sch_list_lv.SelectedItems[0].SubItems[3].Text;
                 }
 
-                // The message names restore or backup from the row at m_SelectedIndex, which was
-                // set by the last list click; the stop runs only if a row is still selected.
+                // The message names restore or backup from the selected row; the stop runs only
+                // if a row is still selected.
                 if (MessageBoxForm.Show(
-                    Util.GetMsg(Utility.LocalizationUtility.GetLocalizedMessage("MSG_STOPSCHEDULEDBKP"), Sch_list_lv.Items[m_SelectedIndex].SubItems[3].Text == RESTORE_SET ? "restore" : "backup")
+                    Util.GetMsg(Utility.LocalizationUtility.GetLocalizedMessage("MSG_STOPSCHEDULEDBKP"), operation == RESTORE_SET ? "restore" : "backup")
                     , ""
                     , MessageBoxFormButtons.YesNo) == System.Windows.Forms.DialogResult.Yes && Sch_list_lv.SelectedItems.Count > 0)
                 {
@@ -729,7 +734,7 @@ namespace UserControls
                     {
                         Util.WriteintoUTF8file(m_GlobalOp.sAppPath, SCH_RESTORE_TERM_FILE, "3", true);
                     }
-                    Sch_list_lv.Items[m_SelectedIndex].SubItems[1].Text = Utility.LocalizationUtility.GetLocalizedMessage("MSG_STOPNG");
+                    Sch_list_lv.SelectedItems[0].SubItems[1].Text = Utility.LocalizationUtility.GetLocalizedMessage("MSG_STOPNG");
                     lbl_SchStop_schctrl.Visible = false;
                 }
             }
