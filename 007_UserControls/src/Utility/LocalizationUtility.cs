@@ -255,7 +255,11 @@ namespace UserControls.Utility
                     var image = (Image)GetLocalizationObject(control.Name);
                     if (image != null)
                     {
-                        ((PictureBox)(object)control).Image = image;
+                        var imageProperty = control.GetType().GetProperty("Image");
+                        if (imageProperty != null)
+                        {
+                            imageProperty.SetValue(control, image, null);
+                        }
                     }
                 }
                 else if (control is CustomButton)
