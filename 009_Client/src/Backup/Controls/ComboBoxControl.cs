@@ -39,7 +39,7 @@ namespace Backup.Controls
         }
 
         [System.ComponentModel.Category("Boolean")]
-        [System.ComponentModel.DefaultValue("false")]
+        [System.ComponentModel.DefaultValue(false)]
         [System.ComponentModel.Description("Mirror and Multiple backupset toggle")]
         public bool IsMultipleBackupset { get; set; }
 
