@@ -780,8 +780,10 @@ namespace Backup.Controls
             try
             {
                 Graphics grap = e.Graphics;
-                Pen pen = new Pen(Color.Silver, 1);
-                grap.DrawLine(pen, 0, 0, pnlDiskImage.Right - 5, 0);
+                using (Pen pen = new Pen(Color.Silver, 1))
+                {
+                    grap.DrawLine(pen, 0, 0, pnlDiskImage.Right - 5, 0);
+                }
             }
             catch (Exception ex)
             {
