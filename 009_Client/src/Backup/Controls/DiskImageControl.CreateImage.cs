@@ -151,6 +151,7 @@ namespace Backup.Controls
 
                     //Unhook event handler to stop/start services
                     frmMapDriveDetails.StopServicePolling -= new EventHandler<IDComponent.Utility.Util.StatusEventArgs>(MapDriveDetails_StopServicePolling);
+                    frmMapDriveDetails.Dispose();
 
                     if (iResult != DialogResult.OK)
                     {
