@@ -116,6 +116,7 @@ namespace Backup.Forms
                     // and the band are drawn over it. Order matters, because drawing the fill
                     // later would hide them.
                     e.Graphics.FillRectangle(SolidBrushobj, rc);
+                    SolidBrushobj.Dispose();
                 }
 
                 gfx = e.Graphics;
@@ -129,6 +130,7 @@ namespace Backup.Forms
                 // This draws a 4 px band under the title, inset 10 px from each side. With the
                 // fixed 690 px width it spans 670 px before the pen inset.
                 Bounds = new Rectangle(10, 45, this.Width - 20, 4);
+                DrawPen.Dispose();
                 DrawPen = new Pen(Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(gfx, Bounds, 1, DrawPen, Color.FromArgb(146, 192, 222));
                 DrawPen.Dispose();
@@ -168,8 +170,12 @@ namespace Backup.Forms
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (var fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch
             { }
