@@ -119,9 +119,9 @@ namespace Backup.Forms
                 }
                 else if (diskImageControl1.RestoreHDDTab)
                 {
-                    // This checks the restore key, yet the restore-HDD key is what gets formatted
+                    // This checks the restore-HDD key, which is what gets formatted
                     // and opened.
-                    if (!string.IsNullOrEmpty(ResourceDictionary.Resources.GetResource("HelpDiskImageRst")))
+                    if (!string.IsNullOrEmpty(ResourceDictionary.Resources.GetResource("HelpDiskImageRstHdd")))
                     {
                         Process.Start(string.Format(ResourceDictionary.Resources.GetResource("HelpDiskImageRstHdd"), strCurLanguageCode));
                     }
