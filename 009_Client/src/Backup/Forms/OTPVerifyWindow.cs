@@ -35,6 +35,7 @@ namespace Backup.Forms
         string strOutVal;
         bool isResendMail;
         bool isChekValid = true;
+        System.Windows.Forms.Timer lastRegularErrTimer, lastRatelimiterTimer;
         [DllImport("user32.dll")]
         public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
         [DllImport("user32.dll")]
@@ -189,8 +190,10 @@ namespace Backup.Forms
                 Rectangle borderRight = new Rectangle(Width - 1, 0, 1, Height);
                 if (baseRect.Width > 0 && baseRect.Height > 0)
                 {
-                    SolidBrush spanBrush = new SolidBrush(Color.FromArgb(251, 253, 254));
-                    e.Graphics.FillRectangle(spanBrush, baseRect);
+                    using (SolidBrush spanBrush = new SolidBrush(Color.FromArgb(251, 253, 254)))
+                    {
+                        e.Graphics.FillRectangle(spanBrush, baseRect);
+                    }
                 }
                 Graphics g = e.Graphics;
                 Rectangle r = new Rectangle(-1, -1, Width + 1, Height + 1);
@@ -217,8 +220,12 @@ namespace Backup.Forms
                     CornerRadius, CornerRadius, CornerRadius, 0, 90);
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception)
             {
@@ -307,10 +314,15 @@ namespace Backup.Forms
             };
             if (strOutVal.ToLowerInvariant().Contains("you have exceeded the number of attempts"))
             {
-                if (regularErrTimer.Enabled)
+                if (lastRegularErrTimer != null && lastRegularErrTimer.Enabled)
                 {
-                    regularErrTimer.Stop();
+                    lastRegularErrTimer.Stop();
                 }
+                if (lastRatelimiterTimer != null)
+                {
+                    lastRatelimiterTimer.Stop();
+                }
+                lastRatelimiterTimer = ratelimiterTimer;
                 ratelimiterTimer.Start();
                 panel_Code.Visible = false;
                 btnSend.Enabled = false;
@@ -320,6 +332,11 @@ namespace Backup.Forms
             }
             else
             {
+                if (lastRegularErrTimer != null)
+                {
+                    lastRegularErrTimer.Stop();
+                }
+                lastRegularErrTimer = regularErrTimer;
                 regularErrTimer.Start();
                 VerificationFail.Visible = true;
             }
