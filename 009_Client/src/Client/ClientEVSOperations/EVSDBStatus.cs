@@ -233,15 +233,14 @@ namespace Client.ClientEVSOperations
         }
 
         /// <summary>
-        /// The output counts as optimized only when "new db" appears after the first character.
-        /// IndexOf returns 0 for a match at the very start, which fails the &gt; 0 test. The
-        /// m_GlobalOp, objUtil and attribs parameters are not read.
+        /// The output counts as optimized when "new db" appears anywhere in it, including at the
+        /// very first character. The m_GlobalOp, objUtil and attribs parameters are not read.
         /// </summary>
         private bool IsNewDB(GlobalOperation m_GlobalOp, Util objUtil, string str, ref AttributeDetails attribs)
         {
             try
             {
-                if (str.ToLower().IndexOf("new db") >0)
+                if (str.ToLower().IndexOf("new db") >= 0)
                     return true;
             }
             catch (Exception exception)
