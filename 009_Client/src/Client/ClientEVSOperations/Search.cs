@@ -676,7 +676,7 @@ namespace Client.ClientEVSOperations
                                         isFirstLoop = false;
                                     }
                                     //added for rotation active/initial/bare
-                                    if (objxmlAttrib.fRefId != null || objxmlAttrib.fRefId != "")
+                                    if (!string.IsNullOrEmpty(objxmlAttrib.fRefId))
                                     {
                                         frefid = objxmlAttrib.fRefId;
                                     }
