@@ -32,6 +32,10 @@ namespace Client.Forms
     // Class Login : Inherit from Form
     public partial class Login : Form
     {
+        // Panel heights before SetWinSizeProper grows them; -1 when not recorded.
+        private int iLoginPanelBaseHeight = -1;
+        private int iSsoPanelBaseHeight = -1;
+
         #region Public Methods
 
         /// <summary>
@@ -56,6 +60,10 @@ namespace Client.Forms
                 // above.
                 if (g_strWindowType.Trim().ToLowerInvariant() == "Login".ToLowerInvariant())
                 {
+                    if (iLoginPanelBaseHeight < 0)
+                    {
+                        iLoginPanelBaseHeight = panel_Login_Lgn.Height;
+                    }
                     if (btn_downloadnet45.Visible || shownet45error > 0)
                     {
                         btn_downloadnet45.Top = lblMessage_Loginfrm.Bottom + 10;
@@ -100,6 +108,10 @@ namespace Client.Forms
                         pictureBox4.Top = lblMessage_Loginfrm.Bottom + 10;
                         ssoSignup.Top = pictureBox4.Bottom + 10;
                         this.Size = new System.Drawing.Size(375, 250 + lblMessage_Loginfrm.Height);
+                        if (iSsoPanelBaseHeight < 0)
+                        {
+                            iSsoPanelBaseHeight = ssoPanel.Height;
+                        }
                         ssoPanel.Height = ssoPanel.Height + lblMessage_Loginfrm.Height;
                         ssoPanel.Visible = true;
                     }
@@ -154,6 +166,16 @@ namespace Client.Forms
                 // This height is a placeholder. Every known window type sets the size again below.
                 // Only an unknown type keeps this label-sized height.
                 this.Height = CalcLabelHeight(lblMessage_Loginfrm);
+                if (iLoginPanelBaseHeight >= 0)
+                {
+                    panel_Login_Lgn.Height = iLoginPanelBaseHeight;
+                    iLoginPanelBaseHeight = -1;
+                }
+                if (iSsoPanelBaseHeight >= 0)
+                {
+                    ssoPanel.Height = iSsoPanelBaseHeight;
+                    iSsoPanelBaseHeight = -1;
+                }
                 if (g_strWindowType.Trim().ToLowerInvariant() == "Login".ToLowerInvariant())
                 {
                     btn_downloadnet45.Visible = false;
@@ -621,9 +643,9 @@ namespace Client.Forms
                     }
                 }
 
-                // KeyData must equal Keys.A alone, so with the Control test this matches only when
-                // Control and A are pressed without other modifiers.
-                if (e.Control && e.KeyData == (Keys.A))// Handle "Ctrl + A" key strokes along with anyother key on keyboard
+                // KeyData must equal Control+A, so this matches only when Control and A are
+                // pressed without other modifiers.
+                if (e.Control && e.KeyData == (Keys.Control | Keys.A))// Handle "Ctrl + A" key strokes along with anyother key on keyboard
                 {
                     textBox_Password.SelectAll();
                 }
@@ -778,13 +800,15 @@ namespace Client.Forms
                         }
                     }
                 }
-
-                // On an exception this line is skipped, and the progress label stays visible.
-                lblBWTestProgress_Lgn.Visible = false;
             }
             catch (Exception ex)
             {
                 objUtils.Write_Trace("Error in Login.SpeedTest: " + ex.Message);
+            }
+            finally
+            {
+                // The progress label is hidden on every path, including an exception.
+                lblBWTestProgress_Lgn.Visible = false;
             }
         }
 
