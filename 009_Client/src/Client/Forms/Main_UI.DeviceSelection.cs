@@ -89,19 +89,18 @@ namespace Client.Forms
                 try
                 {
                     // The direct cast returns null when no "AdoptPCHome" form is open. In that
-                    // case the InvokeRequired access throws, the outer catch traces it, and the
-                    // other two forms are not hidden.
+                    // case it is skipped and the other two forms are still hidden.
                     AdoptPCHome oldAdoptPCForm = (AdoptPCHome)Application.OpenForms["AdoptPCHome"];
                     // Application.OpenForms can be read from a worker thread, so each Hide is
                     // marshalled to the form's own UI thread when needed.
-                    if (oldAdoptPCForm.InvokeRequired)
+                    if (oldAdoptPCForm != null && oldAdoptPCForm.InvokeRequired)
                     {
                         oldAdoptPCForm.Invoke(new MethodInvoker(delegate
                         {
                             oldAdoptPCForm.Hide();
                         }));
                     }
-                    else
+                    else if (oldAdoptPCForm != null)
                     {
                         oldAdoptPCForm.Hide();
                     }
@@ -427,13 +426,12 @@ namespace Client.Forms
             {
                 this.UseWaitCursor = true;
                 pnl_DeviceList.Enabled = false;
-                // GetDeviceList(false) runs on a worker thread. The IsAlive check runs once,
-                // straight after Start, so this handler pumps messages for at most one 100 ms
-                // pause. It does not wait for the thread to finish, and the panel is re-enabled
-                // while the list may still be loading.
+                // GetDeviceList(false) runs on a worker thread. This handler pumps messages in
+                // 100 ms pauses until the thread finishes, so the panel stays disabled while the
+                // list is loading.
                 Thread devicelistthread = new Thread(() => GetDeviceList(false));
                 devicelistthread.Start();
-                if (devicelistthread.IsAlive)
+                while (devicelistthread.IsAlive)
                 {
                     Application.DoEvents();
                     Thread.Sleep(100);
