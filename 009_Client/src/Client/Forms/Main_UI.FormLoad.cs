@@ -623,8 +623,8 @@ namespace Client.Forms
 
                             var strFormat = util.GetDriveFormat(sPortableDrive);
 
-                            // For Wi-Fi drives the message is set but no dialog is shown or saved;
-                            // only the non-Wi-Fi branch opens the dialog.
+                            // For Wi-Fi drives the Wi-Fi warning is set; other drives get the
+                            // drive warning. Both then open the dialog.
                             if (util.PortableDriveType == DriveConnectionType.WiFiNetwork)
                             {
                                 // On FAT32 targets an extra FAT32 notice is appended to the
@@ -662,19 +662,20 @@ namespace Client.Forms
                                         msgbox.SetMessage(Util.GetMsg(LocalizationUtility.GetLocalizedMessage("MSG_SELECTEDFORLOCALBKP_WARNING"), sPortableDrive), strDonotShowAgain);
                                     }
                                 }
+                            }
 
-                                var dlg = msgbox.ShowDialog();
+                            var dlg = msgbox.ShowDialog();
 
-                                string strCheck = msgbox.IsChecked ? "1" : "0";
-                                // The "do not show again" choice is saved before the answer is
-                                // checked, so it is kept even when the user declines.
-                                util.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "BkpDriveDstnMsgShow", strCheck);
-                                // Answering No cancels the local backup and returns false to the
-                                // control.
-                                if (dlg == DialogResult.No)
-                                {
-                                    return false;
-                                }
+                            string strCheck = msgbox.IsChecked ? "1" : "0";
+                            msgbox.Dispose();
+                            // The "do not show again" choice is saved before the answer is
+                            // checked, so it is kept even when the user declines.
+                            util.WriteUserProfile(GlobalOp.sLogPath + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "BkpDriveDstnMsgShow", strCheck);
+                            // Answering No cancels the local backup and returns false to the
+                            // control.
+                            if (dlg == DialogResult.No)
+                            {
+                                return false;
                             }
                         }
                     }
