@@ -546,10 +546,10 @@ namespace Client.Forms
                     {
                             pic_RefreshTooltip.Location = new Point(pnl_RestorePortable.Left-25, pnl_BlueStrip.Bottom - 10);
                             pic_RefreshTooltip.Show();
-                            // Root.Children[0] needs at least one top-level node. An empty tree
-                            // throws here, the catch below skips the rest of the page setup, and
-                            // restoreCount still goes up.
-                            _treeView_Remote.SelectedNode = _treeView_Remote.Root.Children[0];
+                            // Root.Children[0] needs at least one top-level node, so an empty
+                            // tree is not selected.
+                            if (_treeView_Remote.Root.Children.Count > 0)
+                                _treeView_Remote.SelectedNode = _treeView_Remote.Root.Children[0];
                             this.RefreshTree(_treeView_Remote);
 
                     }
@@ -570,7 +570,8 @@ namespace Client.Forms
                     }
                     pic_RefreshTooltip.BringToFront();
                     timer_BackupMsg.Enabled = true;
-                    TreeView_Remote.m_treeViewAdv.SelectedNode = TreeView_Remote.m_treeViewAdv.Root.Children[0];
+                    if (TreeView_Remote.m_treeViewAdv.Root.Children.Count > 0)
+                        TreeView_Remote.m_treeViewAdv.SelectedNode = TreeView_Remote.m_treeViewAdv.Root.Children[0];
                     // The tree is refreshed on a new thread so the UI thread is not blocked. The
                     // selected node is set before the thread starts.
                     new Thread(() =>
