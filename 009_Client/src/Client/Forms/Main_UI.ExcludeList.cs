@@ -80,14 +80,18 @@ namespace Client.Forms
         }
         private void panelBackupProg_Paint(object sender, PaintEventArgs e)
         {
-            Rectangle area = panelBackupProg.Bounds;
+            Rectangle area = panelBackupProg.ClientRectangle;
             // The top and left edges are drawn in a dark grey, and the bottom and right edges are
             // drawn in a light colour one pixel inside the bounds. This gives the panel a sunken
             // look.
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), area.X, area.Y, area.Right, area.Y);
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), area.X, area.Y, area.X, area.Bottom);
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 242, 240, 228)), area.Left, area.Bottom - 1, area.Right, area.Bottom - 1);
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 242, 240, 228)), area.Right - 1, area.Top, area.Right - 1, area.Bottom);
+            using (Pen darkPen = new Pen(Color.FromArgb(255, 143, 143, 143)))
+            using (Pen lightPen = new Pen(Color.FromArgb(255, 242, 240, 228)))
+            {
+                e.Graphics.DrawLine(darkPen, area.X, area.Y, area.Right, area.Y);
+                e.Graphics.DrawLine(darkPen, area.X, area.Y, area.X, area.Bottom);
+                e.Graphics.DrawLine(lightPen, area.Left, area.Bottom - 1, area.Right, area.Bottom - 1);
+                e.Graphics.DrawLine(lightPen, area.Right - 1, area.Top, area.Right - 1, area.Bottom);
+            }
         }
         private void panelBackupProg_Resize(object sender, EventArgs e)
         {
@@ -351,8 +355,9 @@ namespace Client.Forms
                         }
                     }
                 }
-                catch
+                catch (Exception exOption)
                 {
+                    Write_Trace("RefreshExcludeList - ExcludeOption: " + exOption.Message);
                 }
 
                 if (File.Exists(objGlobalOperation.sAppPath + "\\" + IBCOMMON + "\\ExcludeWldFile.txt"))
