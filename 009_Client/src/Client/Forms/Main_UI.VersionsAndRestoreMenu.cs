@@ -531,9 +531,8 @@ namespace Client.Forms
 
                                     if (!string.IsNullOrEmpty(refFolder))
                                     {
-                                        // The compare is case sensitive. A match that differs only
-                                        // in case turns Rename on again.
-                                        if (refFolder == ("/" + selectedNode.ItemPath + "/"))
+                                        // The compare ignores case, like the lookup above.
+                                        if (string.Compare(refFolder, "/" + selectedNode.ItemPath + "/", true) == 0)
                                         {
                                             mnu_Rename.Enabled = false;
                                         }
