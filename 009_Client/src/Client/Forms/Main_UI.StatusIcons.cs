@@ -489,9 +489,15 @@ namespace Client.Forms
                     EVSGetProperties objGetProperties = new EVSGetProperties(Sch_LV_Restoreset.SelectedItems[0].Text);
                     // This call runs on the UI thread. The processing state and wait cursor stay
                     // on until it returns.
-                    objGetProperties.cont_GetProperties();
-                    ShowProcessing(false, LocalizationUtility.GetLocalizedMessage("MSG_RETR_PROP"));
-                    Sch_LV_Restoreset_Ctrl.Cursor = Cursors.Default;
+                    try
+                    {
+                        objGetProperties.cont_GetProperties();
+                    }
+                    finally
+                    {
+                        ShowProcessing(false, LocalizationUtility.GetLocalizedMessage("MSG_RETR_PROP"));
+                        Sch_LV_Restoreset_Ctrl.Cursor = Cursors.Default;
+                    }
                 }
             }
             catch (Exception ex)
@@ -590,11 +596,16 @@ namespace Client.Forms
             // Draws a light top edge and darker right, bottom and left edges, then fills the
             // inside with a 1-pixel inset. For example, a 300x40 panel is filled from (1, 1) with
             // a size of 298x38.
-            gpGraphicsObj.DrawLine(new Pen(Color.FromArgb(255, 212, 212, 212)), 0, 0, pnl_bkpset_footer.Width, 0);
-            gpGraphicsObj.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), pnl_bkpset_footer.Width - 1, 0, pnl_bkpset_footer.Width - 1, pnl_bkpset_footer.Height - 1);
-            gpGraphicsObj.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), 0, pnl_bkpset_footer.Height - 1, pnl_bkpset_footer.Width - 1, pnl_bkpset_footer.Height - 1);
-            gpGraphicsObj.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), 0, pnl_bkpset_footer.Height, 0, 0);
-            gpGraphicsObj.FillRectangle(new SolidBrush(Color.FromArgb(255, 238, 238, 238)), 1, 1, pnl_bkpset_footer.Width - 2, pnl_bkpset_footer.Height - 2);
+            using (Pen penLight = new Pen(Color.FromArgb(255, 212, 212, 212)))
+            using (Pen penDark = new Pen(Color.FromArgb(255, 143, 143, 143)))
+            using (SolidBrush brushFill = new SolidBrush(Color.FromArgb(255, 238, 238, 238)))
+            {
+                gpGraphicsObj.DrawLine(penLight, 0, 0, pnl_bkpset_footer.Width, 0);
+                gpGraphicsObj.DrawLine(penDark, pnl_bkpset_footer.Width - 1, 0, pnl_bkpset_footer.Width - 1, pnl_bkpset_footer.Height - 1);
+                gpGraphicsObj.DrawLine(penDark, 0, pnl_bkpset_footer.Height - 1, pnl_bkpset_footer.Width - 1, pnl_bkpset_footer.Height - 1);
+                gpGraphicsObj.DrawLine(penDark, 0, pnl_bkpset_footer.Height, 0, 0);
+                gpGraphicsObj.FillRectangle(brushFill, 1, 1, pnl_bkpset_footer.Width - 2, pnl_bkpset_footer.Height - 2);
+            }
         }
 
         private void toolTips_Draw(object sender, DrawToolTipEventArgs e)
@@ -603,10 +614,12 @@ namespace Client.Forms
             {
                 // The tooltip is owner-drawn in 12-pixel Arial, with the text offset by 1 pixel
                 // from the border.
-                Font fonttoolTips = new Font("Arial", 12, GraphicsUnit.Pixel);
-                e.DrawBackground();
-                e.DrawBorder();
-                e.Graphics.DrawString(e.ToolTipText, fonttoolTips, Brushes.Black, new PointF(1, 1));
+                using (Font fonttoolTips = new Font("Arial", 12, GraphicsUnit.Pixel))
+                {
+                    e.DrawBackground();
+                    e.DrawBorder();
+                    e.Graphics.DrawString(e.ToolTipText, fonttoolTips, Brushes.Black, new PointF(1, 1));
+                }
             }
             catch (Exception ex)
             {
