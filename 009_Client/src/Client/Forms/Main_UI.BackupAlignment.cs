@@ -335,7 +335,8 @@ namespace Client.Forms
                 // Fills the sender panel's bounds with rounded top corners (radius 8) and square
                 // bottom corners. The sender must be a Panel; anything else fails the cast and is
                 // swallowed.
-                e.Graphics.FillRoundedRectangle(new SolidBrush(Color.FromArgb(143, 172, 187)), (sender as Panel).Bounds
+                using (var stripBrush = new SolidBrush(Color.FromArgb(143, 172, 187)))
+                    e.Graphics.FillRoundedRectangle(stripBrush, (sender as Panel).Bounds
                                                 , new Point(0, 0), new UserControls.Utility.CornerRadius() { TopLeft = 8, TopRight = 8, BottomLeft = 0, BottomRight = 0 });
             }
             catch
