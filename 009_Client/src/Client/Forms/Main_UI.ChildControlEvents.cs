@@ -425,6 +425,7 @@ namespace Client.Forms
             }
             timer_UpdateSaveStatus.Interval = 10000;
             timer_UpdateSaveStatus.Enabled = true;
+            timer_UpdateSaveStatus.Tick -= new EventHandler(timer_UpdateSaveStatus_Tick);
             timer_UpdateSaveStatus.Tick += new EventHandler(timer_UpdateSaveStatus_Tick);
             UpdateSchAndSaveStatusPanel(true);
         }
