@@ -90,9 +90,9 @@ namespace Client.Forms
                                     BackupRestoreUnsuccessful(bckuprestoreresult.Errors);
                                 }
                                 // Scheduled and local backups mark every backup control as
-                                // stopped. This runs before the BKP_UNDERWAY early return, so
-                                // those flags are set even when another backup is still running.
-                                if (bckuprestoreresult.IsSchedule == true || bckuprestoreresult.IsLocalBackup == true)
+                                // stopped, unless the backup was refused with BKP_UNDERWAY
+                                // because another backup is still running.
+                                if ((bckuprestoreresult.IsSchedule == true || bckuprestoreresult.IsLocalBackup == true) && bckuprestoreresult.Errors != BACKUP_ERROR_CODE.BKP_UNDERWAY.ToString())
                                 {
                                     bckupstopped = true;
                                     diskImageForm.DiskImageControl.BckupStopped = true;
@@ -145,9 +145,8 @@ namespace Client.Forms
                                     BackupEnd();
                                     bBackupIsRunning = false;
                                     // Unlike the local branch, this compares the profile against
-                                    // the unstripped sprofilename. A profile name containing
-                                    // characters that StripSpecialChars would remove therefore
-                                    // never gets the online summary.
+                                    // the unstripped sprofilename, the form in which
+                                    // Main_UI_Activated stores it when the window is activated.
                                     if ((sProfileNameInSettings == m_GobalOp.sprofilename && bckuprestoreresult.IsSchedule == false)
                                         && String.Compare(bckuprestoreresult.UserName, m_GobalOp.sUsername, true) == 0)
                                     {
@@ -200,10 +199,8 @@ namespace Client.Forms
                                     if (bckuprestoreresult.IsSchedule == false)
                                     {
                                         ShowBackupSummaryMessageBox(sSessionFile, false);
-                                        // The manual path hides the restore controls for a dedup
-                                        // server or an optimized DB. The scheduled path checks
-                                        // only the dedup server, so an optimized DB without dedup
-                                        // keeps them visible.
+                                        // Both the manual and the scheduled paths hide the restore
+                                        // controls for a dedup server or an optimized DB.
                                         if (IsTrashSearch && (UtilDedup.Instance.IsDedupServer || Client.Utility.UserDetails.IsOptimizedDB))
                                         {
                                             RestoreRelatedControlsVisibility(false);
@@ -212,7 +209,7 @@ namespace Client.Forms
                                     else
                                     {
                                         pnl_SchBackup.Hide();
-                                        if (IsTrashSearch && UtilDedup.Instance.IsDedupServer)
+                                        if (IsTrashSearch && (UtilDedup.Instance.IsDedupServer || Client.Utility.UserDetails.IsOptimizedDB))
                                         {
                                             RestoreRelatedControlsVisibility(false);
                                         }
