@@ -246,6 +246,7 @@ namespace Client.Forms
                 {
                     SolidBrush b = new SolidBrush(System.Drawing.Color.FromArgb(251, 253, 254));
                     e.Graphics.FillRectangle(b, r1);
+                    b.Dispose();
                 }
 
                 SolidBrush BorderBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 144, 144, 144));
@@ -253,6 +254,7 @@ namespace Client.Forms
                 e.Graphics.FillRectangle(BorderBrush, leftLine);
                 e.Graphics.FillRectangle(BorderBrush, topLine);
                 e.Graphics.FillRectangle(BorderBrush, RightLine);
+                BorderBrush.Dispose();
                 // The resize grip is drawn only when the window is not maximized.
                 if (!m_WindowMaximized)
                 {
@@ -302,7 +304,7 @@ namespace Client.Forms
             try
             {
                 g.DrawImage(m_BriveDorLogo, 50, 10, m_BriveDorLogo.Width, m_BriveDorLogo.Height);
-                g.DrawImage(Backup.Properties.Resources.ide_MinMaxClose, new Point(Location.X + this.Width - (Backup.Properties.Resources.ide_MinMaxClose.Width + 50), 5));
+                g.DrawImage(Backup.Properties.Resources.ide_MinMaxClose, new Point(this.Width - (Backup.Properties.Resources.ide_MinMaxClose.Width + 50), 5));
             }
             catch (Exception e)
             {
@@ -880,7 +882,8 @@ namespace Client.Forms
             {
                 // Only the top corners are rounded, so the strip joins the area below it without a
                 // gap.
-                e.Graphics.FillRoundedRectangle(new SolidBrush(System.Drawing.Color.FromArgb(80, 94, 104)), pnl_BlueStrip.Bounds,
+                SolidBrush stripBrush = new SolidBrush(System.Drawing.Color.FromArgb(80, 94, 104));
+                e.Graphics.FillRoundedRectangle(stripBrush, pnl_BlueStrip.Bounds,
                     new Point(0, 0),
                     new CornerRadius
                     {
@@ -889,6 +892,7 @@ namespace Client.Forms
                         BottomRight = 0,
                         BottomLeft = 0
                     });
+                stripBrush.Dispose();
             }
             catch (Exception ex)
             {
