@@ -109,8 +109,10 @@ namespace Client.Forms
                 // skipped then.
                 if (rectangle.Width > 0 && rectangle.Height > 0)
                 {
-                    SolidBrush brush = new SolidBrush(Color.FromArgb(251, 253, 254));
-                    e.Graphics.FillRectangle(brush, rectangle);
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(251, 253, 254)))
+                    {
+                        e.Graphics.FillRectangle(brush, rectangle);
+                    }
                 }
 
                 // Border
@@ -124,6 +126,7 @@ namespace Client.Forms
 
                // Border
                 r = new Rectangle(0, 40, this.Width, 4); //Left, Top, Width, Height)
+                pen.Dispose();
                 pen = new Pen(Color.FromArgb(146, 192, 222));
 
                 // Fill
@@ -156,8 +159,12 @@ namespace Client.Forms
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception)
             {
