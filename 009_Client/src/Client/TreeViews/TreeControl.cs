@@ -55,9 +55,11 @@ namespace Client.TreeViews
             Rectangle rec = m_treeViewAdv.Bounds;
             e.Graphics.DrawLine(pen, rec.X - 2, rec.Y - 1, rec.Right - 1, rec.Y - 1);
             e.Graphics.DrawLine(pen, rec.X - 1, rec.Y, rec.X - 1, rec.Bottom);
+            pen.Dispose();
             pen = new Pen(Color.FromArgb(255, 242, 240, 228));
             e.Graphics.DrawLine(pen, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
             e.Graphics.DrawLine(pen, rec.Right, rec.Top, rec.Right, rec.Bottom);
+            pen.Dispose();
         }
 
         private void TreeControl_Resize(object sender, EventArgs e)
