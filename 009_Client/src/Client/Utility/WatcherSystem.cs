@@ -107,6 +107,7 @@ namespace Client.Utility
 
         public void CreateFileWatchers()
         {
+            Hashtable tempWatchers = null;
             try
             {
                 // Watchers are built once. Later calls only turn them back on, so drives added
@@ -115,7 +116,7 @@ namespace Client.Utility
                 {
                     int i = 0;
                     String[] logicalDrives;
-                    Hashtable tempWatchers = new Hashtable();
+                    tempWatchers = new Hashtable();
                     Console.WriteLine("CreateFileWatchers");
 
                     logicalDrives = Directory.GetLogicalDrives();
@@ -159,6 +160,14 @@ namespace Client.Utility
             catch (Exception e)
             {
                 objUtil.Write_Trace("CreateFileWatchers: " + e.Message);
+                if (tempWatchers != null)
+                {
+                    foreach (FileSystemWatcher w in tempWatchers.Values)
+                    {
+                        w.EnableRaisingEvents = false;
+                        w.Dispose();
+                    }
+                }
             }
         }
 
