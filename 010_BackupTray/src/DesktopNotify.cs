@@ -87,6 +87,7 @@ namespace BackupTray
                 System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, bp1, Color.Transparent);
                 bp1.Dispose();
+                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -705,8 +706,12 @@ namespace BackupTray
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
                 // With the transparent fill the callers pass, only the outline shows.
-                gfx.FillPath(new System.Drawing.SolidBrush(FillColor), gfxPath);
+                using (System.Drawing.SolidBrush fillBrush = new System.Drawing.SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception ex)
             {
@@ -720,7 +725,7 @@ namespace BackupTray
             {
                 System.Drawing.Graphics g = e.Graphics;
                 System.Drawing.Pen p = new System.Drawing.Pen(Color.FromArgb(197, 212, 221));
-                this.pnl_DesktopNotify.CreateGraphics().DrawLine(p, pnl_DesktopNotify.Left, bufferedPanel1.Bottom + 2, pnl_DesktopNotify.Width - 15, bufferedPanel1.Bottom + 2);
+                g.DrawLine(p, pnl_DesktopNotify.Left, bufferedPanel1.Bottom + 2, pnl_DesktopNotify.Width - 15, bufferedPanel1.Bottom + 2);
                 p.Dispose();
 
                 System.Drawing.Rectangle r = new Rectangle(-1, -1, pnl_DesktopNotify.Width + 1, pnl_DesktopNotify.Height + 1);
@@ -728,6 +733,7 @@ namespace BackupTray
                 System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, p1, Color.Transparent);
                 p1.Dispose();
+                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -755,8 +761,10 @@ namespace BackupTray
                 // while the form is minimised or being created.
                 if (strcR.Width > 0 && strcR.Height > 0)
                 {
-                    System.Drawing.Drawing2D.LinearGradientBrush RectangleBrush = new System.Drawing.Drawing2D.LinearGradientBrush(strcR, Color.FromArgb(255, 251, 253, 254), Color.FromArgb(255, 210, 226, 238), System.Drawing.Drawing2D.LinearGradientMode.Vertical);
-                    e.Graphics.FillRectangle(RectangleBrush, strcR);
+                    using (System.Drawing.Drawing2D.LinearGradientBrush RectangleBrush = new System.Drawing.Drawing2D.LinearGradientBrush(strcR, Color.FromArgb(255, 251, 253, 254), Color.FromArgb(255, 210, 226, 238), System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+                    {
+                        e.Graphics.FillRectangle(RectangleBrush, strcR);
+                    }
                 }
 
 
@@ -854,7 +862,7 @@ namespace BackupTray
                     // The link begins on the character after the first newline, so the first line
                     // stays plain text.
                     if (strindex > 0)
-                        lblErrorMessage_DNFrm.LinkArea = new LinkArea(strindex + 1, lblErrorMessage_DNFrm.Text.Length - strindex + 1);
+                        lblErrorMessage_DNFrm.LinkArea = new LinkArea(strindex + 1, lblErrorMessage_DNFrm.Text.Length - strindex - 1);
 
                 }
             }
@@ -1219,6 +1227,7 @@ namespace BackupTray
                 System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, p, Color.Transparent);
                 p.Dispose();
+                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -1302,6 +1311,7 @@ namespace BackupTray
                 System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(e.Graphics, r, 1, p, Color.Transparent);
                 p.Dispose();
+                gr.Dispose();
             }
             catch { }
         }
@@ -1426,6 +1436,7 @@ namespace BackupTray
             }
             catch (Exception ex)
             {
+                this.Cursor = Cursors.Default;
                 objUtil.Write_Trace("Error in DesktopNotify.picCalcQuota_Click: " + ex.Message);
             }
         }
