@@ -332,8 +332,12 @@ namespace BackupTray.Forms
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                {
+                    gfx.FillPath(fillBrush, gfxPath);
+                }
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch
             {
@@ -358,12 +362,14 @@ namespace BackupTray.Forms
             Pen pPrimary = new Pen(Color.FromArgb(197, 212, 221));
             Graphics graphicsObj;
             graphicsObj = this.CreateGraphics();
+            graphicsObj.Dispose();
             pPrimary.Dispose();
 
             //Drawing Rectangle
             Rectangle rtg = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
             Pen pSecondary = new Pen(Color.FromArgb(132, 190, 231));
             Graphics graphicsSecondary = this.CreateGraphics();
+            graphicsSecondary.Dispose();
             DrawRoundedRectangle(g, rtg, 1, pSecondary, System.Drawing.Color.Transparent);
             pSecondary.Dispose();
         }
