@@ -87,10 +87,10 @@ namespace BackupTray
                     {
                         if (strAttribName == "fname=\"")
                         {
-                            // Only fname values have XML entities decoded. &amp; is replaced after
-                            // &quot; and &apos;, so "&amp;quot;" becomes "&quot;" rather than a
-                            // quote character.
-                            return sTemp_str.Substring(istartindex, iendindex - istartindex).Replace("\"/>", "").Replace("&apos;", "'").Replace("&quot;", "\"").Replace("&amp;", "&").Replace("&gt;", ">").Replace("&lt;", "<");
+                            // Only fname values have XML entities decoded. &amp; is replaced last,
+                            // so "&amp;quot;" becomes "&quot;" and "&amp;lt;" becomes "&lt;" rather
+                            // than a quote or a bracket.
+                            return sTemp_str.Substring(istartindex, iendindex - istartindex).Replace("\"/>", "").Replace("&apos;", "'").Replace("&quot;", "\"").Replace("&gt;", ">").Replace("&lt;", "<").Replace("&amp;", "&");
                         }
                         return sTemp_str.Substring(istartindex, iendindex - istartindex);
                     }
