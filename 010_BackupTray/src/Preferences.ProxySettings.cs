@@ -716,7 +716,7 @@ namespace BackupTray
             {
                 // Check for allowed characters
                 // Allow numbers
-                e.Handled = (!(char.IsDigit(e.KeyChar)) && (!char.IsControl(e.KeyChar) && (e.KeyChar != '.')));
+                e.Handled = (!(char.IsDigit(e.KeyChar)) && !char.IsControl(e.KeyChar));
 
             }
             catch (Exception err)
