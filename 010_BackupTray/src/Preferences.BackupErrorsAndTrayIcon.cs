@@ -487,13 +487,13 @@ namespace BackupTray
                 #region next schejob in Progress or Last backup date
                 sIBStatus = GetNextImmediateSchedulerData(sUserName);
                 // This re-checks the job state after the next-schedule lookup, in case a job
-                // started in between. Unlike the earlier check, it indexes PauseStatus without
-                // ContainsKey, so a missing key throws into the catch.
+                // started in between. Like the earlier check, it reads PauseStatus only when
+                // the key is present.
                 if (CheckforSchduleBackupStatus())
                 {
                     sIBStatus = LocalizationUtility.GetLocalizedMessage("MSG_SCHJOB_PRGS");
                     string sPauseStatus = string.Empty;
-                    if (IniParams["PauseStatus"] == "1")
+                    if (IniParams.ContainsKey("PauseStatus") && IniParams["PauseStatus"] == "1")
                         sIBStatus = LocalizationUtility.GetLocalizedMessage("MSG_BKP_PAUSE");
                     brivedorTrayToolTipText = sIBStatus;
                     goto ShowToolTip;
