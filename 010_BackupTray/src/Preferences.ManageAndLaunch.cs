@@ -41,7 +41,7 @@ namespace BackupTray
                             HandleRef hWnd = new HandleRef(this, (IntPtr)hWndValue);
                             // CenterParent alone does not centre on a foreign window handle, so
                             // Location is computed below from the window rectangle.
-                            frm_ManageSch.StartPosition = FormStartPosition.CenterParent;
+                            frm_ManageSch.StartPosition = FormStartPosition.Manual;
 
                             try
                             {
