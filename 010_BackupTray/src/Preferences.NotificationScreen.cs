@@ -328,7 +328,7 @@ namespace BackupTray
                                 // then logs the error, no notice is shown, and the saved error is
                                 // not cleared.
                                 DriveInfo drive = new DriveInfo(stPortableDrive);
-                                strMsg = string.Format(UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_DRIVE_NOT_CONNECTED"), UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_UNABLE_TO_CONTINUE_SCH"), string.Format(@"{0}:\", stPortableDrive));
+                                strMsg = string.Format(UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_DRIVE_NOT_CONNECTED"), UserControls.Utility.LocalizationUtility.GetLocalizedMessage("MSG_UNABLE_TO_CONTINUE_SCH"), drive.Name);
                             }
                             else
                             {
