@@ -17,13 +17,14 @@ namespace BackupTray
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SendErrorReport));
             this.lblErrorMessage = new System.Windows.Forms.Label();
             this.lblMessage_ser = new System.Windows.Forms.Label();
             this.lblTicketNo = new System.Windows.Forms.Label();
             this.lblContactNo = new System.Windows.Forms.Label();
             this.textBox_EmailId = new System.Windows.Forms.TextBox();
-            this.Menu_Empty = new System.Windows.Forms.ContextMenuStrip();
+            this.Menu_Empty = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.lblEmailId = new System.Windows.Forms.Label();
             this.lblUserName = new System.Windows.Forms.Label();
             this.pic_Close = new System.Windows.Forms.PictureBox();
@@ -33,7 +34,7 @@ namespace BackupTray
             this.textBox_ContactNo = new System.Windows.Forms.TextBox();
             this.textBox_UserName = new System.Windows.Forms.TextBox();
             this.lblMessageTitle = new System.Windows.Forms.Label();
-            this.toolTips = new System.Windows.Forms.ToolTip();
+            this.toolTips = new System.Windows.Forms.ToolTip(this.components);
             this.pictHelp = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.pic_Close)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictHelp)).BeginInit();
