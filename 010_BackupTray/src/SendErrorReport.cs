@@ -162,8 +162,10 @@ namespace BackupTray
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                    gfx.FillPath(fillBrush, gfxPath);
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception ex)
             { 
@@ -185,6 +187,7 @@ namespace BackupTray
                 {
                     bgBrush = new LinearGradientBrush(bgRect, Color.FromArgb(255, 251, 253, 254), Color.FromArgb(255, 210, 226, 238), LinearGradientMode.Vertical);
                     e.Graphics.FillRectangle(bgBrush, bgRect);
+                    bgBrush.Dispose();
                 }
 
                 Graphics g = e.Graphics;
@@ -199,6 +202,7 @@ namespace BackupTray
 
                 // Draws a 6-pixel filled band at y = 60 under the title area.
                 rect = new Rectangle(-1, 60, this.Width + 1, 6);
+                pen.Dispose();
                 pen = new Pen(Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(g, rect, 1, pen, Color.FromArgb(146, 192, 222));
                 pen.Dispose();
@@ -688,7 +692,7 @@ namespace BackupTray
                 strMessage = strMessage + "\n\n\nRelease Date : " + IDComponent.Utility.Util.GetReleaseDate();
 
                 //Send the Mail
-                bSuccess = SendReport("support@vendor.example", this.textBox_EmailId.Text.Trim(), strSubject, strMessage);
+                bSuccess = SendReport("support@vendor.example", strEmailId, strSubject, strMessage);
             }
             catch (Exception ex)
             {
@@ -902,10 +906,12 @@ namespace BackupTray
                 strMessage = strMessage + "Proxy server: " + strProxy + "\n";
                 // An account for which either dedup check is true is marked with a "[D]" suffix
                 // after the username.
-                if (UtilDedup.Instance.IsDedupServerUser(this.textBox_UserName.Text.Trim()) || UtilDedup.Instance.IsDedupServer)
-                    strMessage = strMessage + String.Format("{0} Username", Util.ProductName) + ": " + this.textBox_UserName.Text.Trim() + "[D]\n";
+                string strFormUserName = string.Empty;
+                this.Invoke((MethodInvoker)delegate { strFormUserName = this.textBox_UserName.Text.Trim(); });
+                if (UtilDedup.Instance.IsDedupServerUser(strFormUserName) || UtilDedup.Instance.IsDedupServer)
+                    strMessage = strMessage + String.Format("{0} Username", Util.ProductName) + ": " + strFormUserName + "[D]\n";
                 else
-                    strMessage = strMessage + String.Format("{0} Username", Util.ProductName) + ": " + this.textBox_UserName.Text.Trim() + "\n";
+                    strMessage = strMessage + String.Format("{0} Username", Util.ProductName) + ": " + strFormUserName + "\n";
                 strMessage = strMessage + String.Format("CPU Throttle : {0}%", objUtil.GetCPUThrottleValue()) + "\n";
                 // Total quota is left out when the SUBACC profile value is "true", in any letter
                 // case; used space is always shown.
