@@ -209,6 +209,7 @@ namespace BackupTray
                 Rectangle rect = new Rectangle(13, 10, this.Width - 35, 2);
                 Pen p = new Pen(Color.FromArgb(120, 150, 166));
                 DrawRoundedRectangle(g, rect, 1, p, Color.FromArgb(120, 150, 166));
+                p.Dispose();
             }
             catch
             {
@@ -238,9 +239,11 @@ namespace BackupTray
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                using (SolidBrush fillBrush = new SolidBrush(FillColor))
+                    gfx.FillPath(fillBrush, gfxPath);
 
                 gfx.DrawPath(DrawPen, gfxPath);
+                gfxPath.Dispose();
             }
             catch (Exception ex)
             {
@@ -263,6 +266,7 @@ namespace BackupTray
                                                            Color.FromArgb(255, 210, 226, 238),
                                                            LinearGradientMode.Vertical);
                     e.Graphics.FillRectangle(gradient, rect0);
+                    gradient.Dispose();
                 }
 
                 Graphics g = e.Graphics;
@@ -829,7 +833,7 @@ namespace BackupTray
                 }
                 else
                 {
-                    pictBkpstop.Visible = true;
+                    pictBkpstop.Visible = bVisible;
                 }
                 if (bVisible == false)
                 {
@@ -929,6 +933,7 @@ namespace BackupTray
             if (this.InvokeRequired)
             {
                 this.Invoke(new delSetRestorepauseStatus(SetRestPauseStatus), new object[] { bPause });
+                return;
             }
             try
             {
