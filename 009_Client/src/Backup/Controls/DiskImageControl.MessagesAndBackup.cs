@@ -473,9 +473,9 @@ namespace Backup.Controls
         }
 
         /// <summary>
-        /// This is a rough check. It returns false if the file is read-only, if any rule in the
-        /// file's ACL (explicit or inherited) is Deny for any account, or if reading the ACL fails,
-        /// including when the file does not exist.
+        /// This is a rough check. It returns false if the file is read-only, if a rule in the
+        /// file's ACL (explicit or inherited) denies writing to this account or one of its groups,
+        /// or if reading the ACL fails, including when the file does not exist.
         /// </summary>
         private static bool CheckForFileWriteAccess(string sDestinationpath)
         {
@@ -485,11 +485,14 @@ namespace Backup.Controls
                 if (fi.IsReadOnly == true)
                     return false;
 
-                AuthorizationRuleCollection collectionAccessRules = fi.GetAccessControl().GetAccessRules(true, true, typeof(NTAccount));
+                AuthorizationRuleCollection collectionAccessRules = fi.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
 
                 foreach (FileSystemAccessRule accessRule in collectionAccessRules)
                 {
-                    if (accessRule.AccessControlType == AccessControlType.Deny)
+                    if (accessRule.AccessControlType == AccessControlType.Deny
+                        && (accessRule.FileSystemRights & (FileSystemRights.WriteData | FileSystemRights.AppendData)) != 0
+                        && (accessRule.IdentityReference.Equals(identity.User) || (identity.Groups != null && identity.Groups.Contains(accessRule.IdentityReference))))
                     {
                         return false;
                     }
