@@ -54,6 +54,7 @@ namespace IDComponent.BackupRestore
             int rc = sqlite3_open_v2(Utf8(sPath), out m_Db, 0x2 | 0x4 | 0x10000, IntPtr.Zero);
             if (rc != 0)
             {
+                sqlite3_close(m_Db);
                 throw new InvalidOperationException("Cannot open database " + sPath);
             }
         }
