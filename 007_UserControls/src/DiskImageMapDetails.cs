@@ -450,9 +450,6 @@ namespace UserControls
                 if (System.IO.File.Exists(_filePath))
                 {
                     objUtil.Read_File(objUtil.APPDATA_PATH + IBCOMMON + @"\", "MapIMDet.txt", ref _existingData);
-
-                    // The old file is read, then deleted, so the append below writes a fresh file.
-                    Util.DeleteFileEx(_filePath);
                 }
 
                 // Lines for other drives are kept after the new entry, so each drive has at most
@@ -473,6 +470,9 @@ namespace UserControls
                     }
                 }
 
+                // The old file is deleted only once its lines are parsed, so the append below
+                // writes a fresh file and a parse error leaves the saved entries in place.
+                Util.DeleteFileEx(_filePath);
                 objUtil.WriteFile_Append(objUtil.APPDATA_PATH + IBCOMMON + @"\", "MapIMDet.txt", _data, System.Text.Encoding.Unicode);
             }
             catch (Exception ex)
