@@ -601,7 +601,7 @@ namespace UserControls
 
                     // When neither is listed, the index comes from the previous _currentBkpSet.
                     if (!string.IsNullOrEmpty(_currentBkpSet))
-                        this.cmbbox_Backupsetname.SelectedIndex = this.cmbbox_Backupsetname.Items.IndexOf(_currentBkpSet);
+                        this.cmbbox_Backupsetname.SelectedIndex = this.cmbbox_Backupsetname.Items.Cast<string>().ToList<string>().FindIndex(s => s.ToLowerInvariant() == _currentBkpSet.Trim().ToLowerInvariant());
                     else
                         this.cmbbox_Backupsetname.SelectedIndex = this.cmbbox_Backupsetname.Items.IndexOf("Default BackupSet_" + Util.CurrentUser(m_GlobalOp.sAppPath));
                 }
