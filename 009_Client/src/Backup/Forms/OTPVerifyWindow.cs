@@ -36,6 +36,7 @@ namespace Backup.Forms
         bool isResendMail;
         bool isChekValid = true;
         System.Windows.Forms.Timer lastRegularErrTimer, lastRatelimiterTimer;
+        System.Windows.Forms.Timer lastBarcodeErrTimer, lastBarcodeRatelimiterTimer;
         [DllImport("user32.dll")]
         public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
         [DllImport("user32.dll")]
@@ -366,10 +367,15 @@ namespace Backup.Forms
             };
             if (strOutVal.Contains("You have exceeded the number of attempts. Retry after 5 minutes"))
             {
-                if (regularErrTimer.Enabled)
+                if (lastBarcodeErrTimer != null && lastBarcodeErrTimer.Enabled)
                 {
-                    regularErrTimer.Stop();
+                    lastBarcodeErrTimer.Stop();
                 }
+                if (lastBarcodeRatelimiterTimer != null)
+                {
+                    lastBarcodeRatelimiterTimer.Stop();
+                }
+                lastBarcodeRatelimiterTimer = ratelimiterTimer;
                 ratelimiterTimer.Start();
                 panel3.Visible = false;
                 pictureBox1.Visible = false;
@@ -380,6 +386,11 @@ namespace Backup.Forms
             }
             else
             {
+                if (lastBarcodeErrTimer != null)
+                {
+                    lastBarcodeErrTimer.Stop();
+                }
+                lastBarcodeErrTimer = regularErrTimer;
                 regularErrTimer.Start();
                 panel_Rate_limiter_barcode.Visible = false;
                 label11.Visible = true;
