@@ -764,12 +764,16 @@ namespace Client.Forms
         {
             try
             {
-                Rectangle rect = panelRestoreProg.Bounds;
+                Rectangle rect = panelRestoreProg.ClientRectangle;
 
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), rect.X, rect.Y, rect.Right, rect.Y);
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 143, 143, 143)), rect.X, rect.Y, rect.X, rect.Bottom);
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 242, 240, 228)), rect.Left, rect.Bottom - 1, rect.Right, rect.Bottom - 1);
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 242, 240, 228)), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom);
+                using (Pen darkPen = new Pen(Color.FromArgb(255, 143, 143, 143)))
+                using (Pen lightPen = new Pen(Color.FromArgb(255, 242, 240, 228)))
+                {
+                    e.Graphics.DrawLine(darkPen, rect.X, rect.Y, rect.Right, rect.Y);
+                    e.Graphics.DrawLine(darkPen, rect.X, rect.Y, rect.X, rect.Bottom);
+                    e.Graphics.DrawLine(lightPen, rect.Left, rect.Bottom - 1, rect.Right, rect.Bottom - 1);
+                    e.Graphics.DrawLine(lightPen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom);
+                }
             }
             catch (Exception ex)
             {
