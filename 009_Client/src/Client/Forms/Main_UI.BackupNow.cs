@@ -232,6 +232,7 @@ namespace Client.Forms
 
                             DialogResult ret = dlg.ShowDialog();
                             string nonshow = dlg.IsChecked == true ? "1" : "0";
+                            dlg.Dispose();
 
                             // The checkbox choice is saved even when the user answers No, so the
                             // warning stays hidden next time either way.
