@@ -401,6 +401,34 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void TheRestorePageIsSetUpWhenARefreshIsPendingBeforeTheTreeIsListed()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                // A finished backup asks for a refresh while the restore tree has no top-level node yet; then the user opens Restore.
+                Main_UI.m_bRefreshRemoteTree = true;
+                try
+                {
+                    typeof(Main_UI).GetMethod("UpdateRestoreTabPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                    // The tree's refresh thread hands its work to this thread.
+                    for (int pause = 0; pause < 50; pause++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.False(Main_UI.m_bRefreshRemoteTree);
+                    Assert.Equal(33, Field<SplitContainer>(main, "splitContainer2").Top);
+                }
+                finally
+                {
+                    Main_UI.m_bRefreshRemoteTree = false;
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void ASignInToANonDedupAccountClearsTheDeviceThatAnEarlierDedupSignInLeftOnTheRestoreTree()
         {
             using (Mutex mutex = new Mutex(false))
