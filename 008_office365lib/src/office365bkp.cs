@@ -171,14 +171,14 @@ namespace office365lib
 			{
 				try
 				{
-					string[] array = keyValue.Split(new char[]
+					string[] valueParts = keyValue.Split(new char[]
 					{
 						';'
 					});
-					if (array.Length >= 2)
+					if (valueParts.Length >= 2)
 					{
-						contactInfo.Add(ContactSchemaProperties.Surname, array[0]);
-						contactInfo.Add(ContactSchemaProperties.GivenName, array[1]);
+						contactInfo.Add(ContactSchemaProperties.Surname, valueParts[0]);
+						contactInfo.Add(ContactSchemaProperties.GivenName, valueParts[1]);
 					}
 				}
 				catch (Exception)
@@ -199,13 +199,13 @@ namespace office365lib
 			{
 				try
 				{
-					string[] array = keyValue.Split(new char[]
+					string[] valueParts = keyValue.Split(new char[]
 					{
 						';'
 					});
-					contactInfo.Add(ContactSchemaProperties.CompanyName, array[0]);
-					contactInfo.Add(ContactSchemaProperties.Companies, array[0]);
-					contactInfo.Add(ContactSchemaProperties.Department, array[1]);
+					contactInfo.Add(ContactSchemaProperties.CompanyName, valueParts[0]);
+					contactInfo.Add(ContactSchemaProperties.Companies, valueParts[0]);
+					contactInfo.Add(ContactSchemaProperties.Department, valueParts[1]);
 				}
 				catch (Exception)
 				{
@@ -318,7 +318,7 @@ namespace office365lib
 
 		public static List<string> ListMailboxesNew(string username, string password)
 		{
-			List<string> list = new List<string>();
+			List<string> mailboxes = new List<string>();
 			try
 			{
 				using (PowerShell powerShell = PowerShell.Create())
@@ -335,10 +335,10 @@ namespace office365lib
 			try
 			{
 				SecureString secureString = new SecureString();
-				string text = password;
-				for (int i = 0; i < text.Length; i++)
+				string plainPassword = password;
+				for (int i = 0; i < plainPassword.Length; i++)
 				{
-					char c = text[i];
+					char c = plainPassword[i];
 					secureString.AppendChar(c);
 				}
 				PSCredential credential = new PSCredential(username, secureString);
@@ -352,16 +352,16 @@ namespace office365lib
 				Pipeline pipeline = runspace.CreatePipeline();
 				pipeline.Commands.Add(command);
 				Collection<PSObject> collection = pipeline.Invoke();
-				foreach (PSObject current in collection)
+				foreach (PSObject mailbox in collection)
 				{
 					try
 					{
-						string text2 = "discoverysearchmailbox";
-						string text3 = current.Members["PrimarySmtpAddress"].Value.ToString();
-						if (!text3.ToLower().StartsWith(text2))
+						string discoveryMailboxPrefix = "discoverysearchmailbox";
+						string primarySmtpAddress = mailbox.Members["PrimarySmtpAddress"].Value.ToString();
+						if (!primarySmtpAddress.ToLower().StartsWith(discoveryMailboxPrefix))
 						{
-							Write_trace("Mailbox Listing from runspace" + text3);
-							list.Add(text3);
+							Write_trace("Mailbox Listing from runspace" + primarySmtpAddress);
+							mailboxes.Add(primarySmtpAddress);
 						}
 					}
 					catch (Exception)
@@ -378,14 +378,14 @@ namespace office365lib
 			{
 				Write_trace("Error " + ex2.ToString());
 			}
-			return list;
+			return mailboxes;
 		}
 
 		public static List<string> ListallSMTPaddress(ref ExchangeService obj_service, string username, string password, ref string error)
 		{
-			List<string> list = new List<string>();
+			List<string> mailboxAddresses = new List<string>();
 			new List<string>();
-			int num = 0;
+			int aliasCount = 0;
 			try
 			{
 				PropertySet propertySet = new PropertySet(BasePropertySet.FirstClassProperties);
@@ -394,10 +394,10 @@ namespace office365lib
 				{
 					if (item.Contact.Alias != null)
 					{
-						num++;
+						aliasCount++;
 						if (item.Mailbox.MailboxType.Value.ToString().ToLower() == "mailbox")
 						{
-							list.Add(item.Mailbox.Address);
+							mailboxAddresses.Add(item.Mailbox.Address);
 							Write_trace("Mailbox Listing :" + item.Mailbox.Address);
 						}
 					}
@@ -407,7 +407,7 @@ namespace office365lib
 			{
 				error = ex.ToString();
 			}
-			return list;
+			return mailboxAddresses;
 		}
 
 		public static List<string> ListEWS_SMTP(string global_administrator, string username, string password, ref ExchangeService service, ref Mailbox gpmailbox, ref FolderId folder_id, ref string error, string cmdArgs)
@@ -521,8 +521,8 @@ namespace office365lib
 				service.Credentials = new OAuthCredentials(token);
 				try
 				{
-					string text = "https://outlook.office365.com/EWS/Exchange.asmx";
-					service.Url = new Uri(text);
+					string ewsUrl = "https://outlook.office365.com/EWS/Exchange.asmx";
+					service.Url = new Uri(ewsUrl);
 				}
 				catch (Exception)
 				{
@@ -571,7 +571,7 @@ namespace office365lib
 			try
 			{
 				ItemView itemView = new ItemView(100);
-				int num = 0;
+				int offset = 0;
 				FindItemsResults<Item> findItemsResults = null;
 				do
 				{
@@ -589,7 +589,7 @@ namespace office365lib
 					if (serviceResponseCollection == null)
 					{
 						Write_trace("Enetred batchfailure update");
-						Exportonbatchfailure(ref service, ref task, num, destination, parentfoler);
+						Exportonbatchfailure(ref service, ref task, offset, destination, parentfoler);
 					}
 					else
 					{
@@ -636,16 +636,16 @@ namespace office365lib
 						}
 					}
 					itemView.Offset += findItemsResults.Items.Count;
-					num = itemView.Offset;
+					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = task.FindFolders(new FolderView(int.MaxValue));
 				foreach (Folder item3 in findFoldersResults.Folders)
 				{
-					string text = parentfoler + "//" + item3.DisplayName;
-					write_todestination(destination, text, item3.FolderClass.ToString());
-					Write_trace("Entered backup mails for folder" + text);
-					recursiveExporttaskITEM(ref service, item3, destination, text);
+					string subfolderPath = parentfoler + "//" + item3.DisplayName;
+					write_todestination(destination, subfolderPath, item3.FolderClass.ToString());
+					Write_trace("Entered backup mails for folder" + subfolderPath);
+					recursiveExporttaskITEM(ref service, item3, destination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -661,7 +661,7 @@ namespace office365lib
 				Folder folder = Folder.Bind(service, folderid.Id);
 				ItemView itemView = new ItemView(100);
 				FindItemsResults<Item> findItemsResults = null;
-				int num = 0;
+				int offset = 0;
 				do
 				{
 					findItemsResults = folderid.FindItems(itemView);
@@ -677,7 +677,7 @@ namespace office365lib
 					}
 					if (serviceResponseCollection == null)
 					{
-						Exportonbatchfailure(ref service, ref folderid, num, destination, folderid.DisplayName);
+						Exportonbatchfailure(ref service, ref folderid, offset, destination, folderid.DisplayName);
 					}
 					else
 					{
@@ -724,14 +724,14 @@ namespace office365lib
 						}
 					}
 					itemView.Offset += findItemsResults.Items.Count;
-					num = itemView.Offset;
+					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
 				foreach (Folder folder2 in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
 				{
-					string text = folder.DisplayName + "//" + folder2.DisplayName;
-					write_todestination(destination, text, folder2.FolderClass);
-					recursiveExporttaskITEM(ref service, folder2, destination, text);
+					string subfolderPath = folder.DisplayName + "//" + folder2.DisplayName;
+					write_todestination(destination, subfolderPath, folder2.FolderClass);
+					recursiveExporttaskITEM(ref service, folder2, destination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -746,7 +746,7 @@ namespace office365lib
 			string displayName = folder.DisplayName;
 			ItemView itemView = new ItemView(100);
 			FindItemsResults<Item> findItemsResults = null;
-			int num = 0;
+			int offset = 0;
 			do
 			{
 				findItemsResults = folderid.FindItems(itemView);
@@ -761,7 +761,7 @@ namespace office365lib
 				}
 				if (serviceResponseCollection == null)
 				{
-					Exportonbatchfailure(ref service, ref folderid, num, destination, displayName);
+					Exportonbatchfailure(ref service, ref folderid, offset, destination, displayName);
 				}
 				else
 				{
@@ -807,15 +807,15 @@ namespace office365lib
 					}
 				}
 				itemView.Offset += findItemsResults.Items.Count;
-				num = itemView.Offset;
+				offset = itemView.Offset;
 			}
 			while (findItemsResults.MoreAvailable);
 			foreach (Folder folder2 in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
 			{
-				string text = folder.DisplayName + "/" + folder2.DisplayName;
-				write_todestination(destination, text, folder2.FolderClass);
+				string subfolderPath = folder.DisplayName + "/" + folder2.DisplayName;
+				write_todestination(destination, subfolderPath, folder2.FolderClass);
 				Write_trace("Entered backup mails for folder" + folder2.DisplayName);
-				recursiveExportMIMEContact(ref service, folder2, destination, text);
+				recursiveExportMIMEContact(ref service, folder2, destination, subfolderPath);
 			}
 		}
 
@@ -838,25 +838,25 @@ namespace office365lib
 				props = new PropertySet(BasePropertySet.FirstClassProperties);
 				Appointment appointment = Appointment.Bind(service, item.Id, props);
 				int count = appointment.RequiredAttendees.Count;
-				string text = "";
-				string text2 = "";
-				string text3 = "";
+				string requiredAttendees = "";
+				string optionalAttendees = "";
+				string attendees = "";
 				for (int i = 0; i < count; i++)
 				{
 					string address = appointment.RequiredAttendees[i].Address;
-					text = text + ";" + address;
+					requiredAttendees = requiredAttendees + ";" + address;
 				}
-				text3 = "Required =" + text + Environment.NewLine;
+				attendees = "Required =" + requiredAttendees + Environment.NewLine;
 				count = appointment.OptionalAttendees.Count;
 				for (int j = 0; j < count; j++)
 				{
 					string address2 = appointment.OptionalAttendees[j].Address;
-					text2 = text2 + ";" + address2;
+					optionalAttendees = optionalAttendees + ";" + address2;
 				}
-				text3 = text3 + "Optional =" + text2 + Environment.NewLine;
+				attendees = attendees + "Optional =" + optionalAttendees + Environment.NewLine;
 				props = new PropertySet(ItemSchema.MimeContent, ItemSchema.Id);
 				appointment = Appointment.Bind(service, item.Id, props);
-				writemailbytearray(appointment.MimeContent.Content, item.Subject, ".ics", destination, displayname, text3, item.Id.UniqueId);
+				writemailbytearray(appointment.MimeContent.Content, item.Subject, ".ics", destination, displayname, attendees, item.Id.UniqueId);
 			}
 			catch (Exception ex)
 			{
@@ -1276,7 +1276,7 @@ namespace office365lib
 				_ = folder.DisplayName;
 				ItemView itemView = new ItemView(100);
 				FindItemsResults<Item> findItemsResults = null;
-				int num = 0;
+				int offset = 0;
 				do
 				{
 					findItemsResults = folder.FindItems(itemView);
@@ -1292,7 +1292,7 @@ namespace office365lib
 					}
 					if (serviceResponseCollection == null)
 					{
-						Exportonbatchfailure(ref service, ref folder, num, destination_folder, folder.DisplayName);
+						Exportonbatchfailure(ref service, ref folder, offset, destination_folder, folder.DisplayName);
 					}
 					else
 					{
@@ -1339,18 +1339,18 @@ namespace office365lib
 						}
 					}
 					itemView.Offset += findItemsResults.Items.Count;
-					num = itemView.Offset;
+					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
 				foreach (Folder folder2 in findFoldersResults.Folders)
 				{
-					string text = "";
-					text = folder2.FolderClass;
-					string text2 = destination_folder;
-					string text3 = folder.DisplayName + "/" + folder2.DisplayName;
-					write_todestination(destination_folder, text3, text);
-					recursiveExportMAIL(ref service, folder2, text2, text3);
+					string folderClass = "";
+					folderClass = folder2.FolderClass;
+					string subfolderDestination = destination_folder;
+					string subfolderPath = folder.DisplayName + "/" + folder2.DisplayName;
+					write_todestination(destination_folder, subfolderPath, folderClass);
+					recursiveExportMAIL(ref service, folder2, subfolderDestination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -1362,7 +1362,7 @@ namespace office365lib
 		private static void ExportMIMEAppointment(ref ExchangeService service, string destination, ref Folder folderid)
 		{
 			Folder folder = Folder.Bind(service, folderid.Id);
-			int num = 0;
+			int offset = 0;
 			ItemView itemView = new ItemView(100);
 			FindItemsResults<Item> findItemsResults = null;
 			do
@@ -1380,7 +1380,7 @@ namespace office365lib
 				}
 				if (serviceResponseCollection == null)
 				{
-					Exportonbatchfailure(ref service, ref folderid, num, destination, folder.DisplayName);
+					Exportonbatchfailure(ref service, ref folderid, offset, destination, folder.DisplayName);
 				}
 				else
 				{
@@ -1427,16 +1427,16 @@ namespace office365lib
 					}
 				}
 				itemView.Offset += findItemsResults.Items.Count;
-				num = itemView.Offset;
+				offset = itemView.Offset;
 			}
 			while (findItemsResults.MoreAvailable);
 			FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
 			foreach (Folder folder2 in findFoldersResults.Folders)
 			{
-				string text = folder.DisplayName + "//" + folder2.DisplayName;
-				write_todestination(destination, text, folder2.FolderClass.ToString());
+				string subfolderPath = folder.DisplayName + "//" + folder2.DisplayName;
+				write_todestination(destination, subfolderPath, folder2.FolderClass.ToString());
 				Write_trace("Entered backup mails for folder" + folder2.DisplayName);
-				RecursiveMIMEAppointment(ref service, folder2, destination, text);
+				RecursiveMIMEAppointment(ref service, folder2, destination, subfolderPath);
 			}
 		}
 
@@ -1450,9 +1450,9 @@ namespace office365lib
 					{
 						filepath_trace = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 					}
-					string text = filepath_trace;
-					Directory.CreateDirectory(text + "\\IBCOMMON");
-					StreamWriter streamWriter = new StreamWriter(text + "\\IBCOMMON\\IDoffice365trace.txt", true);
+					string traceFolder = filepath_trace;
+					Directory.CreateDirectory(traceFolder + "\\IBCOMMON");
+					StreamWriter streamWriter = new StreamWriter(traceFolder + "\\IBCOMMON\\IDoffice365trace.txt", true);
 					if (streamWriter != null)
 					{
 						streamWriter.WriteLine(DateTime.Now.ToString("MM/dd/yyyy H:mm") + " :: " + content);
@@ -1486,10 +1486,10 @@ namespace office365lib
 
 		public static void writemailbytearray_original(byte[] content, string subjectname, string mailformat, string destination, string folderpath, string AttendeeeString = "", string itemid = "")
 		{
-			string text = "";
+			string uniqueSuffix = "";
 			try
 			{
-				text = (DateTime.Now - DateTime.MinValue).TotalMilliseconds.ToString() + zipcount;
+				uniqueSuffix = (DateTime.Now - DateTime.MinValue).TotalMilliseconds.ToString() + zipcount;
 			}
 			catch (Exception)
 			{
@@ -1503,8 +1503,8 @@ namespace office365lib
 				{
 					if (new FileInfo(destination).Length >= 524288000)
 					{
-						int num = destination.LastIndexOf('.');
-						if (num > 0)
+						int dotIndex = destination.LastIndexOf('.');
+						if (dotIndex > 0)
 						{
 							destination = destination + "_" + countzip + ".ofl";
 							countzip++;
@@ -1523,24 +1523,24 @@ namespace office365lib
 							{
 								try
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + ".taskprop", AttendeeeString);
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + ".taskprop", AttendeeeString);
 								}
 								catch (Exception ex2)
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item.taskprop", AttendeeeString);
-									Write_trace("Error in updating Zip with extra item" + ex2.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-taskprop.attendee");
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.taskprop", AttendeeeString);
+									Write_trace("Error in updating Zip with extra item" + ex2.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-taskprop.attendee");
 								}
 							}
 							else
 							{
 								try
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + ".attendee", AttendeeeString);
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + ".attendee", AttendeeeString);
 								}
 								catch (Exception ex3)
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item.attendee", AttendeeeString);
-									Write_trace("Error in updating Zip with extra item" + ex3.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-Extra Item.attendee");
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.attendee", AttendeeeString);
+									Write_trace("Error in updating Zip with extra item" + ex3.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.attendee");
 								}
 							}
 						}
@@ -1550,12 +1550,12 @@ namespace office365lib
 					}
 					try
 					{
-						zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + mailformat, content);
+						zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat, content);
 						if (itemid.Length > 10)
 						{
 							try
 							{
-								Guid_hash.Add(folderpath + "/" + subjectname + "-" + text + mailformat, itemid);
+								Guid_hash.Add(folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat, itemid);
 							}
 							catch (Exception)
 							{
@@ -1566,8 +1566,8 @@ namespace office365lib
 					{
 						try
 						{
-							zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item" + mailformat, content);
-							Write_trace("Error in updating Zip with extra item" + ex4.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-Extra Item" + mailformat);
+							zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item" + mailformat, content);
+							Write_trace("Error in updating Zip with extra item" + ex4.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item" + mailformat);
 						}
 						catch (Exception)
 						{
@@ -1579,16 +1579,16 @@ namespace office365lib
 			}
 			catch (Exception ex5)
 			{
-				Write_trace("Error in updating Zip" + ex5.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + mailformat);
+				Write_trace("Error in updating Zip" + ex5.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat);
 			}
 		}
 
 		public static void writemailbytearray(byte[] content, string subjectname, string mailformat, string destination, string folderpath, string AttendeeeString = "", string itemid = "")
 		{
-			string text = "";
+			string uniqueSuffix = "";
 			try
 			{
-				text = (DateTime.Now - DateTime.MinValue).TotalMilliseconds.ToString() + zipcount;
+				uniqueSuffix = (DateTime.Now - DateTime.MinValue).TotalMilliseconds.ToString() + zipcount;
 			}
 			catch (Exception)
 			{
@@ -1602,8 +1602,8 @@ namespace office365lib
 				{
 					if (new FileInfo(destination_temp).Length >= 1048576000)
 					{
-						int num = destination_temp.LastIndexOf('.');
-						if (num > 0)
+						int dotIndex = destination_temp.LastIndexOf('.');
+						if (dotIndex > 0)
 						{
 							if (countzip == 1)
 							{
@@ -1612,11 +1612,11 @@ namespace office365lib
 							}
 							else
 							{
-								string text2 = destination_temp.Substring(0, num);
-								int num2 = text2.LastIndexOf('_');
-								if (num2 > 1)
+								string pathWithoutExtension = destination_temp.Substring(0, dotIndex);
+								int underscoreIndex = pathWithoutExtension.LastIndexOf('_');
+								if (underscoreIndex > 1)
 								{
-									destination_temp = text2.Substring(0, num2) + "_" + countzip + ".ofl";
+									destination_temp = pathWithoutExtension.Substring(0, underscoreIndex) + "_" + countzip + ".ofl";
 									countzip++;
 								}
 							}
@@ -1635,24 +1635,24 @@ namespace office365lib
 							{
 								try
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + ".taskprop", AttendeeeString);
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + ".taskprop", AttendeeeString);
 								}
 								catch (Exception ex2)
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item.taskprop", AttendeeeString);
-									Write_trace("Error in updating Zip with extra item" + ex2.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-taskprop.attendee");
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.taskprop", AttendeeeString);
+									Write_trace("Error in updating Zip with extra item" + ex2.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-taskprop.attendee");
 								}
 							}
 							else
 							{
 								try
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + ".attendee", AttendeeeString);
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + ".attendee", AttendeeeString);
 								}
 								catch (Exception ex3)
 								{
-									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item.attendee", AttendeeeString);
-									Write_trace("Error in updating Zip with extra item" + ex3.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-Extra Item.attendee");
+									zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.attendee", AttendeeeString);
+									Write_trace("Error in updating Zip with extra item" + ex3.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item.attendee");
 								}
 							}
 						}
@@ -1662,12 +1662,12 @@ namespace office365lib
 					}
 					try
 					{
-						zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + mailformat, content);
+						zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat, content);
 						if (itemid.Length > 10)
 						{
 							try
 							{
-								Guid_hash.Add(folderpath + "/" + subjectname + "-" + text + mailformat, itemid);
+								Guid_hash.Add(folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat, itemid);
 							}
 							catch (Exception)
 							{
@@ -1678,8 +1678,8 @@ namespace office365lib
 					{
 						try
 						{
-							zipFile.AddEntry(folderpath + "/" + subjectname + "-" + text + "-Extra Item" + mailformat, content);
-							Write_trace("Error in updating Zip with extra item" + ex4.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + "-Extra Item" + mailformat);
+							zipFile.AddEntry(folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item" + mailformat, content);
+							Write_trace("Error in updating Zip with extra item" + ex4.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + "-Extra Item" + mailformat);
 						}
 						catch (Exception)
 						{
@@ -1691,7 +1691,7 @@ namespace office365lib
 			}
 			catch (Exception ex5)
 			{
-				Write_trace("Error in updating Zip" + ex5.ToString() + " Path" + folderpath + "/" + subjectname + "-" + text + mailformat);
+				Write_trace("Error in updating Zip" + ex5.ToString() + " Path" + folderpath + "/" + subjectname + "-" + uniqueSuffix + mailformat);
 			}
 		}
 
@@ -1719,7 +1719,7 @@ namespace office365lib
 		{
 			ItemView itemView = new ItemView(100);
 			FindItemsResults<Item> findItemsResults = null;
-			int num = 0;
+			int offset = 0;
 			do
 			{
 				findItemsResults = Appointmentfol.FindItems(itemView);
@@ -1736,7 +1736,7 @@ namespace office365lib
 				if (serviceResponseCollection == null)
 				{
 					Write_trace("Enetred batchfailure update");
-					Exportonbatchfailure(ref service, ref Appointmentfol, num, destination, parentfolderdisplay);
+					Exportonbatchfailure(ref service, ref Appointmentfol, offset, destination, parentfolderdisplay);
 				}
 				else
 				{
@@ -1783,17 +1783,17 @@ namespace office365lib
 					}
 				}
 				itemView.Offset += findItemsResults.Items.Count;
-				num = itemView.Offset;
+				offset = itemView.Offset;
 			}
 			while (findItemsResults.MoreAvailable);
 			FindFoldersResults findFoldersResults = Appointmentfol.FindFolders(new FolderView(int.MaxValue));
 			foreach (Folder folder in findFoldersResults.Folders)
 			{
-				string text = destination + "//" + folder.DisplayName;
-				string text2 = parentfolderdisplay + "//" + folder.DisplayName;
+				string subfolderDestination = destination + "//" + folder.DisplayName;
+				string subfolderPath = parentfolderdisplay + "//" + folder.DisplayName;
 				Write_trace("Entered backup mails for folder" + folder.DisplayName);
-				write_todestination(destination, text2, folder.FolderClass.ToString());
-				RecursiveMIMEAppointment(ref service, folder, text, text2);
+				write_todestination(destination, subfolderPath, folder.FolderClass.ToString());
+				RecursiveMIMEAppointment(ref service, folder, subfolderDestination, subfolderPath);
 			}
 		}
 
@@ -1804,7 +1804,7 @@ namespace office365lib
 				_ = folder.FolderClass;
 				ItemView itemView = new ItemView(100);
 				FindItemsResults<Item> findItemsResults = null;
-				int num = 0;
+				int offset = 0;
 				do
 				{
 					findItemsResults = folder.FindItems(itemView);
@@ -1821,7 +1821,7 @@ namespace office365lib
 					if (serviceResponseCollection == null)
 					{
 						Write_trace("Enetred batchfailure update");
-						Exportonbatchfailure(ref service, ref folder, num, destination_folder, parentfolderdisplay);
+						Exportonbatchfailure(ref service, ref folder, offset, destination_folder, parentfolderdisplay);
 					}
 					else
 					{
@@ -1868,15 +1868,15 @@ namespace office365lib
 						}
 					}
 					itemView.Offset += findItemsResults.Items.Count;
-					num = itemView.Offset;
+					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
 				foreach (Folder folder2 in findFoldersResults.Folders)
 				{
-					string text = parentfolderdisplay + "/" + folder2.DisplayName;
-					Write_trace("Entered backup mails for folder" + text);
-					recursiveExportMAIL(ref service, folder2, destination_folder, text);
+					string subfolderPath = parentfolderdisplay + "/" + folder2.DisplayName;
+					Write_trace("Entered backup mails for folder" + subfolderPath);
+					recursiveExportMAIL(ref service, folder2, destination_folder, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -1891,7 +1891,7 @@ namespace office365lib
 			{
 				ItemView itemView = new ItemView(100);
 				FindItemsResults<Item> findItemsResults = null;
-				int num = 0;
+				int offset = 0;
 				do
 				{
 					findItemsResults = Contactfol.FindItems(itemView);
@@ -1908,7 +1908,7 @@ namespace office365lib
 					if (serviceResponseCollection == null)
 					{
 						Write_trace("Enetred batchfailure update");
-						Exportonbatchfailure(ref service, ref Contactfol, num, destination, parentfolder);
+						Exportonbatchfailure(ref service, ref Contactfol, offset, destination, parentfolder);
 					}
 					else
 					{
@@ -1955,16 +1955,16 @@ namespace office365lib
 						}
 					}
 					itemView.Offset += findItemsResults.Items.Count;
-					num = itemView.Offset;
+					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = Contactfol.FindFolders(new FolderView(int.MaxValue));
 				foreach (Folder folder in findFoldersResults.Folders)
 				{
-					string text = parentfolder + "//" + folder.DisplayName;
-					write_todestination(destination, text, folder.FolderClass.ToString());
-					Write_trace("Entered backup mails for folder" + text);
-					recursiveExportMIMEContact(ref service, folder, destination, text);
+					string subfolderPath = parentfolder + "//" + folder.DisplayName;
+					write_todestination(destination, subfolderPath, folder.FolderClass.ToString());
+					Write_trace("Entered backup mails for folder" + subfolderPath);
+					recursiveExportMIMEContact(ref service, folder, destination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -2026,10 +2026,10 @@ namespace office365lib
 				if (Guid_hash.Count > 0)
 				{
 					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-					int num = destination.LastIndexOf("\\");
-					if (num > 0)
+					int separatorIndex = destination.LastIndexOf("\\");
+					if (separatorIndex > 0)
 					{
-						FileStream fileStream = new FileStream(destination.Substring(0, num) + "\\Metadata.txt", FileMode.CreateNew, FileAccess.ReadWrite);
+						FileStream fileStream = new FileStream(destination.Substring(0, separatorIndex) + "\\Metadata.txt", FileMode.CreateNew, FileAccess.ReadWrite);
 						StreamWriter streamWriter = new StreamWriter(fileStream);
 						binaryFormatter.Serialize(streamWriter.BaseStream, Guid_hash);
 						streamWriter.Close();
@@ -2101,21 +2101,21 @@ namespace office365lib
 
 		public static Folder createfolder(string ewsFolderPath, string folderType, ref ExchangeService m_service)
 		{
-			string[] array = ewsFolderPath.Split('\\');
+			string[] folderNames = ewsFolderPath.Split('\\');
 			Folder folder = null;
 			Folder result = null;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < folderNames.Length; i++)
 			{
-				if (array[i] != "")
+				if (folderNames[i] != "")
 				{
 					if (i == 0)
 					{
-						folder = GetTopLevelFolder(array[i], folderType, ref m_service);
+						folder = GetTopLevelFolder(folderNames[i], folderType, ref m_service);
 						result = folder;
 					}
 					else
 					{
-						result = GetFolder(folder.Id, array[i], folderType, ref m_service);
+						result = GetFolder(folder.Id, folderNames[i], folderType, ref m_service);
 						folder = result;
 					}
 				}
@@ -2154,13 +2154,13 @@ namespace office365lib
 		{
 			try
 			{
-				string text = File.ReadAllText(filepath);
-				if (text.Length < 1)
+				string folderClass = File.ReadAllText(filepath);
+				if (folderClass.Length < 1)
 				{
-					text = "IPF.Note";
+					folderClass = "IPF.Note";
 				}
 				folderdisplayname = folderdisplayname.Replace("//", "\\");
-				checkforfolderid(folderdisplayname, text, ref obj_service, ref folder);
+				checkforfolderid(folderdisplayname, folderClass, ref obj_service, ref folder);
 			}
 			catch (Exception)
 			{
@@ -2392,14 +2392,14 @@ namespace office365lib
 								string companyList = item.FirstChild.Value.ToString();
 								if (companyList.Length > 0)
 								{
-									string[] array = Regex.Split(companyList, ";");
-									if (array.Length != 0)
+									string[] companies = Regex.Split(companyList, ";");
+									if (companies.Length != 0)
 									{
-										for (int i = 0; i < array.Length; i++)
+										for (int i = 0; i < companies.Length; i++)
 										{
-											if (array[i] != "")
+											if (companies[i] != "")
 											{
-												task.Companies.Add(array[i]);
+												task.Companies.Add(companies[i]);
 											}
 										}
 									}
@@ -2577,13 +2577,13 @@ namespace office365lib
 				string path2 = path;
 				Microsoft.Exchange.WebServices.Data.Task task = null;
 				string uniqueId = (string)Guid_restore[zipfilename];
-				bool flag = false;
+				bool foundExisting = false;
 				if (uniqueId != null)
 				{
 					try
 					{
 						task = Microsoft.Exchange.WebServices.Data.Task.Bind(service, new ItemId(uniqueId));
-						flag = true;
+						foundExisting = true;
 					}
 					catch (Exception)
 					{
@@ -2593,7 +2593,7 @@ namespace office365lib
 				{
 					task = new Microsoft.Exchange.WebServices.Data.Task(service);
 				}
-				if (!flag)
+				if (!foundExisting)
 				{
 					task = new Microsoft.Exchange.WebServices.Data.Task(service);
 				}
@@ -2632,13 +2632,13 @@ namespace office365lib
 				string path2 = path;
 				EmailMessage emailMessage = null;
 				string uniqueId = (string)Guid_restore[zipfilename];
-				bool flag = false;
+				bool foundExisting = false;
 				if (uniqueId != null)
 				{
 					try
 					{
 						emailMessage = EmailMessage.Bind(service, new ItemId(uniqueId));
-						flag = true;
+						foundExisting = true;
 					}
 					catch (Exception)
 					{
@@ -2648,7 +2648,7 @@ namespace office365lib
 				{
 					emailMessage = new EmailMessage(service);
 				}
-				if (!flag)
+				if (!foundExisting)
 				{
 					emailMessage = new EmailMessage(service);
 				}
@@ -2658,20 +2658,20 @@ namespace office365lib
 				}
 				using (FileStream fileStream = new FileStream(path2, FileMode.Open, FileAccess.Read))
 				{
-					byte[] array = new byte[fileStream.Length];
-					int num = (int)fileStream.Length;
-					int num2 = 0;
-					while (num > 0)
+					byte[] mimeBytes = new byte[fileStream.Length];
+					int bytesToRead = (int)fileStream.Length;
+					int bytesRead = 0;
+					while (bytesToRead > 0)
 					{
-						int num3 = fileStream.Read(array, num2, num);
-						if (num3 == 0)
+						int chunkLength = fileStream.Read(mimeBytes, bytesRead, bytesToRead);
+						if (chunkLength == 0)
 						{
 							break;
 						}
-						num2 += num3;
-						num -= num3;
+						bytesRead += chunkLength;
+						bytesToRead -= chunkLength;
 					}
-					emailMessage.MimeContent = new MimeContent("UTF-8", array);
+					emailMessage.MimeContent = new MimeContent("UTF-8", mimeBytes);
 				}
 				ExtendedPropertyDefinition propertyDefinition = new ExtendedPropertyDefinition(3591, MapiPropertyType.Integer);
 				emailMessage.SetExtendedProperty(propertyDefinition, 1);
@@ -2701,38 +2701,38 @@ namespace office365lib
 		{
 			try
 			{
-				string text = "";
-				string text2 = "";
-				string text3 = "";
-				string text4 = "";
-				string text5 = "";
-				string text6 = "";
-				string text7 = "";
-				string text8 = "";
-				string text9 = "";
-				string text10 = "";
-				string text11 = "";
+				string note = "";
+				string manager = "";
+				string surname = "";
+				string middleName = "";
+				string givenName = "";
+				string namePrefix = "";
+				string generation = "";
+				string homeFax = "";
+				string otherFax = "";
+				string pager = "";
+				string assistantPhone = "";
 				string item = "";
-				string text12 = "";
-				string text13 = "";
-				string text14 = "";
-				string text15 = "";
+				string callbackPhone = "";
+				string companyMainPhone = "";
+				string radioPhone = "";
+				string nickName = "";
 				string item2 = "";
-				string text16 = "";
-				string text17 = "";
+				string personalHomePage = "";
+				string assistantName = "";
 				string item3 = "";
-				string text18 = "";
-				string text19 = "";
-				string text20 = "";
-				string text21 = "";
-				string text22 = "";
-				string text23 = "";
-				string text24 = "";
-				string text25 = "";
+				string businessHomePage = "";
+				string telex = "";
+				string birthday = "";
+				string weddingAnniversary = "";
+				string imAddresses = "";
+				string businessFax = "";
+				string carPhone = "";
+				string otherTelephone = "";
 				using (StreamReader streamReader = new StreamReader(path))
 				{
 					Dictionary<ContactSchemaProperties, string> dictionary = new Dictionary<ContactSchemaProperties, string>();
-					bool flag = true;
+					bool restoreContact = true;
 					string line;
 					do
 					{
@@ -2741,8 +2741,8 @@ namespace office365lib
 						{
 							continue;
 						}
-						int num = line.IndexOf(":");
-						if (num < 0)
+						int colonIndex = line.IndexOf(":");
+						if (colonIndex < 0)
 						{
 							continue;
 						}
@@ -2750,15 +2750,15 @@ namespace office365lib
 						string propertyValue = null;
 						if ((!line.StartsWith("N:")) && (!line.StartsWith("N;LANGUAGE")))
 						{
-							propertyName = line.Substring(0, num);
-							propertyValue = line.Substring(num + 1);
+							propertyName = line.Substring(0, colonIndex);
+							propertyValue = line.Substring(colonIndex + 1);
 							if (propertyName.StartsWith("ADR;"))
 							{
-								string text29 = "";
-								text29 = streamReader.ReadLine();
-								if (!text29.StartsWith("LABEL;"))
+								string nextLine = "";
+								nextLine = streamReader.ReadLine();
+								if (!nextLine.StartsWith("LABEL;"))
 								{
-									propertyValue += text29;
+									propertyValue += nextLine;
 								}
 							}
 						}
@@ -2767,15 +2767,15 @@ namespace office365lib
 							try
 							{
 								propertyName = "Names";
-								propertyValue = line.Substring(num + 1);
-								string[] array = propertyValue.Split(';');
-								if (array.Length >= 2)
+								propertyValue = line.Substring(colonIndex + 1);
+								string[] nameParts = propertyValue.Split(';');
+								if (nameParts.Length >= 2)
 								{
-									text3 = array[0];
-									text5 = array[1];
-									text4 = array[2];
-									text6 = array[3];
-									text7 = array[4];
+									surname = nameParts[0];
+									givenName = nameParts[1];
+									middleName = nameParts[2];
+									namePrefix = nameParts[3];
+									generation = nameParts[4];
 								}
 							}
 							catch (Exception)
@@ -2784,23 +2784,23 @@ namespace office365lib
 						}
 						if (propertyName.StartsWith("NOTE"))
 						{
-							text = propertyValue;
+							note = propertyValue;
 						}
 						if (propertyName.StartsWith("TEL;TYPE=FAX"))
 						{
-							text9 = propertyValue;
+							otherFax = propertyValue;
 						}
 						else if (propertyName.StartsWith("EMAIL;TYPE=TLX"))
 						{
-							text19 = propertyValue;
+							telex = propertyValue;
 						}
 						else if (propertyName.StartsWith("TEL;TYPE=PAGER"))
 						{
-							text10 = propertyValue;
+							pager = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=ASSISTANT"))
 						{
-							text11 = propertyValue;
+							assistantPhone = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=TTYTDD"))
 						{
@@ -2808,15 +2808,15 @@ namespace office365lib
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=CALLBACK"))
 						{
-							text12 = propertyValue;
+							callbackPhone = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=COMPANY"))
 						{
-							text13 = propertyValue;
+							companyMainPhone = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=RADIO"))
 						{
-							text14 = propertyValue;
+							radioPhone = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-SPOUSE;TYPE=N"))
 						{
@@ -2824,37 +2824,37 @@ namespace office365lib
 						}
 						else if (propertyName.StartsWith("NICKNAME"))
 						{
-							text15 = propertyValue;
+							nickName = propertyValue;
 						}
 						else if (!propertyName.StartsWith("X-MS-INTERESTS"))
 						{
 							if (propertyName.StartsWith("URL;TYPE=HOME"))
 							{
-								text16 = propertyValue;
+								personalHomePage = propertyValue;
 							}
 							else if (propertyName.StartsWith("URL;TYPE=WORK"))
 							{
-								text18 = propertyValue;
+								businessHomePage = propertyValue;
 							}
 							else if (propertyName.StartsWith("BDAY;"))
 							{
-								text20 = propertyValue;
+								birthday = propertyValue;
 							}
 							else if (propertyName.StartsWith("X-MS-ANNIVERSARY;"))
 							{
-								text21 = propertyValue;
+								weddingAnniversary = propertyValue;
 							}
 							else if (propertyName.StartsWith("X-MS-MANAGER"))
 							{
-								text2 = propertyValue;
+								manager = propertyValue;
 							}
 							else if (propertyName.StartsWith("X-MS-ASSISTANT"))
 							{
-								text17 = propertyValue;
+								assistantName = propertyValue;
 							}
 							else if (propertyName.StartsWith("X-MS-IMADDRESS"))
 							{
-								text22 = propertyValue;
+								imAddresses = propertyValue;
 							}
 							else if (propertyName.StartsWith("TITLE"))
 							{
@@ -2862,19 +2862,19 @@ namespace office365lib
 							}
 							else if (propertyName.StartsWith("TEL;TYPE=WORK,FAX"))
 							{
-								text23 = propertyValue;
+								businessFax = propertyValue;
 							}
 							else if (propertyName.StartsWith("TEL;TYPE=CAR"))
 							{
-								text24 = propertyValue;
+								carPhone = propertyValue;
 							}
 							else if (propertyName.StartsWith("TEL;TYPE=VOICE"))
 							{
-								text25 = propertyValue;
+								otherTelephone = propertyValue;
 							}
 							else if (propertyName.StartsWith("TEL;TYPE=HOME,FAX"))
 							{
-								text8 = propertyValue;
+								homeFax = propertyValue;
 							}
 							else
 							{
@@ -2889,7 +2889,7 @@ namespace office365lib
 						}
 					}
 					while (line != null);
-					if (flag)
+					if (restoreContact)
 					{
 						string uniqueId = (string)Guid_restore[zipfilename];
 						Contact contact = null;
@@ -2909,37 +2909,37 @@ namespace office365lib
 							contact = new Contact(service);
 						}
 						contact.JobTitle = item3;
-						contact.AssistantName = text17;
-						contact.Manager = text2;
+						contact.AssistantName = assistantName;
+						contact.Manager = manager;
 						contact.FileAsMapping = FileAsMapping.SurnameCommaGivenName;
-						contact.Body = text;
-						contact.Surname = text3;
-						contact.GivenName = text5;
-						contact.MiddleName = text4;
-						contact.Generation = text7;
-						contact.PhoneNumbers[PhoneNumberKey.BusinessFax] = text23;
-						contact.PhoneNumbers[PhoneNumberKey.HomeFax] = text8;
-						contact.PhoneNumbers[PhoneNumberKey.CompanyMainPhone] = text13;
-						contact.PhoneNumbers[PhoneNumberKey.Callback] = text12;
-						contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = text11;
-						contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = text14;
+						contact.Body = note;
+						contact.Surname = surname;
+						contact.GivenName = givenName;
+						contact.MiddleName = middleName;
+						contact.Generation = generation;
+						contact.PhoneNumbers[PhoneNumberKey.BusinessFax] = businessFax;
+						contact.PhoneNumbers[PhoneNumberKey.HomeFax] = homeFax;
+						contact.PhoneNumbers[PhoneNumberKey.CompanyMainPhone] = companyMainPhone;
+						contact.PhoneNumbers[PhoneNumberKey.Callback] = callbackPhone;
+						contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assistantPhone;
+						contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioPhone;
 						contact.PhoneNumbers[PhoneNumberKey.TtyTddPhone] = item;
-						contact.PhoneNumbers[PhoneNumberKey.Pager] = text10;
-						contact.PhoneNumbers[PhoneNumberKey.Telex] = text19;
-						contact.PhoneNumbers[PhoneNumberKey.CarPhone] = text24;
-						contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = text25;
-						contact.PhoneNumbers[PhoneNumberKey.OtherFax] = text9;
-						contact.NickName = text15;
+						contact.PhoneNumbers[PhoneNumberKey.Pager] = pager;
+						contact.PhoneNumbers[PhoneNumberKey.Telex] = telex;
+						contact.PhoneNumbers[PhoneNumberKey.CarPhone] = carPhone;
+						contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherTelephone;
+						contact.PhoneNumbers[PhoneNumberKey.OtherFax] = otherFax;
+						contact.NickName = nickName;
 						contact.SpouseName = item2;
 						try
 						{
-							string text30 = dictionary[ContactSchemaProperties.OfficeLocation];
-							if (text30.Length > 0)
+							string officeLocation = dictionary[ContactSchemaProperties.OfficeLocation];
+							if (officeLocation.Length > 0)
 							{
 								try
 								{
 									ExtendedPropertyDefinition propertyDefinition = new ExtendedPropertyDefinition(14873, MapiPropertyType.String);
-									contact.SetExtendedProperty(propertyDefinition, text30);
+									contact.SetExtendedProperty(propertyDefinition, officeLocation);
 								}
 								catch (Exception)
 								{
@@ -2951,68 +2951,68 @@ namespace office365lib
 						}
 						try
 						{
-							contact.Birthday = Convert.ToDateTime(text20);
+							contact.Birthday = Convert.ToDateTime(birthday);
 						}
 						catch (Exception)
 						{
 						}
 						try
 						{
-							contact.WeddingAnniversary = Convert.ToDateTime(text21);
+							contact.WeddingAnniversary = Convert.ToDateTime(weddingAnniversary);
 						}
 						catch (Exception)
 						{
 						}
-						if (text18.Length > 0)
+						if (businessHomePage.Length > 0)
 						{
 							try
 							{
 								ExtendedPropertyDefinition propertyDefinition2 = new ExtendedPropertyDefinition(14929, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition2, text18);
+								contact.SetExtendedProperty(propertyDefinition2, businessHomePage);
 							}
 							catch (Exception)
 							{
 							}
 						}
-						if (text16.Length > 0)
+						if (personalHomePage.Length > 0)
 						{
 							try
 							{
 								ExtendedPropertyDefinition propertyDefinition3 = new ExtendedPropertyDefinition(14928, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition3, text16);
+								contact.SetExtendedProperty(propertyDefinition3, personalHomePage);
 							}
 							catch (Exception)
 							{
 							}
 						}
-						if (text22.Length > 0)
+						if (imAddresses.Length > 0)
 						{
 							try
 							{
-								if (text22.Contains(";"))
+								if (imAddresses.Contains(";"))
 								{
 									try
 									{
-										string[] array2 = text22.Split(new char[1]
+										string[] imAddressParts = imAddresses.Split(new char[1]
 										{
 											';'
 										}, StringSplitOptions.RemoveEmptyEntries);
-										if (array2.Length != 0)
+										if (imAddressParts.Length != 0)
 										{
-											if (array2.Length == 1)
+											if (imAddressParts.Length == 1)
 											{
-												contact.ImAddresses[ImAddressKey.ImAddress1] = array2[0];
+												contact.ImAddresses[ImAddressKey.ImAddress1] = imAddressParts[0];
 											}
-											if (array2.Length == 2)
+											if (imAddressParts.Length == 2)
 											{
-												contact.ImAddresses[ImAddressKey.ImAddress1] = array2[0];
-												contact.ImAddresses[ImAddressKey.ImAddress2] = array2[1];
+												contact.ImAddresses[ImAddressKey.ImAddress1] = imAddressParts[0];
+												contact.ImAddresses[ImAddressKey.ImAddress2] = imAddressParts[1];
 											}
-											if (array2.Length >= 3)
+											if (imAddressParts.Length >= 3)
 											{
-												contact.ImAddresses[ImAddressKey.ImAddress1] = array2[0];
-												contact.ImAddresses[ImAddressKey.ImAddress2] = array2[1];
-												contact.ImAddresses[ImAddressKey.ImAddress3] = array2[2];
+												contact.ImAddresses[ImAddressKey.ImAddress1] = imAddressParts[0];
+												contact.ImAddresses[ImAddressKey.ImAddress2] = imAddressParts[1];
+												contact.ImAddresses[ImAddressKey.ImAddress3] = imAddressParts[2];
 											}
 										}
 									}
@@ -3022,19 +3022,19 @@ namespace office365lib
 								}
 								else
 								{
-									contact.ImAddresses[ImAddressKey.ImAddress1] = text22;
+									contact.ImAddresses[ImAddressKey.ImAddress1] = imAddresses;
 								}
 							}
 							catch (Exception)
 							{
 							}
 						}
-						if (text6.Length > 0)
+						if (namePrefix.Length > 0)
 						{
 							try
 							{
 								ExtendedPropertyDefinition propertyDefinition4 = new ExtendedPropertyDefinition(14917, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition4, text6);
+								contact.SetExtendedProperty(propertyDefinition4, namePrefix);
 							}
 							catch (Exception)
 							{
@@ -3054,24 +3054,24 @@ namespace office365lib
 			try
 			{
 				Appointment appointment = null;
-				string text = "";
-				string text2 = "";
+				string requiredAttendees = "";
+				string optionalAttendees = "";
 				try
 				{
 					if (attendeee_result.Length > 0)
 					{
-						string[] array = Regex.Split(attendeee_result, Environment.NewLine);
-						if (array.Length != 0)
+						string[] attendeeLines = Regex.Split(attendeee_result, Environment.NewLine);
+						if (attendeeLines.Length != 0)
 						{
-							for (int i = 0; i < array.Length; i++)
+							for (int i = 0; i < attendeeLines.Length; i++)
 							{
-								if (array[i].Contains("Required ="))
+								if (attendeeLines[i].Contains("Required ="))
 								{
-									text = array[i].Substring(10);
+									requiredAttendees = attendeeLines[i].Substring(10);
 								}
-								if (array[i].Contains("Optional ="))
+								if (attendeeLines[i].Contains("Optional ="))
 								{
-									text2 = array[i].Substring(10);
+									optionalAttendees = attendeeLines[i].Substring(10);
 								}
 							}
 						}
@@ -3081,13 +3081,13 @@ namespace office365lib
 				{
 				}
 				string uniqueId = (string)Guid_restore[zipfilename];
-				bool flag = false;
+				bool foundExisting = false;
 				if (uniqueId != null)
 				{
 					try
 					{
 						appointment = Appointment.Bind(service, new ItemId(uniqueId));
-						flag = true;
+						foundExisting = true;
 					}
 					catch (Exception)
 					{
@@ -3097,39 +3097,39 @@ namespace office365lib
 				{
 					appointment = new Appointment(service);
 				}
-				if (!flag)
+				if (!foundExisting)
 				{
 					appointment = new Appointment(service);
 				}
 				using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
 				{
-					byte[] array2 = new byte[fileStream.Length];
-					int num = (int)fileStream.Length;
-					int num2 = 0;
-					while (num > 0)
+					byte[] mimeBytes = new byte[fileStream.Length];
+					int bytesToRead = (int)fileStream.Length;
+					int bytesRead = 0;
+					while (bytesToRead > 0)
 					{
-						int num3 = fileStream.Read(array2, num2, num);
-						if (num3 == 0)
+						int chunkLength = fileStream.Read(mimeBytes, bytesRead, bytesToRead);
+						if (chunkLength == 0)
 						{
 							break;
 						}
-						num2 += num3;
-						num -= num3;
+						bytesRead += chunkLength;
+						bytesToRead -= chunkLength;
 					}
-					appointment.MimeContent = new MimeContent("UTF-8", array2);
+					appointment.MimeContent = new MimeContent("UTF-8", mimeBytes);
 				}
-				if (text.Length > 0)
+				if (requiredAttendees.Length > 0)
 				{
 					try
 					{
-						string[] array3 = Regex.Split(text, ";");
-						if (array3.Length != 0)
+						string[] requiredAddresses = Regex.Split(requiredAttendees, ";");
+						if (requiredAddresses.Length != 0)
 						{
-							for (int j = 0; j < array3.Length; j++)
+							for (int j = 0; j < requiredAddresses.Length; j++)
 							{
-								if (array3[j] != "")
+								if (requiredAddresses[j] != "")
 								{
-									appointment.RequiredAttendees.Add(array3[j]);
+									appointment.RequiredAttendees.Add(requiredAddresses[j]);
 								}
 							}
 						}
@@ -3138,18 +3138,18 @@ namespace office365lib
 					{
 					}
 				}
-				if (text2.Length > 0)
+				if (optionalAttendees.Length > 0)
 				{
 					try
 					{
-						string[] array4 = Regex.Split(text2, ";");
-						if (array4.Length != 0)
+						string[] optionalAddresses = Regex.Split(optionalAttendees, ";");
+						if (optionalAddresses.Length != 0)
 						{
-							for (int k = 0; k < array4.Length; k++)
+							for (int k = 0; k < optionalAddresses.Length; k++)
 							{
-								if (array4[k] != "")
+								if (optionalAddresses[k] != "")
 								{
-									appointment.OptionalAttendees.Add(array4[k]);
+									appointment.OptionalAttendees.Add(optionalAddresses[k]);
 								}
 							}
 						}
@@ -3183,22 +3183,22 @@ namespace office365lib
 		{
 			try
 			{
-				string text;
+				string extension;
 				FolderId folder2 = folder.Id;
-				text = Path.GetExtension(destinationfile);
-				if (text == ".ics")
+				extension = Path.GetExtension(destinationfile);
+				if (extension == ".ics")
 				{
 					uploaditemappointment(ref obj_service, ref folder2, destinationfile, zipfile, attendee_task);
 				}
-				else if (text == ".vcf")
+				else if (extension == ".vcf")
 				{
 					uploaditemcontact(ref obj_service, ref folder2, destinationfile, zipfile);
 				}
-				else if (text == ".task")
+				else if (extension == ".task")
 				{
 					uploaditemtask(ref obj_service, ref folder2, destinationfile, zipfile, attendee_task);
 				}
-				else if (text == ".eml")
+				else if (extension == ".eml")
 				{
 					uploaditemmail(ref obj_service, ref folder2, destinationfile, zipfile);
 				}
@@ -3292,28 +3292,28 @@ namespace office365lib
 		public bool checkforcancel(string filename, bool termcomp)
 		{
 			bool result = false;
-			string text = filepath_trace;
-			if (text.Length < 1)
+			string cancelFilePath = filepath_trace;
+			if (cancelFilePath.Length < 1)
 			{
-				text = get_iblocalpath();
+				cancelFilePath = get_iblocalpath();
 			}
 			if (!termcomp)
 			{
-				text += "\\sch_term_office365.txt";
+				cancelFilePath += "\\sch_term_office365.txt";
 				try
 				{
-					StreamReader streamReader = new StreamReader(text, Encoding.ASCII);
+					StreamReader streamReader = new StreamReader(cancelFilePath, Encoding.ASCII);
 					if (streamReader != null)
 					{
-						string text2 = streamReader.ReadLine();
-						if (text2 == "3")
+						string cancelStatus = streamReader.ReadLine();
+						if (cancelStatus == "3")
 						{
-							Write_trace("filepath for cancel " + text2);
+							Write_trace("filepath for cancel " + cancelStatus);
 							result = true;
 						}
 						else
 						{
-							Write_trace("filepath for cancel " + text2);
+							Write_trace("filepath for cancel " + cancelStatus);
 							result = false;
 						}
 						streamReader.Close();
@@ -3371,13 +3371,13 @@ namespace office365lib
 					Verb = "runas",
 					WindowStyle = ProcessWindowStyle.Hidden
 				});
-				int num = 0;
+				int secondsSinceCheck = 0;
 				do
 				{
 					Thread.Sleep(1000);
-					if (num == 60)
+					if (secondsSinceCheck == 60)
 					{
-						num = 0;
+						secondsSinceCheck = 0;
 						if (checkforcancel("", termcomp: false))
 						{
 							process.Kill();
@@ -3385,10 +3385,10 @@ namespace office365lib
 							break;
 						}
 					}
-					num++;
+					secondsSinceCheck++;
 				}
 				while (!process.HasExited);
-				string text2 = "";
+				string errorCode = "";
 				try
 				{
 					string path = get_iblocalpath();
@@ -3398,8 +3398,8 @@ namespace office365lib
 						StreamReader streamReader = new StreamReader(path);
 						if (streamReader != null)
 						{
-							Write_trace("error code" + text2);
-							text2 = streamReader.ReadToEnd();
+							Write_trace("error code" + errorCode);
+							errorCode = streamReader.ReadToEnd();
 							streamReader.Close();
 						}
 					}
@@ -3407,7 +3407,7 @@ namespace office365lib
 				catch (Exception)
 				{
 				}
-				if (text2.Contains("3"))
+				if (errorCode.Contains("3"))
 				{
 					result = false;
 				}
@@ -3495,12 +3495,12 @@ namespace office365lib
 				case "WORK":
 				case "WORK,PREF":
 				{
-					string[] array = keyValue.Split(';');
-					if (array.Length >= 1)
+					string[] workParts = keyValue.Split(';');
+					if (workParts.Length >= 1)
 					{
-						contactInfo.Add(ContactSchemaProperties.OfficeLocation, array[1]);
+						contactInfo.Add(ContactSchemaProperties.OfficeLocation, workParts[1]);
 					}
-					ContactSchemaProperties[] array2 = new ContactSchemaProperties[5]
+					ContactSchemaProperties[] workKeys = new ContactSchemaProperties[5]
 					{
 						ContactSchemaProperties.BusinessAddressStreet,
 						ContactSchemaProperties.BusinessAddressCity,
@@ -3508,17 +3508,17 @@ namespace office365lib
 						ContactSchemaProperties.BusinessAddressPostalCode,
 						ContactSchemaProperties.BusinessAddressCountryOrRegion
 					};
-					for (int k = 2; k < array.Length; k++)
+					for (int k = 2; k < workParts.Length; k++)
 					{
-						contactInfo.Add(array2[k - 2], array[k]);
+						contactInfo.Add(workKeys[k - 2], workParts[k]);
 					}
 					break;
 				}
 				case "HOME":
 				case "HOME,PREF":
 				{
-					string[] array3 = keyValue.Split(';');
-					ContactSchemaProperties[] array4 = new ContactSchemaProperties[5]
+					string[] homeParts = keyValue.Split(';');
+					ContactSchemaProperties[] homeKeys = new ContactSchemaProperties[5]
 					{
 						ContactSchemaProperties.HomeAddressStreet,
 						ContactSchemaProperties.HomeAddressCity,
@@ -3526,16 +3526,16 @@ namespace office365lib
 						ContactSchemaProperties.HomeAddressPostalCode,
 						ContactSchemaProperties.HomeAddressCountryOrRegion
 					};
-					for (int j = 2; j < array3.Length; j++)
+					for (int j = 2; j < homeParts.Length; j++)
 					{
-						contactInfo.Add(array4[j - 2], array3[j]);
+						contactInfo.Add(homeKeys[j - 2], homeParts[j]);
 					}
 					break;
 				}
 				case "POSTAL":
 				{
-					string[] array5 = keyValue.Split(';');
-					ContactSchemaProperties[] array6 = new ContactSchemaProperties[5]
+					string[] postalParts = keyValue.Split(';');
+					ContactSchemaProperties[] postalKeys = new ContactSchemaProperties[5]
 					{
 						ContactSchemaProperties.OtherAddressStreet,
 						ContactSchemaProperties.OtherAddressCity,
@@ -3543,9 +3543,9 @@ namespace office365lib
 						ContactSchemaProperties.OtherAddressPostalCode,
 						ContactSchemaProperties.OtherAddressCountryOrRegion
 					};
-					for (int i = 2; i < array5.Length; i++)
+					for (int i = 2; i < postalParts.Length; i++)
 					{
-						contactInfo.Add(array6[i - 2], array5[i]);
+						contactInfo.Add(postalKeys[i - 2], postalParts[i]);
 					}
 					break;
 				}
@@ -3579,41 +3579,41 @@ namespace office365lib
 				{
 					stringBuilder.Append(keyvalue.Trim());
 				}
-				string text = reader.ReadLine();
-				bool flag = false;
-				long num = 0L;
-				while (!text.Contains(":"))
+				string line = reader.ReadLine();
+				bool foundNextProperty = false;
+				long nextPropertyPosition = 0L;
+				while (!line.Contains(":"))
 				{
-					stringBuilder.Append(text.Trim());
-					text = reader.ReadLine();
-					if (text.Contains(":"))
+					stringBuilder.Append(line.Trim());
+					line = reader.ReadLine();
+					if (line.Contains(":"))
 					{
-						flag = true;
-						num = reader.BaseStream.Position;
+						foundNextProperty = true;
+						nextPropertyPosition = reader.BaseStream.Position;
 						reader.BaseStream.Seek(0L, SeekOrigin.Begin);
 						reader.BaseStream.Seek(0L, SeekOrigin.Begin);
 						reader.DiscardBufferedData();
-						string text2 = reader.ReadToEnd();
-						if (text2.Length > 0)
+						string fileText = reader.ReadToEnd();
+						if (fileText.Length > 0)
 						{
-							long num2 = text2.IndexOf(text, 0);
-							if (num2 > 0)
+							long lineIndex = fileText.IndexOf(line, 0);
+							if (lineIndex > 0)
 							{
-								num = num2;
+								nextPropertyPosition = lineIndex;
 							}
-							flag = true;
+							foundNextProperty = true;
 						}
 					}
 				}
-				if (flag)
+				if (foundNextProperty)
 				{
 					try
 					{
-						text = "";
-						if (num > 0)
+						line = "";
+						if (nextPropertyPosition > 0)
 						{
 							reader.DiscardBufferedData();
-							reader.BaseStream.Seek(num, SeekOrigin.Begin);
+							reader.BaseStream.Seek(nextPropertyPosition, SeekOrigin.Begin);
 						}
 					}
 					catch (Exception)
@@ -3731,18 +3731,18 @@ namespace office365lib
 						{
 							return true;
 						}
-						string text = "";
+						string problemSummary = "";
 						foreach (uint item in arrayList)
 						{
-							string text2 = (string)problem2text_[item];
-							if (text2 == null)
+							string problemText = (string)problem2text_[item];
+							if (problemText == null)
 							{
-								text2 = "Unknown problem";
+								problemText = "Unknown problem";
 							}
-							text = text + "* " + text2 + "\n\n";
+							problemSummary = problemSummary + "* " + problemText + "\n\n";
 						}
 						request2problems_.Remove(request);
-						Console.WriteLine("There were one or more problems with the server certificate:\n\n" + text);
+						Console.WriteLine("There were one or more problems with the server certificate:\n\n" + problemSummary);
 						return true;
 					}
 					ArrayList arrayList2 = (ArrayList)request2problems_[request];
