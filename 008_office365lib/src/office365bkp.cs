@@ -43,8 +43,8 @@ namespace office365lib
 		private static void CreateContact(ExchangeService service, Dictionary<ContactSchemaProperties, string> contactInfo, FolderId folderid, ref Contact newContact, string zipfilename = "")
 		{
 			PhysicalAddressEntry physicalAddressEntry = null;
-			PhysicalAddressEntry physicalAddressEntry2 = null;
-			PhysicalAddressEntry physicalAddressEntry3 = null;
+			PhysicalAddressEntry homeAddressEntry = null;
+			PhysicalAddressEntry otherAddressEntry = null;
 			foreach (ContactSchemaProperties item in contactInfo.Keys)
 			{
 				switch (item)
@@ -102,22 +102,22 @@ namespace office365lib
 				case ContactSchemaProperties.HomeAddressState:
 				case ContactSchemaProperties.HomeAddressPostalCode:
 				case ContactSchemaProperties.HomeAddressCountryOrRegion:
-					if (physicalAddressEntry2 == null)
+					if (homeAddressEntry == null)
 					{
-						physicalAddressEntry2 = new PhysicalAddressEntry();
+						homeAddressEntry = new PhysicalAddressEntry();
 					}
-					SetContactDetails.SetAddress(item, contactInfo[item], physicalAddressEntry2);
+					SetContactDetails.SetAddress(item, contactInfo[item], homeAddressEntry);
 					break;
 				case ContactSchemaProperties.OtherAddressStreet:
 				case ContactSchemaProperties.OtherAddressCity:
 				case ContactSchemaProperties.OtherAddressState:
 				case ContactSchemaProperties.OtherAddressPostalCode:
 				case ContactSchemaProperties.OtherAddressCountryOrRegion:
-					if (physicalAddressEntry3 == null)
+					if (otherAddressEntry == null)
 					{
-						physicalAddressEntry3 = new PhysicalAddressEntry();
+						otherAddressEntry = new PhysicalAddressEntry();
 					}
-					SetContactDetails.SetAddress(item, contactInfo[item], physicalAddressEntry3);
+					SetContactDetails.SetAddress(item, contactInfo[item], otherAddressEntry);
 					break;
 				case ContactSchemaProperties.BusinessPhone:
 					newContact.PhoneNumbers[PhoneNumberKey.BusinessPhone] = contactInfo[item];
@@ -146,13 +146,13 @@ namespace office365lib
 			{
 				newContact.PhysicalAddresses[PhysicalAddressKey.Business] = physicalAddressEntry;
 			}
-			if (physicalAddressEntry2 != null)
+			if (homeAddressEntry != null)
 			{
-				newContact.PhysicalAddresses[PhysicalAddressKey.Home] = physicalAddressEntry2;
+				newContact.PhysicalAddresses[PhysicalAddressKey.Home] = homeAddressEntry;
 			}
-			if (physicalAddressEntry3 != null)
+			if (otherAddressEntry != null)
 			{
-				newContact.PhysicalAddresses[PhysicalAddressKey.Other] = physicalAddressEntry3;
+				newContact.PhysicalAddresses[PhysicalAddressKey.Other] = otherAddressEntry;
 			}
 			newContact.FileAsMapping = FileAsMapping.SurnameGivenNameMiddleSuffix;
 			try
@@ -727,11 +727,11 @@ namespace office365lib
 					offset = itemView.Offset;
 				}
 				while (findItemsResults.MoreAvailable);
-				foreach (Folder folder2 in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
+				foreach (Folder subfolder in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
 				{
-					string subfolderPath = folder.DisplayName + "//" + folder2.DisplayName;
-					write_todestination(destination, subfolderPath, folder2.FolderClass);
-					recursiveExporttaskITEM(ref service, folder2, destination, subfolderPath);
+					string subfolderPath = folder.DisplayName + "//" + subfolder.DisplayName;
+					write_todestination(destination, subfolderPath, subfolder.FolderClass);
+					recursiveExporttaskITEM(ref service, subfolder, destination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -792,8 +792,8 @@ namespace office365lib
 							{
 								try
 								{
-									EmailMessage emailMessage2 = (EmailMessage)item2;
-									writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination, folderid.DisplayName, "", item2.Id.UniqueId);
+									EmailMessage otherMessage = (EmailMessage)item2;
+									writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination, folderid.DisplayName, "", item2.Id.UniqueId);
 								}
 								catch (Exception)
 								{
@@ -810,12 +810,12 @@ namespace office365lib
 				offset = itemView.Offset;
 			}
 			while (findItemsResults.MoreAvailable);
-			foreach (Folder folder2 in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
+			foreach (Folder subfolder in folder.FindFolders(new FolderView(int.MaxValue)).Folders)
 			{
-				string subfolderPath = folder.DisplayName + "/" + folder2.DisplayName;
-				write_todestination(destination, subfolderPath, folder2.FolderClass);
-				Write_trace("Entered backup mails for folder" + folder2.DisplayName);
-				recursiveExportMIMEContact(ref service, folder2, destination, subfolderPath);
+				string subfolderPath = folder.DisplayName + "/" + subfolder.DisplayName;
+				write_todestination(destination, subfolderPath, subfolder.FolderClass);
+				Write_trace("Entered backup mails for folder" + subfolder.DisplayName);
+				recursiveExportMIMEContact(ref service, subfolder, destination, subfolderPath);
 			}
 		}
 
@@ -850,8 +850,8 @@ namespace office365lib
 				count = appointment.OptionalAttendees.Count;
 				for (int j = 0; j < count; j++)
 				{
-					string address2 = appointment.OptionalAttendees[j].Address;
-					optionalAttendees = optionalAttendees + ";" + address2;
+					string optionalAttendeeAddress = appointment.OptionalAttendees[j].Address;
+					optionalAttendees = optionalAttendees + ";" + optionalAttendeeAddress;
 				}
 				attendees = attendees + "Optional =" + optionalAttendees + Environment.NewLine;
 				props = new PropertySet(ItemSchema.MimeContent, ItemSchema.Id);
@@ -904,8 +904,8 @@ namespace office365lib
 					if (task.DueDate.HasValue)
 					{
 						xml += "<duedate>";
-						DateTime dateTime2 = Convert.ToDateTime(task.DueDate);
-						xml = xml + dateTime2.ToString() + "</duedate>";
+						DateTime dueDate = Convert.ToDateTime(task.DueDate);
+						xml = xml + dueDate.ToString() + "</duedate>";
 					}
 				}
 				catch (Exception)
@@ -1246,8 +1246,8 @@ namespace office365lib
 						try
 						{
 							propertySet = new PropertySet(ItemSchema.MimeContent, ItemSchema.Subject, ItemSchema.ItemClass);
-							EmailMessage emailMessage2 = EmailMessage.Bind(service, item2.Id, propertySet);
-							writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination_folder, folderpath, "", item2.Id.UniqueId);
+							EmailMessage otherMessage = EmailMessage.Bind(service, item2.Id, propertySet);
+							writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination_folder, folderpath, "", item2.Id.UniqueId);
 						}
 						catch (Exception)
 						{
@@ -1323,8 +1323,8 @@ namespace office365lib
 								{
 									try
 									{
-										EmailMessage emailMessage2 = (EmailMessage)item2;
-										writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination_folder, folder.DisplayName, "", item2.Id.UniqueId);
+										EmailMessage otherMessage = (EmailMessage)item2;
+										writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination_folder, folder.DisplayName, "", item2.Id.UniqueId);
 									}
 									catch (Exception)
 									{
@@ -1343,14 +1343,14 @@ namespace office365lib
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
-				foreach (Folder folder2 in findFoldersResults.Folders)
+				foreach (Folder subfolder in findFoldersResults.Folders)
 				{
 					string folderClass = "";
-					folderClass = folder2.FolderClass;
+					folderClass = subfolder.FolderClass;
 					string subfolderDestination = destination_folder;
-					string subfolderPath = folder.DisplayName + "/" + folder2.DisplayName;
+					string subfolderPath = folder.DisplayName + "/" + subfolder.DisplayName;
 					write_todestination(destination_folder, subfolderPath, folderClass);
-					recursiveExportMAIL(ref service, folder2, subfolderDestination, subfolderPath);
+					recursiveExportMAIL(ref service, subfolder, subfolderDestination, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -1411,8 +1411,8 @@ namespace office365lib
 							{
 								try
 								{
-									EmailMessage emailMessage2 = (EmailMessage)item2;
-									writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination, folder.DisplayName, "", item2.Id.UniqueId);
+									EmailMessage otherMessage = (EmailMessage)item2;
+									writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination, folder.DisplayName, "", item2.Id.UniqueId);
 								}
 								catch (Exception)
 								{
@@ -1431,12 +1431,12 @@ namespace office365lib
 			}
 			while (findItemsResults.MoreAvailable);
 			FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
-			foreach (Folder folder2 in findFoldersResults.Folders)
+			foreach (Folder subfolder in findFoldersResults.Folders)
 			{
-				string subfolderPath = folder.DisplayName + "//" + folder2.DisplayName;
-				write_todestination(destination, subfolderPath, folder2.FolderClass.ToString());
-				Write_trace("Entered backup mails for folder" + folder2.DisplayName);
-				RecursiveMIMEAppointment(ref service, folder2, destination, subfolderPath);
+				string subfolderPath = folder.DisplayName + "//" + subfolder.DisplayName;
+				write_todestination(destination, subfolderPath, subfolder.FolderClass.ToString());
+				Write_trace("Entered backup mails for folder" + subfolder.DisplayName);
+				RecursiveMIMEAppointment(ref service, subfolder, destination, subfolderPath);
 			}
 		}
 
@@ -1767,8 +1767,8 @@ namespace office365lib
 							{
 								try
 								{
-									EmailMessage emailMessage2 = (EmailMessage)item2;
-									writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination, parentfolderdisplay, "", item2.Id.UniqueId);
+									EmailMessage otherMessage = (EmailMessage)item2;
+									writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination, parentfolderdisplay, "", item2.Id.UniqueId);
 								}
 								catch (Exception)
 								{
@@ -1852,8 +1852,8 @@ namespace office365lib
 								{
 									try
 									{
-										EmailMessage emailMessage2 = (EmailMessage)item2;
-										writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination_folder, parentfolderdisplay, "", item2.Id.UniqueId);
+										EmailMessage otherMessage = (EmailMessage)item2;
+										writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination_folder, parentfolderdisplay, "", item2.Id.UniqueId);
 									}
 									catch (Exception)
 									{
@@ -1872,11 +1872,11 @@ namespace office365lib
 				}
 				while (findItemsResults.MoreAvailable);
 				FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
-				foreach (Folder folder2 in findFoldersResults.Folders)
+				foreach (Folder subfolder in findFoldersResults.Folders)
 				{
-					string subfolderPath = parentfolderdisplay + "/" + folder2.DisplayName;
+					string subfolderPath = parentfolderdisplay + "/" + subfolder.DisplayName;
 					Write_trace("Entered backup mails for folder" + subfolderPath);
-					recursiveExportMAIL(ref service, folder2, destination_folder, subfolderPath);
+					recursiveExportMAIL(ref service, subfolder, destination_folder, subfolderPath);
 				}
 			}
 			catch (Exception ex4)
@@ -1939,8 +1939,8 @@ namespace office365lib
 								{
 									try
 									{
-										EmailMessage emailMessage2 = (EmailMessage)item2;
-										writemailbytearray(emailMessage2.MimeContent.Content, emailMessage2.Subject, ".eml", destination, parentfolder, "", item2.Id.UniqueId);
+										EmailMessage otherMessage = (EmailMessage)item2;
+										writemailbytearray(otherMessage.MimeContent.Content, otherMessage.Subject, ".eml", destination, parentfolder, "", item2.Id.UniqueId);
 									}
 									catch (Exception ex2)
 									{
@@ -2018,10 +2018,10 @@ namespace office365lib
 				FindFoldersResults findFoldersResults = folder.FindFolders(new FolderView(int.MaxValue));
 				foreach (Folder item in findFoldersResults)
 				{
-					Folder folder2 = item;
+					Folder mailboxFolder = item;
 					_ = item.Id;
 					Write_trace("Entered backup mails for folder" + item.DisplayName);
-					backupEWSmails(ref service, ref folder2, destination);
+					backupEWSmails(ref service, ref mailboxFolder, destination);
 				}
 				if (Guid_hash.Count > 0)
 				{
@@ -2054,14 +2054,14 @@ namespace office365lib
 				{
 					return item;
 				}
-				Folder folder2 = new Folder(m_exchangeService);
-				folder2.DisplayName = folderName;
-				folder2.FolderClass = folderType;
+				Folder newFolder = new Folder(m_exchangeService);
+				newFolder.DisplayName = folderName;
+				newFolder.FolderClass = folderType;
 				try
 				{
-					folder2.Save(parentFolderId);
-					_ = folder2.Id;
-					return folder2;
+					newFolder.Save(parentFolderId);
+					_ = newFolder.Id;
+					return newFolder;
 				}
 				catch (Exception ex)
 				{
@@ -2083,14 +2083,14 @@ namespace office365lib
 			{
 				return item;
 			}
-			Folder folder2 = new Folder(m_exchangeService);
-			folder2.DisplayName = folderName;
-			folder2.FolderClass = folderType;
+			Folder newFolder = new Folder(m_exchangeService);
+			newFolder.DisplayName = folderName;
+			newFolder.FolderClass = folderType;
 			try
 			{
-				folder2.Save(WellKnownFolderName.MsgFolderRoot);
-				_ = folder2.Id;
-				return folder2;
+				newFolder.Save(WellKnownFolderName.MsgFolderRoot);
+				_ = newFolder.Id;
+				return newFolder;
 			}
 			catch (Exception ex)
 			{
@@ -2127,22 +2127,22 @@ namespace office365lib
 		{
 			try
 			{
-				Folder folder2 = null;
+				Folder cachedFolder = null;
 				try
 				{
-					folder2 = (Folder)folderhash[folderpath];
+					cachedFolder = (Folder)folderhash[folderpath];
 				}
 				catch (Exception)
 				{
 				}
-				if (folder2 == null)
+				if (cachedFolder == null)
 				{
 					folder = createfolder(folderpath, folderType, ref service_local);
 					folderhash.Add(folderpath, folder);
 				}
 				else
 				{
-					folder = folder2;
+					folder = cachedFolder;
 				}
 			}
 			catch (Exception)
@@ -2574,7 +2574,7 @@ namespace office365lib
 		{
 			try
 			{
-				string path2 = path;
+				string taskFilePath = path;
 				Microsoft.Exchange.WebServices.Data.Task task = null;
 				string uniqueId = (string)Guid_restore[zipfilename];
 				bool foundExisting = false;
@@ -2597,7 +2597,7 @@ namespace office365lib
 				{
 					task = new Microsoft.Exchange.WebServices.Data.Task(service);
 				}
-				uuploadtaskattachment(ref task, path2);
+				uuploadtaskattachment(ref task, taskFilePath);
 				if (taskprop.Length > 0)
 				{
 					create_task(ref task, taskprop);
@@ -2629,7 +2629,7 @@ namespace office365lib
 		{
 			try
 			{
-				string path2 = path;
+				string mailFilePath = path;
 				EmailMessage emailMessage = null;
 				string uniqueId = (string)Guid_restore[zipfilename];
 				bool foundExisting = false;
@@ -2656,7 +2656,7 @@ namespace office365lib
 				{
 					return;
 				}
-				using (FileStream fileStream = new FileStream(path2, FileMode.Open, FileAccess.Read))
+				using (FileStream fileStream = new FileStream(mailFilePath, FileMode.Open, FileAccess.Read))
 				{
 					byte[] mimeBytes = new byte[fileStream.Length];
 					int bytesToRead = (int)fileStream.Length;
@@ -2712,15 +2712,15 @@ namespace office365lib
 				string otherFax = "";
 				string pager = "";
 				string assistantPhone = "";
-				string item = "";
+				string ttyTddPhone = "";
 				string callbackPhone = "";
 				string companyMainPhone = "";
 				string radioPhone = "";
 				string nickName = "";
-				string item2 = "";
+				string spouseName = "";
 				string personalHomePage = "";
 				string assistantName = "";
-				string item3 = "";
+				string jobTitle = "";
 				string businessHomePage = "";
 				string telex = "";
 				string birthday = "";
@@ -2804,7 +2804,7 @@ namespace office365lib
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=TTYTDD"))
 						{
-							item = propertyValue;
+							ttyTddPhone = propertyValue;
 						}
 						else if (propertyName.StartsWith("X-MS-TEL;TYPE=CALLBACK"))
 						{
@@ -2820,7 +2820,7 @@ namespace office365lib
 						}
 						else if (propertyName.StartsWith("X-MS-SPOUSE;TYPE=N"))
 						{
-							item2 = propertyValue;
+							spouseName = propertyValue;
 						}
 						else if (propertyName.StartsWith("NICKNAME"))
 						{
@@ -2858,7 +2858,7 @@ namespace office365lib
 							}
 							else if (propertyName.StartsWith("TITLE"))
 							{
-								item3 = propertyValue;
+								jobTitle = propertyValue;
 							}
 							else if (propertyName.StartsWith("TEL;TYPE=WORK,FAX"))
 							{
@@ -2908,7 +2908,7 @@ namespace office365lib
 						{
 							contact = new Contact(service);
 						}
-						contact.JobTitle = item3;
+						contact.JobTitle = jobTitle;
 						contact.AssistantName = assistantName;
 						contact.Manager = manager;
 						contact.FileAsMapping = FileAsMapping.SurnameCommaGivenName;
@@ -2923,14 +2923,14 @@ namespace office365lib
 						contact.PhoneNumbers[PhoneNumberKey.Callback] = callbackPhone;
 						contact.PhoneNumbers[PhoneNumberKey.AssistantPhone] = assistantPhone;
 						contact.PhoneNumbers[PhoneNumberKey.RadioPhone] = radioPhone;
-						contact.PhoneNumbers[PhoneNumberKey.TtyTddPhone] = item;
+						contact.PhoneNumbers[PhoneNumberKey.TtyTddPhone] = ttyTddPhone;
 						contact.PhoneNumbers[PhoneNumberKey.Pager] = pager;
 						contact.PhoneNumbers[PhoneNumberKey.Telex] = telex;
 						contact.PhoneNumbers[PhoneNumberKey.CarPhone] = carPhone;
 						contact.PhoneNumbers[PhoneNumberKey.OtherTelephone] = otherTelephone;
 						contact.PhoneNumbers[PhoneNumberKey.OtherFax] = otherFax;
 						contact.NickName = nickName;
-						contact.SpouseName = item2;
+						contact.SpouseName = spouseName;
 						try
 						{
 							string officeLocation = dictionary[ContactSchemaProperties.OfficeLocation];
@@ -2967,8 +2967,8 @@ namespace office365lib
 						{
 							try
 							{
-								ExtendedPropertyDefinition propertyDefinition2 = new ExtendedPropertyDefinition(14929, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition2, businessHomePage);
+								ExtendedPropertyDefinition businessHomePageProperty = new ExtendedPropertyDefinition(14929, MapiPropertyType.String);
+								contact.SetExtendedProperty(businessHomePageProperty, businessHomePage);
 							}
 							catch (Exception)
 							{
@@ -2978,8 +2978,8 @@ namespace office365lib
 						{
 							try
 							{
-								ExtendedPropertyDefinition propertyDefinition3 = new ExtendedPropertyDefinition(14928, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition3, personalHomePage);
+								ExtendedPropertyDefinition personalHomePageProperty = new ExtendedPropertyDefinition(14928, MapiPropertyType.String);
+								contact.SetExtendedProperty(personalHomePageProperty, personalHomePage);
 							}
 							catch (Exception)
 							{
@@ -3033,8 +3033,8 @@ namespace office365lib
 						{
 							try
 							{
-								ExtendedPropertyDefinition propertyDefinition4 = new ExtendedPropertyDefinition(14917, MapiPropertyType.String);
-								contact.SetExtendedProperty(propertyDefinition4, namePrefix);
+								ExtendedPropertyDefinition namePrefixProperty = new ExtendedPropertyDefinition(14917, MapiPropertyType.String);
+								contact.SetExtendedProperty(namePrefixProperty, namePrefix);
 							}
 							catch (Exception)
 							{
@@ -3184,27 +3184,27 @@ namespace office365lib
 			try
 			{
 				string extension;
-				FolderId folder2 = folder.Id;
+				FolderId folderId = folder.Id;
 				extension = Path.GetExtension(destinationfile);
 				if (extension == ".ics")
 				{
-					uploaditemappointment(ref obj_service, ref folder2, destinationfile, zipfile, attendee_task);
+					uploaditemappointment(ref obj_service, ref folderId, destinationfile, zipfile, attendee_task);
 				}
 				else if (extension == ".vcf")
 				{
-					uploaditemcontact(ref obj_service, ref folder2, destinationfile, zipfile);
+					uploaditemcontact(ref obj_service, ref folderId, destinationfile, zipfile);
 				}
 				else if (extension == ".task")
 				{
-					uploaditemtask(ref obj_service, ref folder2, destinationfile, zipfile, attendee_task);
+					uploaditemtask(ref obj_service, ref folderId, destinationfile, zipfile, attendee_task);
 				}
 				else if (extension == ".eml")
 				{
-					uploaditemmail(ref obj_service, ref folder2, destinationfile, zipfile);
+					uploaditemmail(ref obj_service, ref folderId, destinationfile, zipfile);
 				}
 				else
 				{
-					uploaditemmail(ref obj_service, ref folder2, destinationfile);
+					uploaditemmail(ref obj_service, ref folderId, destinationfile);
 				}
 			}
 			catch (Exception)
@@ -3745,13 +3745,13 @@ namespace office365lib
 						Console.WriteLine("There were one or more problems with the server certificate:\n\n" + problemSummary);
 						return true;
 					}
-					ArrayList arrayList2 = (ArrayList)request2problems_[request];
-					if (arrayList2 == null)
+					ArrayList requestProblems = (ArrayList)request2problems_[request];
+					if (requestProblems == null)
 					{
-						arrayList2 = new ArrayList();
-						request2problems_[request] = arrayList2;
+						requestProblems = new ArrayList();
+						request2problems_[request] = requestProblems;
 					}
-					arrayList2.Add((uint)problem);
+					requestProblems.Add((uint)problem);
 					return false;
 				}
 				catch (Exception ex)
