@@ -343,7 +343,6 @@ namespace UserControls
                 Rectangle rect = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 Pen drawPen = new Pen(Color.FromArgb(120, 150, 166), 1);
 
-                Graphics g = this.CreateGraphics();
                 DrawRoundedRectangle(gfx, rect, 1, drawPen, Color.Transparent);
 
                 //Draw the header rectangle
@@ -353,7 +352,6 @@ namespace UserControls
                 DrawRoundedRectangle(gfx, rect, 1, drawPen, Color.FromArgb(146, 192, 222));
 
                 drawPen.Dispose();
-                g.Dispose();
             }
             catch (Exception ex)
             {

@@ -84,10 +84,8 @@ namespace BackupTray
                 // the pen, the border lands on the panel's edge.
                 System.Drawing.Rectangle r = new Rectangle(-1, -1, pnlSyncProgress.Width + 1, pnlSyncProgress.Height + 1);
                 System.Drawing.Pen bp1 = new System.Drawing.Pen(System.Drawing.Color.FromArgb(148, 196, 191));
-                System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, bp1, Color.Transparent);
                 bp1.Dispose();
-                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -730,10 +728,8 @@ namespace BackupTray
 
                 System.Drawing.Rectangle r = new Rectangle(-1, -1, pnl_DesktopNotify.Width + 1, pnl_DesktopNotify.Height + 1);
                 System.Drawing.Pen p1 = new System.Drawing.Pen(Color.FromArgb(132, 190, 231));
-                System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, p1, Color.Transparent);
                 p1.Dispose();
-                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -1224,10 +1220,8 @@ namespace BackupTray
                 System.Drawing.Graphics g = e.Graphics;
                 System.Drawing.Rectangle r = new Rectangle(-1, -1, pnl_Upgrade.Width + 1, pnl_Upgrade.Height + 1);
                 System.Drawing.Pen p = new System.Drawing.Pen(Color.FromArgb(223, 183, 183));
-                System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, p, Color.Transparent);
                 p.Dispose();
-                gr.Dispose();
             }
             catch (Exception ex)
             {
@@ -1308,10 +1302,8 @@ namespace BackupTray
                 // the sender.
                 System.Drawing.Rectangle r = new Rectangle(-1, -1, (sender as Panel).Width + 1, (sender as Panel).Height + 1);
                 System.Drawing.Pen p = new System.Drawing.Pen(Color.FromArgb(132, 190, 231));
-                System.Drawing.Graphics gr = this.CreateGraphics();
                 DrawRoundedRectangle(e.Graphics, r, 1, p, Color.Transparent);
                 p.Dispose();
-                gr.Dispose();
             }
             catch { }
         }

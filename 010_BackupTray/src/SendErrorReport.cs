@@ -197,7 +197,6 @@ namespace BackupTray
                 rect = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 Pen pen = new Pen(Color.FromArgb(120, 150, 166));
 
-                Graphics gfxForm = this.CreateGraphics();
                 DrawRoundedRectangle(g, rect, 1, pen, Color.Transparent);
 
                 // Draws a 6-pixel filled band at y = 60 under the title area.
@@ -206,7 +205,6 @@ namespace BackupTray
                 pen = new Pen(Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(g, rect, 1, pen, Color.FromArgb(146, 192, 222));
                 pen.Dispose();
-                gfxForm.Dispose();
             }
             catch (Exception ex)
             { 

@@ -187,10 +187,8 @@ namespace AdvanceBackup.Exchange
                 // panel's own edge.
                 Rectangle r = new Rectangle(-1, -1, (sender as Panel).Width + 1, (sender as Panel).Height + 1);
                 Pen p = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics g = this.CreateGraphics(); ;
                 DrawRoundedRectangle(gfx, r, 1, p, Color.Transparent);
                 p.Dispose();
-                g.Dispose();
             }
             catch (Exception)
             {

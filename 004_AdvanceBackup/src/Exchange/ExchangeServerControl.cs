@@ -1481,12 +1481,10 @@ namespace AdvanceBackup.Exchange
                 Rectangle rect = new Rectangle(-1, -1, (sender as Panel).Width + 1, (sender as Panel).Height + 1);
 
                 Pen pen = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics grpCanvas = this.CreateGraphics();
 
                 DrawRoundedRectangle(graph, rect, 1, pen, Color.Transparent);
 
                 pen.Dispose();
-                grpCanvas.Dispose();
             }
             catch (System.Exception)
             {

@@ -644,10 +644,8 @@ namespace AdvanceBackup.Office365
                 // edge.
                 Rectangle r = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 Pen DrawPen = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics iGraphics = this.CreateGraphics();
                 DrawRoundedRectangle(g, r, 1, DrawPen, Color.Transparent);
                 DrawPen.Dispose();
-                iGraphics.Dispose();
             }
             catch
             {

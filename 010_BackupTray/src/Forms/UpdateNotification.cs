@@ -360,16 +360,11 @@ namespace BackupTray.Forms
             Graphics g = e.Graphics;
 
             Pen pPrimary = new Pen(Color.FromArgb(197, 212, 221));
-            Graphics graphicsObj;
-            graphicsObj = this.CreateGraphics();
-            graphicsObj.Dispose();
             pPrimary.Dispose();
 
             //Drawing Rectangle
             Rectangle rtg = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
             Pen pSecondary = new Pen(Color.FromArgb(132, 190, 231));
-            Graphics graphicsSecondary = this.CreateGraphics();
-            graphicsSecondary.Dispose();
             DrawRoundedRectangle(g, rtg, 1, pSecondary, System.Drawing.Color.Transparent);
             pSecondary.Dispose();
         }

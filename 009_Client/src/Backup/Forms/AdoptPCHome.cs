@@ -151,7 +151,6 @@ namespace Backup.Forms
                 // the border lands on the form's outer edge.
                 Rectangle recFormBounds = new Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 Pen PenFormBounds = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics graph = this.CreateGraphics();
                 DrawRoundedRectangle(GFX, recFormBounds, 1, PenFormBounds, Color.Transparent);
 
                 // A 4px-high band 45px from the top, 10px in from each side, under the title.
@@ -159,7 +158,7 @@ namespace Backup.Forms
                 Pen PenformfaceTop = new Pen(Color.FromArgb(146, 192, 222));
 
                 DrawRoundedRectangle(GFX, recFormfaceTop, 1, PenformfaceTop, Color.FromArgb(146, 192, 222));
-                PenformfaceTop.Dispose(); graph.Dispose();
+                PenformfaceTop.Dispose();
             }
             catch
             {

@@ -81,7 +81,6 @@ namespace Backup.Forms
                 // (-1,-1,691,451) becomes (0,0,689,449).
                 Rectangle rec = new Rectangle(-1, -1, (this.Width + 1), (this.Height + 1));
                 Pen penBelow = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics g = this.CreateGraphics();
                 DrawRoundedRectangle(gfx, rec, 1, penBelow, Color.Transparent);
 
                 //Header Border
@@ -91,7 +90,6 @@ namespace Backup.Forms
                 penBelow = new Pen(Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(gfx, rec, 1, penBelow, Color.FromArgb(146, 192, 222));
                 penBelow.Dispose();
-                g.Dispose();
             }
             catch { }
         }

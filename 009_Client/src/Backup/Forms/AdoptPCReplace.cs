@@ -117,7 +117,6 @@ namespace Backup.Forms
                 System.Drawing.Rectangle Bounds = new System.Drawing.Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 var DrawPen = new Pen(Color.FromArgb(120, 150, 166));
 
-                Graphics graf = this.CreateGraphics();
 
                 DrawRoundedRectangle(gfx, Bounds, 1, DrawPen, Color.Transparent);
 
@@ -126,7 +125,6 @@ namespace Backup.Forms
                 DrawRoundedRectangle(gfx, Bounds, 1, DrawPen, Color.FromArgb(146, 192, 222));
 
                 DrawPen.Dispose();
-                graf.Dispose();
             }
             catch { }
         }

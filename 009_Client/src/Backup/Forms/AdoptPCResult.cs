@@ -125,7 +125,6 @@ namespace Backup.Forms
                 // the form, giving the borderless window its frame line.
                 var Bounds = new Rectangle(-1, -1, this.Width+1, this.Height+1);
                 var DrawPen = new Pen(Color.FromArgb(120, 150, 166));
-                var graph = this.CreateGraphics();
                 DrawRoundedRectangle(gfx, Bounds, 1, DrawPen, Color.Transparent);
                 // This draws a 4 px band under the title, inset 10 px from each side. With the
                 // fixed 690 px width it spans 670 px before the pen inset.
@@ -134,7 +133,6 @@ namespace Backup.Forms
                 DrawPen = new Pen(Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(gfx, Bounds, 1, DrawPen, Color.FromArgb(146, 192, 222));
                 DrawPen.Dispose();
-                graph.Dispose();
             }
             catch
             { }

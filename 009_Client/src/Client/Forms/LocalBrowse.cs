@@ -422,13 +422,11 @@ namespace Client.Forms
                 Graphics dc = e.Graphics;
                 Rectangle r = new System.Drawing.Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 Pen p = new Pen(System.Drawing.Color.FromArgb(120, 150, 166));
-                Graphics g = this.CreateGraphics();
                 DrawRoundedRectangle(dc, r, 1, p, System.Drawing.Color.Transparent);
                 r = new System.Drawing.Rectangle(-1, 60, (this.Width + 1), 4);
                 p = new Pen(System.Drawing.Color.FromArgb(146, 192, 222));
                 DrawRoundedRectangle(dc, r, 1, p, System.Drawing.Color.FromArgb(146, 192, 222));
                 p.Dispose();
-                g.Dispose();
             }
             catch (Exception ee)
             {

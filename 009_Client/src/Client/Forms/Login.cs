@@ -547,11 +547,9 @@ namespace Client.Forms
                 // Top Rect
                 System.Drawing.Rectangle gfx = new System.Drawing.Rectangle(-1, 12, this.Width, this.Height - 12);
                 Pen DrawPen = new Pen(Color.FromArgb(120, 150, 166));
-                System.Drawing.Graphics _graphics = this.CreateGraphics();
                 // The fill is transparent, so only the outline is drawn over the gradient.
                 DrawRoundedRectangle(e.Graphics, gfx, 10, DrawPen, Color.Transparent);
                 DrawPen.Dispose();
-                _graphics.Dispose();
             }
             catch (Exception) { }
         }

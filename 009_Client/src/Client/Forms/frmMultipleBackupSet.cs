@@ -121,7 +121,6 @@ namespace Client.Forms
                 // becomes (0,0,W-1,H-1), so the border sits on the form's edge.
                 Rectangle r = new Rectangle(-1, -1, (this.Width + 1), (this.Height + 1));
                 Pen pen = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics g = CreateGraphics();
                 this.DrawRoundedRectangle(graphics, r, 1, pen, Color.Transparent);
 
                // Border
@@ -132,7 +131,6 @@ namespace Client.Forms
                 // Fill
                 this.DrawRoundedRectangle(graphics, r, 1, pen, Color.FromArgb(146, 192, 222));
                 pen.Dispose();
-                g.Dispose();
             }
             catch (Exception)
             {
