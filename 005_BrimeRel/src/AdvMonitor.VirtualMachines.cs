@@ -452,7 +452,7 @@ namespace BrimeRel
 
                 objUtil.Write_Log(sSessionlog, versionStringVMWare, 0);
 
-                //As part of APPSPROD-14856, do VDDK check here (while backup start)
+                //Do VDDK check here (while backup start)
                 try
                 {
                     IDComponent.TCP.ProgressType prgType;

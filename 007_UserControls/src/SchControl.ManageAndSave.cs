@@ -225,7 +225,7 @@ namespace UserControls
         {
             try
             {
-                //MSP-2090 Issue when no backupset has been created from client and no input file created
+                //When no backupset has been created from client and no input file created
                 if (this.m_GlobalOp == null)
                     return;
 

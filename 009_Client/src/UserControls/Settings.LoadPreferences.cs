@@ -611,7 +611,6 @@ namespace UserControls
                 string sDrive = string.Empty;
                 string bShowCachePath = string.Empty;
                 
-                //20039 Issue:10.32
                 //Read from file, which indicates if it is a new cygwin - We don't need Cache path options for new cygwin as done in CRON
                 objUtil.ReadUserProfile(sAppPath + "IBCOMMON\\", IBWINIDRIVEINI, ELMERAIDRIVE, "IsNewCygWin", ref sDrive);
                 objUtil.ReadUserProfile(sAppPath + "IBCOMMON\\", IBWINIDRIVEINI, ELMERAIDRIVE, "ISNEWOPENFILEBACKUP", ref bShowCachePath);
@@ -684,7 +683,7 @@ namespace UserControls
                 }
 
                 //Multiengine backup
-                //20038 - Issue No #: 10.31:For Rsync user when both peer to peer and multi engine backup are off we need to re-arrange the multiprofile section
+                //For Rsync user when both peer to peer and multi engine backup are off we need to re-arrange the multiprofile section
                 if (AppID == "4")
                 {
                     if (Client.Utility.UserDetails.GetUserDetailsObj().bIsRsyncUser)

@@ -364,7 +364,6 @@ namespace UserControls
         /// <returns>true on success; false on failure</returns>
         private bool SaveExcludes()
         {
-            //SSC-1564
             if (IsExcludeListChanged())
             {
                 try
@@ -438,7 +437,7 @@ namespace UserControls
                     }
 
                     //Reloading Exclude Items so that the Dictionary containing values read from
-                    //exclude files gets updated for dirty check during close [SSC-1564]
+                    //exclude files gets updated for dirty check during close
                     ReloadExcludeItems();
                     // Tells the server the exclude rules changed. The machine-name flag is always
                     // false here.

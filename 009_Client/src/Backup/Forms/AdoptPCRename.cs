@@ -300,7 +300,7 @@ namespace Backup.Forms
                 // top-centred label.
                 SetErrorDescription("Your computer '" + objUtil.ProcessCompName(txt_pcName.Text.ToUpperInvariant()) + "' could not be replaced due to\n          encryption verification failure. Please try again.");
                 // Remembered so that OK takes the key-failure exit path instead of a plain cancel.
-                isEncFailed = true; // added for 10.36 VT-1008
+                isEncFailed = true;
                 return;
             }
             else if (Exception == BucketCreationError.NetworkUnavailable)
@@ -480,7 +480,7 @@ namespace Backup.Forms
         {
             // After a key failure, OK hides the other setup forms and ends the dialog with Yes,
             // then clears the flag so the next OK behaves normally.
-            if (isEncFailed)//added for 10.36 VT-1008
+            if (isEncFailed)
             {
                 AdoptPCHome oldAdoptPCForm = Application.OpenForms["AdoptPCHome"] as AdoptPCHome;
                 if (oldAdoptPCForm != null)
@@ -866,7 +866,7 @@ namespace Backup.Forms
         private IDComponent.Utility.Util objUtil;
         private BackgroundWorker bgWorker;
         private string pcName = string.Empty;
-        private bool isEncFailed; //added for 10.36 VT-1008 
+        private bool isEncFailed;
         private string APPPATH = string.Empty;
         private string EXEPATH = string.Empty;
         private string IBCOMMON = string.Empty;

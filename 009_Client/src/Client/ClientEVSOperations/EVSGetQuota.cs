@@ -610,7 +610,6 @@ namespace Client.ClientEVSOperations
         /// </summary>
         private void DisplayQuota(int percentage, string displaystring)
         {
-            //DevBug #63506
             if (percentage >= 100)
                 percentage = 100;
             if (percentage <= 0)
