@@ -560,8 +560,7 @@ namespace UserControls
                 sxml = sxml.Replace("'", "&apos;");
                 strTempFile = objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\MapIMDet.txt";
                 // The file is read into memory here and deleted only just before the whole
-                // contents are rewritten below. If that rewrite fails, the earlier contents are
-                // written back.
+                // contents are rewritten below.
                 if (File.Exists(strTempFile))
                 {
                     objUtil.Write_Trace("NetworkPathForBrowser.SaveMapDetails: Deleting file: " + strTempFile);
@@ -605,8 +604,6 @@ namespace UserControls
             catch (Exception ex)
             {
                 objUtil.Write_Trace("Error in NetworkPathForBrowser.SaveMapDetails: " + ex.ToString());
-                if (!File.Exists(strTempFile) && !string.IsNullOrEmpty(strRead))
-                    objUtil.WriteFile_Append(objUtil.APPDATA_PATH + IBCOMMON + "\\" + @sTempUserName + "\\" + @sCurrentUser + @"\", @"MapIMDet.txt", strRead, Encoding.Unicode);
             }
         }
 
