@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using Ionic.Zip;
 using SQLWrapperdll;
 using Xunit;
@@ -66,6 +68,15 @@ namespace Tests.SQLWrapperdll
             // Two logs make a chain whose next backup is number 3.
             Assert.True(details.checkincrementalfile(3, archive));
             Assert.False(details.checkincrementalfile(4, archive));
+        }
+
+        [Fact]
+        public void ExecuteShellforSQLExchangeReturnsWhenTheToolWritesMuchOutput()
+        {
+            string tool = Path.Combine(folder, "tool.sh");
+            File.WriteAllText(tool, "#!/bin/sh\nseq 100000\n");
+            Process.Start("chmod", "+x " + tool).WaitForExit();
+            Assert.True(Task.Run(() => new SQLDetails().ExecuteShellforSQLExchange(tool, "")).Wait(30000));
         }
     }
 }
