@@ -204,7 +204,7 @@ namespace SQLWrapperdll
 
                 if (username.Length >= 1 && password.Length >= 1)
                 {
-                    connectionString = string.Format("server={0};uid={1};pwd={2};Integrated Security=SSPI",
+                    connectionString = string.Format("server={0};uid={1};pwd={2};Integrated Security=false",
                         servername, username, password);
                     writetrace("Connection string with username  " + username, sApploc);
                 }
