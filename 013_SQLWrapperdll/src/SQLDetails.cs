@@ -2569,11 +2569,18 @@ namespace SQLWrapperdll
                     bool bzipsuccess = zipfile(sfile, sDestPath + "\\" + "[" + sDatabase + "]_" + nincfile.ToString() + ".log");
                     if (bzipsuccess)
                     {
-                        WriteDBdetails(sServerName, sDatabase, sUsername, sPassword, localour, "INC");
+                        bool bwritdbdetails = WriteDBdetails(sServerName, sDatabase, sUsername, sPassword, localour, "INC");
 
 
                         StringBuilder sbackupType1 = new StringBuilder(1020);
                         bzipsuccess = zipfile(sDestPath + "\\" + sDatabase + ".linc", sDestPath + "\\Sqldb.ini");
+                        if (!bwritdbdetails || !bzipsuccess)
+                        {
+                            bsuccess = false;
+                            WritePrivateProfileString(sServerName + "->" + sDatabase, "LastBkp", "Failure", localour + "\\Sqlbackup.ini");
+                            writetrace("Failed  to complete Incremental Backup for database due to dbdetails or zip :: " + sDatabase, sApploc);
+                            return;
+                        }
                         GetPrivateProfileString(sServerName, "BackupDB", "", sbackupType1, 1020, localour + "\\Sqlbackup.ini");
                         string availabledb = sbackupType1.ToString();
                         char delimiter = (char)(8);

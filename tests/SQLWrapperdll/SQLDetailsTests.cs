@@ -78,5 +78,18 @@ namespace Tests.SQLWrapperdll
             Process.Start("chmod", "+x " + tool).WaitForExit();
             Assert.True(Task.Run(() => new SQLDetails().ExecuteShellforSQLExchange(tool, "")).Wait(30000));
         }
+
+        [Fact]
+        public void DoINCBackupFailsWhenTheDatabaseDetailsCannotBeWritten()
+        {
+            // The first log after a full backup; no server answers, so its details can't be written.
+            Directory.CreateDirectory(Path.Combine(new SQLDetails().getlocalapp(), "IBCOMMON"));
+            Directory.CreateDirectory(Path.Combine(folder, "SRV", "Sales"));
+            File.WriteAllText(Path.Combine(folder, "SRV", "Sales", "Sqldb.ini"), "[Backup]\r\nBackupType=INC\r\nCount=1\r\n");
+            File.WriteAllText(Path.Combine(folder, "SRV", "Sales", "[Sales]_1.log"), "log");
+            bool success = true;
+            new SQLDetails().DoINCBackup("SRV", "Sales", "", "", folder, ref success);
+            Assert.False(success);
+        }
     }
 }
