@@ -71,6 +71,9 @@ namespace SQLWrapperdll
                             string recoverymodel = "";
                             while (SQLsqlDataReader.Read())
                             {
+                                fullbkptime = "";
+                                diffbkptime = "";
+                                logbkptime = "";
                                 try
                                 {
                                     database = SQLsqlDataReader.GetString(0);
