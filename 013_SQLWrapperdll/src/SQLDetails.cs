@@ -3052,16 +3052,16 @@ namespace SQLWrapperdll
                 ExecuteShellforSQLExchange(expath, commands);
 
 
-                if (!System.IO.File.Exists(sDestPath + "\\[" + sDatabase + "]_1.dmp"))
+                if (!System.IO.File.Exists(sDestPath + "\\[" + sDatabase + "]_" + filenumber + ".log"))
                 {
                     System.Threading.Thread.Sleep(12000);
                 }
 
-                if (System.IO.File.Exists(sDestPath + "\\[" + sDatabase + "]_1.dmp") && !nchkcancel)
+                if (System.IO.File.Exists(sDestPath + "\\[" + sDatabase + "]_" + filenumber + ".log") && !nchkcancel)
                 {
                     writetrace("Completed the Differential backup.Started to compress ", sApploc);
 
-                    bool bzipsuccess = zipfile(sDestPath + "\\" + sDatabase + ".linc", sDestPath + "\\" + "[" + sDatabase + "]_1.dmp");
+                    bool bzipsuccess = zipfile(sDestPath + "\\" + sDatabase + ".linc", sDestPath + "\\" + "[" + sDatabase + "]_" + filenumber + ".log");
 
                     if (bzipsuccess)
                     {
