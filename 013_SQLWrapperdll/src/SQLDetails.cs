@@ -763,6 +763,7 @@ namespace SQLWrapperdll
                 info.RedirectStandardOutput = true;
 
                 Process myprocess = Process.Start(info);
+                myprocess.BeginOutputReadLine();
 
                 writetrace("command line from shell execute ::" + cmdlineargs, sApploc);
                 do

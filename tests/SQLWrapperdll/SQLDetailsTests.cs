@@ -70,13 +70,16 @@ namespace Tests.SQLWrapperdll
             Assert.False(details.checkincrementalfile(4, archive));
         }
 
-        [Fact]
-        public void ExecuteShellforSQLExchangeReturnsWhenTheToolWritesMuchOutput()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheToolsWaitReturnsWhenTheToolWritesMuchOutput(bool restore)
         {
             string tool = Path.Combine(folder, "tool.sh");
             File.WriteAllText(tool, "#!/bin/sh\nseq 100000\n");
             Process.Start("chmod", "+x " + tool).WaitForExit();
-            Assert.True(Task.Run(() => new SQLDetails().ExecuteShellforSQLExchange(tool, "")).Wait(30000));
+            SQLDetails details = new SQLDetails();
+            Assert.True(Task.Run(() => { if (restore) details.ExecuteShellforSQLExchangerestore(tool, ""); else details.ExecuteShellforSQLExchange(tool, ""); }).Wait(30000));
         }
 
         [Fact]
