@@ -3067,7 +3067,7 @@ namespace SQLWrapperdll
                     if (bzipsuccess)
                     {
                         writetrace("Successfully completed differential Backup for database :: " + sDatabase, sApploc);
-                        bool bwritdbdetails = WriteDBdetails(sServerName, sDatabase, sUsername, sPassword, localour, "DIFF");
+                        bool bwritdbdetails = WriteDBdetails(sServerName, sDatabase, sUsername, sPassword, localour, "INC");
                         if (!bwritdbdetails)
                         {
                             bsuccess = false;
