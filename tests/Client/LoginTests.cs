@@ -1,5 +1,10 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
+using Backup.Forms;
 using Client.Forms;
 using IDComponent.AppResource;
 using IDComponent.Utility;
@@ -32,6 +37,26 @@ namespace Tests.Client
                 login.Login_Click(Login.LoginSource.FROM_LOGIN_BUTTON);
                 Assert.Equal(LocalizationUtility.GetLocalizedMessage("MSG_ENTER_PWD"), message.Text);
                 Assert.NotEqual(noEmail, message.Text);
+            }
+        }
+
+        [Fact]
+        public void TheTwoFactorRequestEncryptsTheNameAndThePasswordEachUnderItsOwnIV()
+        {
+            ResourceDictionary.Resources.LoadResources(4);
+            using (HttpListener server = new HttpListener())
+            using (OTPVerifyWindow otp = new OTPVerifyWindow("nora@example.com", Path.GetTempPath(), Path.GetTempPath()))
+            {
+                // The cloud server reads each field's IV from its first 16 bytes.
+                server.Prefixes.Add(ResourceDictionary.Resources.GetResource("TomcatServerName") + "/");
+                server.Start();
+                string body = null;
+                server.GetContextAsync().ContinueWith(call => { body = new StreamReader(call.Result.Request.InputStream).ReadToEnd(); call.Result.Response.Close(); });
+                otp.userName = "nora@example.com";
+                otp.password = "Secret123";
+                typeof(OTPVerifyWindow).GetMethod("GetVerificationCodeServerinfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(otp, null);
+                var fields = body.Split('&').Select(field => field.Split('=')).ToDictionary(field => field[0], field => WebUtility.UrlDecode(field[1]));
+                Assert.NotEqual(Convert.FromBase64String(fields["username"]).Take(16), Convert.FromBase64String(fields["password"]).Take(16));
             }
         }
     }

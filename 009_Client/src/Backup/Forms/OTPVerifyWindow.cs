@@ -520,6 +520,7 @@ namespace Backup.Forms
             byte[] iv = null;
             string strUrl = "/newelmera/twofa/v1/verifyOTP";
             string encUser = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));
+            iv = null;
             string encPwd = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(password), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));
             var currentTwoFAStatus = GetCurrentStatusType();
             var otp = GetCurrentOtp();
@@ -721,6 +722,7 @@ namespace Backup.Forms
             byte[] iv = null;
             string strUrl = "/newelmera/twofa/v1/sendOTP";
             string encUser = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));
+            iv = null;
             string encPwd = HttpUtility.UrlEncode(Util.AESEncrypt(Encoding.UTF8.GetBytes(password), Encoding.UTF8.GetBytes("AES_KEY_16_CHARS"), ref iv));
             string strInput = string.Empty;
             if (isResendMail)
