@@ -5,7 +5,9 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Backup.Forms;
+using Client;
 using Client.Forms;
+using Client.Utility;
 using IDComponent.AppResource;
 using IDComponent.Utility;
 using UserControls.Utility;
@@ -57,6 +59,36 @@ namespace Tests.Client
                 typeof(OTPVerifyWindow).GetMethod("GetVerificationCodeServerinfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(otp, null);
                 var fields = body.Split('&').Select(field => field.Split('=')).ToDictionary(field => field[0], field => WebUtility.UrlDecode(field[1]));
                 Assert.NotEqual(Convert.FromBase64String(fields["username"]).Take(16), Convert.FromBase64String(fields["password"]).Take(16));
+            }
+        }
+
+        [Fact]
+        public void AnAccountWhoseKeyIsSetSignsInInCopyMigrateMode()
+        {
+            ResourceDictionary.Resources.LoadResources(4);
+            UserDetails.GetUserDetailsObj().ResetUserDetails();
+            string user = "keyset" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            GlobalOperation global = new GlobalOperation();
+            new Util(global.sLogPath, global.sEXEPath).WriteUserProfile(global.sLogPath + ResourceDictionary.Resources.GetResource("IBCOMMON") + "\\" + user + "\\",
+                ResourceDictionary.Resources.GetResource("IBWINSERVERINI"), ResourceDictionary.Resources.GetResource("ELMERAIDRIVE"), "KEYSTATUS", "SET");
+            IDGlobal.CopyMigrate = true;
+            try
+            {
+                using (Login login = new Login())
+                {
+                    // The account's key is already set on the server; the user keeps the default key and presses Continue.
+                    typeof(Login).GetField("strPvtUserName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(login, user);
+                    ((RadioButton)typeof(Login).GetField("rbDefaultKey_Lgn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(login)).Checked = true;
+                    login.textBox_Password.Text = "Secret123";
+                    typeof(Login).GetMethod("btnContinue_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(login, new object[] { login, EventArgs.Empty });
+                    Assert.Equal(user, UserDetails.GetUserDetailsObj().sUsername);
+                    Assert.True(UserDetails.GetUserDetailsObj().bLogedin);
+                }
+            }
+            finally
+            {
+                IDGlobal.CopyMigrate = false;
+                UserDetails.GetUserDetailsObj().ResetUserDetails();
             }
         }
     }

@@ -73,12 +73,12 @@ namespace Client.Forms
                     // instead.
                     strTemp = Util.DecryptPwd(strTemp);
 
-                    // objMainUi stays null in CopyMigrate or CMCFMWithTray mode, so this call
-                    // throws there and the catch below skips SetUserDetails and SetLogin.
-                    objMainUi.ShowHideVisualImg(false, "backup", false);
-                    objMainUi.IsShowUpgrade();
+                    // objMainUi stays null in CopyMigrate or CMCFMWithTray mode, so the main
+                    // window is updated only outside those modes.
                     if (!IDGlobal.CopyMigrate && !IDGlobal.CMCFMWithTray)
                     {
+                        objMainUi.ShowHideVisualImg(false, "backup", false);
+                        objMainUi.IsShowUpgrade();
                         this.Hide();
                     }
 
