@@ -14,6 +14,7 @@ using Client.Utility;
 using IDComponent.AppResource;
 using IDComponent.TCP;
 using IDComponent.Utility;
+using Newtonsoft.Json.Linq;
 using Tests.UserControls;
 using UserControls;
 using Xunit;
@@ -84,6 +85,21 @@ namespace Tests.Client
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The IVs (first 16 bytes) of the user name and the password that a call posts to the account server as JSON.</summary>
+        private static byte[][] PostedIVs(Action call)
+        {
+            using (HttpListener server = new HttpListener())
+            {
+                server.Prefixes.Add(ResourceDictionary.Resources.GetResource("TomcatServerName") + "/");
+                server.Start();
+                string body = null;
+                server.GetContextAsync().ContinueWith(context => { body = new StreamReader(context.Result.Request.InputStream).ReadToEnd(); context.Result.Response.Close(); });
+                call();
+                JObject fields = JObject.Parse(body);
+                return new[] { "username", "password" }.Select(name => Convert.FromBase64String((string)fields[name]).Take(16).ToArray()).ToArray();
             }
         }
 
@@ -481,6 +497,18 @@ namespace Tests.Client
                     UserDetails.GetUserDetailsObj().sUsername = string.Empty;
                     main.Hide();
                 }
+            }
+        }
+
+        [Fact]
+        public void TheTrustedIPCheckAtSignInEncryptsTheNameAndThePasswordEachUnderItsOwnIV()
+        {
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                byte[][] ivs = PostedIVs(() => typeof(Main_UI).GetMethod("IsWhiteListApi", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { string.Empty, string.Empty, "nora", "Secret123", null }));
+                Assert.NotEqual(ivs[0], ivs[1]);
+                main.Hide();
             }
         }
     }

@@ -408,6 +408,7 @@ namespace Client.Forms
 				string serviceurl = "/newvault/login/trusted/check/ip";
 				byte[] audit_key = null;
 				string encryptedUserName = IDComponent.Utility.Util.AESEncrypt(Encoding.UTF8.GetBytes(userName), Encoding.UTF8.GetBytes("YOUR_16_BYTE_KEY"), ref audit_key);
+				audit_key = null;
 				string encryptedPassword = IDComponent.Utility.Util.AESEncrypt(Encoding.UTF8.GetBytes(password), Encoding.UTF8.GetBytes("YOUR_16_BYTE_KEY"), ref audit_key);
 				Dictionary<string, string> dicinput = new Dictionary<string, string>();
 				dicinput.Add("username", encryptedUserName);
