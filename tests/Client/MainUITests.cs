@@ -511,5 +511,25 @@ namespace Tests.Client
                 main.Hide();
             }
         }
+
+        [Fact]
+        public void TheTrustThisComputerRequestEncryptsTheNameAndThePasswordEachUnderItsOwnIV()
+        {
+            ResourceDictionary.Resources.LoadResources(4);
+            UserDetails.GetUserDetailsObj().sUsername = "nora";
+            UserDetails.GetUserDetailsObj().sPassword = "Secret123";
+            try
+            {
+                using (Backup.Forms.TrustComputerWnd trust = new Backup.Forms.TrustComputerWnd())
+                {
+                    byte[][] ivs = PostedIVs(() => trust.SendOtp(false));
+                    Assert.NotEqual(ivs[0], ivs[1]);
+                }
+            }
+            finally
+            {
+                UserDetails.GetUserDetailsObj().ResetUserDetails();
+            }
+        }
     }
 }

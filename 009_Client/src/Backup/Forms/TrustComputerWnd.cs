@@ -68,6 +68,7 @@ namespace Backup.Forms
             string strOutVal = string.Empty;
             byte[] audit_key = null;
             dicInput.Add("username", Util.AESEncrypt(Encoding.UTF8.GetBytes(objOper.sUsername), Encoding.UTF8.GetBytes("YOUR_16_BYTE_KEY"), ref audit_key));
+            audit_key = null;
             dicInput.Add("password", Util.AESEncrypt(Encoding.UTF8.GetBytes(objOper.sPassword), Encoding.UTF8.GetBytes("YOUR_16_BYTE_KEY"), ref audit_key));
             IDComponent.Connect.HttpConnect httpCls = new IDComponent.Connect.HttpConnect(objOper.sAppPath, objOper.sEXEPath);
             httpCls.ExecutePost(ResourceDictionary.Resources.GetResource("TomcatServerName"), serviceUrl, JObject.FromObject(dicInput).ToString(), objOper.GetProxyStatus(), "POST", out strOutVal, "application/json");
