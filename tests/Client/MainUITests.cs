@@ -462,6 +462,38 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void AReindexThatTheEngineRefusesEnds()
+        {
+            // The engine stand-in lies beside the tests; her password was changed elsewhere, so it refuses the reindex.
+            string cloud = Path.Combine(Path.GetTempPath(), "reindex_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(cloud);
+            File.WriteAllText(Path.Combine(cloud, "accounts.txt"), "nora@example.com|nora|Secret1|A|DEFAULT|NOT SET||0|1073741824|0\n");
+            Environment.SetEnvironmentVariable("CLOUD_DATA", cloud);
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            {
+                string exe = UserDetails.GetUserDetailsObj().sEXEPath;
+                UserDetails.GetUserDetailsObj().sEXEPath = AppDomain.CurrentDomain.BaseDirectory;
+                UserDetails.GetUserDetailsObj().sUsername = "nora";
+                UserDetails.GetUserDetailsObj().sPassword = "Before1";
+                try
+                {
+                    // As the Re-index menu does: the rebuild runs on its own thread while the window waits for it.
+                    Thread reindex = new Thread(() => new WriteLog().DBRecreation()) { IsBackground = true };
+                    reindex.Start();
+                    WaitFor(() => !reindex.IsAlive);
+                    Assert.False(reindex.IsAlive);
+                }
+                finally
+                {
+                    UserDetails.GetUserDetailsObj().sEXEPath = exe;
+                    UserDetails.GetUserDetailsObj().ResetUserDetails();
+                    main.Hide();
+                }
+            }
+        }
+
+        [Fact]
         public void TheTrashViewOfANonDedupAccountAsksHerServerForHerTrash()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);

@@ -594,7 +594,8 @@ namespace Client.Utility
         private void ps_ReindexOutputReceived(string sRecord)
         {
             // When the handler reports success for any non-empty record, the wait loop in
-            // DBRecreation ends. The event must have a subscriber, or it throws.
+            // DBRecreation ends; so does the engine's exit. The event must have a subscriber, or
+            // it throws.
             if (!string.IsNullOrEmpty(sRecord) && ReindexOutputReceived(sRecord))
             {
                 IsReindexComplete = true;
@@ -666,12 +667,15 @@ namespace Client.Utility
                     false, UtilDedup.Instance.IsDedupServerUser(sUser), UtilDedup.Instance.IsDedupServerEnabledUser(sUser));
                 evsParam.ServerRoot = objMainUI.TreeView_Remote.m_treeViewAdv.DiskID;
                 evsOps.EVS_API_EXECUTE(evsParam, null);
+                // EVS_API_EXECUTE returns once the engine has exited, so no record can follow: the
+                // wait below ends even when the engine failed or sent no record that was applied.
+                IsReindexComplete = true;
 
                 ui.ShowProcessing(false, LocalizationUtility.GetLocalizedMessage("MSG_REINDEX_DB"));
                 ui.EnableDisableDriveCmbbox(true);
 
-                // The UI thread is kept responsive by pumping messages every 20 ms. The loop has
-                // no timeout and only ends once a record has been applied successfully.
+                // The UI thread is kept responsive by pumping messages every 20 ms. The loop ends
+                // once a record has been applied successfully or the engine has exited.
                 while (IsReindexComplete == false)
                 {
                     Thread.Sleep(20);
