@@ -196,9 +196,9 @@ namespace Client.ClientEVSOperations
                             Util objUtil1 = new Util(m_GlobalOp.sAppPath + Util.CurrentUser(m_GlobalOp.sAppPath) + "\\IDTEMP\\", m_GlobalOp.sEXEPath);
                             objUtil1.Read_File(m_GlobalOp.sAppPath + Util.CurrentUser(m_GlobalOp.sAppPath) + "\\IDTEMP\\", "OutFile_Search.txt", ref sCheckparam);
 
-                            // This throws when the result is shorter than two characters, and the
-                            // catch block then logs it and clears the busy state.
-                            if (sCheckparam.Substring(2) != "")
+                            // A result of two characters or fewer holds no entry, so the update
+                            // below is skipped and the version list is still fetched.
+                            if (sCheckparam.Length > 2)
                             {
                                 IDComponent.Utility.EVSXmlOper objXmlOper = new IDComponent.Utility.EVSXmlOper();
                                 string sQuerry = @"/root/file[@fname=" + XPathLiteral(m_VersionPath.Substring(nStartPos + 1)) + "]";
