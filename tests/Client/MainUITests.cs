@@ -494,6 +494,25 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void TheScheduledProgressWaitsForTheTrayWindowThatOpensAMomentLater()
+        {
+            bool told = false;
+            using (Mutex mutex = new Mutex(false))
+            using (Main_UI main = OpenMainWindow(mutex))
+            using (Form tray = new Form { Text = UserDetails.strPrefWindow })
+            using (System.Windows.Forms.Timer starting = new System.Windows.Forms.Timer { Interval = 300 })
+            using (AnswerEachBox("btnOK", () => told = true))
+            {
+                // The tray opens its window a moment after the request; with no service here, the window answers that it is stopped.
+                starting.Tick += delegate { starting.Stop(); tray.Show(); };
+                starting.Start();
+                typeof(Main_UI).GetMethod("pnl_SchBackup_Progress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                Assert.True(told);
+                main.Hide();
+            }
+        }
+
+        [Fact]
         public void TheTrashViewOfANonDedupAccountAsksHerServerForHerTrash()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);

@@ -433,10 +433,13 @@ namespace Client.Forms
                         Process.Start((__GLOBALOBJECT.sEXEPath + SchFileName).Replace('\\', Path.DirectorySeparatorChar), "mini");
                     }
                 }
-                // Sleep(2) is two milliseconds, so a tray process that was just started may not
-                // own its window yet. In that case hwnd stays 0 and nothing is sent.
-                Thread.Sleep(2);
-                hwnd = FindWindow(null, UserDetails.strPrefWindow);
+                // A tray process that was just started may not own its window yet, so the window
+                // is looked up again every 100 ms, pumping messages, for up to five seconds.
+                for (int nWait = 0; (hwnd = FindWindow(null, UserDetails.strPrefWindow)) == 0 && nWait < 50; nWait++)
+                {
+                    Thread.Sleep(100);
+                    Application.DoEvents();
+                }
                 if (hwnd != 0)
                 {
                     // Progress is not requested while the service is stopped. HandleServiceStop
