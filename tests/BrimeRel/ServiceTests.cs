@@ -189,6 +189,35 @@ namespace Tests.BrimeRel
             }
         }
 
+        [Fact]
+        public void WebManagementGoesOnToTheProfilesAfterOneOfAnOldAccount()
+        {
+            string common = service.LocalPath + Util.IBCOMMON + "\\";
+            string oldUser = "old" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string user = "rm" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Directory.CreateDirectory(Path.Combine(service.LocalPath, Util.IBCOMMON, oldUser));
+            new Util(service.LocalPath, null).WriteUserProfile(common + oldUser + "\\", "IBServer.ini", "ElmeRa", "ACCTYPE", "ibwin");
+            foreach (string[] login in new[] { new[] { "OldAccountTest", oldUser }, new[] { "NextProfileTest", user } })
+            {
+                new Util(service.LocalPath, null, login[0]).WriteUserProfile(common, "IBDetails.ini", "ElmeRa", "UserName", login[1]);
+                new Util(service.LocalPath, null, login[0]).WriteUserProfile(common, "IBDetails.ini", "ElmeRa", "Loggedin", "1");
+            }
+
+            // Cloud management sets the channels' protocol for the whole process: plain http, as the channel tests here expect.
+            new Util(service.LocalPath, null).WriteUserProfile(common, "IBDetails.ini", "ElmeRa", "EnableHttps", "0");
+            // Cloud management takes its folder from the entry assembly, which the test host lacks
+            // (as in ConnectedChannelsTests: the helper returns at once without arguments).
+            if (Assembly.GetEntryAssembly() == null)
+            {
+                AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RemoteManageReadWrite.exe"));
+            }
+            object cloud = Type.GetType("BrimeRel.RemoteManage.CloudManagement, BrimeRel", true).GetProperty("Instance").GetValue(null);
+            cloud.GetType().GetMethod("StartWebManagement").Invoke(cloud, null);
+
+            // The next profile's account has no notify server stored, so its channels stop at their parameters.
+            Assert.Contains("Notify server for " + user + " is empty", File.ReadAllText(Path.Combine(service.LocalPath, Util.IBCOMMON, "TraceFile.txt"), Encoding.Unicode));
+        }
+
         /// <summary>Sends a request of the Server tab as its screen does and waits for the service's answer.</summary>
         private static AdvanceBackupResponse Ask(TCPMessage request)
         {

@@ -1092,7 +1092,7 @@ namespace BrimeRel.RemoteManage
                             if (acctype.ToLowerInvariant() == "ibwin")
                             {
                                 RemoteLog.Write_Trace(keyValue.Value + " old user");
-                                return;
+                                continue;
                             }
                         }
                         ChannelParams channelinfo = GetChannelParams(keyValue.Value.ToLowerInvariant(), keyValue.Key);
