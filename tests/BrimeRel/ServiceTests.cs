@@ -189,8 +189,10 @@ namespace Tests.BrimeRel
             }
         }
 
-        [Fact]
-        public void WebManagementGoesOnToTheProfilesAfterOneOfAnOldAccount()
+        [Theory]
+        [InlineData("StartWebManagement")]
+        [InlineData("CheckForNotifyIPChange")]
+        public void WebManagementGoesOnToTheProfilesAfterOneOfAnOldAccount(string pass)
         {
             string common = service.LocalPath + Util.IBCOMMON + "\\";
             string oldUser = "old" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -212,7 +214,8 @@ namespace Tests.BrimeRel
                 AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RemoteManageReadWrite.exe"));
             }
             object cloud = Type.GetType("BrimeRel.RemoteManage.CloudManagement, BrimeRel", true).GetProperty("Instance").GetValue(null);
-            cloud.GetType().GetMethod("StartWebManagement").Invoke(cloud, null);
+            MethodInfo method = cloud.GetType().GetMethod(pass, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            method.Invoke(cloud, method.GetParameters().Length == 0 ? null : new object[] { null });
 
             // The next profile's account has no notify server stored, so its channels stop at their parameters.
             Assert.Contains("Notify server for " + user + " is empty", File.ReadAllText(Path.Combine(service.LocalPath, Util.IBCOMMON, "TraceFile.txt"), Encoding.Unicode));

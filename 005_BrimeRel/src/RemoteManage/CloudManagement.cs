@@ -229,7 +229,7 @@ namespace BrimeRel.RemoteManage
                         if (acctype.ToLowerInvariant() == "ibwin")
                         {
                             RemoteLog.Write_Trace(keyValue.Value + " old user");
-                            return;
+                            continue;
                         }
                     }
                     CheckandRestartChannels(keyValue.Value, keyValue.Key);
