@@ -184,7 +184,7 @@ namespace BrimeRel.RemoteManage
                         if (acctype.ToLowerInvariant() == "ibwin")
                         {
                             RemoteLog.Write_Trace(keyValue.Value + " old user");
-                            return;
+                            continue;
                         }
                     }
                     ChannelParams newChannel = GetChannelParams(keyValue.Value.ToLowerInvariant(), keyValue.Key);//get channel params if valid
