@@ -619,6 +619,8 @@ namespace BrimeRel.RemoteManage
                     else
                     {
                         SendData(objinfo);
+                        objinfo = new SendDataDetails();
+                        objinfo.profilename = cmdmessage.ProfileName;
                         objinfo.channeltype = ChannelType.progress;
                         objinfo.datatosend = "<item disable=\"1\"/>";
                         SendData(objinfo);
