@@ -1241,6 +1241,12 @@ namespace BrimeRel.RemoteManage
             try
             {
                 profileList = userProfileMapping[username];//dictionary entries with username as key and a list of usages for that account as its value
+                ChannelParams channelParmObj = GetMasterChannelParams(username.ToLowerInvariant(), profilename); //get new channel params
+                if (channelParmObj == null)
+                {
+                    RemoteLog.Write_Trace("masterChannelParams is null for " + username + "::" + profilename);
+                    return;
+                }
                 if (profileList.Contains(profilename))
                 {
                     masterPropagationChannels[profilename].Stop = true;//stop the polling thread
@@ -1253,7 +1259,6 @@ namespace BrimeRel.RemoteManage
                 Thread.Sleep(2000);
                 if (profileList.Count > 0)
                 {
-                    ChannelParams channelParmObj = GetMasterChannelParams(username.ToLowerInvariant(), profilename); //get new channel params
                     userProfileMapping[channelParmObj.Username] = profileList;//userProfileMapping map with username as key and list of profiles(array of tokens)
                     MasterPropagationChannel channel = new MasterPropagationChannel(channelParmObj, false); //dictionary entry for MasterPropagationChannel obj with key as profilename. eg:infa,infb(profile under same account)
                     foreach (var value in profileList)
