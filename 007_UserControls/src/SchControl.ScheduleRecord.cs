@@ -478,7 +478,7 @@ namespace UserControls
                     {
                         optMonthly.CheckState = System.Windows.Forms.CheckState.Checked;
                         DTPMonthly.Enabled = true;
-                        DTPMonthly.Value = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.ParseExact(schdata.Nexttransfer, "MM-dd-yyyy H:mm:ss", CultureInfo.InvariantCulture).Day);
+                        DTPMonthly.Value = DateTime.ParseExact(schdata.Nexttransfer, "MM-dd-yyyy H:mm:ss", CultureInfo.InvariantCulture);
                         AddToBriveDorSchInitSettings("SCHEDULEDFORDAY", "Monthly");
                     }
                     else if (str.ToLowerInvariant().CompareTo("Hourly".ToLowerInvariant()) == 0)
