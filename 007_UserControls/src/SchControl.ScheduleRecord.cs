@@ -268,7 +268,7 @@ namespace UserControls
                         Convert.ToDateTime(m_schstruct.Actualtransfer).ToString("MM-dd-yyyy H:mm:ss") + "\b\b" +
                         m_schstruct.destination + "\b\b" +
                         m_schstruct.Frequency + "\b\b" +
-                        m_schstruct.Type + "" +
+                        m_schstruct.Type + "\b\b" +
                         m_schstruct.Mailto + "\b\b" +
                         m_schstruct.Ccto + "\b\b" +
                         m_schstruct.hostname + "\b\b" +
@@ -277,7 +277,7 @@ namespace UserControls
                         m_schstruct.Mirroring + "\b\b" +
                         m_schstruct.mailnoti + "\b\b" +
                         m_schstruct.Datesort + "\b\b" +
-                        m_GlobalOp.sUsername + "" +
+                        m_GlobalOp.sUsername + "\b\b" +
                         m_schstruct.deletefile + "\b\b" +
                         m_schstruct.ScheduledForDay;
 
