@@ -212,10 +212,7 @@ namespace BackupTray
                                     else if (sNotifymsg.ToUpper().IndexOf("NOBACUPSETDATA_") > -1)
                                     {
                                         // The text after the "NOBACUPSETDATA_" prefix is kept as
-                                        // the backup set name. It is compared only in the
-                                        // DRIVENOTCONNECTED branch, and because that branch is
-                                        // reached only when Notifymsg differs, sBsetData is still
-                                        // empty there and the final else is the one taken.
+                                        // the backup set name.
                                         sBsetData = sNotifymsg.Substring(("NOBACUPSETDATA_".Length));
                                         strErrUserName = strDispVal + iFinalCount.ToString() + LocalizationUtility.GetLocalizedMessage("MSG_SCHBKP_NOT_TAKEN_FOR_PAST_DAYS_NO_ITEMS");// " day(s). No files/folders have been selected for backup.";
                                     }
@@ -239,6 +236,7 @@ namespace BackupTray
                                     {
                                         //Added for External hardrive backup
                                         string sPortableDrive = string.Empty;
+                                        objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, ELMERAIDRIVE, "LastSchBkpset", ref sBsetData);
                                         if (sBsetData == "IBMachineBkset[Local]")
                                         {
                                             objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\" + sFailedValue + "\\", IBWINSERVERINI, ELMERAIDRIVE, "EMBLOCALBACKUPPATH", ref sPortableDrive);
