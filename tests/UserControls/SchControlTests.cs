@@ -1,9 +1,11 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using IDComponent.Utility;
 using UserControls;
+using UserControls.Utility;
 using Xunit;
 
 namespace Tests.UserControls
@@ -40,6 +42,18 @@ namespace Tests.UserControls
             Assert.Equal(new TimeSpan(10, 30, 0), next.TimeOfDay);
             Assert.Equal("3", saved.mailnoti);
             Assert.Equal("me@example.com", saved.Mailto);
+        }
+
+        [Fact]
+        public void ARoundedRectangleRefusesACornerWhoseArcIsWiderThanItsShorterSide()
+        {
+            using (Bitmap bitmap = new Bitmap(40, 20))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (Pen pen = new Pen(Color.Black))
+            {
+                graphics.DrawRoundedRectangle(pen, 0, 0, 30, 10, new CornerRadius { All = 5 });
+                Assert.Throws<Exception>(() => graphics.DrawRoundedRectangle(pen, 0, 0, 30, 10, new CornerRadius { All = 6 }));
+            }
         }
     }
 }

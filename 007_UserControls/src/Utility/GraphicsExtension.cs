@@ -27,9 +27,9 @@ namespace UserControls.Utility
             // e.g. radius 5 gives a 10x10 arc.
             GraphicsPath path = new GraphicsPath();
             float R;
-            // The test is strict, so a radius equal to the shorter side also throws; zero never
-            // does.
-            if (radius.TopLeft >= Math.Min(rectangle.Width, rectangle.Height) || radius.TopRight >= Math.Min(rectangle.Width, rectangle.Height) || radius.BottomRight >= Math.Min(rectangle.Width, rectangle.Height) || radius.BottomLeft >= Math.Min(rectangle.Width, rectangle.Height))
+            // An arc box wider or higher than the shorter side throws; a radius of half that side
+            // still fits, and zero never throws.
+            if (radius.TopLeft * 2 > Math.Min(rectangle.Width, rectangle.Height) || radius.TopRight * 2 > Math.Min(rectangle.Width, rectangle.Height) || radius.BottomRight * 2 > Math.Min(rectangle.Width, rectangle.Height) || radius.BottomLeft * 2 > Math.Min(rectangle.Width, rectangle.Height))
             {
                 throw new Exception("Corner radius shouldnot be greater than height or width of the control");
             }
