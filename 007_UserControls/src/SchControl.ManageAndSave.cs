@@ -67,14 +67,14 @@ namespace UserControls
                     return true;
                 }
                 
-                // Nexttransfer is stored as "MM-dd-yyyy H:mm:ss". Once parsed it is re-rendered
-                // with the current culture's default format.
+                // Nexttransfer is stored as "MM-dd-yyyy H:mm:ss", and m_NextSch is saved back as
+                // Nexttransfer, so a parsed value is rendered in that same form.
                 try
                 {
                     // Parse the date in the invariant culture. InvariantCulture specifies that we want to parse 
                     // the date in "Gregorian Calendar", where otherwise culture specific calendar will be used.
                     // We also use ParseExact method to specify the format of the date
-                    m_NextSch = DateTime.ParseExact(m_schstruct.Nexttransfer, "MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture).ToString();
+                    m_NextSch = DateTime.ParseExact(m_schstruct.Nexttransfer, "MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture).ToString("MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -139,7 +139,7 @@ namespace UserControls
                     // Parse the date in the invariant culture. InvariantCulture specifies that we want to parse 
                     // the date in "Gregorian Calendar", where otherwise culture specific calendar will be used.
                     // We also use ParseExact method to specify the format of the date
-                    m_NextSch = DateTime.ParseExact(m_schstruct.Nexttransfer, "MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture).ToString();
+                    m_NextSch = DateTime.ParseExact(m_schstruct.Nexttransfer, "MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture).ToString("MM-dd-yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using IDComponent.Scheduler;
 using IDComponent.Utility;
 using UserControls;
 using UserControls.Utility;
@@ -42,6 +43,24 @@ namespace Tests.UserControls
             Assert.Equal(new TimeSpan(10, 30, 0), next.TimeOfDay);
             Assert.Equal("3", saved.mailnoti);
             Assert.Equal("me@example.com", saved.Mailto);
+        }
+
+        [Fact]
+        public void AScheduleOpenedAndSavedAgainKeepsItsNextRunInTheStoredForm()
+        {
+            string app = Path.Combine(Path.GetTempPath(), "schctrl_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(app);
+            new SchBackup(app, app).WriteSchData(new GlobalType.Scheduledval { BackupsetName = "Restore ItemSet", username = "u", Nexttransfer = "03-06-2030 10:30:00", ScheduledForDay = "246", mailnoti = "0", Mailto = "", CuttOffTime = "" }, "u");
+
+            SchControl editor = new SchControl();
+            editor.SetUserDetails("u", app, app);
+            editor.DisplayRestoreSchData("u", app);
+            editor.SaveScheduleData();
+
+            SchControl reader = new SchControl();
+            reader.SetUserDetails("u", app, app);
+            reader.ReadSchData(false, false);
+            Assert.Equal("03-06-2030 10:30:00", reader.GetSchList().Single(s => s.username == "u").Nexttransfer);
         }
 
         [Fact]
