@@ -76,7 +76,7 @@ namespace UserControls
                     }
                     if (chkImmediate_schctrl.Checked == true)  // if immediate is selected.
                     {
-                        schstruct.Nexttransfer = DateTime.Now.ToString();
+                        schstruct.Nexttransfer = DateTime.Now.ToString("MM-dd-yyyy H:mm:ss", CultureInfo.InvariantCulture);
                         schstruct.ScheduledForDay = "Immediate";
                     }
                     else  // is bksn_date is selected

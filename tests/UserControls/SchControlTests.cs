@@ -64,6 +64,25 @@ namespace Tests.UserControls
         }
 
         [Fact]
+        public void AnImmediateScheduleIsSavedWithItsTimeInTheStoredForm()
+        {
+            string app = Path.Combine(Path.GetTempPath(), "schctrl_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(app);
+            SchControl editor = new SchControl();
+            editor.SetUserDetails("u", app, app);
+            editor.ReadSchData(false, false);
+            editor.Sch_ShowSelectedRecord(new GlobalType.Scheduledval { Nexttransfer = "03-06-2030 10:30:00", ScheduledForDay = "Immediate", mailnoti = "0", CuttOffTime = "" });
+            editor.SaveScheduleData();
+
+            SchControl reader = new SchControl();
+            reader.SetUserDetails("u", app, app);
+            reader.ReadSchData(false, false);
+            GlobalType.Scheduledval saved = reader.GetSchList().Single(s => s.username == "u");
+            Assert.Equal("Immediate", saved.ScheduledForDay);
+            DateTime.ParseExact(saved.Nexttransfer, "MM-dd-yyyy H:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
         public void ARoundedRectangleRefusesACornerWhoseArcIsWiderThanItsShorterSide()
         {
             using (Bitmap bitmap = new Bitmap(40, 20))
